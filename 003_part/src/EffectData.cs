@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class EffectData : MonoBehaviour
+{
+}

@@ -1,0 +1,89 @@
+using UnityEngine;
+
+using System.Xml;
+
+/// <summary>
+/// A step that shows full-screen text by TalkID. It becomes done only when the window calls
+/// NodeDoneNotify.
+/// </summary>
+public class FullScreenTextFNode : LogicBaseFNode
+{
+    private int mUniqueID;
+    private int mTalkID;
+    /// <summary>
+    /// mTalkIndex is not loaded or copied here.
+    /// </summary>
+    private int mTalkIndex = -1;
+    private bool mbFlyIn = false;
+    private bool mbFlyOut = false;
+    /// <summary>
+    /// -1 is kept when the Duration attribute is missing. That value is passed to the window as-is.
+    /// </summary>
+    private float mDuration = -1;
+
+    public FullScreenTextFNode()
+    {
+        m_ClassName = "FullScreenTextFNode";
+    }
+    
+    public override IFlowNode Clone()
+    {
+        FullScreenTextFNode obj = new FullScreenTextFNode();
+        obj.mUniqueID = this.mUniqueID;
+        obj.mTalkID = this.mTalkID;
+        obj.mbFlyIn = this.mbFlyIn;
+        obj.mbFlyOut = this.mbFlyOut;
+        obj.mDuration = this.mDuration;
+        return obj;
+    }
+    public override bool LoadXml(XmlElement xmlElem)
+    {
+        mUniqueID = System.Convert.ToInt32(xmlElem.GetAttribute("Index"));
+        mTalkID = System.Convert.ToInt32(xmlElem.GetAttribute("TalkID"));
+        // Convert.ToBoolean accepts only "True" or "False", case-insensitive. An empty or missing
+        // attribute throws.
+        mbFlyIn = System.Convert.ToBoolean(xmlElem.GetAttribute("FlyIn"));
+        mbFlyOut = System.Convert.ToBoolean(xmlElem.GetAttribute("FlyOut"));
+        if (xmlElem.HasAttribute("Duration"))
+        {
+            mDuration = System.Convert.ToSingle(xmlElem.GetAttribute("Duration"));
+        }
+        return true;
+    }
+    public override bool SaveXml(XmlElement xmlElem)
+    {
+        xmlElem.SetAttribute("Index", mUniqueID.ToString());
+        xmlElem.SetAttribute("TalkID", mTalkID.ToString());
+        xmlElem.SetAttribute("FlyIn",mbFlyIn.ToString());
+        xmlElem.SetAttribute("FlyOut",mbFlyOut.ToString());
+        xmlElem.SetAttribute("Duration",mDuration.ToString());
+        return true;
+    }
+    public override void DrawInspector()
+    {
+    }
+
+    public override void OnAction()
+    {
+        base.OnAction();
+
+        PrologueWnd prologWnd = (PrologueWnd)GameApp.GetUIManager().GetWnd("PrologueWnd");
+        // If the window is closed or missing, no callback is registered. The node then stays
+        // active and never finishes.
+        if (prologWnd != null && prologWnd.IsOpen())
+        {
+            prologWnd.ShowFullScreenText(mTalkID,mDuration,NodeDoneNotify);
+        }
+        
+    }
+
+    public override void FlowNodeUpdate()
+    {
+        base.FlowNodeUpdate();
+    }
+
+
+
+
+
+}

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+#pragma warning disable 1591
+
+	[StructLayout(LayoutKind.Sequential, Pack=1)] 
+	internal struct GSTNtyUpdateActData
+	{
+		/// <summary>
+		/// nType is one byte, limited to 0..255.
+		/// </summary>
+		public TMsgNote msgNote; 
+		public uint uUserId;
+		public byte nType;
+	}

@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+#pragma warning disable 1591
+
+	[StructLayout(LayoutKind.Sequential, Pack=1)] 
+	internal struct GSTReqActBodyGateAward
+	{
+		/// <summary>
+		/// Header first, then the user ID.
+		/// </summary>
+		public TMsgNote msgNote; 
+		public uint uUserId;
+	}

@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+
+
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public struct MsgAckDoActGrowPlan
+{
+    /// <summary>
+    /// The message is only the header, with no payload fields.
+    /// </summary>
+    public TMsgNote msgNote;
+};

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ShowLayer
+{
+    /// <summary>
+    /// Values are ordered from back to front.
+    /// </summary>
+    Scene = 0,
+    character = 1,
+    UI = 2
+};

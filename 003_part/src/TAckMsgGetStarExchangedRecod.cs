@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Count is a byte.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+public struct TAckMsgGetStarExchangedRecod
+{
+    public TMsgNote msgNote;
+    public byte unTotalCount;
+}
