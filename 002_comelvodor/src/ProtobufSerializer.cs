@@ -34,12 +34,12 @@ namespace com.elvodor
             // not assigned, so the property keeps what the constructor gave it. A 0 therefore
             // comes back as 0 only if the constructor also leaves it at 0.
             if(attrType != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(attrType, writer);
             }
             uint newAttr = value.uNewAttr;
             if(newAttr != 0u) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(newAttr, writer);
             }
             // Fields that a Read did not recognise are kept in the object's IExtensible store and
@@ -110,7 +110,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<uint> runesEvents = value.uRunesEvents;
@@ -119,7 +119,7 @@ namespace com.elvodor
                 // form. A null list and an empty list both write nothing, so a reader cannot tell
                 // them apart.
                 foreach(uint runeEvent in runesEvents) {
-                    ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                     ProtoWriter.WriteUInt32(runeEvent, writer);
                 }
             }
@@ -212,7 +212,7 @@ namespace com.elvodor
                             // HasSubValue returns false at the block's length boundary, and
                             // EndSubItem then checks that the block was consumed exactly.
                             SubItemToken token = ProtoReader.StartSubItem(reader);
-                            while(ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                            while(ProtoReader.HasSubValue(WireType.Variant, reader)) {
                                 runesEvents.Add(reader.ReadUInt32());
                             }
                             ProtoReader.EndSubItem(token, reader);
@@ -248,19 +248,19 @@ namespace com.elvodor
             }
             uint skillId = value.uSkillId;
             if(skillId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(skillId, writer);
             }
             uint skillLevel = value.uSkillLv;
             if(skillLevel != 0u) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(skillLevel, writer);
             }
             // Any non-zero value is written as it is, so a value such as 2 survives the round trip
             // instead of being reduced to 1.
             uint isUnlocked = value.bIsUnlocked;
             if(isUnlocked != 0u) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(isUnlocked, writer);
             }
             ProtoWriter.AppendExtensionData((IExtensible) value, writer);
@@ -333,7 +333,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -414,7 +414,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.DeadAffectTarget> targets = value.targets;
@@ -492,7 +492,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             battle.DebutCounterSkill counterSkill = value.counterSkill;
@@ -595,7 +595,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -673,7 +673,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             List<battle.DebutSkillInfo> debutSkills = value.debutSkills;
@@ -779,7 +779,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventID;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.DebutAffectTarget> targets = value.targets;
@@ -856,7 +856,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.DebutAffectTarget> targets = value.targets;
@@ -936,24 +936,24 @@ namespace com.elvodor
             // the one-byte header, eleven in all, while an iPos of 1 costs two (08 01).
             int position = value.iPos;
             if(position != 0) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(position, writer);
             }
             uint cardId = value.uCardID;
             if(cardId != 0u) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(cardId, writer);
             }
             // uCardGID is 64-bit and written with WriteUInt64. Any value above 4294967295 needs
             // more than five varint bytes, up to ten for the largest.
             ulong cardGid = value.uCardGID;
             if(cardGid != 0uL) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteUInt64(cardGid, writer);
             }
             int race = value.uRace;
             if(race != 0) {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(race, writer);
             }
             // The card attributes (field 5) and runes (field 7) are written unpacked, with one
@@ -961,7 +961,7 @@ namespace com.elvodor
             List<uint> cardAttr = value.cardAttr;
             if(cardAttr != null) {
                 foreach(uint attr in cardAttr) {
-                    ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                     ProtoWriter.WriteUInt32(attr, writer);
                 }
             }
@@ -977,14 +977,14 @@ namespace com.elvodor
             List<uint> runes = value.runes;
             if(runes != null) {
                 foreach(uint rune in runes) {
-                    ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
                     ProtoWriter.WriteUInt32(rune, writer);
                 }
             }
             // Written as a signed int, so any non-zero value is kept as it is, not just 1.
             int isDead = value.bIsDead;
             if(isDead != 0) {
-                ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(isDead, writer);
             }
             ProtoWriter.AppendExtensionData((IExtensible) value, writer);
@@ -1042,7 +1042,7 @@ namespace com.elvodor
                                             }
                                             else {
                                                 SubItemToken token = ProtoReader.StartSubItem(reader);
-                                                while(ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                                                while(ProtoReader.HasSubValue(WireType.Variant, reader)) {
                                                     runes.Add(reader.ReadUInt32());
                                                 }
                                                 ProtoReader.EndSubItem(token, reader);
@@ -1088,7 +1088,7 @@ namespace com.elvodor
                                     }
                                     else {
                                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                                        while(ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                                        while(ProtoReader.HasSubValue(WireType.Variant, reader)) {
                                             cardAttr.Add(reader.ReadUInt32());
                                         }
                                         ProtoReader.EndSubItem(token, reader);
@@ -1215,7 +1215,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.InRoundTargets> targets = value.targets;
@@ -1292,12 +1292,12 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -1384,7 +1384,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -1462,7 +1462,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.InRoundCCCasters> casters = value.casters;
@@ -1476,7 +1476,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -1583,7 +1583,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             battle.InRoundCounterPassiveSkill counterSkill = value.counterSkills;
@@ -1685,12 +1685,12 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.InRoundCounterSkill> counterSkills = value.counterSkills;
@@ -1892,7 +1892,7 @@ namespace com.elvodor
             }
             uint win = value.iWin;
             if(win != 0u) {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(win, writer);
             }
             ProtoWriter.AppendExtensionData((IExtensible) value, writer);
@@ -2000,7 +2000,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.PostRoundTargets> targets = value.targets;
@@ -2077,7 +2077,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             List<battle.AffectedCardAttr> affects = value.affects;
@@ -2183,7 +2183,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.PreRoundTargets> targets = value.targets;
@@ -2260,7 +2260,7 @@ namespace com.elvodor
             }
             uint eventId = value.uEventId;
             if(eventId != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(eventId, writer);
             }
             List<battle.AffectedCardAttr> newAttrs = value.newAttrs;
@@ -2337,7 +2337,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             battle.PreRoundCounterSkill counterSkill = value.counterSkills;
@@ -2467,7 +2467,7 @@ namespace com.elvodor
             }
             uint position = value.iPos;
             if(position != 0u) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(position, writer);
             }
             List<battle.PreRoundAction> preActions = value.preActions;
@@ -2498,7 +2498,7 @@ namespace com.elvodor
             }
             uint newRound = value.uNewRound;
             if(newRound != 0u) {
-                ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(newRound, writer);
             }
             ProtoWriter.AppendExtensionData((IExtensible) value, writer);
