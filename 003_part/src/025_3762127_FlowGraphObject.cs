@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataTable;
 
 /// <summary>
 /// A spawned intro prop. It is either a character built from a card ID or an effect prefab, never

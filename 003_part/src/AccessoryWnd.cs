@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class AccessoryWnd : BaseWnd
 {
+    public const string WND_NAME = "AccessoryWnd";
     static private AccessoryWnd instance = null;
     static public AccessoryWnd Instance { get { return instance; } }
 
@@ -88,7 +89,7 @@ public class AccessoryWnd : BaseWnd
     public void InitReward( OrnamentProperty newEquip, System.Action onCloseCallBack  )
     {
         onCloseAction = onCloseCallBack;
-        rewardItemCtrl.SetShiPin(newEquip);
+        rewardItemCtrl.SetShiPin(newEquip, 1);
         lblRewardName.text = GameApp.GetLocalization().GetText("UILocal", (int)newEquip.DBData().LocalID);
     }
 

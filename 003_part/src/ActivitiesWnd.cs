@@ -1322,6 +1322,18 @@ public class ActivitiesWnd : BaseWnd
         }
     }
     /// <summary>
+    /// Time types of an activity's duration, as the server sends them (TActTime.m_nTimeType),
+    /// compared with the byte DBActivitiesBaseData.ActDuration.TimeType.
+    /// </summary>
+    public class ETiemType
+    {
+        public const byte ABSOLUTE = 0;
+        public const byte DAILY = 1;
+        public const byte OPENSERVER = 2;
+        public const byte OPENSERVER_DAILY = 3;
+        public const byte ROLECREATE_DAILY = 4;
+    }
+    /// <summary>
     /// Values are stored as ints in actInfo.actType and used to build icon names, so renumbering a
     /// member breaks the data mapping and the icon lookup. The numbers are not contiguous: 8, 24
     /// and 29 are unused, and 25 is declared after 26.

@@ -120,6 +120,15 @@ public struct AckGuildMemberMsg
     public uint m_lastOnlineTime;
     public uint m_weekSumDamage;
     public uint m_weekATKBossCount;
+
+    // List a GSAckGetGuildMemberListMsg carries (its byte m_type), as asked by
+    // SendReqGetGuildMemberList_GS: 0 members, 1 applicants, 2 boss attackers.
+    public static class AckType
+    {
+        public const byte eMemberInfo = 0;
+        public const byte eMemberApply = 1;
+        public const byte eMemberBattle = 2;
+    }
 }
 
 [StructLayout(LayoutKind.Sequential, Pack=1)]

@@ -45,7 +45,7 @@ public class AthleticsPanelInfo : MonoBehaviour
     void Start()
     {
         // For a new player below the unlock level, the trial entry is hidden.
-        if(GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)ProtoTable.NewSystemTableName.SHILIAN_LEVEL_UNLOCK).PlayerLevel)
+        if(GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SHILIAN_LEVEL_UNLOCK).PlayerLevel)
         {
             ((ShiLianSpr).transform.parent).gameObject.SetActive(false);
         }
@@ -111,7 +111,7 @@ public class AthleticsPanelInfo : MonoBehaviour
 
     private void SetDreamLandTag()
     {
-        if (DreamLandData.Instance().DreamlandInfo.m_getYesterdayRankStatus == (Byte)GameClient.EntityAttributes_proto.DreamlandPlayerRankingGetStatus.DPRGS_CAN_RECEIVE)
+        if (DreamLandData.Instance().DreamlandInfo.m_getYesterdayRankStatus == (Byte)DreamlandPlayerRankingGetStatus.DPRGS_CAN_RECEIVE)
         {
             goDreamLandNotify.SetActive(true);
         }

@@ -188,7 +188,7 @@ public class AutoHuntReport : MonoBehaviour
 		// at -1 is shown empty by SetCard.
 		if (BattleResultData.Instance().IsLastBattleWin() && card1Dbid == -1 && card2Dbid == -1)
 		{
-			List<uint> cardList = CardData.Instance().GetCardList(CardData.eCardListType.ePkExperimentObtain);
+			List<uint> cardList = CardData.Instance().GetCardList((byte)AddCardSrc.AC_FROM_BATTLE);
 			if (cardList.Count == 1)
 			{
 				card1IsChip = false;

@@ -40,8 +40,8 @@ public class AutoHuntWnd : BaseWnd
     {
         LeftBtnGroup = NGUITools.AddChild(WndRootGameobject, GameApp.GetUIManager().GetButtonGroupPrefab()).GetComponent<ButtonGroup>();
         LeftBtnGroup.SetDraggable(false);
-        LeftBtnGroup.SetButton((int)ButtonGroup.ButtonPos.ePos_TOP, ButtonGroup.ButtonColor.eBC_YELLOW, "10406", "ShanChu", OnSwitchHuntStateButtonClicked, 24.0f, 1, false);
-        LeftBtnGroup.SetButton((int)ButtonGroup.ButtonPos.ePos_BOTTOM, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnExitButtonClicked, 24.0f, 1, false);
+        LeftBtnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.ePos_TOP, ButtonGroup.ButtonColor.eBC_YELLOW, "10406", "ShanChu", OnSwitchHuntStateButtonClicked, 24.0f, 1, false);
+        LeftBtnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.ePos_BOTTOM, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnExitButtonClicked, 24.0f, 1, false);
         
 
         if (instance == null)
@@ -87,7 +87,7 @@ public class AutoHuntWnd : BaseWnd
     public void StartHunting(ulong monUUID, int maxHp)
     {
         AutoHuntData.Instance().IsAutoHunting = true;
-        LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_BOTTOM).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+        LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_BOTTOM).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
 
         nextOper = eNextOperType.eNOT_CONTINUE;
         CommonFunc.SimplyWaiting(true);
@@ -105,15 +105,15 @@ public class AutoHuntWnd : BaseWnd
     public void SetHuntOperation(eNextOperType nextOp)
     {
         nextOper = nextOp;
-        LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_TOP).
-            SetState(nextOper == eNextOperType.eNOT_CONTINUE || nextOper == eNextOperType.eNOT_INTERRUPT ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_NORMAL_HIDE);
+        LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_TOP).
+            SetState(nextOper == eNextOperType.eNOT_CONTINUE || nextOper == eNextOperType.eNOT_INTERRUPT ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_HIDE);
 
         switch (nextOper)
         {
             case eNextOperType.eNOT_CONTINUE:
                 {
-                    LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_TOP).SetButtonText("10406");
-                    LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_TOP).SetButtonIcon("ShanChu");
+                    LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_TOP).SetButtonText("10406");
+                    LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_TOP).SetButtonIcon("ShanChu");
                 } break;
             case eNextOperType.eNOT_BATTLE_WIN: break;
             case eNextOperType.eNOT_BATTLE_WIN_WITH_CHANGE: break;
@@ -121,8 +121,8 @@ public class AutoHuntWnd : BaseWnd
             case eNextOperType.eNOT_MONSTER_DEAD: break;
             case eNextOperType.eNOT_INTERRUPT:
                 {
-                    LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_TOP).SetButtonText("10405");
-                    LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_TOP).SetButtonIcon("GongJi");
+                    LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_TOP).SetButtonText("10405");
+                    LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_TOP).SetButtonIcon("GongJi");
                 } break;
         }
     }
@@ -135,7 +135,7 @@ public class AutoHuntWnd : BaseWnd
     {
         // Must run before the bottom button state below, which reads this flag.
         AutoHuntData.Instance().IsAutoHunting = eNextOperType.eNOT_CONTINUE == nextOper ? true : false;
-        LeftBtnGroup.GetButtonByPos(ButtonGroup.ButtonPos.ePos_BOTTOM).SetState(AutoHuntData.Instance().IsAutoHunting ? ButtonGroup.ButtonStatus.eBS_DISABLE : ButtonGroup.ButtonStatus.eBS_NORMAL);
+        LeftBtnGroup.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.ePos_BOTTOM).SetState(AutoHuntData.Instance().IsAutoHunting ? ButtonGroup.ButtonStatus.eBS_DISABLED : ButtonGroup.ButtonStatus.eBS_NORMAL);
         switch (nextOper)
         {
             case eNextOperType.eNOT_CONTINUE:
@@ -221,7 +221,7 @@ public class AutoHuntWnd : BaseWnd
 
         // uRetResult 2 counts as a win; any other value is a loss. The new report counts down from
         // 6 and is handed the report count.
-        AddReport(huntResult.uRetResult == 2 ? AutoHuntReport.eReportType.eRT_BATTLE_WIN : AutoHuntReport.eReportType.eRT_BATTLE_LOST, huntResult).StartCountDown(reportList.Count, 6);
+        AddReport(huntResult.uRetResult == 2 ? AutoHuntReport.eReportType.eRT_BATTLE_WIN : AutoHuntReport.eReportType.eRT_BATTLE_LOSE, huntResult).StartCountDown(reportList.Count, 6);
     }
 
     /// <summary>

@@ -184,6 +184,17 @@ public class BaseWnd
     {
         Object.DontDestroyOnLoad(WndRootGameobject);
     }
+
+    // Windows destroy their pieces as a MonoBehaviour would.
+    protected static void Destroy(Object obj)
+    {
+        Object.Destroy(obj);
+    }
+
+    protected static void DestroyImmediate(Object obj)
+    {
+        Object.DestroyImmediate(obj);
+    }
     bool WndActiveState;
     public virtual void SetActive(bool bActive)
     {

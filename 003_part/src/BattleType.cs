@@ -1,6 +1,3 @@
-using Debuger;
-using GameProtocol;
-using MemoryExt;
 using UnityEngine;
 /// <summary>
 /// Implicit values run from eNormal = 0 to eDreamlandBoss = 12. Add new kinds only at the end.

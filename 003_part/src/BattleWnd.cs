@@ -687,11 +687,11 @@ public class BattleWnd : BaseWnd
                         // green, including when nothing changed.
                         if (differHPCur < 0 || differATKCur < 0)
                         {
-                            comp.SetBGEffectRedActive();
+                            comp.SetBGEffectRedActive(true);
                         }
                         else
                         {
-                            comp.SetBGEffectGreenActive();
+                            comp.SetBGEffectGreenActive(true);
                         }
 
                         Vector3 punChScale = new Vector3(1.5f, 1.5f, 1.0f);
@@ -712,11 +712,11 @@ public class BattleWnd : BaseWnd
                     {
                         if (differHPCur < 0 || differATKCur < 0)
                         {
-                            comp.SetBGEffectRedActive();
+                            comp.SetBGEffectRedActive(true);
                         }
                         else
                         {
-                            comp.SetBGEffectGreenActive();
+                            comp.SetBGEffectGreenActive(true);
                         }
 
                         Vector3 punChScale = new Vector3(1.5f, 1.5f, 1.0f);

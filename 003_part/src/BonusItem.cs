@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Logic.Core;
 
 public class BonusItem : MonoBehaviour {
 

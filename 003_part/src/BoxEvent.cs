@@ -401,7 +401,7 @@ internal class BoxEvent : BaseExploreEvent
                         Vector3 wndPoint = Camera.main.WorldToViewportPoint(mObjectMgr.GetMainObjTrans().position);
                         wndPoint.z = 0.5f;
                         effectGameObj.transform.position = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(wndPoint);
-                        CommonFunc.SetLayer(effectGameObj.transform, (int)eUILayer.eUILayer_Item);
+                        CommonFunc.SetLayer(effectGameObj.transform, (int)GlobalSetting.Layer.UILayer);
 
                         TargetFollowComp comp = effectGameObj.AddComponent<TargetFollowComp>();
                         comp.Init(mEventMgr.GetExploreWnd().GetPlayerInfoCtrl().GetBoxInfoLabelTrans(), 1.5f, new Vector3(0.0f, -0.25f, 0.0f), true);
@@ -417,7 +417,7 @@ internal class BoxEvent : BaseExploreEvent
     {
         // Exploring is enabled again only once the event reaches the remaining-advance stage or
         // later.
-        return mStage >= EventStage.eRemainAdvancing;
+        return mStage >= ExploreEventStage.eOvering;
     }
 
     public override void EndPostOp()
@@ -441,7 +441,7 @@ internal class BoxEvent : BaseExploreEvent
                     Vector3 wndPoint = Camera.main.WorldToViewportPoint(mObjectMgr.GetMainObjTrans().position);
                     wndPoint.z = 0.5f;
                     effectGameObj.transform.position = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(wndPoint);
-                    CommonFunc.SetLayer(effectGameObj.transform, (int)eUILayer.eUILayer_Item);
+                    CommonFunc.SetLayer(effectGameObj.transform, (int)GlobalSetting.Layer.UILayer);
 
                     TargetFollowComp comp = effectGameObj.AddComponent<TargetFollowComp>();
                     comp.Init(mEventMgr.GetExploreWnd().GetPlayerInfoCtrl().GetBoxInfoLabelTrans(), 1.5f, new Vector3(0.0f, -0.25f, 0.0f), true);

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
-using ProtocolBuffer;
 
 public class BoxInfoWnd : BaseWnd
 {
@@ -180,7 +179,7 @@ public class BoxInfoWnd : BaseWnd
     public void AddBox(EventBoxInfo boxInfo)
     {
         EventBoxItem testBox = new EventBoxItem();
-        testBox.Init(boxInfo, null);
+        testBox.Init(boxInfo, null, null);
         // Boxes the event item already reports as removable are never added to the list.
         if (testBox.IsCanRemove())
         {
@@ -200,7 +199,7 @@ public class BoxInfoWnd : BaseWnd
             OnBoxItemClicked(newSingleBox.gameObject, false);
         }
 
-        UIEventListener.Get(newSingleBox.gameObject).onClick += OnBoxItemClicked;
+        UIEventListener.Get(newSingleBox.gameObject).onClick += go => OnBoxItemClicked(go);
 
         // A box added near the view's centre (x below 0.5, y between -0.5 and 0.5 in world space)
         // is selected without running its action.

@@ -42,6 +42,40 @@ public class ButtonGroup : MonoBehaviour {
 		eBS_UNOPEN,				// unopened(need further description e.g. level not enough reward lock dbid etc)
 	}
 
+	/// <summary>
+	/// Button positions: 0 is the first (top, main) button and 4 the back button.
+	/// </summary>
+	public enum eButtonGroupBtnPos {
+		eBGBP_Left = 0,
+		eBGBP_MidLeft = 1,
+		eBGBP_Mid = 2,
+		eBGBP_Right = 4,
+		eBP_TOPLEFT = 0,
+		eBP_TOPRIGHT = 1,
+		eBP_BLMID = 4,
+		ePos_TOP = 0,
+		ePos_BOTTOM = 4,
+		eBP_LeftSide = 0,
+		eBP_LeftTop = 1,
+		eBP_CenterTop = 2,
+		eBP_RightTop = 3,
+		eBP_RightSide = 4,
+		BP_LeftDown1 = 0,
+		BP_RightDown = 4,
+		eBP_RIGHT_DOWN = 4,
+		eBP_RightDown = 4,
+		eBP_LEFT = 1,
+		eBP_CENTER = 2,
+		eBP_RIGHT = 4,
+		LEFT_POS = 0,
+		RIGHT_POS = 4,
+		eBPT_Left = 0,
+		eBPT_Right = 4,
+		bottom_middle = 4,
+		eBI_5 = 4,
+		RightUp = 4,
+	}
+
 	
 	/// <summary>
 	/// Keyed by position, not by creation order.
@@ -61,7 +95,7 @@ public class ButtonGroup : MonoBehaviour {
 	// 1.象征性的按钮，在游戏中只能调用一次，原程序中btnId采用1,2...。
 	// 2.象征性的按钮只生成一次，两次生成的ID相同。在此升级重构中，在同一家族的两次生成，根据buttonPos替换原先的按钮
 	public SingleButton SetButton(int buttonPos, ButtonColor color, string textId, string iconName, 
-									UIEventListener.VoidDelegate onClicked, float fontSize = 24f, float scaleFactor = 1.0f, bool withNotifyLabel = false) {
+									UIEventListener.VoidDelegate onClicked = null, float fontSize = 24f, float scaleFactor = 1.0f, bool withNotifyLabel = false) {
 		SingleButton singleBnt = null;
 		// 如果已经存在，就在此基础上进行更改	
 		if(dicButtons.ContainsKey(buttonPos)) {
@@ -131,6 +165,15 @@ public class ButtonGroup : MonoBehaviour {
 		singleBnt.gameObject.name = "Button" + buttonPos;
 		
 		return singleBnt;
+	}
+	
+	public SingleButton SetButton(eButtonGroupBtnPos buttonPos, ButtonColor color, string textId, string iconName, 
+									UIEventListener.VoidDelegate onClicked, float fontSize = 24f, float scaleFactor = 1.0f, bool withNotifyLabel = false) {
+		return SetButton((int)buttonPos, color, textId, iconName, onClicked, fontSize, scaleFactor, withNotifyLabel);
+	}
+	
+	public SingleButton GetButtonByPos(eButtonGroupBtnPos pos) {
+		return GetButtonByPos((int)pos);
 	}
 	
 	public SingleButton GetButtonByPos(int posIndex) {

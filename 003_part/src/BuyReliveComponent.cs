@@ -1,11 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Assets.Script.Serialize;
-using Protocol;
-using Networking;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
-using PureMVC.Core;
 
 /// <summary>
 /// Revive purchase prompt; only the price label is set here.

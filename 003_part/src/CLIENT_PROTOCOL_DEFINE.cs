@@ -104,6 +104,54 @@ public class CLIENT_PROTOCOL_DEFINE
 
     public const int GUILD_NOTICE_LEN = 211;
 
+    // 活动时间类型 (TActTime.m_nTimeType); the numbers of ActivitiesWnd.ETiemType, which reads the
+    // same field: SPECIFY is its ABSOLUTE, DAY its DAILY, CREATEROLE its ROLECREATE_DAILY.
+    public enum ActTimeType
+    {
+        ACT_TIME_SPECIFY = 0,
+        ACT_TIME_DAY = 1,
+        ACT_TIME_OPENSERVER = 2,
+        ACT_TIME_CREATEROLE = 4,
+        ACT_TIME_FOREVER = 5,
+    }
+
+    // 活动类型 (ActInfo.actType), read by ActivitiesWnd as ActivitiesWndStatus: same numbers.
+    public enum ActType
+    {
+        GAME_ACTIVE_PROPSTORE_GIFTTSHARE = 18,
+        GAME_ACTIVE_WEEKCARD = 20,
+        GAME_ACTIVE_SEVENDAY_CONTINUE = 25,
+        GAME_ACTIVE_DIRECTBUYCARD = 252,
+        GAME_ACTIVE_MOONLIGHT_TREASURE = 253,
+        GAME_ACTIVE_VIP_GIFTTSHARE = 254,
+        GAME_ACTIVE_WECHAT_SHARE = 255,
+    }
+
+    // actID of the activities the client adds itself; like the VIP gift and moonlight ones, each
+    // takes the number of its ActType.
+    public enum GAME_FUNCTION_TYPE
+    {
+        GAME_ACTIVITY_TYPE_SEVEN_DAYS = 25,
+        GAME_ACTIVITY_TYPE_FOR_WECHAT_SHARE = 255,
+        GAME_ACTIVITY_TYPE_FOR_WEEK_CARD = 20,
+    }
+
+    // 体力 (TReqMsgAddAp/TAckMsgAddAp.uType): 1 level-up, 2 potion (packageItemComponent), 3 diamonds (APRegainWnd).
+    public enum ActAPType
+    {
+        ACT_AP_UP = 1,
+        ACT_AP_BUY = 2,
+        ACT_AP_BACK = 3,
+    }
+
+    // 好友状态 (TUserFriendRecord.uFriendState)
+    public enum UserFriendState
+    {
+        USER_FRIEND_STATE_NONE = 0,
+        USER_FRIEND_STATE_FRIND = 1,
+        USER_FRIEND_STATE_APPLING_TO_YOU = 2,
+    }
+
 
 
     // 打包协议

@@ -211,16 +211,6 @@ public struct CardOrnamentItemMsg
     public UInt32 size;
 }
 
-/// <summary>
-/// 合资游戏中，底部的slider要分左右两侧，右侧要反向滚动
-/// </summary>
-public enum CharNamePosMode
-{
-    Null,
-    Left,
-    Right
-}
-
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 public struct DreamlandShopRowConf
 {
@@ -251,6 +241,8 @@ public enum ChatSubtype
     CHAT_SUBTYPE_RESERVED6 = 8,    //0.9小类型为聊天系统预留
     CHAT_SUBTYPE_RESERVED7 = 9,    //0.9小类型为聊天系统预留
         //其他系统预定义的小类型，只要大于10即可，无需在此预定义
+    CHAT_SUBTYPE_DRAW = 11,  // draw notice (ClientProtocolMgr.HandleChatRespond)
+    CHAT_SUBTYPE_WISH = 12,  // wish notice (ClientProtocolMgr.HandleChatRespond)
     CHAT_SUBTYPE_PVP_RANK_CHANGE = 100,  //排位赛排名变化
     CHAT_SUBTYPE_PVP_RANK_REWARD = 101,  //排位赛奖励
     CHAT_SUBTYPE_PVP_RANK_TOP1_ONLINE = 102, //排位赛排名镇第一

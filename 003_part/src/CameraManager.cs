@@ -775,7 +775,7 @@ public class CameraManager : MonoBehaviour
             return false;
         }
     }
-    public uint SetCameraVars(eCAMERAMode value, int id, float t, bool transition, Vector3 offset, GameObject target, float speed = 0f, bool clockwise = true)
+    public uint SetCameraVars(eCAMERAMode value, int id, float t, bool transition, Vector3 offset, GameObject target = null, float speed = 0f, bool clockwise = true)
     {
         switch (value)
         {

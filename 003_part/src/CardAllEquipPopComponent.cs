@@ -1,10 +1,6 @@
-using Engine;
-using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using ProtoBuf;
-using ProtobufMsg;
 
 public class CardAllEquipPopComponent : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Module.Log;
 
 /// <summary>
 /// Client-side store of the player's cards, battle slots, and rewards waiting to be shown. It is

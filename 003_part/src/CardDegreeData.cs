@@ -8,6 +8,58 @@ using System.Collections.Generic;
 /// </summary>
 public class CardDegreeData
 {
+    /// <summary>
+    /// Which package tab last opened the item tip (packageItemComponent.OregainType); the first,
+    /// the All tab, is also what a fresh static holds.
+    /// </summary>
+    public enum OregainType
+    {
+        TypeEqShow,
+        TypeSuiPian,
+        TypeItem,
+        TypeShiPin,
+    }
+
+    /// <summary>
+    /// Package type of a resource kept as a role counter (DbPackageItemUnit.PackageType, also the
+    /// key of its DBPackage row), listed as packageItemComponent.GetPackageItemSprNameAndNum shows
+    /// them. The first commit gives no numbers (they come with the PackageBasic table); they count
+    /// from 1001, clear of the reward codes the package screen treats apart (10, 28, 41, 42, 47)
+    /// and of the id ranges of cards, chips and equipment.
+    /// </summary>
+    public enum JingHuaSuiPianType
+    {
+        YingXiongFragment = 1001,
+        BaozhuFragment,
+        ShenQiFragment,
+        GoldCOq,
+        SliverCOq,
+        ComCOq,
+        ApPoution,
+        Ap,
+        IPrestige,
+        KillMons,
+        CoolingTime,
+        ScrollCount,
+        StoneGeneral,
+        StoneAdvanced,
+        StoneSuper,
+        CrystalGreen,
+        CrystalBlue,
+        CrystalPurple,
+        CrystalGold,
+        EquipChips,
+        SilverBox,
+        GoldBox,
+        XLSZ,
+        JiangHun,
+        ShuaXinLing,
+        JingHua,
+        EggScore,
+        GuildCoin,
+        DrawCardTicket,
+    }
+
     private OrnamentProperty lastAddedOrnament;
 
     Dictionary<uint, CardDegreeLevelData> mDicCardDegreeLevelData = new Dictionary<uint, CardDegreeLevelData>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ProtoBuf;
 
-using DataCenter;
 
 /// <summary>
 /// One row per Level; EXP_1 to EXP_6 pair by number with EXPTotal_1 to EXPTotal_6.

@@ -1,10 +1,3 @@
-using Games.GlobeDefine;
-using Games;
-using Games.ResourceConfigData;
-using Games.MallWithdraw;
-using Games.MallWithdraw.MallItemMgr;
-using Games.MallWithdraw.MallItemUnit;
-using Games.MallWithdraw.MallRefreshTypeMgr;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 using System;
-using Games.LogicObj;
-using Games.Items;
-using Games.SkillEffectType;
-using LaunchTest;
 
 public class CardZhuanJingWnd : BaseWnd
 {    

@@ -1,10 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Assets.Script.Serialize;
-using Protocol;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
-using PureMVC.Core;
 
 
 /// <summary>

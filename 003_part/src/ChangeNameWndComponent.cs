@@ -1,5 +1,4 @@
 using UnityEngine;
-using help;
 
 public class ChangeNameWndComponent : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger = EngineCore.Debuger;
 
 
 /// <summary>
@@ -68,7 +67,7 @@ public class CharInfoWnd : BaseWnd
 
         btnGroup.SetDraggable(false);
 
-        btnGroup.SetButton((int)ButtonGroup.ButtonPos.eBP_TOPLEFT,
+        btnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT,
                             ButtonGroup.ButtonColor.eBC_YELLOW,
                             "0",
                             "SheJiao",
@@ -77,7 +76,7 @@ public class CharInfoWnd : BaseWnd
                             1f,
                             false);
 
-        btnGroup.SetButton((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT,
+        btnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT,
                             ButtonGroup.ButtonColor.eBC_YELLOW,
                             "0",
                             "SheJiao",
@@ -86,7 +85,7 @@ public class CharInfoWnd : BaseWnd
                             1f,
                             false);
 
-        btnGroup.SetButton((int)ButtonGroup.ButtonPos.eBP_BLMID,
+        btnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID,
                             ButtonGroup.ButtonColor.eBC_GRAY,
                             "8",
                             "SheJiao",
@@ -95,9 +94,9 @@ public class CharInfoWnd : BaseWnd
                             1f,
                             false);
 
-        btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetClickedSound("0");
-        btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetClickedSound("0");
-        btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetClickedSound("0");
+        btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetClickedSound("0");
+        btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetClickedSound("0");
+        btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetClickedSound("0");
     }
 
     /// <summary>
@@ -126,21 +125,21 @@ public class CharInfoWnd : BaseWnd
         // Own character: top-left renames, top-right edits the greeting.
         if (bSelfChar)
         {
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonIcon("GaiMing");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonText("20");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetClickedEventListener(mChangeNameCallback);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonIcon("GaiMing");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonText("20");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetClickedEventListener(mChangeNameCallback);
 
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonIcon("BianJiWenHouYu");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonText("16");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetClickedEventListener(mEditGreetCallback);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonIcon("BianJiWenHouYu");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonText("16");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetClickedEventListener(mEditGreetCallback);
 
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetButtonIcon("FanHui");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetButtonIcon("FanHui");
         }
         else
         {
@@ -148,30 +147,30 @@ public class CharInfoWnd : BaseWnd
             // always opens private chat.
             if (isFriend)
             {
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonIcon("TiaoZhan");
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonText("40");
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetClickedEventListener(mFightWithFriendCallback);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonIcon("TiaoZhan");
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonText("40");
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetClickedEventListener(mFightWithFriendCallback);
             }
             else
             {
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonIcon("TianJiaHaoYou");
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetButtonText("31");
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetClickedEventListener(mAddFriendCallback);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonIcon("TianJiaHaoYou");
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetButtonText("31");
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetClickedEventListener(mAddFriendCallback);
             }
 
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonIcon("SiLiao");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetButtonText("32");
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPRIGHT).SetClickedEventListener(mSecretChatCallback);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonIcon("SiLiao");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetButtonText("32");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPRIGHT).SetClickedEventListener(mSecretChatCallback);
 
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
-            btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetButtonIcon("FanHui");
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
+            btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetButtonIcon("FanHui");
 
             // When the profile is not being re-initialised, any previous player info component is
             // discarded.
@@ -182,7 +181,7 @@ public class CharInfoWnd : BaseWnd
             }
         }
         // Return is wired in both branches, so the bottom-middle button always navigates back.
-        btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_BLMID).SetClickedEventListener(OnReturnBtnClicked);
+        btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_BLMID).SetClickedEventListener(OnReturnBtnClicked);
 
     }
     /// <summary>
@@ -198,24 +197,24 @@ public class CharInfoWnd : BaseWnd
             {
                 if (SocialWnd.Instance == null || SocialWnd.Instance.IsClose())
                 {
-                    btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+                    btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
                 }
                 else
                 {
-                    btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+                    btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
                 }
             }
             else
             {
                 // The add-friend button shows as pressed while UICharInfo reports the request as
                 // pressed.
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(UICharInfo.Instance.mbAddFriendPressed ? ButtonGroup.ButtonStatus.eBS_PRESSED : ButtonGroup.ButtonStatus.eBS_NORMAL);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(UICharInfo.Instance.mbAddFriendPressed ? ButtonGroup.ButtonStatus.eBS_DISABLED : ButtonGroup.ButtonStatus.eBS_NORMAL);
             }
             // This check runs last, so for the player's own character the top-left button always
             // ends up hidden, whatever the checks above set.
             if (UICharInfo.Instance.mbIsSelfChar)
             {
-                btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+                btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_TOPLEFT).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
             }
         }
     }

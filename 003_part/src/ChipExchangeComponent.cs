@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Razor;
 
 
 /// <summary>
@@ -305,12 +304,12 @@ public class ChipExchangeComponent : MonoBehaviour
         int chipNum = -1;
 
         DBCardChipData data = new DBCardChipData();
-        if (DBManager.GetDBCardChip().TryGetDBCardChipData(chipid, out data))
+        if (DBManager.GetDBCardChip().TryGetDBCardChipData(chipid, ref data))
         {
             chipSize = data.RequiredNum;
 
             RoleChipData cardChipData = new RoleChipData();
-            bool ret = ChipCardData.Instance().TryGetChipCard(chipid, out cardChipData);
+            bool ret = ChipCardData.Instance().TryGetChipCard(chipid, ref cardChipData);
 
             if (ret)
             {

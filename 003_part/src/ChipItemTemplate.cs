@@ -1,5 +1,4 @@
 using UnityEngine;
-using Razor;
 
 /// <summary>
 /// One row in the chip list. It is used both for chip exchange (SetData) and for dreamland revives
@@ -147,7 +146,7 @@ public class ChipItemTemplate : MonoBehaviour
         if (_data != null)
         {
             // Refreshes the cached chip record used by _GetNeedCommNum before it is read below.
-            ChipCardData.Instance().TryGetChipCard(_data.ID, out _raleChipData);
+            ChipCardData.Instance().TryGetChipCard(_data.ID, ref _raleChipData);
 
             NameLable.text = DBManager.GetDBPet().GetPetData((int)_data.CardID).Name;
             

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataCenter;
 using System.Collections.Generic;
 
 public class ChongJiComponent : MonoBehaviour {
@@ -8,7 +7,7 @@ public class ChongJiComponent : MonoBehaviour {
 	public static Dictionary<uint,ChongJiBaseData> myChongJiDataDic = new Dictionary<uint, ChongJiBaseData>();
 	public static Dictionary<uint,ChongJiDataStatus> myChongJiStatusDic = new Dictionary<uint, ChongJiDataStatus>();
 	public List<ChongJiUnit> myGrowUpCardTemplateLi = new List<ChongJiUnit>();
-	private byte _type = (byte)MonthCardManager.CardType.ChongJin;
+	private byte _type = (byte)MonthCardTypeEnum.ChongJi;
 	public delegate void UintDelegate(uint id);
 	public UintDelegate OnClick;
 	private bool canOpenGetReward = false;
@@ -143,7 +142,7 @@ public class ChongJiComponent : MonoBehaviour {
 	private void _BindItem()
 	{
 		DBMonthCardItemData data = new DBMonthCardItemData();
-		if(DBMonthCard.Instance().TryGetData((byte)MonthCardManager.CardType.ChongJin, out data))
+		if(DBMonthCard.Instance().TryGetData((byte)MonthCardTypeEnum.ChongJi, ref data))
 		{
 			_weekVip.SetData(data);
 			_weekVip._SetChongJi();
@@ -215,25 +214,25 @@ public class ChongJiComponent : MonoBehaviour {
 		string text = string.Empty;
 		switch(status)
 		{
-		case (uint)ProMonthCardRes.ResultID.Fail:
+		case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
 			text = GameApp.GetLocalization().GetText("UILocal", "50206");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State1:
+		case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
 			text = GameApp.GetLocalization().GetText("UILocal", "50257");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State2:
+		case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
 			text = GameApp.GetLocalization().GetText("UILocal", "50258");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State3:
+		case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
 			text = GameApp.GetLocalization().GetText("UILocal", "50259");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State4:
+		case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
 			text = GameApp.GetLocalization().GetText("UILocal", "50260");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State5:
+		case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
 			text = GameApp.GetLocalization().GetText("UILocal", "50261");
 			break;
-		case (uint)ProMonthCardRes.ResultID.State6:
+		case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
 			text = GameApp.GetLocalization().GetText("UILocal", "50262");
 			break;
 		default:

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataCenter;
 public class ChongJiBaseData{
 	public uint id = 0;
 	public uint level = 0;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataCenter;
 public class ChongJiUnit : MonoBehaviour {
 	public delegate void UintDelegate(uint id);
 	public UintDelegate OnClick;
@@ -16,7 +15,7 @@ public class ChongJiUnit : MonoBehaviour {
 	private UILabel _descLabel;
 	private Vector3 _pos = new Vector3(0,0,0);
 	private Dictionary<ushort, CommIconControl> _dic = new Dictionary<ushort, CommIconControl>();	
-	private byte _type = (byte)MonthCardManager.CardType.NONE;
+	private byte _type = (byte)MonthCardTypeEnum.NONE;
 	public DBMonthCardRewardItemData Data
 	{
 		get{ return _data; }
@@ -80,12 +79,12 @@ public class ChongJiUnit : MonoBehaviour {
 	}
 	private bool _isCardOrChip(int rewardtype)
 	{
-		return rewardtype == (int)DBRewardRuleIDRandomType.CARD || rewardtype == (int)DBRewardRuleIDRandomType.CHIP;
+		return rewardtype == (int)RewardType.AT_CARD || rewardtype == (int)RewardType.AT_Chip;
 	}
 	
 	private  bool _isFaBao(int rewardtype)
 	{
-		return rewardtype == (int)DBRewardRuleIDRandomType.FABAO || rewardtype == (int)DBRewardRuleIDRandomType.FABAOCHIP;
+		return rewardtype == (int)RewardType.AT_MagicWeapon || rewardtype == (int)RewardType.AT_EquipChip;
 	}
 	
 	private void _OnClick(uint id)

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using ProtoBuf;
-using ProtobufFightReportModel;
-using S3_Character_Msg;
-using S3_ObjectProperty;
 
 public partial class ClientProtocolMgr
 {
@@ -56,7 +53,7 @@ public partial class ClientProtocolMgr
 				PrizeData.Instance.CompletePrizeData(
 					prize.uActionPrizeID, prize.uActionIconParameter, 
 					prize.uActionIconNumber, SocialData.SecondsToLocalTime(prize.uCreationTime), 
-					prize.uDeadline, prize.strTitle, prize.strDescription, (int)prize.uRewardType);
+					prize.uDeadline, prize.strTitle, prize.strDescription, prize.uRewardType);
 				msgSize += prizeSize;
 			}
 
@@ -448,15 +445,15 @@ public partial class ClientProtocolMgr
             Debuger.Log(string.Format("Box id:{0} , isopen : {1}, is gold : {2}, help state: {3}", record.unBoxUUID, record.IsGetReward == 1, record.uItemType == 3, record.uHelpState));
             if (UIPanelBox.Instance != null)
             {
-                UIPanelBox.Instance.AddBox(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType);
+                UIPanelBox.Instance.AddBox(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, false);
             }
 			if(BoxInfoWnd.Instance != null)
 			{
-				BoxInfoWnd.Instance.AddBox(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType);
+				BoxInfoWnd.Instance.AddBox(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, false);
 			}
 
 			boxItems[i] = new EventBoxItem();
-			boxItems[i].Init(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType, false);
+			boxItems[i].Init(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, false, null);
 			// Boxes that can be removed leave a null slot, so the counting loop below skips them.
 			if(boxItems[i].IsCanRemove())
 			{
@@ -683,15 +680,15 @@ public partial class ClientProtocolMgr
             record = (TUserHelperBoxState)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recordbuff, record.GetType());
             if (UIPanelBox.Instance != null)
             {
-                UIPanelBox.Instance.AddBox(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType, true);
+                UIPanelBox.Instance.AddBox(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, true);
             }
 			if(BoxInfoWnd.Instance != null)
 			{
 				Debuger.Log("record.IsGetReward" + record.IsGetReward + "record.uHelpState" + record.uHelpState + "record.unBoxUUID" + record.unBoxUUID);
-				BoxInfoWnd.Instance.AddBox(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType, true);
+				BoxInfoWnd.Instance.AddBox(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, true);
 			}
 			boxItems[i] = new EventBoxItem();
-			boxItems[i].Init(record.unBoxUUID, (int)record.IsGetReward, (int)record.uHelpState, (int)record.uItemType, true);
+			boxItems[i].Init(record.unBoxUUID, record.IsGetReward, record.uHelpState, record.uItemType, true, null);
 			if(boxItems[i].IsCanRemove())
 			{
 				boxItems[i] = null;

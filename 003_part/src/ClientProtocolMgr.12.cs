@@ -709,13 +709,13 @@ public partial class ClientProtocolMgr
 
 
 		GlobalSetting.RoleCreateTime = SocialData.SecondsToLocalTime(Nty.m_nCreateTime);
-		GlobalSetting.URoleCreateTime = (int)Nty.m_nCreateTime;
+		GlobalSetting.URoleCreateTime = Nty.m_nCreateTime;
 
 		GlobalSetting.OpenServerTime = SocialData.SecondsToLocalTime(Nty.m_nOpenServerTime);
-		GlobalSetting.UOpenServerTime = (int)Nty.m_nOpenServerTime;
+		GlobalSetting.UOpenServerTime = Nty.m_nOpenServerTime;
 
 		GlobalSetting.ServerTime = SocialData.SecondsToLocalTime(Nty.m_nCurServerTime);
-		GlobalSetting.UServerTime = (int)Nty.m_nCurServerTime;
+		GlobalSetting.UServerTime = Nty.m_nCurServerTime;
 
 		GS_TAckMsgLoginGame_Array playerGameDataArray = new GS_TAckMsgLoginGame_Array();
 		// Nine UInt32 magic card chip counts (36 bytes) follow the fixed struct.
@@ -729,7 +729,7 @@ public partial class ClientProtocolMgr
 			index += 4;
 		}
 		GameApp.GetMainRole().InitRoleDataArray(playerGameDataArray);
-		RoleFeatRewardData.Instance().SetFeatReward((int)Nty.m_uFeatReward);
+		RoleFeatRewardData.Instance().SetFeatReward(Nty.m_uFeatReward);
 		GameApp.GetMainRole().UpdatePrestige(Nty.m_iPrestige);
 
 		GameApp.GetMainRole().UPdateKILL_MONS_FORGE(Nty.m_uKillMonsForge);

@@ -22,7 +22,7 @@ public partial class ClientProtocolMgr
         {
             return;
         }
-        switch (result.uMsgType)
+        switch ((uint)result.uMsgType)
         {
             case 1u:
                 break;

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using ProtoBuf;
-using Brirarel.Net;
 
 public partial class ClientProtocolMgr
 {

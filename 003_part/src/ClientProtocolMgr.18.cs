@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using uint64 = System.UInt64;
 using BYTE = System.Byte;
-using Debuger = ClientLib.Debuger;
 using System.Collections.Generic;
 
 
@@ -216,12 +215,12 @@ public partial class ClientProtocolMgr
         // right place.
         _TryCopy(recvbuf,ref offset, ref buy2Data);
         // The card ID is set locally from the read order, not taken from the wire.
-        buy2Data.ID = (int)MonthCardType.emMonthCard_Week;
+        buy2Data.ID = (int)MonthCardTypeEnum.Week;
         DBMonthCard.Instance().SetData(buy2Data);
 
         DBMonthCardItemData buy4Data = new DBMonthCardItemData();
         _TryCopy(recvbuf, ref offset, ref buy4Data);
-        buy4Data.ID = (int)MonthCardType.emMonthCard_Month;
+        buy4Data.ID = (int)MonthCardTypeEnum.Month;
         DBMonthCard.Instance().SetData(buy4Data);
     }
 
@@ -470,7 +469,7 @@ public partial class ClientProtocolMgr
             reward.AwardList.Add(dest);
         }
 
-        reward.rewardType = (int)WEEK_MONTH_TYPE.WEEK_MONTH_TYPE_EVERYDAY;
+        reward.rewardType = (int)MonthCardRewardTypeEnum.EveryDay;
         confData.AwardList.Add(reward);
 
         List<TAward> nowawards = new List<TAward>();
@@ -486,7 +485,7 @@ public partial class ClientProtocolMgr
             nowreward.AwardList.Add(dest);
         }
 
-        nowreward.rewardType = (int)WEEK_MONTH_TYPE.WEEK_MONTH_TYPE_NOW;
+        nowreward.rewardType = (int)MonthCardRewardTypeEnum.Once;
         confData.AwardList.Add(nowreward);
 
         uint dayscount = 0;
@@ -507,7 +506,7 @@ public partial class ClientProtocolMgr
             daycounts.AwardList.Add(dest);
         }
 
-        daycounts.rewardType = (int)WEEK_MONTH_TYPE.WEEK_MONTH_TYPE_FIRST;
+        daycounts.rewardType = (int)MonthCardRewardTypeEnum.FisrtDays;
         daycounts.Day = dayscount;
         // When the count is zero, the first-award entry is left out, so AwardList holds only two
         // entries.

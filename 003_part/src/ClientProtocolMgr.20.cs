@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
 using System;
-using DataCase;
-using module_cache;
 using System.Collections.Generic;
 
 

@@ -1,14 +1,8 @@
 using System;
 using UnityEngine;
-using Engine.Utility;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using Protocol;
-using Engine;
-using Engine.Network;
 using System.Runtime.InteropServices;
-using Engine.TcpNetwork;
-using EngineBase;
 using ProtoBuf;
 
 public partial class ClientProtocolMgr

@@ -4,8 +4,6 @@ using System.Net;
 
 public partial class ClientProtocolMgr
 {
-    public Dictionary<int, QuickHandle> quickLobbyHandle;
-    public Dictionary<int, QuickHandle> quickHandle;
 
     /// <summary>
     /// Dispatches one received message. The header is parsed first to get the command id. bFromGS

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using FriendModel;
 
 public partial class ClientProtocolMgr
 {
@@ -245,32 +244,32 @@ public partial class ClientProtocolMgr
 
         // Every failure code returns before any state changes. Gold, level and experience are
         // applied only for a code not listed here.
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_GOLD)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_GOLD)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_GOLD", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_LIST_CARD_INVALID)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_LIST_CARD_INVALID)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_LIST_CARD_INVALID", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_LIST_CAMP_CARD)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_LIST_CAMP_CARD)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_LIST_CAMP_CARD", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_LIST_STRONG_CARD)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_LIST_STRONG_CARD)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_LIST_STRONG_CARD", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_STRONG_CARD_INVALID)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_STRONG_CARD_INVALID)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_STRONG_CARD_INVALID", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_StrongG_CODE.USER_STRONG_ERROR_SERVER)
+        if (ack.msgNote.uMsgErrno == (uint)EUserStrongCardError.USER_STRONG_ERROR_SERVER)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_STRONG_ERROR_SERVER", string.Empty, "3");
             return;
@@ -356,17 +355,17 @@ public partial class ClientProtocolMgr
         GSAckMsgSaleStar ack = new GSAckMsgSaleStar();
         ack = (GSAckMsgSaleStar)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recvbuf, ack.GetType());
 
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_SaleStar_CODE.USER_SALE_ERROR_LIST_CARD_INVALID)
+        if (ack.msgNote.uMsgErrno == (uint)EUserSaleCardError.USER_SALE_ERROR_LIST_CARD_INVALID)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_SALE_ERROR_LIST_CARD_INVALID", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_SaleStar_CODE.USER_SALE_ERROR_LIST_CAMP_CARD)
+        if (ack.msgNote.uMsgErrno == (uint)EUserSaleCardError.USER_SALE_ERROR_LIST_CAMP_CARD)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_SALE_ERROR_LIST_CAMP_CARD", string.Empty, "3");
             return;
         }
-        if (ack.msgNote.uMsgErrno == (uint)ENUM_ERR_SaleStar_CODE.USER_SALE_ERROR_SERVER)
+        if (ack.msgNote.uMsgErrno == (uint)EUserSaleCardError.USER_SALE_ERROR_SERVER)
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "USER_SALE_ERROR_SERVER", string.Empty, "3");
             return;
@@ -719,21 +718,21 @@ public partial class ClientProtocolMgr
         // Normal chat shows the text as received. Other subtypes replace it with a localized
         // template.
         string xlsString = result;
-        if (ack.subtype != (uint)ENUM_ChatSubtype.e_ChatSubtype_Normal)
+        if (ack.subtype != (uint)ChatSubtype.CHAT_SUBTYPE_NULL)
         {
             // Notice content is a comma-separated list whose first field is compared with the
             // player's own name.
             string[] contents = result.Split(',');
             // Draw and wish notices about the player's own action are dropped entirely and never
             // reach the chat window.
-            if (ack.subtype==(uint)ENUM_ChatSubtype.e_ChatSubtype_Draw)
+            if (ack.subtype==(uint)ChatSubtype.CHAT_SUBTYPE_DRAW)
             {
                 if (contents[0] == GameApp.GetMainRole().PlayerName)
                 {
                     return;
                 }
             }
-            else if (ack.subtype == (uint)ENUM_ChatSubtype.e_ChatSubtype_Wish)
+            else if (ack.subtype == (uint)ChatSubtype.CHAT_SUBTYPE_WISH)
             {               
                 if (contents[0] == GameApp.GetMainRole().PlayerName)
                 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Runtime.InteropServices;
 using System.IO;
-using com.ootii.Messages;
 using ProtoBuf;
 using battle;
 using com.elvodor;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 
-using PauseControllerDLLEnhanceNet;
 
 using ProtoBuf;
-using ProtobufFightReportModel;
 
 public partial class ClientProtocolMgr
 {

@@ -132,7 +132,7 @@ public partial class ClientProtocolMgr
             // 设置战斗
             if (wnd != null && wnd.IsOpen())
             {
-                EventData_Tower ev = wnd.GetExploreSceneMgr().mEventData_Tower as EventData_Tower;
+                TowerEventData ev = wnd.GetExploreSceneMgr().mEventData_Tower as TowerEventData;
 
                 ev.SetCharID(0, "Big Boss", 1, (uint)towerTeamData.Card1, (uint)towerTeamData.Card2, (uint)towerTeamData.Card3, "Bite me!!!", 1);
 

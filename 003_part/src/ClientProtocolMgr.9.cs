@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 using System.Runtime.InteropServices;
-using com.zenrino.TalentInterface;
 
 public partial class ClientProtocolMgr
 {

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Telnefen.Code.ClientModel;
-using Telnefen.Code.Logic.Model;
-using Telnefen.Code.NetWork;
-using TelnefenProtobuf;
 using UnityEngine;
 
 public partial class ClientProtocolMgr

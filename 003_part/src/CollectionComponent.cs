@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataCenter;
 
 /// <summary>
 /// Lists item-for-item exchange offers. Rows are rebuilt each time the panel is shown and destroyed

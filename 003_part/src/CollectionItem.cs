@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataCenter;
 
 /// <summary>
 /// One exchange row. Cost items sit on the left, then an arrow, then reward items on the right. All

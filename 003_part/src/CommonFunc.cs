@@ -648,6 +648,11 @@ public class CommonFunc
         return (T)Convert.ChangeType(val, typeof(T));
     }
 
+    public static T XmlGetValue<T>(XmlElement elem, string propName)
+    {
+        return XmlGetValue<T>(elem, propName, default(T));
+    }
+
     public static bool XmlGetValue(XmlElement elem, string propName, bool bDefaultValue)
     {
         if (elem == null)

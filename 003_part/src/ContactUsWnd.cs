@@ -2,6 +2,17 @@ using UnityEngine;
 
 public class ContactUsWnd : BaseWnd
 {
+    /// <summary>
+    /// The tabs, in the order of TitleList/Item0..Item3.
+    /// </summary>
+    private enum eTabIndex
+    {
+        Contact,
+        Suggest,
+        Bug,
+        Question,
+    }
+
     private ButtonGroup _btnSet;
     private UILabel contactUsLable;
     private UIBoxColliderPosUpdate _colliderPosUpdate;
@@ -88,15 +99,15 @@ public class ContactUsWnd : BaseWnd
             _btnSet = NGUITools.AddChild(WndRootGameobject, GameApp.GetUIManager().GetButtonGroupPrefab() ).GetComponent<ButtonGroup>();
             _btnSet.SetDraggable(false);
 
-            _btnSet.SetButton((int)ButtonGroup.ButtonPosition.eBP_RIGHT,
+            _btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT,
                 ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnBack, 24, 1.0f);
 
-            _btnSet.GetButtonByPos((int)ButtonGroup.ButtonPosition.eBP_RIGHT).SetClickedSound("1");
+            _btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetClickedSound("1");
         }
 
-        if (_btnSet.GetButtonByPos((int)ButtonGroup.ButtonPosition.eBP_RIGHT) != null)
+        if (_btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT) != null)
         {
-            _btnSet.GetButtonByPos((int)ButtonGroup.ButtonPosition.eBP_RIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            _btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
         }
     }
 

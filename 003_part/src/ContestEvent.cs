@@ -480,7 +480,7 @@ class ContestEvent : BaseExploreEvent
         // In the result phase the button waits for the win dialog. In the normal phase it needs
         // both the post-op stage and an answer to the ask dialog.
         if ((mEventData.mEventResult == ContestEventOp.ePost && mbIsWinDlgPoped == true) ||
-            (mStage > ExploreEventStage.ePostOp && mbIsAskDlgPoped == true))
+            (mStage > ExploreEventStage.ePostOpIng && mbIsAskDlgPoped == true))
         {
             return true;
         }

@@ -1,4 +1,3 @@
-using ProtobufFightReportModel;
 
 //每一次消息特有的数据，全部放在这里！
 public class ContestEventData : BaseExploreEventData

@@ -315,6 +315,25 @@ public enum ERROR_CODE : int
     USER_ERROR_SHENQI_LEVELUP_CONF_ERROR = 425,
     USER_ERROR_SHOULD_HAD_THIS_CARD_BEFORE = 426,
     USER_ERROR_SHENQI_LEVEL_REACH_MAX = 427,
+    // Codes read by the cool-down, chip, feat and VIP-box replies (ClientProtocolMgr.14.cs); numbers
+    // from 500 up, which no code above uses.
+    SUCCESS = 0,
+    USER_ERROR_NO_ENOUTH_DIAMOND = 500,
+    USER_ERROR_ALREADY_COOLDOWN = 501,
+    USER_ERROR_CHIPNUM_NEXTLVL = 502,
+    USER_ERROR_FEAT_NOT_ENOUGH = 503,
+    USER_ERROR_FEAT_BAG_FULL = 504,
+    USER_ERROR_FEAT_REWARD_GOT = 505,
+    USER_ERROR_FEAT_CFG_WRONG = 506,
+    USER_ERROR_FEAT_PLAYER_NOT_EXIST = 507,
+    USER_ERROR_FEAT_REWARD_TODAY = 508,
+    USER_ERROR_FEAT_PLAYER_NOT_IN_RANK = 509,
+    USER_ERROR_FEAT_SHOP_LACK = 510,
+    USER_ERROR_NOHORNOR = 511,
+    USER_ERROR_VIP_NOT_ENOUGH = 512,
+    USER_ERROR_VIP_GOT = 513,
+    USER_ERROR_VIP_BOX_FULL = 514,
+    USER_ERROR_VIP_HAVE_BOUGHT_ONE_SESSION = 515,
 };
     
 
@@ -454,6 +473,7 @@ public enum ExploreEventType
     eAutoExplore = 101, // 扫荡？
     eAccessory = 103, // 装备材料 
     eDreamLand = 104, // 副本，偷钱
+    eFriendDreamLand = 105, // a friend's dream land: no buttons of its own
 };
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataCenter;
 
 //负责加载、显示“累计充值”功能的FUNC
 [AddComponentMenu("Game/Activities/CumulativeComponent")]
@@ -48,7 +47,7 @@ public class CumulativeComponent : MonoBehaviour
         DBTotalAmountConfData data = new DBTotalAmountConfData();
         // The rank and reward buttons are shown or hidden together, based on the config's Show
         // flag. If no config exists for _type, they keep their current state.
-        if (DBCumulativeReward.Instance().TryGetData(_type, out data))
+        if (DBCumulativeReward.Instance().TryGetData(_type, ref data))
         {
             NGUITools.SetActive(_goRank.gameObject, (data.RewardData.Show > 0));
             NGUITools.SetActive(_goReward.gameObject, data.RewardData.Show > 0);
@@ -81,7 +80,7 @@ public class CumulativeComponent : MonoBehaviour
         string title = GameApp.GetLocalization().GetText("UILocal", "50415");
         DBTotalAmountConfData data = new DBTotalAmountConfData();
 
-        if (DBCumulativeReward.Instance().TryGetData(_type, out data))
+        if (DBCumulativeReward.Instance().TryGetData(_type, ref data))
         {
             // This open uses the parent name "AcitivitiesWnd", while the other popups use
             // "ActivitiesWnd".
@@ -142,7 +141,7 @@ public class CumulativeComponent : MonoBehaviour
         NGUITools.SetActive(_itemPrefareObj.gameObject, true);
 
         DBTotalAmountConfData data = new DBTotalAmountConfData();
-		if(DBCumulativeReward.Instance().TryGetData(_type, out data))
+		if(DBCumulativeReward.Instance().TryGetData(_type, ref data))
 		{
 			for( int i = 0; i < data.AList.Count; i ++ )
 		    {
@@ -254,7 +253,7 @@ public class CumulativeComponent : MonoBehaviour
         DBTotalAmountRowData row = new DBTotalAmountRowData();
         // The popup only appears if the key returned by the server matches a config row for the
         // current _type.
-        if (DBCumulativeReward.Instance().TryGetData(_type, key, out row))
+        if (DBCumulativeReward.Instance().TryGetData(_type, key, ref row))
         {
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
 
@@ -305,19 +304,19 @@ public class CumulativeComponent : MonoBehaviour
 
         // Only the largest whole unit is shown. For example, 90000 seconds with a day of 86400
         // gives 1 with the day text.
-        if (secondes >= GameParam.SecondOfDay)
+        if (secondes >= TimeDefine.SECONDS_A_DAY)
         {
-            index = secondes / GameParam.SecondOfDay;
+            index = secondes / TimeDefine.SECONDS_A_DAY;
             text = GameApp.GetLocalization().GetText("UILocal", "50239");
         }
-        else if (secondes >= GameParam.SecondOfHour)
+        else if (secondes >= TimeDefine.SECONDS_A_HOUR)
         {
-            index = secondes / GameParam.SecondOfHour;
+            index = secondes / TimeDefine.SECONDS_A_HOUR;
             text = GameApp.GetLocalization().GetText("UILocal", "50240");
         }
-        else if (secondes >= GameParam.SecondOfMinute)
+        else if (secondes >= TimeDefine.SECONDS_A_MINUTE)
         {
-            index = secondes / GameParam.SecondOfMinute;
+            index = secondes / TimeDefine.SECONDS_A_MINUTE;
             text = GameApp.GetLocalization().GetText("UILocal", "50241");
         }
         else if (secondes >= 0)

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
 
-using DataCenter;
 
 
 public class DBAudioData

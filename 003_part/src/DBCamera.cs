@@ -2,7 +2,6 @@ using System.Xml;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
-using DataCenter;
 using ProtoBuf;
 
 public class RoundCamerGroup

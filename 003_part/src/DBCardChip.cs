@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
 
-using DataCenter;
 
 public class DBCardChipData
 {

@@ -3,7 +3,6 @@ using System.Xml;
 using UnityEngine;
 using System.IO;
 using System.Xml.Serialization;
-using LuaInterface;
 using System;
 
 

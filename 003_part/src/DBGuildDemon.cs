@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LuaInterface;
 /// <summary>
 /// Plain data records. Nothing in this file loads, validates or links them.
 /// </summary>

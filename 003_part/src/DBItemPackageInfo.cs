@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResData;
 
 /// <summary>
 /// 背包中所有物品，一级分类子节点的单一物品定义

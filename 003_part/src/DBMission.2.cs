@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
-using ResData;
 
 public class DBMission
 {

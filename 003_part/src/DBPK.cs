@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
-using ResData;
 
 public class DBPVPRewardData
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DashFire;
 
 /// <summary>
 /// One named rank band and its times count.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataStruct;
 using UnityEngine;
 
 public class DB7DayLoginItemData

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UnityEngine;
-using GameDefine;
 
 public class VIPLevelRewardData
 {

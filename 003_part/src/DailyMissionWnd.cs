@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Obmenia;
 using UnityEngine;
 
 public class DailyMissionWnd : BaseWnd
@@ -80,9 +79,9 @@ public class DailyMissionWnd : BaseWnd
             rightBottonGroup = NGUITools.AddChild(WndRootGameobject, GameApp.GetUIManager().GetButtonGroupPrefab()).GetComponent<ButtonGroup>();
             rightBottonGroup.SetDraggable(false);
             rightBottonGroup.SetAutoZoomInFirstButton(false);
-            rightBottonGroup.SetButton((int)ButtonGroup.ButtonPosition.eBP_LEFT, ButtonGroup.ButtonColor.eBC_RED,
+            rightBottonGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT, ButtonGroup.ButtonColor.eBC_RED,
                 "50170", "LingQu", OnClickGet, 24, 1.0f);
-            rightBottonGroup.SetButton((int)ButtonGroup.ButtonPosition.eBP_RIGHT,
+            rightBottonGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT,
                 ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnClickBack, 24, 1.0f);
 
 
@@ -295,11 +294,11 @@ public class DailyMissionWnd : BaseWnd
             // 达成领奖要求
             if (selectedMission.CanGet())
             {
-                rightBottonGroup.GetButtonByPos((int)ButtonGroup.ButtonPosition.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+                rightBottonGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
             }
             else
             {
-                rightBottonGroup.GetButtonByPos((int)ButtonGroup.ButtonPosition.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
+                rightBottonGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
             }
         }
 

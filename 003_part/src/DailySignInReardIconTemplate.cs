@@ -127,7 +127,7 @@ public class DailySignInReardIconTemplate : CommIconControl
                 // For a chip, the preview shows the card the chip belongs to, so the chip ID in
                 // paramList[0] is looked up first; if the lookup fails, nothing is raised.
                 DBCardChipData chipData = new DBCardChipData();
-                if (DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.paramList[0], out chipData))
+                if (DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.paramList[0], ref chipData))
                 {
                     OnClick(chipData.CardID);
                 }

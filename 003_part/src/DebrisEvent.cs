@@ -56,7 +56,7 @@ class DebrisEvent : BaseExploreEvent
 
     public override bool IsFuncBtnEnabled()
     {
-        if (mStage >= ExploreEventStage.ePostOp)
+        if (mStage >= ExploreEventStage.ePostOpIng)
         {
             return true;
         }

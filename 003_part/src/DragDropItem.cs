@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetProtocol;
 
 /// <summary>
 /// NGUI's dragging functionality could be useful, but it doesn't allow to drag and drop objects onto each other. With a few key differences to NGUI's dragging, we can easily make such functionality.

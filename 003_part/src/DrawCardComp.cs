@@ -118,7 +118,7 @@ public class DrawCardComp : MonoBehaviour
     private void _SetBtnActive()
     {
         DBSpecialPackageSingleConf conf = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out conf))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref conf))
         {
             // The rank and reward buttons show only when the config's RewardsRule.Show is
             // positive; if there is no config, they keep their current state.
@@ -131,7 +131,7 @@ public class DrawCardComp : MonoBehaviour
     private bool _IsVIPRequired()
     {
         DBSpecialPackageSingleConf conf = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out conf))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref conf))
         {
             return conf.conf.vip > 0;
         }
@@ -142,7 +142,7 @@ public class DrawCardComp : MonoBehaviour
     private bool _IsVIPArrived()
     {
         DBSpecialPackageSingleConf conf = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out conf))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref conf))
         {
             // With no config the check passes, so an unknown type is never blocked by VIP level.
             return GameApp.GetMainRole().VIPLevel >= conf.conf.vip;
@@ -153,7 +153,7 @@ public class DrawCardComp : MonoBehaviour
     private void _ShowVIPMSG()
     {
         DBSpecialPackageSingleConf conf = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out conf) && !_IsVIPArrived())
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref conf) && !_IsVIPArrived())
         {
             string str = GameApp.GetLocalization().GetText("UILocal", "50522");
             str = string.Format(str, conf.conf.vip);
@@ -260,7 +260,7 @@ public class DrawCardComp : MonoBehaviour
     private void _RewardBtnOnClick(GameObject go)
     {
         DBSpecialPackageSingleConf data = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out data))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref data))
         {
             _ViewRewardInfo(data.RewardsRule);
         }
@@ -323,7 +323,7 @@ public class DrawCardComp : MonoBehaviour
     {
         NGUITools.SetActive(_template.gameObject, true);
         DBSpecialPackageSingleConf config = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out config))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref config))
         {
             for (int i = 0; i < config.ShowCardList.Count; i++)
             {
@@ -476,7 +476,7 @@ public class DrawCardComp : MonoBehaviour
     private void _SetText()
     {
         DBSpecialPackageSingleConf data = new DBSpecialPackageSingleConf();
-        if (DBDrawCardDataManager.Instance().TryGetData(_type, out data))
+        if (DBDrawCardDataManager.Instance().TryGetData(_type, ref data))
         {
             _costLabel.text = data.buycost.ToString();
             _scoreLabel.text = data.earncion.ToString();
@@ -521,7 +521,7 @@ public class DrawCardComp : MonoBehaviour
     {
         string str = string.Empty;
         List<RoleDrawCardRewardData> listData = new List<RoleDrawCardRewardData>();
-        RoleDrawCardData.Instance().TryGetData(_type, out listData);
+        RoleDrawCardData.Instance().TryGetData(_type, ref listData);
         // Each winner becomes one ticker entry, with a wide run of spaces between entries. Cards
         // with no pet data are left out.
         for (int i = 0; i < listData.Count; i++)

@@ -96,7 +96,7 @@ public class DrawCardPopRankComponent : MonoBehaviour
     private void _Bind()
     {
         _Destroy();
-        if (RoleDrawCardData.Instance().TryGetData(_type, out _list))
+        if (RoleDrawCardData.Instance().TryGetData(_type, ref _list))
         {
             NGUITools.SetActive(_itemTemp, true);
             for (int i = 0; i < _list.Count; i++)

@@ -381,7 +381,7 @@ class DreamLandEvent : BaseExploreEvent
 
     public override bool IsFuncBtnEnabled()
     {
-        if (mStage >= ExploreEventStage.ePostOp)
+        if (mStage >= ExploreEventStage.ePostOpIng)
         {
             return true;
         }

@@ -31,11 +31,11 @@ public class DreamlandBoxWnd : BaseWnd
 		// open.
 		btnGroup = NGUITools.AddChild(WndRootGameobject, GameApp.GetUIManager().GetButtonGroupPrefab()).GetComponent<ButtonGroup>();
 		btnGroup.SetDraggable(false);
-		btnGroup.SetButton((int)ButtonGroup.ButtonPos.eBP_RIGHT_DOWN, ButtonGroup.ButtonColor.eBC_GRAY,
+		btnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT_DOWN, ButtonGroup.ButtonColor.eBC_GRAY,
 			"8", "FanHui", OnExitButtonClicked, 24f, 1f, false);
-		btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_RIGHT_DOWN).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+		btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT_DOWN).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
         //BUG修改：编辑器会报错，isn't sorting the children of UIPanel by depth，功能无影响
-		btnGroup.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_RIGHT_DOWN).SetColliderDepthOffset(-4);
+		btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT_DOWN).SetColliderDepthOffset(-4);
 
 		// Only the first opened window becomes Instance; it is not cleared on close.
 		if (instance == null)

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class DreamlandChallengeWnd : BaseWnd
 {
+    public const string WND_NAME = "DreamlandChallengeWnd";
     private ButtonGroup btnGroup;
     private static DreamlandChallengeWnd instance = null;
     public static DreamlandChallengeWnd Instance

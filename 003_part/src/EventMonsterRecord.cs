@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoCmd;
 
 /// <summary>
 /// One monster-attack history entry. It holds the monster's identity, the damage dealt, HP and

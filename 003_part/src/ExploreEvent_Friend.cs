@@ -240,7 +240,7 @@ class FriendEvent : BaseExploreEvent
 
     public override bool IsFuncBtnEnabled()
     {
-        return mStage >= ExploreStage.eWaitingForInput;
+        return mStage >= ExploreEventStage.eCheckOp;
     }
 
     public override void BeginPreOp()

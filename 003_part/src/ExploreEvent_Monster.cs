@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtobufProtocol;
 
 /// <summary>
 /// This holds one monster record filled from either a server ack message or an EventMonsterRecord.

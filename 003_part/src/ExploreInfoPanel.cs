@@ -131,7 +131,7 @@ public class ExploreInfoPanel
     /// Advances one stage and rebuilds the panel for the current event. Also passed as the close
     /// callback to popups, so the popup closing drives the next stage.
     /// </summary>
-    private void SwitchToNextStage(float duration = -1)
+    private void SwitchToNextStage()
     {
         ExploreWnd wnd = GameApp.GetUIManager().GetWnd("ExploreWnd") as ExploreWnd;
         // Does nothing while the explore window is absent or closing, so the stage counter does
@@ -141,7 +141,7 @@ public class ExploreInfoPanel
             return;
         }
         mMsgStage++;
-        mDuration = duration;
+        mDuration = -1;
         mDurationTimer = 0;
         mStageTimer = 0f;
         // Everything is hidden first; each event case turns on only the parts it uses, so an event

@@ -99,7 +99,7 @@ internal class ExplorePet : BaseExploreObject
         }
     }
 	
-	public void PlayAnim(ExplorePetAnim animIndex, float speed)
+	public void PlayAnim(ExplorePetAnim animIndex, float speed = 1.0f)
 	{
 		int index = (int)animIndex;
        // Bounds and clip checks let out-of-range indexes and missing clips be ignored without

@@ -156,11 +156,11 @@ public class ExploreWnd : BaseWnd
 	{
 		List<DBRewardRuleItemData> list = new List<DBRewardRuleItemData>();
 		// 第一名奖励物
-		_TryAddRewardItem((byte)RewardType.DROP, data.unFirstAwardID, data.unFirstAwardNum, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unFirstAwardID, data.unFirstAwardNum, ref list);
 		// 第二名奖励物
-		_TryAddRewardItem((byte)RewardType.DROP, data.unSecondAwardID, data.unSecondAwardNum, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unSecondAwardID, data.unSecondAwardNum, ref list);
 		// 金币
-		_TryAddRewardItem((byte)RewardType.GOLD, data.unAwardGold, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_GOLD, data.unAwardGold, ref list);
 		
 		_ShowSuccessMessage(list);
 	}
@@ -1638,7 +1638,7 @@ public class ExploreWnd : BaseWnd
 					// Sweep stays visible but takes the JIN_ZHI state when sweeping is not
 					// allowed. The click still reaches OnSweepTowerBtnClicked, which shows the
 					// reason.
-					btnGroup.GetButtonByPos(1).SetState((TowerData.Instance().IsCanSweep() ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_JIN_ZHI));
+					btnGroup.GetButtonByPos(1).SetState((TowerData.Instance().IsCanSweep() ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_UNOPEN));
 					btnGroup.GetButtonByPos(1).SetButtonText("10126");
 					btnGroup.GetButtonByPos(1).SetClickedEventListener(OnSweepTowerBtnClicked);
 					btnGroup.GetButtonByPos(1).SetButtonIcon("ShengWang");

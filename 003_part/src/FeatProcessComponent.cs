@@ -130,12 +130,12 @@ public class FeatProcessComponent : MonoBehaviour
         DBFeatChartRewardData data = new DBFeatChartRewardData();
         // Nothing is shown when the current rank has no chart reward row; the request is still
         // sent afterwards.
-        if (DBManager.GetDBFeatChartReward().TryGetDataOnRank((int)SFeatRankInfoManager.Instance().Rank, out data))
+        if (DBManager.GetDBFeatChartReward().TryGetDataOnRank((int)SFeatRankInfoManager.Instance().Rank, ref data))
         {
             Debuger.Log("Rank:" + SFeatRankInfoManager.Instance().Rank);
             Debuger.Log("RewardRuleID:" + data.RewardRuleID);
             DBRewardRuleData rewardData = new DBRewardRuleData();
-            DBManager.GetDBRewardRule().TryGetData(data.RewardRuleID, out rewardData);
+            DBManager.GetDBRewardRule().TryGetData(data.RewardRuleID, ref rewardData);
             GameApp.GetUIManager().OpenWnd("PopRewardWnd", "MonstersInfoWnd", true, true, eUILayer.MaxLayer);
             string titlestr = GameApp.GetLocalization().GetText("UILocal", "50496");
             string infostr = GameApp.GetLocalization().GetText("UILocal", "50497");
@@ -146,7 +146,7 @@ public class FeatProcessComponent : MonoBehaviour
 
     private void _CloseWaitingWnd()
     {
-        WaitingWnd waitingWnd = (WaitingWnd)((CWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
+        WaitingWnd waitingWnd = (WaitingWnd)((BaseWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
         if (waitingWnd.IsOpen())
         {
             waitingWnd.CloseWnd();
@@ -250,7 +250,7 @@ public class FeatProcessComponent : MonoBehaviour
         Debuger.Log("_RankOnClick");
         if (GameApp.GetUIManager().GetWnd("MonstersInfoWnd").IsOpen())
         {
-            GameApp.GetUIManager().GetWnd("MonstersInfoWnd").SetActive(isActive: false);
+            GameApp.GetUIManager().GetWnd("MonstersInfoWnd").SetActive(false);
         }
         GameApp.GetUIManager().OpenWnd("FeatRankWnd", true, true, eUILayer.MaxLayer);
     }
@@ -260,7 +260,7 @@ public class FeatProcessComponent : MonoBehaviour
         Debuger.Log("_ShopOnClick");
         if (GameApp.GetUIManager().GetWnd("MonstersInfoWnd").IsOpen())
         {
-            GameApp.GetUIManager().GetWnd("MonstersInfoWnd").SetActive(isActive: false);
+            GameApp.GetUIManager().GetWnd("MonstersInfoWnd").SetActive(false);
         }
         GameApp.GetUIManager().OpenWnd("FeatShopWnd", true, true, eUILayer.MaxLayer);
     }
@@ -289,7 +289,7 @@ public class FeatProcessComponent : MonoBehaviour
         if (charID == 0)
         {
             DBFeatChartRewardGroupData data = new DBFeatChartRewardGroupData();
-            if (DBManager.GetDBFeatChartReward().TryGetData(1, out data))
+            if (DBManager.GetDBFeatChartReward().TryGetData(1, ref data))
             {
                 string index = data.NameID.ToString();
                 string localText = GameApp.GetLocalization().GetText("UILocal", index);
@@ -299,7 +299,7 @@ public class FeatProcessComponent : MonoBehaviour
         else
         {
             DBFeatChartRewardGroupData data2 = new DBFeatChartRewardGroupData();
-            if (DBManager.GetDBFeatChartReward().TryGetData(charID, out data2))
+            if (DBManager.GetDBFeatChartReward().TryGetData(charID, ref data2))
             {
                 string index2 = data2.NameID.ToString();
                 string localText2 = GameApp.GetLocalization().GetText("UILocal", index2);
@@ -330,7 +330,7 @@ public class FeatProcessComponent : MonoBehaviour
         // can run, then it is hidden again.
         NGUITools.SetActive(_itemPrefareObj.gameObject, true);
         List<DBFeatRewardData> datali = new List<DBFeatRewardData>();
-        DBManager.GetDBFeatReward().TryList(out datali);
+        DBManager.GetDBFeatReward().TryList(ref datali);
         for (int i = 0; i < datali.Count; i++)
         {
             _AddItem(datali[i]);
@@ -399,7 +399,7 @@ public class FeatProcessComponent : MonoBehaviour
     {
         if (!GameApp.GetUIManager().GetWnd("WaitingWnd").IsOpen())
         {
-            WaitingWnd waitingWnd = (WaitingWnd)((CWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
+            WaitingWnd waitingWnd = (WaitingWnd)((BaseWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
             waitingWnd.bSpecial = true;
             GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
         }
@@ -436,7 +436,7 @@ public class FeatProcessComponent : MonoBehaviour
         _TrySetSelectItem();
         if (_selectItem != null)
         {
-            _selectItem.SetSelected(select: true);
+            _selectItem.SetSelected(true);
         }
         UpdateBtnGroup();
     }
@@ -505,7 +505,7 @@ public class FeatProcessComponent : MonoBehaviour
     private void _ClickPreview(uint cardID)
     {
         GameApp.GetUIManager().OpenWnd("PreviewWnd", true, true, eUILayer.MaxLayer);
-        PreviewWnd previewWnd = (PreviewWnd)((CWnd)GameApp.GetUIManager().GetWnd("PreviewWnd"));
+        PreviewWnd previewWnd = (PreviewWnd)((BaseWnd)GameApp.GetUIManager().GetWnd("PreviewWnd"));
         previewWnd.PreviewDBInit((int)cardID, false);
         previewWnd.InitWndStr("MonstersInfoWnd", "MonstersInfoWnd", "MonstersInfoWnd");
     }
@@ -515,10 +515,10 @@ public class FeatProcessComponent : MonoBehaviour
         Debuger.Log("_OnItemSelected:");
         if (_selectItem != null)
         {
-            _selectItem.SetSelected(select: false);
+            _selectItem.SetSelected(false);
         }
         _selectItem = go.GetComponent<FeatTemplateControl>();
-        _selectItem.SetSelected(select: true);
+        _selectItem.SetSelected(true);
         if (ItemSelected != null)
         {
             ItemSelected(_selectItem.IsEnableGet());
@@ -590,7 +590,7 @@ public class FeatProcessComponent : MonoBehaviour
         DBFeatRewardData data = new DBFeatRewardData();
         for (int i = 0; i < _list.Count; i++)
         {
-            if (DBManager.GetDBFeatReward().TryGetData(_list[i].Data.ID, out data))
+            if (DBManager.GetDBFeatReward().TryGetData(_list[i].Data.ID, ref data))
             {
                 _list[i].SetData(data);
             }
@@ -609,7 +609,7 @@ public class FeatProcessComponent : MonoBehaviour
         }
         _SetGoted();
         DBFeatRewardData data = new DBFeatRewardData();
-        if (DBManager.GetDBFeatReward().TryGetData(id, out data))
+        if (DBManager.GetDBFeatReward().TryGetData(id, ref data))
         {
             string str = _TryGetItemName(id);
             string localText = GameApp.GetLocalization().GetText("UILocal", "50098");
@@ -709,7 +709,7 @@ public class FeatProcessComponent : MonoBehaviour
         // Called after the claim animation; clearing the selection lets _CheckVisible pick the
         // next unclaimed tier.
         _selectItem.Reflesh();
-        _selectItem.SetSelected(select: false);
+        _selectItem.SetSelected(false);
         _selectItem = null;
         _CheckVisible();
     }
@@ -750,7 +750,7 @@ public class FeatProcessComponent : MonoBehaviour
     {
         // The tag is always hidden whatever the rank state returns.
         _ = SFeatRankInfoManager.Instance().IsEnabledGot();
-        NGUITools.SetActive(_ableTag, active: false);
+        NGUITools.SetActive(_ableTag, false);
     }
 
     private void _SetView(int index)

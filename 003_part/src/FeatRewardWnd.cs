@@ -1,10 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
-using U3D_Render.Common;
-using Games.SoundDef;
-using Games.LogicObj;
-using Games.ArenaObj;
-using GameSocket.ClientNetwork;
 using ProtoBuf;
 
 /// <summary>

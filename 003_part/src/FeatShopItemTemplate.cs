@@ -56,7 +56,7 @@ public class FeatShopItemTemplate : MonoBehaviour
 			rewardItemData.paramList.Add(_data.param1);
 		}
 		rewardItemData.paramList.Add(_data.num);
-		_IconTemplate.SetData(rewardItemData);
+		_IconTemplate.SetData(rewardItemData, string.Empty);
 		_itemName = _IconTemplate.ItemName;
 		_BindItem();
 	}
@@ -199,7 +199,7 @@ public class FeatShopItemTemplate : MonoBehaviour
 				DBCardChipData data = new DBCardChipData();
 				// When the chip lookup fails, the preview window is still opened and labelled but
 				// shows no card.
-				if (DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.param1, out data))
+				if (DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.param1, ref data))
 				{
 					previewWnd.PreviewDBInit((int)data.CardID, false);
 				}

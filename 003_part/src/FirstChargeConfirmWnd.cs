@@ -177,7 +177,7 @@ public class FirstChargeConfirmWnd : BaseWnd
         {
             // These overloads only store the callbacks, so they must be called on an existing
             // instance before the window is opened.
-            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(OnChargeButtonClicked, null, "19", string.Empty, "1", "2");
+            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(delegate() { OnChargeButtonClicked(); }, null, "19", string.Empty, "1", "2");
         }
         else
         {
@@ -188,7 +188,7 @@ public class FirstChargeConfirmWnd : BaseWnd
     {
         if (GameApp.GetMainRole().IsChargedRMB())
         {
-            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(OnChargeButtonClicked, null, "19", string.Empty, "1", "2");
+            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(delegate() { OnChargeButtonClicked(); }, null, "19", string.Empty, "1", "2");
         }
         else
         {
@@ -207,7 +207,7 @@ public class FirstChargeConfirmWnd : BaseWnd
         Debuger.Log("DeleHideIconActive");
         if (GameApp.GetMainRole().IsChargedRMB())
         {
-            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(OnChargeButtonClicked, null, "19", string.Empty, "1", "2");
+            GameApp.GetUIManager().PopOkCancelMsgBoxWnd(delegate() { OnChargeButtonClicked(); }, null, "19", string.Empty, "1", "2");
         }
         else
         {

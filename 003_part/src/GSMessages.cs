@@ -192,12 +192,6 @@ public struct	GSRegSevenDay
 }
 //GameSvrProtocolGroup: GGGame_Guild
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
-public struct	GSAckCreateGuildMsg
-{
-	public	TMsgNote	msgNote;
-	public	UInt32	    m_guildID;
-}
-[StructLayout(LayoutKind.Sequential, Pack = 1)]
 public struct	GSAckGetGuildDamageRewardMsg
 {
 	public	TMsgNote	msgNote;

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 
 using ProtoBuf;
-using ProtobufFightReportModel;
 
 /// <summary>
 /// Pack = 1 keeps fields unpadded, so field order and sizes must match the server's byte layout.

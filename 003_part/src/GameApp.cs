@@ -107,6 +107,13 @@ public class GameApp
         set;
     }
 
+    // The LAN host of the server list and the lobby, used when OuterNet is off.
+    public string LanAddress
+    {
+        get;
+        set;
+    }
+
     public string FtpAddress
     {
         get;

@@ -1,5 +1,10 @@
 public class GameEvent
 {
+    // Ids of the battle events sent to a pet (MLEvent.m_iEventID), beside PetEvent and the raw
+    // ids 102 and 103 that SquaresComp and Skill send.
+    public const int GE_BATTLE_BY_HIT = 104;
+    public const int GE_BATTLE_PET_SKILL_FINISH = 105;
+
     private static GameEvent m_Instance;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ProtoCommon;
 
 public class GameStart : MonoBehaviour
 {
@@ -37,6 +36,7 @@ public class GameStart : MonoBehaviour
     public YouMengPlatFormEnum YouMengPlatForm = YouMengPlatFormEnum.IOS;
     public GongGaoPlatFormEnum GongGaoPlatForm = GongGaoPlatFormEnum.GG_360;
     public int Port = 7000;
+    public string LanAddress = "192.168.3.2";
     public string Scene = "huaguoshan";
     [HideInInspector]
     public string FtpAddress = "127.0.0.1";
@@ -81,6 +81,8 @@ public class GameStart : MonoBehaviour
         GameApp.Instance().ShowResourceDebug = ShowResourceDebug;
 
         GameApp.Instance().Port = Port;
+
+        GameApp.Instance().LanAddress = LanAddress;
 
         GameApp.Instance().SceneToGo = Scene;
 

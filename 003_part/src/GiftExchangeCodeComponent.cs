@@ -1,7 +1,5 @@
-using Games.GlobeDefine;
 using System;
 using UnityEngine;
-using YYLocalization;
 
 /// <summary>
 /// Gift code form. It rejects empty input and input that is not letters and digits before sending

@@ -207,29 +207,29 @@ public class GrowUpComponent : MonoBehaviour {
         string msg = string.Empty;
         switch (status)
         {
-            case (uint)ActivitiesWnd.MonthCardInfoState.eMCIS_NoVIP:
+            case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
                 msg = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eMCIS_CanNotDo:
+            case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
                 msg = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eProgress1:
+            case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
         	//领第一天
                 msg = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eProgress2:
+            case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
                 //领第二天
                 msg = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eProgress3:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
                 //领第三天
                 msg = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eProgress4:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
                 //领第四天
                 msg = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
-            case (uint)ActivitiesWnd.MonthCardInfoState.eProgress5:
+            case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
                 //领第五天
                 msg = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
@@ -293,7 +293,7 @@ public class GrowUpComponent : MonoBehaviour {
     {
         // Only an active VIP card yields an end time; otherwise the out parameter is left
         // unchanged and 0 is returned.
-        if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)ActivitiesWnd.MonthCardInfo.eR_VIP)
+        if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)EmMonthCard.Hava)
         {
             //填时间
             uint fromSecodes = GameApp.GetMainRole().GetMonthCardVIPTime(cardType);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GCSDK;
 using UnityEngine;
 
 /// <summary>
@@ -59,7 +58,7 @@ public class GuildBossDropQueueWnd : BaseWnd
         btnGroup.SetButton(0, ButtonGroup.ButtonColor.eBC_YELLOW, "10365", "ChaKanJiLu", OnDistributeByChieftainButtonClicked, 24, 1, false);
         btnGroup.SetButton(4, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnExitButtonClicked, 24, 1, false);
         // Plain members see the hand-out button disabled; any other guild title enables it.
-        btnGroup.GetButtonByPos(0).SetState(GuildData.Instance().MyGuildTitle == (byte)eGuildHierarchy.Member ? ButtonGroup.ButtonStatus.eBS_DISABLED: ButtonGroup.ButtonStatus.eBS_NORMAL);
+        btnGroup.GetButtonByPos(0).SetState(GuildData.Instance().MyGuildTitle == (byte)GuildTitle.eGT_Normal ? ButtonGroup.ButtonStatus.eBS_DISABLED: ButtonGroup.ButtonStatus.eBS_NORMAL);
 
         // The first instance is kept and never cleared on close.
         if (instance == null) { instance = this; }

@@ -340,6 +340,14 @@ public class GuildData
         set { lastWeekGuildBossRank = value; }
     }
 
+    /// <summary>
+    /// Last week's boss rank award state; 1 is fetched, as IsLastGuildBossRankAwardFetched reads it.
+    /// </summary>
+    public enum eFetchStatus
+    {
+        Fetched = 1,
+    }
+
     //用户的上周公会BOSS排名奖励的发送状态
     private uint lastWeekGuildBossRankAwardFetchStatus;
     public uint LastWeekGuildBossRankAwardFetchStatus

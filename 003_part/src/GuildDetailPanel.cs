@@ -1,6 +1,4 @@
 using UnityEngine;
-using Net;
-using Obj;
 
 /// <summary>
 /// Fills the guild detail view from one server detail message, either showing the guild's leader
@@ -206,6 +204,6 @@ public class GuildDetailPanel : MonoBehaviour
         // A waiting overlay is raised before the quit request; it stays up until the server reply
         // handling clears it.
         CommonFunc.SimplyWaiting(true);
-        GameApp.GetNetManager().SendReqManagerGuildMember_GS(GameApp.GetMainRole().UserID, (uint)eGManagerType.GMT_QUIT);
+        GameApp.GetNetManager().SendReqManagerGuildMember_GS(GameApp.GetMainRole().UserID, (byte)eGManagerType.GMT_QUIT);
     }
 }

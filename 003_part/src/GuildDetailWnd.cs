@@ -1,6 +1,4 @@
 using UnityEngine;
-using Net;
-using Obj;
 
 /// <summary>
 /// Window wrapper that hosts a GuildDetailPanel in view mode and hides the guild list while it is

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Net;
 using System;
-using Obj;
 
 /// <summary>
 /// One donate option card; type is set in the inspector and must be positive, because it is both

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Net;
 using System;
-using Obj;
 
 /// <summary>
 /// Donation window with three option cards and live currency and guild level readouts.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Net;
-using Obj;
 
 /// <summary>
 /// Confirmation popup that holds the chosen name, icon and badge until the player confirms or

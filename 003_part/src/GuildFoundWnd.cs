@@ -1,6 +1,4 @@
 using UnityEngine;
-using Net;
-using Obj;
 
 /// <summary>
 /// Window for founding a guild: name input with a duplicate check, icon and badge picker, and a

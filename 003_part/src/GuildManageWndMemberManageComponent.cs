@@ -1,5 +1,3 @@
-using Protocol;
-using tsv;
 using UnityEngine;
 using System.Collections.Generic;
 /// <summary>

@@ -1,5 +1,3 @@
-using Protocol;
-using tsv;
 using UnityEngine;
 
 /// <summary>
@@ -27,7 +25,7 @@ public class GuildMemberNameCard : MonoBehaviour
     /// <summary>
     /// Only member, applicant and attacker cards set this; a queue card leaves it unchanged.
     /// </summary>
-    private AckGuildMemberMsg memberInfo = null;
+    private AckGuildMemberMsg memberInfo;
     public AckGuildMemberMsg MemberInfo
     {
         get { return memberInfo; }

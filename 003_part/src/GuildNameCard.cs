@@ -1,5 +1,3 @@
-using Protocol;
-using tsv;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +20,7 @@ public class GuildNameCard : MonoBehaviour
     public UILabel lblGuildMemberInfo;
     public UILabel lblGuildApplyInfo;
 
-    private GuildSimpleInfoMsg guildInfo = null;
+    private GuildSimpleInfoMsg guildInfo;
 
     public GuildSimpleInfoMsg GuildInfo
     {

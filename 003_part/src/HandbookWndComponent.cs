@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
-using Protocol;
 
 /// <summary>
 /// Album screen. Counts are rebuilt on every load: index 0 of the count arrays holds the total over

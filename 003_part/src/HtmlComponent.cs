@@ -70,7 +70,7 @@ public class HtmlComponent {
 
         for (int i = 0; i < nodes.Count; i++)
         {
-            if (nodes[i].Type != HtmlNodeType.Text)
+            if (nodes[i].Type != HtmlNode.NodeType.TEXT)
             {
                 // The template is switched on only while it is copied, so each copy starts active
                 // while the template stays hidden.

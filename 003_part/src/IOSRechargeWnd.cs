@@ -206,9 +206,9 @@ public class IOSRechargeWnd : BaseWnd
 			_btnSet.SetDraggable(false);
 		}
 
-		_btnSet.SetButton((int)ButtonGroup.Position.eBPT_Left, ButtonGroup.ButtonColor.eBC_RED, "50106", "VIP", OnButtonVIPClicked);
-		_btnSet.SetButton((int)ButtonGroup.Position.eBPT_Right, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnBack);
-		_btnSet.GetButtonByPos((int)ButtonGroup.Position.eBPT_Right).SetClickedSound("1");
+		_btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBPT_Left, ButtonGroup.ButtonColor.eBC_RED, "50106", "VIP", OnButtonVIPClicked);
+		_btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBPT_Right, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnBack);
+		_btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBPT_Right).SetClickedSound("1");
 
 		_iosRechargeComponent = WndRootGameobject.transform.Find("MainView").GetComponent<APPRechargeComponent>();
 		_iosRechargeComponent.Init();

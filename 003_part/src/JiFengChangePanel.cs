@@ -257,7 +257,7 @@ public class JiFengChangePanel : MonoBehaviour
         {
             BaseWnd.sLastOpenWndName = "JiFengChangeWnd";
             GameApp.GetUIManager().OpenWnd("ActivitiesWnd", true, true, eUILayer.MaxLayer);
-            ActivitiesWnd.Instance.GoToWnd(ActivitiesWnd.ActivitiesWndStatus.eAWS_Activities);
+            ActivitiesWnd.Instance.GoToWnd(ActivitiesWnd.ActivitiesWndStatus.eAWS_GAME_ACTIVITYS);
         }
     }
 

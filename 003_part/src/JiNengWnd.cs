@@ -230,7 +230,7 @@ public class JiNengWnd : BaseWnd
 			WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 			waitingWnd.bSpecial = true;
 			waitingWnd.SetLoadingFailCallBack(LoadFailCallBACK);
-			GameApp.GetUIManager().OpenWnd("WaitingWnd", blockFullScreen: true, isLoadImage: true, eUILayer.MaxLayer);
+			GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
 		}
 	}
 
@@ -287,7 +287,7 @@ public class JiNengWnd : BaseWnd
 	{
 		SelectJiNengPanel.TempID = MySKillRoleID;
 		GameApp.GetUIManager().CloseWnd("JiNengWnd");
-		GameApp.GetUIManager().OpenWnd("PreviewWnd", blockFullScreen: true, isLoadImage: true, eUILayer.MaxLayer);
+		GameApp.GetUIManager().OpenWnd("PreviewWnd", true, true, eUILayer.MaxLayer);
 		PreviewWnd.mInstance.PreviewWndInit(ID);
 		PreviewWnd.mInstance.InitWndStr("SelectJiNengWnd", "JiNengWnd", string.Empty);
 	}
@@ -296,7 +296,7 @@ public class JiNengWnd : BaseWnd
 	{
 		SelectJiNengPanel.TempID = MySKillRoleID;
 		GameApp.GetUIManager().CloseWnd("JiNengWnd");
-		GameApp.GetUIManager().OpenWnd("SelectJiNengWnd", blockFullScreen: true, isLoadImage: true, eUILayer.MaxLayer);
+		GameApp.GetUIManager().OpenWnd("SelectJiNengWnd", true, true, eUILayer.MaxLayer);
 	}
 
 	protected override void OnClose()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using game.main;
 
 /// <summary>
 /// Holds the scene state needed to hide the environment during playback and restore it afterwards.
@@ -48,7 +47,7 @@ public class LayerManager
         {
             switch(tempLayer)
             {
-                case ShowLayer.scene:
+                case ShowLayer.Scene:
                     RenderSettings.skybox = null;
                     foreach(Transform tran in sceneTrans)
                     {
@@ -72,7 +71,7 @@ public class LayerManager
         {
             switch(tempLayer)
             {
-                case ShowLayer.scene:
+                case ShowLayer.Scene:
                     RenderSettings.skybox = skyMat;
                     foreach (Transform tran in sceneTrans)
                     {

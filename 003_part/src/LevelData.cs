@@ -61,6 +61,14 @@ public class PerLevelData
 
 public class LevelData
 {
+    /// <summary>
+    /// Condition codes of SetLevelData; SHOW (code 4) adds a stage not yet won, so that it shows.
+    /// </summary>
+    public enum ePerLevelState
+    {
+        SHOW = 4,
+    }
+
     private static LevelData m_Instance;
     private uint mMaxLevelID;
     private uint mMaxRecordLevelID;
@@ -422,7 +430,7 @@ public class LevelData
                 string name = String.Empty;
                 for (int j = 0; j < info.rewardList.Count; j++)
                 {
-                    if (info.rewardList[j].type == (int)RewardType.AT_CARDBARR)
+                    if (info.rewardList[j].type == (int)RewardType.AT_Ornament)
                     {
                         name = GameApp.GetLocalization().GetText("UILocal", info.rewardList[j].paramList[0]);
                         break;

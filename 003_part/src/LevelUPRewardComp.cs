@@ -270,7 +270,7 @@ public class LevelUPRewardComp : MonoBehaviour
     void _ShowSuccessMessage(ushort key)
     {
         DBLevelRewardData data = new DBLevelRewardData();
-        if (DBManager.GetDBLevelReward().TryGetData(key, out data))
+        if (DBManager.GetDBLevelReward().TryGetData(key, ref data))
         {
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "LevelUpRewardWnd", true, true, eUILayer.MaxLayer);
             string msg = GameApp.GetLocalization().GetText("UILocal", "50268");

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Games.GlobeDefine;
-using DataTable;
-using Games.LogicObj;
 /// <summary>
 /// Stage-detail window. It shows one difficulty template per star, the enemy HP and ATK totals, the
 /// story text and the player's AP, and it runs the star animations after a battle result.

@@ -1,10 +1,4 @@
 using System.Collections.Generic;
-using DataTable;
-using Games.GlobeDefine;
-using Games.Main;
-using Games.Mission;
-using Games.Pet;
-using Games.ResourcesManager;
 using UnityEngine;
 
 /// <summary>
@@ -190,7 +184,7 @@ public class LianHuaWnd : BaseWnd
         {
             foreach (var item in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.ORANGE
+                if (item.Value.DBData.Rank == (int)PetRank.PR_Gold
                     && item.Value.Level == 1
                      && item.Value.DBData.CardFlash == 0
                      && item.Value.DBData.ReactantType == 1
@@ -206,7 +200,7 @@ public class LianHuaWnd : BaseWnd
             }
             foreach (var item in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.RED
+                if (item.Value.DBData.Rank == (int)PetRank.PR_Red
                     && item.Value.Level == 1
                     && item.Value.DBData.CardFlash == 0
                     && item.Value.DBData.ReactantType == 2
@@ -221,7 +215,7 @@ public class LianHuaWnd : BaseWnd
             }
             foreach (var item in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.RED
+                if (item.Value.DBData.Rank == (int)PetRank.PR_Red
                     && item.Value.Level == 1
                     && item.Value.DBData.CardFlash == 1
                     && item.Value.DBData.ReactantType == 3
@@ -282,7 +276,7 @@ public class LianHuaWnd : BaseWnd
                     // most.
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.ORANGE
+                    if (item.Value.DBData.Rank == (int)PetRank.PR_Gold
                         && item.Value.Level == 1
                          && item.Value.DBData.CardFlash == 0
                          && item.Value.DBData.ReactantType == 1
@@ -301,7 +295,7 @@ public class LianHuaWnd : BaseWnd
                 {
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.RED
+                    if (item.Value.DBData.Rank == (int)PetRank.PR_Red
                         && item.Value.Level == 1
                         && item.Value.DBData.CardFlash == 0
                         && item.Value.DBData.ReactantType == 2
@@ -319,7 +313,7 @@ public class LianHuaWnd : BaseWnd
                 {
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)Games.Pet.PetRankState.RED
+                    if (item.Value.DBData.Rank == (int)PetRank.PR_Red
                         && item.Value.Level == 1
                         && item.Value.DBData.CardFlash == 1
                         && item.Value.DBData.ReactantType == 3
@@ -381,7 +375,7 @@ public class LianHuaWnd : BaseWnd
         SendTye = 0;
         for (int i = 0; i < awardLi.Count; i++)
         {
-            if (awardLi[i].type == (int)RewardType.CARD)
+            if (awardLi[i].type == (int)RewardType.AT_CARD)
             {
                 RewardList.Add(awardLi[i].paramList[0]);
             }

@@ -1,4 +1,3 @@
-using FlowGraph;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -334,7 +333,7 @@ public class LoginScene : SceneBase
                         if (GameApp.GetNetManager().IsFirstTimeLogin)
                         {
                             SelectCharWnd selectwnd = GameApp.GetUIManager().GetWnd("SelectCharWnd") as SelectCharWnd;
-                            GameApp.GetPrologueMgr().EnterPrologue(GameApp.Instance().PrologueName, new PrologueCallback(selectwnd.PrologueEndCallback));
+                            GameApp.GetPrologueMgr().EnterPrologue(GameApp.Instance().PrologueName, new FlowGraph.PrologueCallback(selectwnd.PrologueEndCallback));
                         }
                         else if (SceneName == "LoginScene")
                         {
@@ -851,7 +850,7 @@ public class LoginScene : SceneBase
                         else if (battleWnd.ClickedBattleFailedButtonIndex == 6)  // 打开梦境试炼界面
                         {
                             AthleticsWnd athleticsWnd = GameApp.GetUIManager().GetWnd("AthleticsWnd") as AthleticsWnd;
-                            athleticsWnd.OpenDreamLand(null);
+                            athleticsWnd.OpenNewDreamLand(null);
                         }
                         break;
                     }

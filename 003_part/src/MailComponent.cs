@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameData.Table;
 /// <summary>
 /// Mail list for one category. Items are keyed by a string that orders newest first and also serves
 /// as the GameObject name used for grid sorting.

@@ -15,4 +15,17 @@ public enum MailType : int
     /// </summary>
     System = 0,            //系统邮件
     PassMap = 1,            //取经邮件(杀过路怪)
+
+    /// <summary>
+    /// The groups PlayerMail sorts by, in the wire codes of eMailType (tagMsg.cs): 0 is read as
+    /// system mail, personal mail runs from NORMAL below SYSTEM (MAIL_TYPE_GM, 100), COMPETITION is
+    /// MAIL_TYPE_PVPRank (its text takes the PVP reward of a rank) and MARK MAIL_TYPE_FeatRank.
+    /// eMailType has no guild challenge code; GuildChallenge takes 9, the next free code.
+    /// </summary>
+    Unknown = 0,
+    NORMAL = 1,
+    COMPETITION = 5,
+    MARK = 6,
+    GuildChallenge = 9,
+    SYSTEM = 100,
 };

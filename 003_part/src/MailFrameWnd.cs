@@ -1,4 +1,3 @@
-using GameData.Table;
 using System.Collections.Generic;
 using UnityEngine;
 

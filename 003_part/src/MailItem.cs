@@ -1,4 +1,3 @@
-using GameData.Table;
 using UnityEngine;
 
 public class MailItem : MonoBehaviour {

@@ -91,11 +91,11 @@ public class MailWnd : BaseWnd
         }
         // Sets the list-mode buttons; _CloseMail later in this method sets the same two positions
         // again, with a different left label.
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "43", "YouJian"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "43", "YouJian"
                               , _MailAllDelBtnOnClick, 24f,
                               1.0f, false);//一键删除
 
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
                     , OnBack, 24f,
                      1.0f, false);
 
@@ -261,10 +261,10 @@ public class MailWnd : BaseWnd
         _BindNum();
         mainComponent.gameObject.SetActive(false);
         detailViewComponet.gameObject.SetActive(true);
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "50022", "ShanChu"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "50022", "ShanChu"
                               , _MailDelBtnOnclick, 24f,
                               1.0f, false);//删除
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
                           , _MailBtnOnClick, 24f,1.0f, false);
         GuideButtonActive();
         // The tab buttons are hidden while a mail is open, so the tab cannot change under it.
@@ -280,10 +280,10 @@ public class MailWnd : BaseWnd
         _frameWnd.SetButtonsVisible(true);
         mainComponent.gameObject.SetActive(true);
         detailViewComponet.gameObject.SetActive(false);
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "58", "ShanChu"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_LeftDown1, ButtonGroup.ButtonColor.eBC_RED, "58", "ShanChu"
                               , _MailAllDelBtnOnClick, 24f,
                               1.0f, false);//删除
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.BP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui"
                     , OnBack, 24f,
                      1.0f, false);
         GuideButtonActive();

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Module.Log;
-using game.main;
-using Snapshot;
-using protocol.battlefield;
-using Random = UnityEngine.Random;
 
 public class MainRole : PsCreature
 {
@@ -326,7 +321,7 @@ public class MainRole : PsCreature
                 if (temPet != null)
                     temPet.IsCaptain = true;
                 else
-                    Module.Log.Debuger.LogWarning("error uuID  " + basicInfoArray.LocationCardUUID[i]);
+                    Debuger.LogWarning("error uuID  " + basicInfoArray.LocationCardUUID[i]);
             }
            
         }
@@ -342,7 +337,7 @@ public class MainRole : PsCreature
         }
     }
 
-    public void InitRoleDataArray(game.main.GS_TAckMsgLoginGame_Array array)
+    public void InitRoleDataArray(GS_TAckMsgLoginGame_Array array)
     {
         for (int i = 0; i < MagicCardChip.Length; ++i)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using RPC;
 
 /// <summary>
 /// Menu window reached from the game screens; it hides itself while a sub-window it opened is
@@ -155,8 +154,8 @@ public class MenuWnd : BaseWnd
             btnSet = btnSetGO.GetComponent<ButtonGroup>();
             btnSet.SetDraggable(false);
         }
-        btnSet.SetButton(BD_Direction.RightUp, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnBack, 24, 1, false);
-        btnSet.GetButtonByPos(BD_Direction.RightUp).SetClickedSound("1");
+        btnSet.SetButton(ButtonGroup.eButtonGroupBtnPos.RightUp, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", OnBack, 24, 1, false);
+        btnSet.GetButtonByPos(ButtonGroup.eButtonGroupBtnPos.RightUp).SetClickedSound("1");
 
         // The activity button keeps its click handler but is hidden, so it is never placed in the
         // grid.

@@ -7,6 +7,15 @@ using System.Collections.Generic;
 /// completed main mission change.
 /// </summary>
 public class MissionData {
+	/// <summary>
+	/// Daily mission types; 28 is the breach-boundaries set that DailyMissionWnd leaves out and
+	/// StarSoulProgress shows on its own.
+	/// </summary>
+	public enum Type
+	{
+		BreachBoundaries = 28,
+	}
+
 	public delegate void DelegateMissioon();
 	public delegate void DelegateProtoss(int num);
 	/// <summary>

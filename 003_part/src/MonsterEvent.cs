@@ -528,7 +528,7 @@ class MonsterEvent : BaseExploreEvent
 
     public override bool IsFuncBtnEnabled()
     {
-        return mStage >= BaseEventStage.eForcedOverCanceled;
+        return mStage >= ExploreEventStage.eCheckOp;
     }
 
     public void OnEventReturnBtnClicked(GameObject go)

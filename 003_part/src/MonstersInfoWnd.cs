@@ -495,7 +495,7 @@ public class MonstersInfoWnd : BaseWnd
         }
 
         EventMonsterItem item = new EventMonsterItem();
-        item.Init(monInfo);
+        item.Init(monInfo, null, null, bFromFriend);
         // Items that are already removable are never added, so they never count toward the list or
         // the reveal timer.
         if (item.IsCanRemove())
@@ -526,7 +526,7 @@ public class MonstersInfoWnd : BaseWnd
         {
             OnMonsterItemClicked(monster.gameObject, false);
         }
-        UIEventListener.Get(monster.gameObject).onClick += OnMonsterItemClicked;
+        UIEventListener.Get(monster.gameObject).onClick += go => OnMonsterItemClicked(go);
 
         //Auto select at beginning
         if (monster.gameObject.transform.position.x < 0.5f
@@ -1104,7 +1104,7 @@ public class MonstersInfoWnd : BaseWnd
                 {
                     for (int j = 0; j < gainedCardDbIds.Count; j++)
                     {
-                        csParams.Add(new CardShowParam(gainedCardDbIds[j], false, false));
+                        csParams.Add(new CardShowParam(gainedCardDbIds[j], false, false, false));
                     }
                 }
                 CardShowParam[] csArray = null;

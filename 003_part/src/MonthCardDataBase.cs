@@ -11,6 +11,7 @@ public enum MonthCardRewardTypeEnum
 
 public enum MonthCardTypeEnum
 {
+    NONE = 0,
     Week = 1,	//周卡
     Month = 2,	//月卡
     SuperWeek = 3,	//至尊周卡

@@ -63,8 +63,8 @@ public class MoonLightTreasureWnd : BaseWnd
             _btnSet = NGUITools.AddChild(WndRootGameobject, GameApp.GetUIManager().GetButtonGroupPrefab()).GetComponent<ButtonGroup>();
             _btnSet.SetDraggable(false);
         }
-        _btnSet.SetButton((int)ButtonGroup.BtnPos.eBP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", onBack, 24f);
-        _btnSet.GetButtonByPos((int)ButtonGroup.BtnPos.eBP_RightDown).SetClickedSound("1");
+        _btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightDown, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", onBack, 24f);
+        _btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightDown).SetClickedSound("1");
 
         if (null == _component)
         {

@@ -118,7 +118,7 @@ public class MyGuildWndGuildBossComponent : MonoBehaviour
         // append duplicates to the grid.
         ClearRandomDropList();
         DBRewardRuleItemData basicRewardData = new DBRewardRuleItemData();
-        basicRewardData.type = (int)eDBRewardType.GBCoin;
+        basicRewardData.type = (int)RewardType.AT_GuildCurrency;
         basicRewardData.paramList.Add(bossData.GuildCoin);
         rewardTemplate.Init();
         rewardTemplate.SetData(basicRewardData);

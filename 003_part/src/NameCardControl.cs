@@ -1,7 +1,5 @@
 using System;
-using Common.Utils;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// 姓名牌控件控制类

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 
 using ProtoBuf;
 using UnityEngine;
-using CLPrivilege;
 
 using System.Runtime.InteropServices;
 using ProtoBuf.Meta;
@@ -101,7 +100,7 @@ public class NetManager : MonoBehaviour
         }
         else
         {
-            strIP = "192.168.3.2";
+            strIP = GameApp.Instance().LanAddress;
             nPort = GameApp.Instance().Port;
         }
         m_NetSocket.Connect(strIP, nPort, m_NetReceive);
@@ -253,8 +252,8 @@ public class NetManager : MonoBehaviour
 		}
         else
         {
-            // The LAN path reads the server list as an XML file from a fixed local host.
-            strAddress = "http://192.168.3.2/serverlist/ServerList.xml";
+            // The LAN path reads the server list as an XML file from the LAN host.
+            strAddress = "http://" + GameApp.Instance().LanAddress + "/serverlist/ServerList.xml";
             strAddress = strAddress + "?" + DateTime.Now.ToString("yyyyMMddhhmmss");
         }
         Debuger.Log(strAddress);

@@ -223,7 +223,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
             if (cardControlR != null)
             {
                 data = new DBRewardRuleItemData();
-                data.type = (byte)global::RewardType.AT_PetStarCard;
+                data.type = (byte)global::RewardType.AT_CARD;
                 data.paramList.Add(cardDbid);
                 data.paramList.Add(1);
                 data.paramList.Add(1);
@@ -337,7 +337,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
             rewardDataList.Add(data);
 
             data = new DBRewardRuleItemData();
-            data.type = (byte)global::RewardType.AT_Exploit;
+            data.type = (byte)global::RewardType.AT_Feat;
             // The list carries one combined exploit figure. For example, 10 base + 5 extra + 3 VIP
             // gives 18.
             data.paramList.Add(exploit + extraExploit + vipExploit);
@@ -346,7 +346,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
             if (cardControlL)
             {
                 data = new DBRewardRuleItemData();
-                data.type = (byte)(card1IsChip ? global::RewardType.AT_EquipChip : global::RewardType.AT_PetStarCard);
+                data.type = (byte)(card1IsChip ? global::RewardType.AT_EquipChip : global::RewardType.AT_CARD);
                 data.paramList.Add(card1Dbid);
                 data.paramList.Add(1);
                 if (!card1IsChip)
@@ -359,7 +359,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
             if (cardControlR)
             {
                 data = new DBRewardRuleItemData();
-                data.type = (byte)(card2IsChip ? global::RewardType.AT_EquipChip : global::RewardType.AT_PetStarCard);
+                data.type = (byte)(card2IsChip ? global::RewardType.AT_EquipChip : global::RewardType.AT_CARD);
                 data.paramList.Add(card2Dbid);
                 data.paramList.Add(1);
                 if (!card2IsChip)
@@ -405,9 +405,9 @@ public class NewPopRewardWndComponent : MonoBehaviour
 
         if (commonRewardMode)
         {
-            // Relies on SetExploitReward having just added an AT_Exploit entry, which it does only
+            // Relies on SetExploitReward having just added an AT_Feat entry, which it does only
             // when commonRewardMode is on. This call retypes that entry for pieces.
-            var exploitData = rewardDataList.Find(item => item.type == (byte)global::RewardType.AT_Exploit);
+            var exploitData = rewardDataList.Find(item => item.type == (byte)global::RewardType.AT_Feat);
             exploitData.type = (byte)global::RewardType.AT_CanJuan;
         }
     }
@@ -575,12 +575,12 @@ public class NewPopRewardWndComponent : MonoBehaviour
 
         if (commonRewardMode)
         {
-            // Both entries exist because SetExploitReward always adds AT_EXP and AT_Exploit in
+            // Both entries exist because SetExploitReward always adds AT_EXP and AT_Feat in
             // common mode. Here they are retyped to guild coin and guild contribution.
             var exploitData = rewardDataList.Find(item => item.type == (byte)global::RewardType.AT_EXP);
-            exploitData.type = (byte)global::RewardType.AT_GjCoin;
-            exploitData = rewardDataList.Find(item => item.type == (byte)global::RewardType.AT_Exploit);
-            exploitData.type = (byte)global::RewardType.AT_GjContribution;
+            exploitData.type = (byte)global::RewardType.AT_GuildCurrency;
+            exploitData = rewardDataList.Find(item => item.type == (byte)global::RewardType.AT_Feat);
+            exploitData.type = (byte)global::RewardType.AT_GuildDKP;
         }
     }
 
@@ -3308,10 +3308,10 @@ public class NewPopRewardWndComponent : MonoBehaviour
 		{
 			if (rewardDataList[i].type == (byte)global::RewardType.AT_GOLD
 				|| rewardDataList[i].type == (byte)global::RewardType.AT_EXP
-				|| rewardDataList[i].type == (byte)global::RewardType.AT_Exploit
+				|| rewardDataList[i].type == (byte)global::RewardType.AT_Feat
 				|| rewardDataList[i].type == (byte)global::RewardType.AT_Prestige)
 			{
-				bool isExploit = rewardDataList[i].type == (byte)global::RewardType.AT_Exploit;
+				bool isExploit = rewardDataList[i].type == (byte)global::RewardType.AT_Feat;
 				BaseRewardInfoTemplate baseRewardCtrl = NGUITools.AddChild(gridBaseRewardInfoList.gameObject, baseRewardTemplate.gameObject).GetComponent<BaseRewardInfoTemplate>();
 				baseRewardCtrl.gameObject.SetActive(true);
 				// For exploit, the split base, extra and VIP amounts come from the stored fields,
@@ -3636,7 +3636,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
             return true;
         }
 
-        if (data.type == (byte)global::RewardType.AT_PetStarCard)
+        if (data.type == (byte)global::RewardType.AT_CARD)
         {
             // For star cards, paramList[0] is the card id, matching how the Set*Reward methods
             // fill it.
@@ -3981,7 +3981,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
         if (errorcode == 0)
         {
             DBRewardRuleItemData data = new DBRewardRuleItemData();
-            data.type = (byte)global::RewardType.AT_GEM;
+            data.type = (byte)global::RewardType.AT_DIAMOND;
             data.paramList.Add((int)DBManager.GetDBFileMerge().WeChatData.Money);
             itemlist.Add(data);
         }

@@ -30,7 +30,7 @@ class NormalEvent : BaseExploreEvent
 
     public override bool IsExploreBtnEnabled()
     {
-        // The explore button stays off until the event reaches eExploreDone.
-        return mStage >= BaseEventStage.eExploreDone;
+        // The explore button stays off until the event reaches eEnd.
+        return mStage >= ExploreEventStage.eEnd;
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Object = UnityEngine.Object;
 /// <summary>
 /// 数字变动控件
 /// </summary>

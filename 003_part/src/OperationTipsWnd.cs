@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Attr;
 
 /// <summary>
 /// Shows short notices that rise and fade in a queue, at most one new notice per fCanPopTime and at

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Attr;
 
 /// <summary>
 /// One ranking-reward row: it shows a medal for ranks 1 to 3, a number or range for other ranks,

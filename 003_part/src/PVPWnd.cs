@@ -4,6 +4,17 @@ using System.Collections.Generic;
 
 public class PVPWnd : BaseWnd
 {
+	/// <summary>
+	/// Positions of the right button group, as InitOther fills them with SetButton.
+	/// </summary>
+	private enum ActionButton
+	{
+		First,
+		Second,
+		Third,
+		Fourth,
+	}
+
 	public GameObject thirdViewCamera;
 	private ButtonGroup rightBtnGroup;
 	
@@ -104,7 +115,7 @@ public class PVPWnd : BaseWnd
 		// Saves the team the player had chosen in FakeChose and switches to the PVP team. OnClose
 		// puts it back. eTaskAni acts as the "nothing saved" marker there.
 		TeamWndPanel.FakeChose = GameApp.GetMainRole().NowChoseTeam;
-		GameApp.GetMainRole().NowChoseTeam = (uint)TeamType.ePvp;
+		GameApp.GetMainRole().NowChoseTeam = (byte)TeamType.ePvp;
 		TeamWndPanel.InitBattleTeam();
 		
 		// 特殊处理，若推图界面打开，则让它隐藏。
@@ -182,7 +193,7 @@ public class PVPWnd : BaseWnd
 		if (TeamWndPanel.FakeChose != (uint)TeamType.eTaskAni)
 		{
 			GameApp.GetMainRole().NowChoseTeam = TeamWndPanel.FakeChose;
-			TeamWndPanel.FakeChose = (uint)TeamType.eTaskAni;
+			TeamWndPanel.FakeChose = (byte)TeamType.eTaskAni;
 			TeamWndPanel.InitBattleTeam();
 		}
 		
@@ -606,12 +617,12 @@ public class PVPWnd : BaseWnd
 
         // Each known error code sets its own follow-up. Any other code only closes the waiting
         // window.
-        if (errorNO == (uint)RetinueResult.TIMES_LACK)
+        if (errorNO == (uint)ERROR_CODE.USER_ERROR_NOMONEY)
         {
             waitingWnd.SetCallback(BuyFightNumFait_NoYuanBao);
         }
 
-        if (errorNO == (uint)RetinueResult.CONDITION_LACK)
+        if (errorNO == (uint)ERROR_CODE.USER_ERROR_NO_VIP_MATCH_NUM)
         {
             waitingWnd.SetCallback(BuyFightNumFait_Max);
         }

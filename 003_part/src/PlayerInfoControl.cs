@@ -885,7 +885,7 @@ public class PlayerInfoControl : MonoBehaviour
         }
 	}
 	
-	public void SwitchPlayerInfoMode( PlayerInfoMode panelMode, bool isForceRefresh )
+	public void SwitchPlayerInfoMode( PlayerInfoMode panelMode, bool isForceRefresh = false )
 	{
 		if ( !gameObject.activeSelf )
 		{

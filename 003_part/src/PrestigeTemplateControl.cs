@@ -114,7 +114,7 @@ public class PrestigeTemplateControl : MonoBehaviour
 			if(_isChip(_data.rewardtype) )
 			{
 				DBCardChipData cd= new DBCardChipData();
-				if(DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.param1,out cd))
+				if(DBManager.GetDBCardChip().TryGetDBCardChipData((uint)_data.param1,ref cd))
 				{
 					pw.PreviewDBInit((int)cd.CardID,false);
 				}

@@ -721,7 +721,7 @@ public class PreviewGetPet : MonoBehaviour
             for (int i = 1; i < 11; i++)//遍历所有精阶
             {
 
-                if (fakedegreelev >= tempData.GetDeg(i)[0] && tempData.GetDeg(i)[1] == (uint)degreeType.jiNeng)
+                if (fakedegreelev >= tempData.GetDeg(i)[0] && tempData.GetDeg(i)[1] == (uint)ECardDegType.jiNeng)
                 {
                     tempDegreeJiNeng.Add(1);
                 }
@@ -735,7 +735,7 @@ public class PreviewGetPet : MonoBehaviour
                 uint[] tempdegree = tempData.GetDeg(i);
                 // tempdegree[2] is used as a 1-based skill slot, so it must be 1..3 or the index
                 // falls outside the three-slot list; 100 is written only into a slot still at 0.
-                if (fakedegreelev >= tempdegree[0] && tempdegree[1] == (uint)degreeType.jiNengBoLang
+                if (fakedegreelev >= tempdegree[0] && tempdegree[1] == (uint)ECardDegType.jiNengBoLang
                     && tempDegreeJiNeng[(int)tempdegree[2] - 1] == 0
                     )
                 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.game.module.test;
 
 /// <summary>
 /// 预览窗口，用于查看怪物信息, 抽到的卡牌信息、竞技场查询对方英雄信息

@@ -198,7 +198,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             // The rank and reward buttons appear only when the reward rule says so; if no config
             // is found they keep their current state.
@@ -215,7 +215,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             return conf.conf.vip > 0;
         }
@@ -232,7 +232,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             return GameApp.GetMainRole().VIPLevel >= conf.conf.vip;
         }
@@ -244,7 +244,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf) && !_IsVIPArrived())
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf) && !_IsVIPArrived())
         {
             string msg = GameApp.GetLocalization().GetText("UILocal", "50522");
 
@@ -385,7 +385,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             _ViewRewardInfo(conf.RewardsRule);
         }
@@ -459,7 +459,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
 
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             for (int i = 0; i < conf.ShowCardList.Count; i++)
             {
@@ -592,45 +592,45 @@ public class ProgressiveDrawCardComp : MonoBehaviour
 
         switch (status)
         {
-            case (uint)cmd_special_package_sc.special_gold_not_enough:
+            case (uint)ERROR_CODE.USER_ERROR_NOMONEY:
 
                 GameApp.GetUIManager().PopRechargeWnd(_CloseWin, _showWhenIconHidden, _hideWhenIconShow);
 
                 return;
-            case (uint)cmd_special_package_sc.special_package_ended:
+            case (uint)ERROR_CODE.USER_ERROR_LIMIT_PACKAGE_TYPE_INVALID:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50204");
                 break;
-            case (uint)cmd_special_package_sc.not_in_open_day:
+            case (uint)ERROR_CODE.USER_ERROR_LIMIT_PACKAGE_REACH_MAX_LIMIT:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50205");
                 break;
-            case (uint)cmd_special_package_sc.open_day_not_match:
+            case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
-            case (uint)cmd_special_package_sc.fatigue_not_enough:
+            case (uint)ERROR_CODE.USER_ERROR_NO_LIMIT_PACKAGE_CONF:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50207");
                 break;
-            case (uint)cmd_special_package_sc.package_closed:
+            case (uint)ERROR_CODE.USER_ERROR_REWARD_RULEID_INVALID:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50208");
                 break;
-            case (uint)cmd_special_package_sc.time_not_started:
+            case (uint)ERROR_CODE.USER_ERROR_NEED_WEEK_VIP:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50209");
                 break;
-            case (uint)cmd_special_package_sc.time_overed:
+            case (uint)ERROR_CODE.USER_ERROR_NEED_MONTH_VIP:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50210");
                 break;
-            case (uint)cmd_special_package_sc.time_buy_limit:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_REACH_VIP_LEVEL:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50211");
                 break;
-            case (uint)cmd_special_package_sc.is_not_vip:
+            case (uint)ERROR_CODE.USER_ERROR_NO_SPECIAL_PACKAGE_SINGLE_CONF:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50225");
                 break;
-            case (uint)cmd_special_package_sc.vip_times_finished:
+            case (uint)ERROR_CODE.USER_ERROR_LEVEL_FORBIDDEN:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50226");
                 break;
-            case (uint)cmd_special_package_sc.vip_times_not_enough:
+            case (uint)ERROR_CODE.USER_ERROR_INVALID_SPECIAL_PACK_OPEN_CARD_CONF:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50227");
                 break;
-            case (uint)cmd_special_package_sc.except_execute:
+            case (uint)ERROR_CODE.USER_ERROR_ADD_OPEN_CARD_FAIL:
                 tip = GameApp.GetLocalization().GetText("UILocal", "50228");
                 break;
             default:
@@ -665,7 +665,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
 
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
             List<KeyValuePair<uint, DBProgressiveCostData>> list = new List<KeyValuePair<uint, DBProgressiveCostData>>(conf.Dic);
 
@@ -710,7 +710,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
 
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
-        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, out conf))
+        if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
 
 
@@ -778,7 +778,7 @@ public class ProgressiveDrawCardComp : MonoBehaviour
 
         List<RoleProgressiveDrawCardRewardData> list = new List<RoleProgressiveDrawCardRewardData>();
 
-        RoleProgressiveDrawCardData.Instance().TryGetData(_type, out list);
+        RoleProgressiveDrawCardData.Instance().TryGetData(_type, ref list);
 
         // Entries whose card id is not in the pet table are skipped; the wide run of spaces keeps
         // the announcements apart in the ticker.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FlowGraph;
 
 /// <summary>
 /// Scene that loads and plays the opening story. Its registered name carries the suffix

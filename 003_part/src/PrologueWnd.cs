@@ -84,28 +84,28 @@ public class PrologueWnd : BaseWnd
         sceneCutTrans = CommonFunc.Find(WndRootGameobject.transform, ref sceneCutStr);
         if (sceneCutTrans != null)
         {
-            mSceneCuts[(int)eSceneCutDir.Top] = sceneCutTrans;
+            mSceneCuts[(int)SceneCutIndex.Top] = sceneCutTrans;
         }
 
         sceneCutStr = "SceneCut_Bottom";
         sceneCutTrans = CommonFunc.Find(WndRootGameobject.transform, ref sceneCutStr);
         if (sceneCutTrans != null)
         {
-            mSceneCuts[(int)eSceneCutDir.Bottom] = sceneCutTrans;
+            mSceneCuts[(int)SceneCutIndex.Bottom] = sceneCutTrans;
         }
 
         sceneCutStr = "SceneCut_Left";
         sceneCutTrans = CommonFunc.Find(WndRootGameobject.transform, ref sceneCutStr);
         if (sceneCutTrans != null)
         {
-            mSceneCuts[(int)eSceneCutDir.Left] = sceneCutTrans;
+            mSceneCuts[(int)SceneCutIndex.Left] = sceneCutTrans;
         }
 
         sceneCutStr = "SceneCut_Right";
         sceneCutTrans = CommonFunc.Find(WndRootGameobject.transform, ref sceneCutStr);
         if (sceneCutTrans != null)
         {
-            mSceneCuts[(int)eSceneCutDir.Right] = sceneCutTrans;
+            mSceneCuts[(int)SceneCutIndex.Right] = sceneCutTrans;
         }
 
         GameApp.GetPrologueMgr().InitCutSceneMgr(mSceneCuts);
@@ -140,7 +140,7 @@ public class PrologueWnd : BaseWnd
         {
             float fadeValue = mFadeTimer / mFadeDuration;
 
-            if (mFadeOp == SceneFadeOp.Out)
+            if (mFadeOp == SceneFadeOp.FadeOut)
             {
                 fadeValue = 1.0f - fadeValue;
             }

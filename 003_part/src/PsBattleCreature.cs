@@ -1,7 +1,4 @@
 using UnityEngine;
-using Module.Log;
-using protocol.game;
-using game.main;
 /// <summary>
 /// 战场生物类
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Module.Log;
 using Object = UnityEngine.Object;
 /// <summary>
 /// 游戏中的GameObject逻辑上继承于此类

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Games.LogicObj;
-using Games.Scenes;
-using Games.ActivitesModel;
 
 public class QianDaoWnd : BaseWnd
 {
@@ -65,7 +62,7 @@ public class QianDaoWnd : BaseWnd
             go.GetComponent<BlueRewardItemControl>().Init();
             go.GetComponent<BlueRewardItemControl>().SetData(Mon.AwardData);
             go.GetComponent<BlueRewardItemControl>().OnClick = ClickTou;
-            go.GetComponent<QianDaoUnit>().SetVipShow((int)Mon.vip, Mon.ID);
+            go.GetComponent<QianDaoUnit>().SetVipShow(Mon.vip, Mon.ID);
             go.GetComponent<QianDaoUnit>().setNameHide();
             go.name = Mon.ID.ToString();
             allBigAwardLi.Add(go);
@@ -169,7 +166,7 @@ public class QianDaoWnd : BaseWnd
                         go.GetComponent<BlueRewardItemControl>().Init();
                         go.GetComponent<BlueRewardItemControl>().SetData(DBreward);
                         go.GetComponent<BlueRewardItemControl>().OnClick = ClickTou;
-                        go.GetComponent<QianDaoUnit>().SetVipShow((int)LIHui.vip, LIHui.ID);
+                        go.GetComponent<QianDaoUnit>().SetVipShow(LIHui.vip, LIHui.ID);
                         go.GetComponent<QianDaoUnit>().setNameHide();
                         go.name = LIHui.ID.ToString();
                         SmallAwardLi.Add(go);

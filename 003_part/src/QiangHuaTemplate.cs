@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Msg.ClientMessage;
 using System;
-using com.game.module.test;
-using com.game.manager;
-using Games.GlobeDefine;
-using com.u3d.bases.ui;
-using Games.Team;
-using com.u3d.bases.consts;
 
 public class QiangHuaTemplate : MonoBehaviour
 {

@@ -28,8 +28,8 @@ public class RankListWnd : BaseWnd
         }
 
         // Bottom-middle button is the back button; it clears the list before closing.
-        btnSet.SetButton((int)ButtonGroup.Pos.bottom_middle, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", new UIEventListener.VoidDelegate(OnBackClicked));
-        btnSet.GetButtonByPos((int)ButtonGroup.Pos.bottom_middle).SetClickedSound("1");
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.bottom_middle, ButtonGroup.ButtonColor.eBC_GRAY, "30015", "FanHui", new UIEventListener.VoidDelegate(OnBackClicked));
+        btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.bottom_middle).SetClickedSound("1");
 
         m_CardPrefab = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Common/CardTemplate") as GameObject;
 

@@ -62,7 +62,7 @@ public class RechargeDoubleComponent : MonoBehaviour
 	{
 		DBRecharegeData recharegeData = new DBRecharegeData();
 		// If the recharge entry is missing, the price label keeps its previous text.
-		if (DBManager.GetDBRecharge().TryGetData(DoubleDiamond.Instance.DoubleDiamondConf.buyID, out recharegeData))
+		if (DBManager.GetDBRecharge().TryGetData((int)DoubleDiamond.Instance.DoubleDiamondConf.buyID, ref recharegeData))
 		{
 			if (mLabelRechargeNum != null)
 			{
@@ -128,7 +128,7 @@ public class RechargeDoubleComponent : MonoBehaviour
 			// The purchase is built from the recharge table entry named by the config's buyID; if
 			// that entry is missing, the click does nothing.
 			DBRecharegeData recharegeData = new DBRecharegeData();
-			if (DBManager.GetDBRecharge().TryGetData(DoubleDiamond.Instance.DoubleDiamondConf.buyID, out recharegeData))
+			if (DBManager.GetDBRecharge().TryGetData((int)DoubleDiamond.Instance.DoubleDiamondConf.buyID, ref recharegeData))
 			{
 				string desc = GameApp.GetLocalization().GetText("UILocal", recharegeData.localID);
 				IOSRechargeItemData rd = new IOSRechargeItemData((int)recharegeData.Index, recharegeData.RMB.ToString(),
@@ -168,11 +168,11 @@ public class RechargeDoubleComponent : MonoBehaviour
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
 		string str = GameApp.GetLocalization().GetText("UILocal", "50268");
 		DBRecharegeData recharegeData = new DBRecharegeData();
-		if (DBManager.GetDBRecharge().TryGetData(DoubleDiamond.Instance.DoubleDiamondConf.buyID, out recharegeData))
+		if (DBManager.GetDBRecharge().TryGetData((int)DoubleDiamond.Instance.DoubleDiamondConf.buyID, ref recharegeData))
 		{
 			DBRewardRuleItemData rewardData = new DBRewardRuleItemData();
 			rewardData.type = 5;
-			rewardData.paramList.Add(DoubleDiamond.Instance.DoubleDiamondConf.diamond);
+			rewardData.paramList.Add((int)DoubleDiamond.Instance.DoubleDiamondConf.diamond);
 			List<DBRewardRuleItemData> itemList = new List<DBRewardRuleItemData>();
 			itemList.Add(rewardData);
         

@@ -26,7 +26,7 @@ public class RechargeSumDayComponent : MonoBehaviour
 	/// Must be assigned in the inspector; Init and ChangeStatus write to it.
 	/// </summary>
 	public UILabel thisMyCase;  //统计一共领了多少天
-	byte _type = (byte)CommData.MonthCardType.EWeek;
+	byte _type = (byte)MonthCardTypeEnum.RechargeSumDay;
 	DBMonthCardRewardItemData NowSendData; //保存正在领取的包裹信息
 	bool canOpenGetReward = false; //是否可以打开领取
 	int _regCount = 0;
@@ -135,7 +135,7 @@ public class RechargeSumDayComponent : MonoBehaviour
 	{
 		DBMonthCardItemData data = new DBMonthCardItemData();
 		
-		if (DBMonthCard.Instance().TryGetData((ushort)CommData.MonthCardType.EWeek, out data))
+		if (DBMonthCard.Instance().TryGetData((byte)MonthCardTypeEnum.RechargeSumDay, ref data))
 		{
 			_weekPanel._BindRechargeSumItem(data);
 		}
@@ -180,7 +180,7 @@ public class RechargeSumDayComponent : MonoBehaviour
 		// message.
 		switch (status)
 		{
-			case (uint)LocalTextType.ActiveNotEnoughIngot: //元宝不足
+			case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN: //元宝不足
                 
 				msg = GameApp.GetLocalization().GetText("UILocal", "50206");
 				break;
@@ -248,7 +248,7 @@ public class RechargeSumDayComponent : MonoBehaviour
 	//获得月卡购买状态
 	private bool _IsCardVIP(byte cardType, out uint time)
 	{
-		if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)CommData.MonthCardBuyStatus.EON)
+		if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)EmMonthCard.Hava)
 		{
 			uint fromSecodes = GameApp.GetMainRole().GetMonthCardVIPTime(cardType);
 			time = _GetEndTimePoint(cardType, fromSecodes);

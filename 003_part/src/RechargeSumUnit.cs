@@ -87,12 +87,12 @@ public class RechargeSumUnit : MonoBehaviour {
 	
 	bool _isCardOrChip(int rewardtype)
 	{
-		return rewardtype == (int)CommData.eAwardType.AWARD_TYPE_CARD_CHIP || rewardtype == (int)CommData.eAwardType.AWARD_TYPE_CARD;
+		return rewardtype == (int)RewardType.AT_Chip || rewardtype == (int)RewardType.AT_CARD;
 	}
 
 	bool _isFaBao(int rewardtype)
 	{
-		return rewardtype == (int)CommData.eAwardType.AWARD_TYPE_PIECE_FABAO || rewardtype == (int)CommData.eAwardType.AWARD_TYPE_FABAO;
+		return rewardtype == (int)RewardType.AT_EquipChip || rewardtype == (int)RewardType.AT_MagicWeapon;
 	}
 
 

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Games.GlobeDefine;
-using Games.ProtobufModel;
-using Common;
-using Games.NetworkRequest;
 
 /// <summary>
 /// Panel for the repeated daily top-up event. InitView must run before InitData or UpdateGotState,

@@ -42,7 +42,7 @@ public class ReplayDebutIns : ReplayInsBase
     {
         if (IsEnd)
         {
-            MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_DEBUT_END));
+            MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_START));
             GameApp.GetReplayManager().OnEvent(ev);
         }
         else
@@ -75,7 +75,7 @@ public class ReplayDebutIns : ReplayInsBase
         {
             CurPetIndex = -1;
             LstPetIns.Clear();
-            MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_DEBUT_END));
+            MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_START));
             GameApp.GetReplayManager().OnEvent(ev);
         }
         else

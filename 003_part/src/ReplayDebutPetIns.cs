@@ -72,7 +72,7 @@ public class ReplayDebutPetIns : ReplayInsBase
         IsEnd = true;
         if (!force)
         {
-            MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_PET_DEBUT_END));
+            MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_GROUP_END));
             GameApp.GetReplayManager().OnEvent(ev);
         }
         else
@@ -99,7 +99,7 @@ public class ReplayDebutPetIns : ReplayInsBase
         }
         else
         {
-            MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_PET_SKILL_DEBUT_END));
+            MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_END));
             GameApp.GetReplayManager().OnEvent(ev);
         }
     }
@@ -112,7 +112,7 @@ public class ReplayDebutPetIns : ReplayInsBase
         }
         else
         {
-            MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_PET_RUNE_DEBUT_END));
+            MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_RUNE_END));
             GameApp.GetReplayManager().OnEvent(ev);
         }
     }

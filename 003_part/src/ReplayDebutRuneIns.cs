@@ -83,7 +83,7 @@ public class ReplayDebutRuneIns : ReplayInsBase
         CurIndex = 0;
         IsBegin = false;
 
-        MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_PET_RUNE_DEBUT_END));
+        MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_RUNE_END));
         GameApp.GetReplayManager().OnEvent(ev);
     }
 

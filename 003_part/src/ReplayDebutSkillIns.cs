@@ -80,7 +80,7 @@ public class ReplayDebutSkillIns : ReplayInsBase
         CurIndex = 0;
         IsBegin = false;
 
-        MLEvent ev = new MLEvent((int)(GameEvent.GE_REPLAY_PET_SKILL_DEBUT_END));
+        MLEvent ev = new MLEvent((int)(BattleEvents.ON_PLAYER_BATTLE_DEBUT_END));
         GameApp.GetReplayManager().OnEvent(ev);
     }
 

@@ -59,7 +59,7 @@ public class ReplayHurtEventIns : ReplayEventInsBase
 					pet.PopBloodComp.SetBloodNum( diff, string.Empty, ePopBloodType.Default );
                 }
             }
-            else if (sAffects.uAttrType == (uint)enFightCardAttrType.FIGHT_CARD_ATTR_ATTACK)
+            else if (sAffects.uAttrType == (uint)enFightCardAttrType.FIGHT_CARD_ATTR_ATK)
             {
                 currentATK = diff;
                 if (diff != 0)

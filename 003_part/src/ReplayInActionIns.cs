@@ -68,7 +68,7 @@ public class ReplayInActionIns : ReplayInsBase
     {
         CurIndex = 0;
         IsBegin = false;
-        MLEvent stEvent = new MLEvent(MLEventType.REPLAYINACTIONEND);
+        MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_IN_ACTION_END);
         GameApp.GetReplayManager().OnEvent(stEvent);
     }
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.elvodor;
 using battle;
-using EleckTek;
-using NewResource.Combat;
 
 /// <summary>
 /// Drives replay playback as a per-frame state machine in Update; battle events arrive through
@@ -163,7 +161,7 @@ public class ReplayManager : MonoBehaviour
     /// </summary>
     public bool OnEvent(MLEvent mlEvent)
     {
-        switch (mlEvent.m_iEventID)
+        switch ((uint)mlEvent.m_iEventID)
         {
             case (uint)BattleEvents.ON_PLAYER_BATTLE_MATCH_END:
                 {
@@ -538,7 +536,7 @@ public class ReplayManager : MonoBehaviour
         {
             AttackCreature = new PsBattleCreature();
             AttackCreature.Create(ReplayMatchData.AttackCreatureInfo);
-            AttackCreature.Instantiate();
+            AttackCreature.Instantiate(true);
 
             DefendCreature = new PsBattleCreature();
             DefendCreature.Create(ReplayMatchData.DefendCreatureInfo);
@@ -566,7 +564,7 @@ public class ReplayManager : MonoBehaviour
             {
                 AttackCreature.Release();
                 AttackCreature.Create(ReplayMatchData.AttackCreatureInfo);
-                AttackCreature.Instantiate();
+                AttackCreature.Instantiate(true);
 
                 wnd.ReInitBloodTemplate(ReplayMatchData.AttackCreatureInfo, true);
             }
@@ -582,7 +580,7 @@ public class ReplayManager : MonoBehaviour
             {
                 AttackCreature.Release();
                 AttackCreature.Create(ReplayMatchData.AttackCreatureInfo);
-                AttackCreature.Instantiate();
+                AttackCreature.Instantiate(true);
 
                 wnd.ReInitBloodTemplate(ReplayMatchData.AttackCreatureInfo, true);
 
@@ -689,7 +687,7 @@ public class ReplayManager : MonoBehaviour
             {
                 SelectCharWnd selectCharWnd = GameApp.GetUIManager().GetWnd(UIWndNameType.SelectCharWnd) as SelectCharWnd;
 
-                PrologueMgr mgr = GameApp.GetPrologueMgr();
+                FlowGraph mgr = GameApp.GetPrologueMgr();
                 // 剧情播放完毕， 进 2.2序章
                 mgr.EnterPrologue("story0_2", new FlowGraph.PrologueCallback(selectCharWnd.Prologue2EndCallback));
             }

@@ -45,7 +45,7 @@ public class ReplayMatchIns : ReplayInsBase
         // A failed Init still reports a match end so the caller is not left waiting.
         if (IsEnd)
         {
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYMATCHEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_MATCH_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
             return;
         }
@@ -76,7 +76,7 @@ public class ReplayMatchIns : ReplayInsBase
             CurPetIndex = -1;
             LstPetIns.Clear();
 
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYMATCHEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_MATCH_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
         }
         else

@@ -78,7 +78,7 @@ public class ReplayPetIns : ReplayInsBase
 
         if (!force)
         {
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYPETEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_GROUP_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
         }
         else
@@ -103,7 +103,7 @@ public class ReplayPetIns : ReplayInsBase
             PreActionIns.Begin();
         else
         {
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYPREACTIONEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_PRE_ACTION_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
         }
     }
@@ -114,7 +114,7 @@ public class ReplayPetIns : ReplayInsBase
             InActionIns.Begin();
         else
         {
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYINACTIONEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_IN_ACTION_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
         }
     }
@@ -125,7 +125,7 @@ public class ReplayPetIns : ReplayInsBase
             PostActionIns.Begin();
         else
         {
-            MLEvent stEvent = new MLEvent(MLEventType.REPLAYPOSTACTIONEND);
+            MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_POST_ACTION_END);
             GameApp.GetReplayManager().OnEvent(stEvent);
         }
     }

@@ -64,7 +64,7 @@ public class ReplayPostActionIns : ReplayInsBase
     {
         CurIndex = 0;
         IsBegin = false;
-        MLEvent stEvent = new MLEvent(MLEventType.REPLAYPOSTACTIONEND);
+        MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_POST_ACTION_END);
         GameApp.GetReplayManager().OnEvent(stEvent);
     }
 

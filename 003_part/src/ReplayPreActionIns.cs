@@ -65,7 +65,7 @@ public class ReplayPreActionIns : ReplayInsBase
     {
         CurIndex = 0;
         IsBegin = false;
-        MLEvent stEvent = new MLEvent(MLEventType.REPLAYPREACTIONEND);
+        MLEvent stEvent = new MLEvent((int)BattleEvents.ON_PLAYER_BATTLE_ATTACK_PRE_ACTION_END);
         GameApp.GetReplayManager().OnEvent(stEvent);
     }
 

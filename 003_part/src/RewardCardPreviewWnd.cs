@@ -23,9 +23,9 @@ public class RewardCardPreviewWnd : BaseWnd
     }
 
     btnGroup.SetDraggable(false);
-    btnGroup.SetButton((int)ButtonGroup.BtnPosition.eBP_RIGHT, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", null, 24 ,1 , false);
-    btnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetClickedEventListener(OnReturnBtnClicked);
-    btnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetClickedSound("0");
+    btnGroup.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", null, 24 ,1 , false);
+    btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetClickedEventListener(OnReturnBtnClicked);
+    btnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetClickedSound("0");
   }
 
   void OnReturnBtnClicked(GameObject go)

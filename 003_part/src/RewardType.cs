@@ -4,6 +4,7 @@
 /// </summary>
 public enum RewardType
 {
+    AT_NONE = 0,
     AT_GOLD = 1,
     AT_GOLD_EGG,
     AT_SILVER_EGG,
@@ -66,4 +67,12 @@ public enum RewardType
     AT_DRAW_CARD_TICKET_GOLD = 45,  // 点金手卷先換券
 
     AT_ShenQi = 47,
+
+    /// <summary>
+    /// Named only by NewPopRewardWndComponent.IsNeedFx; no other file gives their codes, so they
+    /// follow AT_ShenQi as 48 to 50.
+    /// </summary>
+    AT_NationalTreasurePiece,
+    AT_ForeverCard,
+    AT_JewelChip,
 }

@@ -50,8 +50,8 @@ public class RoleSevenDayLogin
     {
         if (_dic.ContainsKey(day))
         {
-            // A day is claimable only when its status equals SevenDayLoginRewardStatusEnum.Enable.
-            return _dic[day] == (byte)SevenDayLoginRewardStatusEnum.Enable;
+            // A day is claimable only when its status equals SevenDayLoginEnum.OPEN.
+            return _dic[day] == (byte)SevenDayLoginEnum.OPEN;
         }
         return false;
     }

@@ -65,7 +65,7 @@ public class RoleTowerReward
     private Dictionary<byte, bool> _gotStatus = new Dictionary<byte, bool>();
     private Dictionary<byte, RankInfo> _lastWeekRankDic = new Dictionary<byte, RankInfo>();
 
-    private GSTAckGetTowerRankReward _tempReward = null;
+    private GSTAckGetTowerRankReward _tempReward;
     private bool _isRewardPop = false;
 
 

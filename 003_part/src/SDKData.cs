@@ -1,6 +1,4 @@
 using UnityEngine;
-using zalreTo.SDK;
-using protobuf;
 
 public class SDKData
 { 

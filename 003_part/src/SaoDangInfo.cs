@@ -15,6 +15,10 @@ public class SaoDangInfo : MonoBehaviour
 }
 
 
+/// <summary>
+/// Result of one sweep, filled from the server reply in ReturnSaoDangReward and replaced by a fresh
+/// instance each time SaoDangRespon runs.
+/// </summary>
 public class SaoDangReward
 {
     public bool SaoDangisWin;

@@ -1,28 +1,4 @@
-using Games.LevelModule;
-using Games.GlobeDefine;
-using Games.GlobeData;
-using ClientServiceCode.EventReportHandler;
-using DataCenter.Report;
-using Peldatro;
-using Module.Log;
 using UnityEngine;
-using DataCenter;
-
-/// <summary>
-/// Result of one sweep, filled from the server reply in ReturnSaoDangReward and replaced by a fresh
-/// instance each time SaoDangRespon runs.
-/// </summary>
-public class SaoDangReward
-{
-    public bool SaoDangisWin;
-    public int CardID;
-    public int CanJuan;
-    public int Exp;
-    public int Gold;
-    public int SuiPianRank;
-    public int SuiPianID;
-    public int SuiPianNum;
-}
 
 /// <summary>
 /// Sweep window for a trial stage. SetSaoDangInfo(ShiLianLevelData) must run before any button
@@ -100,13 +76,13 @@ public class SaoDangWnd : BaseWnd
             btnSet.SetDraggable(false);
         }
 
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.eBP_LeftSide, ButtonGroup.ButtonColor.eBC_RED, "69", "TiaoZhan", OnFightBtnClicked, 24, 1, false);
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.eBP_LeftTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10421", "GongJi", OnOneClickSaoDangClicked, 24, 1, false);
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.eBP_CenterTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10003", "ChaKanXinXi", OnMonsterInfoBtnClicked, 24, 1, false);
-        btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.eBP_RightTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10136", "JingJi", OnTeamBtnClicked, 24, 1, false);
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftSide, ButtonGroup.ButtonColor.eBC_RED, "69", "TiaoZhan", OnFightBtnClicked, 24, 1, false);
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10421", "GongJi", OnOneClickSaoDangClicked, 24, 1, false);
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_CenterTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10003", "ChaKanXinXi", OnMonsterInfoBtnClicked, 24, 1, false);
+        btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightTop, ButtonGroup.ButtonColor.eBC_YELLOW, "10136", "JingJi", OnTeamBtnClicked, 24, 1, false);
 
-        btnSet.SetButton((int)ButtonGroup.ButtonPos.eBP_RightSide, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnReturnBtnClicked, 24, 1, false);
+        btnSet.SetButton((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightSide, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnReturnBtnClicked, 24, 1, false);
         // The handler is added on every open while mySaoDangInfo comes from the window hierarchy;
         // if that same buyButton object is reused across opens, each open adds one more click
         // handler.
@@ -386,10 +362,10 @@ public class SaoDangWnd : BaseWnd
 
         if (state)
         {
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_RightTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightTop).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
 
             //副本奖励怪物信息
             levelDBData.Card1ID = shiLianDbData.Card1ID;
@@ -438,16 +414,16 @@ public class SaoDangWnd : BaseWnd
             // The fight button comes back disabled when no sweeps remain.
             if (GameApp.GetMainRole().m_mopUpCount > 0)
             {
-                btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+                btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
             }
             else
             {
-                btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
+                btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
             }
 
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_RightTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CenterTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RightTop).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
         }
 
         isViewMonsterInfo = state;
@@ -656,7 +632,7 @@ public class SaoDangWnd : BaseWnd
 
         if (GameApp.GetMainRole().m_mopUpCount > 0)
         {
-            btnSet.GetButtonByPos((int)ButtonGroup.ButtonPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+            btnSet.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LeftSide).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
         }
     }
 

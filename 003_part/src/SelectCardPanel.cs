@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Protocol;
-using help;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -53,8 +51,8 @@ public class SelectCardPanel : MonoBehaviour {
 		if(null != mBtnSet)
 		{
 			mBtnSet.SetDraggable( false );
-			mBtnSet.SetButton(ButtonGroup.Position.LEFT_POS,ButtonGroup.ButtonColor.eBC_RED, "59", "QueDing", OnSelectCard);
-			mBtnSet.SetButton(ButtonGroup.Position.RIGHT_POS,ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", CloseThisWnd);
+			mBtnSet.SetButton(ButtonGroup.eButtonGroupBtnPos.LEFT_POS,ButtonGroup.ButtonColor.eBC_RED, "59", "QueDing", OnSelectCard);
+			mBtnSet.SetButton(ButtonGroup.eButtonGroupBtnPos.RIGHT_POS,ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", CloseThisWnd);
 			
 		}
 		ShowSinglePrefab = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Wnd/ZuDuiWnd/ZuDuiSingle") as GameObject;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using help;
-using Protocol;
 public class SelectCardWnd : BaseWnd {
 	SelectCardPanel.SelectCardType selectType;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocol;
-using Debugger;
 
 public class SelectCharWnd : BaseWnd
 {

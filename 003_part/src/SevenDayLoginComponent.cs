@@ -1,8 +1,5 @@
 using UnityEngine;
-using Games.ProtobufModel;
 using System.Collections.Generic;
-using NetTask;
-using Games.NetworkRequest;
 
 /// <summary>
 /// Seven-day login reward list. It keeps one template per day and listens for claim results while

@@ -1,9 +1,5 @@
 using UnityEngine;
-using Common;
-using Games.GlobeDefine;
-using Games.ProtobufModel;
 using System.Collections.Generic;
-using net.obbetia.framework.libcore.data;
 
 /// <summary>
 /// One day row of the seven-day login list. Init must run before SetData.

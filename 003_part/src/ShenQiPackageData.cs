@@ -1,6 +1,4 @@
-using Att;
 using UnityEngine;
-using Logic;
 
 public class ShenQiPackageData
 {

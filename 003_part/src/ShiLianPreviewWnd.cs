@@ -70,7 +70,7 @@ public class ShiLianPreviewUnit : MonoBehaviour
             LevelOpenState.enabled = false;
 
             goShiLianCiShu.SetActive(true);
-            DBShiLianInfo info = MiscData.Instance().GetShiLianInfo(slData.ID);
+            ShilianInfo info = MiscData.Instance().GetShiLianInfo(slData.ID);
             // Attempts left = allowed times minus used, e.g. 5 - 2 gives 3; cast to int so overuse
             // shows negative rather than wrapping.
             int restCount = (int)(slData.Times - info.m_uTimes);

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
-using DataCenter;
-using DBDataManager;
 
 /// <summary>
 /// Shop window that lists the running store events as tabs and shows one event panel at a time; the

@@ -21,7 +21,7 @@ public class ShowCardComp : MonoBehaviour
         UnityEngine.Object prefab = GameApp.GetResourceManager().Load("LogicPrefab/Effect/SheXian");
         GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
 
-        CommonFunc.SetLayer(effect.transform, (int)eGameLayer.UICamera);
+        CommonFunc.SetLayer(effect.transform, (int)GlobalSetting.Layer.UILayer);
         
         effect.transform.parent = cardObj.transform;
         effect.transform.localScale = new Vector3(1, 1, 1);

@@ -1,5 +1,3 @@
-using Protocol;
-using ProtoObject;
 using UnityEngine;
 using System.Collections.Generic;
 

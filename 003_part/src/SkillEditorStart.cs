@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngineEx;
 
 public class SkillEditorStart : MonoBehaviour
 {

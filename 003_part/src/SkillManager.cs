@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UnityEngine;
-using UnityEngineEx;
 
 public class SkillManager : MonoBehaviour
 {

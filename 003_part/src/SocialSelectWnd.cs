@@ -1,7 +1,5 @@
 using System;
-using Data;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// 好友公会选择界面
@@ -129,7 +127,7 @@ public class SocialSelectWnd : BaseWnd
         // otherwise the check is skipped.
         if (!IsGuildOpen() && GameApp.Instance().NewBie)
         {
-            GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)Data.eSystemOpen.ID_GUILD).LocalID.ToString());
+            GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.ID_GUILD).LocalID.ToString());
             return;
         }
 
@@ -146,7 +144,7 @@ public class SocialSelectWnd : BaseWnd
     private bool IsGuildOpen()
     {
         // Guild opens once the main role's level reaches the PlayerLevel in the system open table.
-        return GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen((int)Data.eSystemOpen.ID_GUILD).PlayerLevel ? true : false;
+        return GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.ID_GUILD).PlayerLevel ? true : false;
     }
     
     private void OpenGuildListWnd()

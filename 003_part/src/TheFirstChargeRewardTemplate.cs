@@ -104,7 +104,7 @@ public class TheFirstChargeRewardTemplate : MonoBehaviour
 		// A waiting window already open means a request is pending, so no second request is sent.
 		if(!GameApp.GetUIManager().GetWnd("WaitingWnd").IsOpen())
 		{
-			WaitingWnd wnd = GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer) as WaitingWnd;
+			GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
 			GameApp.GetNetManager().ReqFirstChargeReward();
 		}
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Attr;
 
 /// <summary>
 /// Full-screen tip that closes on a touch, though touches are ignored until stayTime seconds have

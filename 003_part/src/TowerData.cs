@@ -1,4 +1,3 @@
-using ProtoCommon;
 
 public class TowerData
 {

@@ -265,7 +265,7 @@ class TowerEvent : BaseExploreEvent
 
     public override bool IsFuncBtnEnabled()
     {
-        return mStage >= BaseEventStage.eForcedOverCanceled;
+        return mStage >= ExploreEventStage.eCheckOp;
     }
 
     public override void BeginPostOp()

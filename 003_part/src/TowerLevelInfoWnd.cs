@@ -44,7 +44,7 @@ public class TowerLevelInfoWnd : BaseWnd
         btnGroup = goBtnGroup.GetComponent<ButtonGroup>();
         btnGroup.SetDraggable(false);
 
-        btnGroup.SetButton(ButtonGroup.ButtonIndex.eBI_5, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnExitButtonClicked);
+        btnGroup.SetButton(ButtonGroup.eButtonGroupBtnPos.eBI_5, ButtonGroup.ButtonColor.eBC_GRAY, "8", "FanHui", OnExitButtonClicked);
 		// Set before AddReference so tab callbacks that fire during setup can already reach
 		// Instance.
 		if (null == instance)

@@ -212,7 +212,7 @@ public class TowerRankComponent : MonoBehaviour
 		{
 			DBFeatChartRewardGroupData data = new DBFeatChartRewardGroupData();
 
-			if (DBManager.GetDBFeatChartReward().TryGetData(charID, out data))
+			if (DBManager.GetDBFeatChartReward().TryGetData(charID, ref data))
 			{
 				var nameID = data.NameID.ToString();
 				var name = GameApp.GetLocalization().GetText("UILocal", nameID);

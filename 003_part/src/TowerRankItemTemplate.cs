@@ -69,7 +69,7 @@ public class TowerRankItemTemplate : MonoBehaviour {
 		{
 
 			TowerLevelData data = new TowerLevelData();
-			if (DBManager.GetDBTower().TryGetTowerLevelDataByID((int)id, out data))
+			if (DBManager.GetDBTower().TryGetTowerLevelDataByID((int)id, ref data))
 			{
 				// The tower title key is offset: TowerID 3 reads text id 550003.
 				text = GameApp.GetLocalization().GetText("UILocal", 550000 + data.TowerID) + GameApp.GetLocalization().GetText("UILocal", data.NameLocalID);

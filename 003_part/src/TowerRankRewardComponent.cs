@@ -93,7 +93,7 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	{
 		DBRewardRuleItemData item = new DBRewardRuleItemData();
 		byte tempType = type;
-		if (DBRewardRuleManager.TryCheckType(id, out tempType))
+		if (DBRewardRuleManager.TryCheckType(id, ref tempType))
 		{
 			item.paramList.Add((int)id);
 		}
@@ -193,7 +193,7 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	private void _ShowSuccessMessage(byte type, uint rank)
 	{
 		DBToTowerRewardItemData data = new DBToTowerRewardItemData();
-		if (DBManager.GeDBToPower().TryGetRewardData(type, rank, out data))
+		if (DBManager.GeDBToPower().TryGetRewardData(type, rank, ref data))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "TowerRankRewardWnd", true, true, eUILayer.MaxLayer);
 			string title = GameApp.GetLocalization().GetText("UILocal", "50268");
@@ -216,7 +216,7 @@ public class TowerRankRewardComponent : MonoBehaviour {
 		DBToTowerGroupData data = new DBToTowerGroupData();
 		// Rows follow the dictionary's Values order, not a sort; the grid then orders them by the
 		// "D4" names built from id.
-		if (DBManager.GeDBToPower().TryList(_type, out data))
+		if (DBManager.GeDBToPower().TryList(_type, ref data))
 		{
 			foreach (DBToTowerRewardItemData item in data.RewardData.Values)
 			{

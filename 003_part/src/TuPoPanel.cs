@@ -1,6 +1,3 @@
-using GF;
-using GF.Sound;
-using Logic;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

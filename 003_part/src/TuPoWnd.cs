@@ -1,4 +1,3 @@
-using GF;
 using UnityEngine;
 
 public class TuPoWnd : BaseWnd

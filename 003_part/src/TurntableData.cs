@@ -236,7 +236,7 @@ public class TurntableData {
         _dic[actID].mTurntableBuy.mNeedNum = num;
 
     }
-    public void AddRankReward(int actID, uint scope, uint resetTime, List<ProtoCommon.DBDrawCardData> awardList)
+    public void AddRankReward(int actID, uint scope, uint resetTime, List<DBDrawCardData> awardList)
     {
 
         if (!_dic.ContainsKey(actID))

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ClientDataModel;
 
 public class TurntableWndComponent : MonoBehaviour
 {
@@ -287,7 +286,7 @@ public class TurntableWndComponent : MonoBehaviour
 
             if (null != spriteGoldOne)
             {
-                if (groupData.mTurntableBuy.mType == (uint)eAwardType.DIAMOND)
+                if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_DIAMOND)
                 {
                     spriteGoldOne.spriteName = "yuanbao70";
                 }
@@ -306,7 +305,7 @@ public class TurntableWndComponent : MonoBehaviour
 
             if (null != spriteGoldMore)
             {
-                if (groupData.mTurntableBuy.mType == (uint)eAwardType.DIAMOND)
+                if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_DIAMOND)
                 {
                     spriteGoldMore.spriteName = "yuanbao70";
                 }
@@ -667,7 +666,7 @@ public class TurntableWndComponent : MonoBehaviour
             // window.
             if (groupData.mFreshUseTime >= groupData.mTurntableFresh.mFreeTimes &&
                 GameApp.GetMainRole().DiamondNum < groupData.mTurntableFresh.mBuyCost &&
-                groupData.mTurntableFresh.mType == (uint)eAwardType.DIAMOND)
+                groupData.mTurntableFresh.mType == (uint)RewardType.AT_DIAMOND)
             {
                 GameApp.GetUIManager().PopRechargeWnd(_CloseWin, _showWhenIconHidden, _hideWhenIconShow);
                 return;
@@ -675,7 +674,7 @@ public class TurntableWndComponent : MonoBehaviour
 
             if (groupData.mFreshUseTime >= groupData.mTurntableFresh.mFreeTimes &&
                 GameApp.GetMainRole().Gold < groupData.mTurntableFresh.mBuyCost &&
-                groupData.mTurntableFresh.mType == (uint)eAwardType.GOLD)
+                groupData.mTurntableFresh.mType == (uint)RewardType.AT_GOLD)
             {
                 string titleText = GameApp.GetLocalization().GetText("UILocal", "60015");
                 GameApp.GetUIManager().PopTouchTipsWnd(null, titleText, string.Empty, "3");
@@ -704,14 +703,14 @@ public class TurntableWndComponent : MonoBehaviour
         DBTurntableNeedGroupData groupData = new DBTurntableNeedGroupData();
         if (TurntableData.Instance.TryGetGroupData(_type, ref groupData))
         {
-            if (groupData.mTurntableBuy.mType == (uint)eAwardType.DIAMOND &&
+            if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_DIAMOND &&
                 GameApp.GetMainRole().DiamondNum < groupData.mTurntableBuy.mNeedNum)
             {
                 GameApp.GetUIManager().PopRechargeWnd(_CloseWin, _showWhenIconHidden, _hideWhenIconShow);
                 return;
             }
 
-            if (groupData.mTurntableBuy.mType == (uint)eAwardType.GOLD &&
+            if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_GOLD &&
                 GameApp.GetMainRole().Gold < groupData.mTurntableBuy.mNeedNum)
             {
                 string titleText = GameApp.GetLocalization().GetText("UILocal", "60015");
@@ -743,14 +742,14 @@ public class TurntableWndComponent : MonoBehaviour
         DBTurntableNeedGroupData groupData = new DBTurntableNeedGroupData();
         if (TurntableData.Instance.TryGetGroupData(_type, ref groupData))
         {
-            if (groupData.mTurntableBuy.mType == (uint)eAwardType.DIAMOND &&
+            if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_DIAMOND &&
                 GameApp.GetMainRole().DiamondNum < groupData.mTurntableBuy.mNeedNum * 10)
             {
                 GameApp.GetUIManager().PopRechargeWnd(_CloseWin, _showWhenIconHidden, _hideWhenIconShow);
                 return;
             }
 
-            if (groupData.mTurntableBuy.mType == (uint)eAwardType.GOLD &&
+            if (groupData.mTurntableBuy.mType == (uint)RewardType.AT_GOLD &&
                 GameApp.GetMainRole().Gold < groupData.mTurntableBuy.mNeedNum * 10)
             {
                 string titleText = GameApp.GetLocalization().GetText("UILocal", "60015");
@@ -885,7 +884,7 @@ public class TurntableWndComponent : MonoBehaviour
                     NGUITools.SetActive(diamondSprite, true);
                 }
 
-                if (groupData.mTurntableFresh.mType == (uint)eAwardType.DIAMOND)
+                if (groupData.mTurntableFresh.mType == (uint)RewardType.AT_DIAMOND)
                 {
                     diamondSprite.GetComponent<UISprite>().spriteName = "yuanbao70";
                 }

@@ -92,39 +92,39 @@ public class UIBoxMonHelper : BaseUIPanel
 
     if (mBtnGroup != null)
     {
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetButtonIcon("ShenQingHaoYou");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetButtonText("30617");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetClickedEventListener(OnReqFriendBtnClicked);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetButtonIcon("ShenQingHaoYou");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetButtonText("30617");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetClickedEventListener(OnReqFriendBtnClicked);
 
       // Send request needs a selected row, and request all needs at least one row.
       if (GetSelectedItem() != null)
       {
-        mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+        mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
       }
       else
       {
-        mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_CENTER).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
+        mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_CENTER).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
       }
 
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetButtonIcon("QuanBuShenQing");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetButtonText("30618");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetClickedEventListener(OnReqFriendAllBtnClicked);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetButtonIcon("QuanBuShenQing");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetButtonText("30618");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetClickedEventListener(OnReqFriendAllBtnClicked);
 
       if (mHelperList.Count > 0)
       {
-        mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
+        mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_NORMAL);
       }
       else
       {
-        mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
+        mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_LEFT).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
       }
 
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetButtonIcon("FanHui");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetButtonText("30015");
-      mBtnGroup.GetButtonByPos((int)ButtonGroup.BtnPosition.eBP_RIGHT).SetClickedEventListener(OnReturnBtnClicked);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetButtonIcon("FanHui");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetButtonText("30015");
+      mBtnGroup.GetButtonByPos((int)ButtonGroup.eButtonGroupBtnPos.eBP_RIGHT).SetClickedEventListener(OnReturnBtnClicked);
     }
   }
   void OnItemFocused(GameObject item)

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UIBoxMonInfo : MonoBehaviour
 {
-    private UIBoxMonReturnTo mReturnTo = null;
+    private UIBoxMonReturnTo mReturnTo;
 	
     public static bool sFightBtnClicked = false;
     public static bool sOpenByAthleticsWnd = false;

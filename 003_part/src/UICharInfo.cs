@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using com.zaldevex.protocol;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// Profile panel for one player: lead card model, stars, stats, VIP badge and greeting. The last

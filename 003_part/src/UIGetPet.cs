@@ -138,7 +138,7 @@ public class UIGetPet : MonoBehaviour
             target.transform.localEulerAngles = new Vector3(0, 180, 0);
             Transform[] trans = target.GetComponentsInChildren<Transform>();
             foreach (Transform o in trans)
-                o.gameObject.layer = (int)GlobalSetting.Layer.UIStandard;
+                o.gameObject.layer = (int)GlobalSetting.Layer.UILayer;
 
             StarName.text = GameApp.GetLocalization().GetText("UILocal", 22010);
             UIEventListener.Get(choseStar_Button).onClick = ActivePreview;
@@ -215,7 +215,7 @@ public class UIGetPet : MonoBehaviour
         // Every child is moved to the UI layer so the UI camera renders the whole model.
         Transform[] trant = target.GetComponentsInChildren<Transform>();
         foreach (Transform o in trant)
-            o.gameObject.layer = (int)GlobalSetting.Layer.UIStandard;
+            o.gameObject.layer = (int)GlobalSetting.Layer.UILayer;
 
         StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", temp2.DBData.NameID);
 

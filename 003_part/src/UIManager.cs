@@ -327,6 +327,42 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Short forms: what the caller leaves out comes from the window's row in the window table.
+    /// </summary>
+    public void OpenWnd(string strWndName)
+    {
+        OpenWnd(strWndName, string.Empty);
+    }
+
+    public void OpenWnd(string strWndName, string strOpenerWndName)
+    {
+        OpenWnd(strWndName, strOpenerWndName, GetWndData(strWndName).Modal);
+    }
+
+    public void OpenWnd(string strWndName, bool bModal)
+    {
+        OpenWnd(strWndName, bModal, GetWndData(strWndName).ForceCenter);
+    }
+
+    public void OpenWnd(string strWndName, string strOpenerWndName, bool bModal)
+    {
+        OpenWnd(strWndName, strOpenerWndName, bModal, GetWndData(strWndName).ForceCenter);
+    }
+
+    /// <summary>
+    /// A name missing from the table gives an empty row, and the open then fails with a warning.
+    /// </summary>
+    private UIWndData GetWndData(string strWndName)
+    {
+        UIWndData data = null;
+        if (!DBManager.GetDBWnd().GetUIWndData().TryGetValue(strWndName, out data))
+        {
+            data = new UIWndData();
+        }
+        return data;
+    }
+
+    /// <summary>
     /// Only closes an open window. An unknown name only logs a warning.
     /// </summary>
     public void CloseWnd(string strWndName)

@@ -1,8 +1,6 @@
 using System;
-using Networking;
 
 using UnityEngine;
-using Protocol;
 using System.Collections.Generic;
 
 /// <summary>
@@ -79,7 +77,7 @@ public class UIPanelMon : BaseUIPanel
     /// Duplicate UUIDs are ignored, so a monster reported by both the player's and a friend's list
     /// keeps its first entry.
     /// </summary>
-    public void AddMonster(Protocol.TUserMonsterInfoList record,bool bFromFriend)
+    public void AddMonster(TUserMonsterInfoList record,bool bFromFriend)
     {
         if(mMonDic.ContainsKey(record.unMonsterUUID))
         {

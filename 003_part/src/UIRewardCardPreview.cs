@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 
 using System;
-using Assets.Script.Serialize;
-using Protocol;
 using ProtoBuf;
-using Networking;
 using UnityEngine;
 
 /// <summary>

@@ -71,7 +71,7 @@ public class VIPADCtrl : MonoBehaviour
 
         // Only card rewards get a card; for other types the old card is already gone and nothing
         // replaces it.
-        if (data.RewardType == (int)RewardsType.RT_Card)
+        if (data.RewardType == (int)RewardType.AT_CARD)
         {
             _AddCard((int)data.CardID);
         }

@@ -636,7 +636,7 @@ public class VersionManager : MonoBehaviour
             root.AppendChild(element);
             element.SetAttribute("FileName", data.Value.FileName);
             element.SetAttribute("MD5", data.Value.MD5);
-            element.SetAttribute("Num", data.Value.Byte.ToString());
+            element.SetAttribute("Byte", data.Value.Byte.ToString());
         }
 
         byte[] v = System.Text.Encoding.UTF8.GetBytes(doc.InnerXml);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DBAbout;
 
 /// <summary>
 /// Popup that lists reward items in a grid, at most one icon per reward type; clicks on the mask

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DBAbout;
-using DBDefine;
 
 /// <summary>
 /// Lists one gift pack per VIP level above zero and routes buy results from RoleVIPGifts back to
@@ -124,7 +122,7 @@ public class VipGiftComponent : MonoBehaviour
 	{
 		VIPLevelRewardData item = DBManager.GetDBVIP().GetVIPDataByID((ushort)vipLevel);
 		DBRewardRuleData rewardData = new DBRewardRuleData();
-		if (DBManager.GetDBRewardRule().TryGetData(item.RewardID, out rewardData))
+		if (DBManager.GetDBRewardRule().TryGetData(item.RewardID, ref rewardData))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd");
 			string title = GameApp.GetLocalization().GetText("UILocal","50401");
@@ -136,7 +134,7 @@ public class VipGiftComponent : MonoBehaviour
 	{
 		VIPLevelRewardData item = DBManager.GetDBVIP().GetVIPDataByID(vipLevel);
 		DBRewardRuleData rewardData = new DBRewardRuleData();
-		if (DBManager.GetDBRewardRule().TryGetData(item.RewardID, out rewardData))
+		if (DBManager.GetDBRewardRule().TryGetData(item.RewardID, ref rewardData))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd");
 			string title = GameApp.GetLocalization().GetText("UILocal","50342");

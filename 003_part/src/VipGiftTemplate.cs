@@ -1,6 +1,4 @@
 using UnityEngine;
-using DBAbout;
-using DBDefine;
 
 /// <summary>
 /// One gift pack row: price, VIP badge and a buy button that is greyed out once the pack is owned.

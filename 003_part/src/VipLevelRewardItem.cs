@@ -57,23 +57,23 @@ public class VipLevelRewardItem : MonoBehaviour
     {
         // Cards use the pet icon sprite and every other type uses the normal item sprite; only one
         // of the two is active.
-        NGUITools.SetActive(_itemSprite.gameObject, _type != (int)ItemType.CARD);
-        NGUITools.SetActive(_IconSprite.gameObject, _type == (int)ItemType.CARD);
+        NGUITools.SetActive(_itemSprite.gameObject, _type != (int)RewardType.AT_CARD);
+        NGUITools.SetActive(_IconSprite.gameObject, _type == (int)RewardType.AT_CARD);
         switch (_type)
         {
-            case (int)ItemType.COINS:
+            case (int)RewardType.AT_GOLD:
                 _itemSprite.spriteName = "jinbi70";
                 break;
-            case (int)ItemType.GOLD3:
+            case (int)RewardType.AT_GOLD_EGG:
                 _itemSprite.spriteName = "jinniudan70";
                 break;
-            case (int)ItemType.GOLD1:
+            case (int)RewardType.AT_SILVER_EGG:
                 _itemSprite.spriteName = "yinniudan70";
                 break;
-            case (int)ItemType.GOLD2:
+            case (int)RewardType.AT_COPPER_EGG:
                 _itemSprite.spriteName = "tongniudan70";
                 break;
-            case (int)ItemType.DIAMOND:
+            case (int)RewardType.AT_DIAMOND:
                 _itemSprite.spriteName = "yuanbao70";
                 // Only the diamond icon is rescaled; other types keep whatever scale is already
                 // set, including one left over from an earlier diamond.
@@ -82,11 +82,11 @@ public class VipLevelRewardItem : MonoBehaviour
                     36.666668f,
                     _itemSprite.transform.localScale.z);
                 break;
-            case (int)ItemType.CARD:
+            case (int)RewardType.AT_CARD:
                 // For cards the id is a pet id and is looked up in the pet table.
                 _IconSprite.spriteName = DBManager.GetDBPet().GetPetData(_id).Icon;
                 break;
-            case (int)ItemType.POWER:
+            case (int)RewardType.AT_AP_ITEM_NUM:
                 _itemSprite.spriteName = "tiliyaoshui70";
                 break;
             default:

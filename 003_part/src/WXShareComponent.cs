@@ -1,7 +1,4 @@
 using UnityEngine;
-using DBAbout;
-using Mono.Xml;
-using DBDefine;
 
 /// <summary>
 /// Shows the rewards for sharing and a model preview taken from the WeChat share config.
@@ -57,7 +54,7 @@ public class WXShareComponent : MonoBehaviour {
 	void _SetMoney(uint num)
 	{
 		DBRewardRuleItemData item = new DBRewardRuleItemData();
-		item.type = (byte)DBDefine.DB_PVE_RULE_ITEM_TYPE.eDPRIT_MONEY;
+		item.type = (byte)RewardType.AT_DIAMOND;
 		item.paramList.Add((int)num);
 		_firstShareIcon.SetData(item);
 	}
@@ -89,7 +86,7 @@ public class WXShareComponent : MonoBehaviour {
 		{
 			// 分享奖励，返回奖励的钻石数
 			DBRewardRuleItemData item = new DBRewardRuleItemData();
-			item.type = (byte)DB_PVE_RULE_ITEM_TYPE.eDPRIT_MONEY;
+			item.type = (byte)RewardType.AT_DIAMOND;
 			item.paramList.Add((int)DBManager.GetDBFileMerge().WeChatData.Money);
 			list.Add(item);
 		}

@@ -6,10 +6,10 @@ public class WeekCardComponent : MonoBehaviour
     public UintDelegate OnClick;
 
     /// <summary>
-    /// Always ERechargeMonthType.Value3, because _BindItem and the refresh calls only ever pass
+    /// Always MonthCardTypeEnum.SuperWeek, because _BindItem and the refresh calls only ever pass
     /// that card type; anything assigned here is overwritten by _SetSelectd on each bind.
     /// </summary>
-    byte _type = (byte)ERechargeMonthType.Value3;
+    byte _type = (byte)MonthCardTypeEnum.SuperWeek;
 
     /// <summary>
     /// Counts handler registrations so that SetVisible subscribes at most once; it only ever holds
@@ -121,7 +121,7 @@ public class WeekCardComponent : MonoBehaviour
         // showed before.
         DBMonthCardItemData data = new DBMonthCardItemData();
 
-        if (DBMonthCard.Instance().TryGetData((byte)ERechargeMonthType.Value3, ref data))
+        if (DBMonthCard.Instance().TryGetData((byte)MonthCardTypeEnum.SuperWeek, ref data))
         {
             _weekVip.SetData(data);
             _weekPanel.SetData(data);
@@ -163,7 +163,7 @@ public class WeekCardComponent : MonoBehaviour
         _Reflesh();
         // Only this page's card type updates the reward list. Success for other cards still
         // refreshes the page and shows the popup.
-        if (cardType == (byte)ERechargeMonthType.Value3)
+        if (cardType == (byte)MonthCardTypeEnum.SuperWeek)
         {
             _weekPanel.Reflesh(rewardType);
         }
@@ -187,25 +187,25 @@ public class WeekCardComponent : MonoBehaviour
 
         switch (status)
         {
-            case ProtoErrorCode.MonthCardAlreadyBuy:
+            case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
                 msg = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
-            case ProtoErrorCode.NOT_ENOUGH_DIAMOND:
+            case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
                 msg = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
-            case ProtoErrorCode.VIP_LEVEL_NOT_ENGOUGH:
+            case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
                 msg = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
-            case ProtoErrorCode.BuyZeroGiftFail_Has_Not_Happy_Box:   //欢乐宝箱次数用光
+            case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:   //欢乐宝箱次数用光
                 msg = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
-            case ProtoErrorCode.ReChargeSumDayFail_Has_Not_Gift:   //无礼包可领取
+            case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:   //无礼包可领取
                 msg = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
-            case ProtoErrorCode.SevenDayGiftFail_Has_Not_Task_Gift:   //7日礼包无任务可领取
+            case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:   //7日礼包无任务可领取
                 msg = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
-            case ProtoErrorCode.SignUpFail_GiftIsGotten: //累计签到已经领取
+            case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION: //累计签到已经领取
                 msg = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
             default:
@@ -229,7 +229,7 @@ public class WeekCardComponent : MonoBehaviour
             msg = msg = GameApp.GetLocalization().GetText("UILocal", "50457");
             GameApp.GetUIManager().PopNotifyMessageWnd(msg, true);
         }
-        else if (type == (byte)ERechargeMonthType.Value3)
+        else if (type == (byte)MonthCardTypeEnum.SuperWeek)
         {
             _weekVip.RequestBuy();
         }

@@ -152,15 +152,15 @@ public class WeekCardItemTemplate : MonoBehaviour
     {
         string msg = string.Empty;
         // Picks the "already valid" message by card type. Any other ID shows an empty message.
-        if (_data.ID == (byte)ERechargeMonthType.Value1)
+        if (_data.ID == (byte)MonthCardTypeEnum.Week)
         {
             msg = GameApp.GetLocalization().GetText("UILocal", "50247");
         }
-        else if (_data.ID == (byte)ERechargeMonthType.Value2)
+        else if (_data.ID == (byte)MonthCardTypeEnum.Month)
         {
             msg = GameApp.GetLocalization().GetText("UILocal", "50248");
         }
-        else if (_data.ID == (byte)ERechargeMonthType.Value3)
+        else if (_data.ID == (byte)MonthCardTypeEnum.SuperWeek)
         {
             msg = GameApp.GetLocalization().GetText("UILocal", "50249");
         }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ProtoTable;
 using System.Collections.Generic;
-using Att = GameClient.EntityAttributes_proto;
 
 
 /// <summary>
@@ -39,7 +37,7 @@ public class WeekendRechargeComponent : MonoBehaviour
     private uint RemainChargeTime = 0;
     #region 成员变量
     private int _regCount = 0;
-    private byte _type = (byte)Att.MonthCardType.MCT_WEEK;
+    private byte _type = (byte)MonthCardTypeEnum.Weekend;
     private WeekCardItemTemplate _weekVip;
     private MonthCardRewardComponent _weekPanel;
     private UIGrid _grid;
@@ -117,7 +115,7 @@ public class WeekendRechargeComponent : MonoBehaviour
     {
         thisMyCase.text = FontMgr.FontColor_Green + thisMyCaseNum.ToString() + "[-]/" + thisTimeMaxNum.ToString();
         DBMonthCardItemData monthItem = new DBMonthCardItemData();
-        if (DBMonthCard.Instance().TryGetData(Att.MonthCardType.MCT_WEEK, out monthItem))
+        if (DBMonthCard.Instance().TryGetData((byte)MonthCardTypeEnum.Weekend, ref monthItem))
         {
             if (thisMyCaseNum >= thisTimeMaxNum && canOpenGetReward)
             {
@@ -211,7 +209,7 @@ public class WeekendRechargeComponent : MonoBehaviour
     private void _BindItem()
     {
         DBMonthCardItemData monthItem = new DBMonthCardItemData();
-        if (DBMonthCard.Instance().TryGetData(Att.MonthCardType.MCT_WEEK, out monthItem))
+        if (DBMonthCard.Instance().TryGetData((byte)MonthCardTypeEnum.Weekend, ref monthItem))
         {
             _weekVip.SetData(monthItem);
             _weekVip._SetWeekendText();
@@ -297,25 +295,25 @@ public class WeekendRechargeComponent : MonoBehaviour
 
         switch (status)
         {
-            case (uint)Att.OpCode.ERR_ACHIEVEMENT_COUNT_NOT_MEET:
+            case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
                 str = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
-            case (uint)Att.OpCode.ERR_PARAMETER_ERROR:
+            case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
                 str = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
-            case (uint)Att.OpCode.ERR_MONTH_NOT_ON:
+            case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
                 str = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
-            case (uint)Att.OpCode.ERR_MONTH_REWARD_ALREADY:
+            case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
-            case (uint)Att.OpCode.ERR_STATUS_ERROR:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
-            case (uint)Att.OpCode.ERR_AREADY_BUY:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
-            case (uint)Att.OpCode.ERR_VIP_NOT_MAX_FAIL:
+            case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
                 str = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
             default:
@@ -367,15 +365,15 @@ public class WeekendRechargeComponent : MonoBehaviour
     #region
     private uint _GetSecodes(byte cardType, uint fromSecodes)
     {
-        return MonthCardManager.GetSecodes((Att.MonthCardType)cardType, fromSecodes);
+        return MonthCardManager.GetSecodes(cardType, fromSecodes);
     }
     private uint _GetEndTimePoint(byte cardType, uint fromSecodes)
     {
-        return MonthCardManager.GetEndTimePoint((Att.MonthCardType)cardType, fromSecodes);
+        return MonthCardManager.GetEndTimePoint(cardType, fromSecodes);
     }
     private bool _IsCardVIP(byte cardType, ref uint time)
     {
-        if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)Att.MonthCardVIP.MCV_OPEN)
+        if (GameApp.GetMainRole().GetMonthCardVIP(cardType) == (uint)EmMonthCard.Hava)
         {
             uint t = GameApp.GetMainRole().GetMonthCardVIPTime(cardType);
             time = _GetEndTimePoint(cardType, t);

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoTable;
-using Att = GameClient.EntityAttributes_proto;
 
 /// <summary>
 /// One day row of the weekend event: its reward icons and a claim button whose look depends on the
@@ -14,7 +12,7 @@ public class WeekendUnit : MonoBehaviour
 
     public UintDelegate OnClick;
     public byte NowDay;
-    private byte _type = (byte)Att.MonthCardType.MCT_GROW;
+    private byte _type = (byte)MonthCardTypeEnum.GrowUp;
     private CommIconControl _itemTemplate;
     private Dictionary<ushort, CommIconControl> _dic = new Dictionary<ushort, CommIconControl>();
     private DBMonthCardRewardItemData _data;
@@ -76,11 +74,11 @@ public class WeekendUnit : MonoBehaviour
     }
     private bool _isCardOrChip(int rewardtype)
     {
-        return rewardtype == (int)Att.ItemRewardType.IRT_CARD || rewardtype == (int)Att.ItemRewardType.IRT_CHIP;
+        return rewardtype == (int)RewardType.AT_CARD || rewardtype == (int)RewardType.AT_Chip;
     }
     private bool _isFaBao(int rewardtype)
     {
-        return rewardtype == (int)Att.ItemRewardType.IRT_ACHIEVE_MAGIC_WEAPON || rewardtype == (int)Att.ItemRewardType.IRT_MAGIC_WEAPON_CHIP;
+        return rewardtype == (int)RewardType.AT_MagicWeapon || rewardtype == (int)RewardType.AT_EquipChip;
     }
     private void _OnClick(uint id)
     {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Att = GameClient.EntityAttributes_proto;
 
 
 /// <summary>
@@ -94,7 +92,7 @@ public class XiaoFeiDontStopComponent : MonoBehaviour
     {
         // All three conditions are required: the top-up target is met, uses remain, and the server
         // reports the reward as receivable.
-        if (NowChongZhiNum >= MaxChongZhiNum && NowUseTimeNum < MaxUseTimeNum && NowStates == (int)Att.MonthCardMonthCardPerfectContinuousXiaoFeiStatus.MCPCXS_RECEIVABLE)
+        if (NowChongZhiNum >= MaxChongZhiNum && NowUseTimeNum < MaxUseTimeNum && NowStates == (int)MonthCardMonthCardPerfectContinuousXiaoFeiStatus.MCPCXS_RECEIVABLE)
         {
             SetBuyBtn(true);
         }
@@ -177,25 +175,25 @@ public class XiaoFeiDontStopComponent : MonoBehaviour
 
         switch (status)
         {
-            case (uint)Att.OpCode.ERR_ACHIEVEMENT_COUNT_NOT_MEET:
+            case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
                 str = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
-            case (uint)Att.OpCode.ERR_PARAMETER_ERROR:
+            case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
                 str = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
-            case (uint)Att.OpCode.ERR_MONTH_NOT_ON:
+            case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
                 str = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
-            case (uint)Att.OpCode.ERR_MONTH_REWARD_ALREADY:
+            case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
-            case (uint)Att.OpCode.ERR_STATUS_ERROR:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
-            case (uint)Att.OpCode.ERR_AREADY_BUY:
+            case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
                 str = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
-            case (uint)Att.OpCode.ERR_VIP_NOT_MAX_FAIL:
+            case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
                 str = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
             default:

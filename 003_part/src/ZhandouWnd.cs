@@ -294,7 +294,7 @@ public class ZhandouWnd : BaseWnd
         }
     }
 
-    public void GetInit(int WhatMap, GameObject gos)
+    public void GetInit(int WhatMap, GameObject gos = null)
     {
         if (SelectTemp != null)
         {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Att;
-using Logic;
 using UnityEngine;
 
 public class packageCardComponent : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocol;
-using help;
 
 /// <summary>
 /// One row of the sweep reward list: an icon, a text and optionally a clickable reward item that
