@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+// The jobs run as the program joins them: the player example starts GameStart on the engine stand-in
+// and reads commands, and the server stand-in answers on loopback. The runs share the server's ports,
+// so they go one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class GameRun
+{
+    /// <summary>Runs the player with these commands (one a line) against a fresh server stand-in and
+    /// a fresh PlayerPrefs folder; returns what the player printed, then what the server logged.</summary>
+    public static string Play(params string[] commands)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string file = Path.Combine(dir, "commands.txt");
+        File.WriteAllLines(file, commands);
+        List<string> serverLog = new List<string>();
+        GameServerStandIn server = new GameServerStandIn();
+        server.Log = line => { lock (serverLog) serverLog.Add(line); };
+        server.Start();
+        try
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet");
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+            start.ArgumentList.Add(file);
+            start.Environment["TMPDIR"] = dir;
+            start.WorkingDirectory = RepositoryRoot();
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            using (Process player = Process.Start(start))
+            {
+                System.Threading.Tasks.Task<string> err = player.StandardError.ReadToEndAsync();
+                string output = player.StandardOutput.ReadToEnd();
+                player.WaitForExit();
+                lock (serverLog) return output + err.Result + "\n[server]\n" + string.Join("\n", serverLog);
+            }
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    // The player finds 003_part/Resources by walking up from its working directory.
+    static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
+    {
+        return Path.GetDirectoryName(Path.GetDirectoryName(here));
+    }
+}
