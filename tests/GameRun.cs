@@ -46,6 +46,30 @@ static class GameRun
         }
     }
 
+    /// <summary>Logs in with the server stand-in's account (test / 123456) to the HUD, then runs these
+    /// commands.</summary>
+    public static string PlayLoggedIn(params string[] commands)
+    {
+        List<string> all = new List<string>
+        {
+            "wait 12",
+            "click LoginWnd/goBtnSwitchAccount", "wait 0.1",
+            "input AccountLoginWnd/userNameInput test",
+            "input AccountLoginWnd/passwordInput 123456",
+            "click AccountLoginWnd/goSubmitButton", "wait 1",
+            "click LoginWnd/goBtnEnterGame", "wait 8",
+        };
+        all.AddRange(commands);
+        all.Add("quit");
+        return Play(all.ToArray());
+    }
+
+    /// <summary>The commands of a job file of example/Player/jobs (the run that example shows).</summary>
+    public static string[] Job(string file)
+    {
+        return File.ReadAllLines(Path.Combine(RepositoryRoot(), "example", "Player", "jobs", file));
+    }
+
     // The player finds 003_part/Resources by walking up from its working directory.
     static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
     {

@@ -34,7 +34,8 @@ public class Localization
     }
 
     /// <summary>
-    /// An unknown id or file gives an empty string.
+    /// An unknown id or file gives "no string", which the windows check for to show the id itself
+    /// as the text.
     /// </summary>
     public string GetText(string fileName, string id)
     {
@@ -43,7 +44,7 @@ public class Localization
         {
             return text;
         }
-        return string.Empty;
+        return "no string";
     }
 
     /// <summary>

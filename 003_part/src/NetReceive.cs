@@ -653,7 +653,10 @@ public class NetSocket
             {
                 if (m_Events.Count == 0)
                     return;
-                foreach (NetEvent e in m_Events)
+                // A callback that completes on this thread (a connect made by a handler below) adds to
+                // the list while it is walked: walk a copy and keep what came in meanwhile.
+                NetEvent[] events = (NetEvent[])m_Events.ToArray(typeof(NetEvent));
+                foreach (NetEvent e in events)
                 {
                     switch (e.eEvent)
                     {
@@ -717,7 +720,7 @@ public class NetSocket
 					
 				// Cleared only after the whole list has been handled; an exception skips this and
 				// goes to the catch below.
-				m_Events.Clear();
+				m_Events.RemoveRange(0, events.Length);
             }
         }
         catch (Exception e)

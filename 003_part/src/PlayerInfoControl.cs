@@ -122,7 +122,7 @@ public class PlayerInfoControl : MonoBehaviour
     public bool isNewPlayerInfo = true;
     public GameObject standardButtonRoot;
     public PlayerinfoButton standardButtonTemplate;
-    public PlayerinfoButton[] extraButtons = new PlayerinfoButton[2];
+    public PlayerinfoButton[] extraButtons = new PlayerinfoButton[3];
     public UISprite sprtStandardButtonBackground;
     public GameObject goApInfoArea;
     public GameObject goExplorePointInfoArea;

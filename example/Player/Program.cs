@@ -9,7 +9,8 @@
 //   show [PATH]         print the active tree under PATH (default: every root object)
 //   quit
 // Blank lines and lines starting with # are skipped. PATH is a/b/c from a root object (UIRoot/Anchor/...)
-// or from any object below one (LoginWnd/...); a step also matches the name with "(Clone)".
+// or from any object below one (LoginWnd/...); a step also matches the name with "(Clone)". PATH#N is the
+// N-th active object at PATH (of several with the same name, e.g. the cells of a list).
 // What the game logs goes to the console (EngineHost.Log).
 using System;
 using System.Collections.Generic;
@@ -60,7 +61,7 @@ static class Program
         gameStart.CheckVersion = false;
         gameStart.Port = 7000;
         gameStart.LanAddress = "127.0.0.1";         // server list (HTTP) and lobby host
-        gameStart.OffLinePVE = true;
+        gameStart.OffLinePVE = false;               // fights come from the server (true: a fixed offline test request)
         gameStart.PrologueName = "prologue0";
         start.SetActive(true);
     }
@@ -117,11 +118,15 @@ static class Program
     // (Transform.Find would make a missing step on a placeholder object).
     static GameObject Resolve(string path)
     {
+        int nth = 1, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+        else nth = 1;
         string[] steps = path.Trim('/').Split('/');
         List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in EngineHost.RootObjects()) Search(root.transform, steps, found);
-        GameObject active = found.Find(go => go.activeInHierarchy);
-        return active != null ? active : found.Count > 0 ? found[0] : null;
+        List<GameObject> active = found.FindAll(go => go.activeInHierarchy);
+        if (nth > 1) return nth <= active.Count ? active[nth - 1] : null;
+        return active.Count > 0 ? active[0] : found.Count > 0 ? found[0] : null;
     }
 
     // Every object whose name is the first step and whose descendants follow the other steps.

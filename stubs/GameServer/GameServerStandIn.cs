@@ -345,10 +345,17 @@ public class GameServerStandIn
             MemoryStream tail = new MemoryStream();
             foreach (string t in row.Tails)
             {
-                if (!t.StartsWith("profile.") || !Data.Items.ContainsKey(t.Substring(8)))
-                    throw new Exception("no profile list or records " + t);
-                foreach (byte[] item in Data.Items[t.Substring(8)])
-                    tail.Write(item, 0, item.Length);
+                if (t.StartsWith("profile.") && Data.Items.ContainsKey(t.Substring(8)))
+                {
+                    foreach (byte[] item in Data.Items[t.Substring(8)])
+                        tail.Write(item, 0, item.Length);
+                }
+                else
+                {
+                    // Any other value (a request's string field, a literal): its text in UTF-8.
+                    byte[] text = Encoding.UTF8.GetBytes(Convert.ToString(Value(t, c, request), System.Globalization.CultureInfo.InvariantCulture));
+                    tail.Write(text, 0, text.Length);
+                }
             }
 
             TMsgNote note = new TMsgNote();

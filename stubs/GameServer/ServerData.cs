@@ -70,13 +70,20 @@ public class ServerData
                 }
                 Items[name] = items;
             }
+            else if (e.Name == "File")
+            {
+                // A file of bytes beside the data file, sent whole (e.g. a protobuf battle report).
+                Items[name] = new List<byte[]> { File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), e.GetAttribute("value"))) };
+            }
         }
         // The rows of profile.xml, then those of each job's file in replies/ beside it.
         List<XmlElement> rows = new List<XmlElement>(Children(root["Replies"]));
         string repliesDir = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), "replies");
         if (Directory.Exists(repliesDir))
         {
-            foreach (string file in Directory.GetFiles(repliesDir, "*.xml"))
+            string[] files = Directory.GetFiles(repliesDir, "*.xml");
+            Array.Sort(files, StringComparer.Ordinal);
+            foreach (string file in files)
             {
                 XmlDocument replies = new XmlDocument();
                 replies.XmlResolver = null;

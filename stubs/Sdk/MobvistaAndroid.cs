@@ -1,6 +1,8 @@
 // Stand-in for the Android sign-in, ads and billing SDK wrapper that the game adds as the
 // "MobAndroidMgr" component (GameApp.InitMObAndroid). It is not the SDK: nothing native is called.
-// Login signs the player in at once so that the login flow goes on; a purchase is never paid
+// Login stands for the SDK's sign-in UI: the game's own account panel of the login window (userNameInput,
+// passwordInput, goSubmitButton) is shown in its place and the session counts as signed in; before the
+// login window is open (GameApp's call at the start) there is nothing to show it in. A purchase is never paid
 // (nothing is credited); only a test may mark it paid with SetPaidForTest.
 using UnityEngine;
 
@@ -38,7 +40,10 @@ public class MobvistaAndroid : MonoBehaviour
 
     public void Login()
     {
+        if (LoginWnd.Instance == null || !LoginWnd.Instance.IsOpen())
+            return;
         mIsLogin = true;
+        LoginWnd.Instance.GotoWnd(LoginWnd.ELoginWnds.ELW_ACCOUNT_LOGIN);
         Debug.Log("MobvistaAndroid stand-in: Login");
     }
 

@@ -325,9 +325,9 @@ namespace UnityEngine
         static bool s_LoadPending, s_LevelLoaded;
         static readonly List<AsyncOperation> s_LevelOps = new List<AsyncOperation>();
 
-        // There are no scene files: at the end of the frame (or, outside a frame, at the start of the next one)
-        // the objects of the old level (roots not kept by DontDestroyOnLoad) are destroyed, and on the next
-        // frame every script gets OnLevelWasLoaded.
+        // There are no scene files: at the end of the frame (or, outside a
+        // frame, at the start of the next one) the objects of the old level (roots not kept by DontDestroyOnLoad)
+        // are destroyed, and on the next frame every script gets OnLevelWasLoaded.
         internal static void LoadLevel(AsyncOperation op)
         {
             Application.s_IsLoadingLevel = true;
@@ -376,7 +376,7 @@ namespace UnityEngine
         }
 
         // A script added to a placeholder object gets its editor-bound fields (public or [SerializeField]) of
-        // type GameObject, Transform or a component filled with placeholder children named after the field.
+        // type GameObject, Transform or a component (or arrays of them) filled with placeholder children named after the field.
         internal static void FillPlaceholderFields(MonoBehaviour mb)
         {
             Type type = mb.GetType();
@@ -389,6 +389,20 @@ namespace UnityEngine
                     {
                         Type ft = f.FieldType;
                         if (!Object.IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                        if (ft == typeof(Material) && Object.IsNull(f.GetValue(mb) as Object)) { f.SetValue(mb, new Material()); continue; }
+                        if (ft.IsArray && f.GetValue(mb) is Array items)
+                        {
+                            // An array keeps the length its initializer gives; each empty element gets a child "NAME0", "NAME1", ...
+                            Type et = ft.GetElementType();
+                            if (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) continue;
+                            for (int i = 0; i < items.Length; i++)
+                            {
+                                if (!Object.IsNull(items.GetValue(i) as Object)) continue;
+                                Transform element = mb.transform.Find(f.Name + i);
+                                items.SetValue(et == typeof(GameObject) ? (object)element.gameObject : et == typeof(Transform) ? element : element.gameObject.GetComponent(et), i);
+                            }
+                            continue;
+                        }
                         if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                         if (!Object.IsNull(f.GetValue(mb) as Object) || s_Filling.Contains(ft)) continue;
                         Transform child = mb.transform.Find(f.Name);

@@ -10,7 +10,7 @@ namespace UnityEngine
         public Shader shader;
         public int renderQueue = -1;
 
-        internal Material() : this(Shader.Find("Diffuse")) { }     // the blank placeholder for missing art
+        internal Material() : this(Shader.Find("Diffuse")) { mainTexture = new Texture2D(); }     // the blank placeholder for missing art
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {

@@ -7,7 +7,7 @@ public class UILabel : UIWidget
     public enum Effect { None, Shadow, Outline }
 
     [SerializeField] string mText = "";
-    [HideInInspector][SerializeField] UIFont mFont;
+    [SerializeField] UIFont mFont;
     [SerializeField] int mLineWidth;
     [SerializeField] Effect mEffectStyle = Effect.None;
     [SerializeField] Color mEffectColor = Color.black;

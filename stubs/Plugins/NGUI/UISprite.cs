@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UISprite : UIWidget
 {
-    [HideInInspector][SerializeField] UIAtlas mAtlas;
+    [SerializeField] UIAtlas mAtlas;
     [SerializeField] string mSpriteName = "";
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }

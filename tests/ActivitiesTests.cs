@@ -1,0 +1,50 @@
+using Xunit;
+
+// Issue 11: activities and daily rewards, from the main screen (replies/activities.xml).
+public class ActivitiesTests
+{
+    [Fact]
+    public void ActivitiesShowTheServersTabsAndFreeStaminaIsClaimed()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonActivities",
+            "wait 1",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate1/checkBox",
+            "wait 0.5",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp/StartButton",
+            "wait 1",
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("lblTabName label=\"God of wealth\"", shows[1]);
+        Assert.Contains("lblTabName label=\"Free stamina\"", shows[1]);
+        Assert.Contains("TimeLLabel label=\"12:00-13:59\"", shows[2]);
+        Assert.Contains("TimeRLabel label=\"18:00-19:59\"", shows[2]);
+        Assert.Contains("Message label=\"Free stamina claimed: +60\"", shows[3]);
+        Assert.Contains("<- MSG_GS_DO_ACT_AP", run);
+    }
+
+    [Fact]
+    public void LevelRewardsAreListedAndClaimedIntoTheRewardWindow()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/LevelUpRewardBtn",
+            "wait 1",
+            "show UIRoot/Anchor/LevelUpRewardWnd(Clone)_XIYOUWNDNAME/Root/Panel/Grid/005",
+            "click LevelUpRewardWnd(Clone)_XIYOUWNDNAME/Root/Panel/Grid/005/StartButton",
+            "wait 1",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("NumLabel label=\"1000\"", shows[1]);
+        Assert.Contains("NameLabel label=\"Gold\"", shows[1]);
+        Assert.Contains("NameLabel label=\"Diamonds\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_ACT_LEVEL_AWARD", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Equal(3, shows[2].Split("CardIcon").Length - 1);
+    }
+}

@@ -1,0 +1,81 @@
+using Xunit;
+
+// Issue 9: cards and items, from the main screen (replies/cards.xml).
+public class CardsTests
+{
+    [Fact]
+    public void PackageListsCardsAndItemsOpensABoxAndUsesAnApPotion()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd(Clone)/standardButtonRoot/StdButton03",
+            "wait 1",
+            "show PackageWnd(Clone)_XIYOUWNDNAME/NowShuliang_",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/QieHuanItemObj",
+            "wait 1",
+            "show PackageWnd(Clone)_XIYOUWNDNAME/ListParent",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
+            "wait 1",
+            "show ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#2",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
+            "wait 1");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("NowShuliang_ label=\"5\"", shows[1]);
+        Assert.Contains("NumLabel label=\"x3\"", shows[2]);
+        Assert.Contains("NumLabel label=\"x2\"", shows[2]);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+        Assert.Contains("Notify pop, text : AP +60.", run);
+        Assert.Contains("game server <- MSG_GS_USE_ITEM_BOX", run);
+        Assert.Contains("game server <- MSG_GS_REQ_ADD_AP", run);
+    }
+
+    [Fact]
+    public void RefineWindowsRefuseAnEmptyChoice()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Left/LianHua",
+            "wait 1",
+            "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/jinbi_",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "wait 0.5",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/starLianHua",
+            "wait 1",
+            "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/Rate_",
+            "click LianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "wait 0.5");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("jinbi_ label=\"10000\"", shows[1]);
+        Assert.Contains("Notify pop, text : 29267", shows[1]);
+        Assert.Contains("Rate_ label=\"100%\"", shows[2]);
+        Assert.Contains("Notify pop, text : 29259", shows[2]);
+        Assert.DoesNotContain("MSG_GS_ORNAMENT_SYNTHEIS", run);
+    }
+
+    [Fact]
+    public void CardSplitSendsTheChosenCardAndShowsWhatItGave()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Left/LianHua",
+            "wait 1",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/GoFengJieButton",
+            "wait 1",
+            "show SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/SelectCardWndPanel/ListParent",
+            "click SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ButtonGroup(Clone)/Button0",
+            "wait 1",
+            "click CardSplitWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "wait 1",
+            "show RecylingRewardWnd(Clone)_XIYOUWNDNAME/CardRewardTemplate/RewardPanel");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("lV label=\"20\"", shows[1]);
+        Assert.Contains("SpriteIcon sprite=suipian14", shows[2]);
+        Assert.Contains("SpriteIcon sprite=jianghun", shows[2]);
+        Assert.Contains("LabelNum label=\"10\"", shows[2]);
+        Assert.Contains("game server <- MSG_GS_CARD_SPLIT", run);
+    }
+}
