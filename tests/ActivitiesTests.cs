@@ -47,4 +47,51 @@ public class ActivitiesTests
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
         Assert.Equal(3, shows[2].Split("CardIcon").Length - 1);
     }
+
+    [Fact]
+    public void DailyMissionsAreListedAndClaimedIntoTheRewardWindow()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonDailyMission",
+            "wait 1",
+            "show UIRoot/Anchor/DailyMissionWnd(Clone)_XIYOUWNDNAME/MissionWnd/Anchor-Center/Mission/Panel/MainGrid",
+            "click DailyMissionWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button1",
+            "wait 2",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("conditionLabel label=\"Win 3 battles\"", shows[1]);
+        Assert.Contains("processLabel label=\"3/3\"", shows[1]);
+        Assert.Contains("rewardLabel label=\"500Gold,10 EXP\"", shows[1]);
+        Assert.Contains("<- MSG_GS_MAJOR_EVERYDAYTASK_GET", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+    }
+
+    [Fact]
+    public void TheMonthlySignInShowsAtLoginAndFromTheHudAndADayIsPicked()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-signin.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 5, run);
+        Assert.Contains("BitTitle_ label=\"Jan. sign-in rewards\"", shows[1]);
+        Assert.Contains("NumLabel label=\"500\"", shows[2]);
+        Assert.Contains("CirleEffect", shows[2]);
+        Assert.Contains("<- MSG_GS_DO_PICK_LOGIN_SIGNCONF_DAYDict", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+        Assert.DoesNotContain("CirleEffect", shows[4]);
+    }
+
+    [Fact]
+    public void PendingBonusesAreShownFromTheHudAndReceivedTogether()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-bonus.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("BonusNum label=\"1\"", shows[1]);
+        Assert.Contains("<- MSG_GS_REQ_RECEIVE_ALL_ACTION_PRIZE", run);
+        Assert.Contains("Label label=\"All bonuses received.\"", shows[2]);
+    }
 }

@@ -277,6 +277,8 @@ public class GameServerStandIn
             holds = c.Account != null && c.Account.Password == (string)Value("request.strPassword", c, request);
         else if (condition == "account.hasCharacter")
             holds = c.Account != null && c.Account.HasCharacter;
+        else if (condition.StartsWith("account="))
+            holds = c.Account != null && c.Account.Account == condition.Substring(8);
         else
             throw new Exception("unknown condition " + when);
         return holds != not;
