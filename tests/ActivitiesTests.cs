@@ -4,7 +4,7 @@ using Xunit;
 public class ActivitiesTests
 {
     [Fact]
-    public void ActivitiesShowTheServersTabsAndFreeStaminaIsClaimed()
+    public void ActivitiesShowTheServersTabsAndFreeStaminaAndWorshipAreClaimed()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonActivities",
@@ -15,16 +15,31 @@ public class ActivitiesTests
             "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp",
             "click ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp/StartButton",
             "wait 1",
-            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME");
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "wait 3",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate2/checkBox",
+            "wait 1",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/GuanYinWndComp/goPrayButton",
+            "wait 1",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/GuanYinWndComp",
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate0/checkBox",
+            "wait 0.5",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/GodOfWealthWndComp/goBtnStart",
+            "wait 0.5");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
+        Assert.True(shows.Length == 6, run);
         Assert.Contains("lblTabName label=\"God of wealth\"", shows[1]);
         Assert.Contains("lblTabName label=\"Free stamina\"", shows[1]);
         Assert.Contains("TimeLLabel label=\"12:00-13:59\"", shows[2]);
         Assert.Contains("TimeRLabel label=\"18:00-19:59\"", shows[2]);
         Assert.Contains("Message label=\"Free stamina claimed: +60\"", shows[3]);
         Assert.Contains("<- MSG_GS_DO_ACT_AP", run);
+        Assert.Contains("lblButtonText label=\"Worship (1/3)\"", shows[4]);
+        Assert.Contains("lblGoldNum label=\"100\"", shows[4]);
+        Assert.Contains("Message label=\"The goddess blesses you.\"", shows[5]);
+        Assert.Contains("<- MSG_GS_DO_ACT_DIAMOND_RAND", run);
     }
 
     [Fact]
