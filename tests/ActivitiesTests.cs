@@ -109,4 +109,18 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_REQ_RECEIVE_ALL_ACTION_PRIZE", run);
         Assert.Contains("Label label=\"All bonuses received.\"", shows[2]);
     }
+
+    [Fact]
+    public void ALevelRushRowIsClaimedIntoTheRewardWindow()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-levelrush.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("LevelConditionLabel label=\"Reach level 5\"", shows[1]);
+        Assert.Contains("RemainNumLabel label=\"Left: 100/100\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_CHONGJI_REQ", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
+    }
 }
