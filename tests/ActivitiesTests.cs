@@ -123,4 +123,19 @@ public class ActivitiesTests
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
         Assert.Contains("Label label=\"Claimed\"", shows[3]);
     }
+
+    [Fact]
+    public void TheGrowthPlanIsBoughtAndADayClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-growthplan.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("MoneyLabel label=\"50\"", shows[1]);
+        Assert.Contains("Label label=\"Not yet\"", shows[1]);
+        Assert.Contains("<- MSG_REQ_BUY_GROW_PLAN", run);
+        Assert.Contains("Label label=\"Claim\"", shows[2]);
+        Assert.Contains("<- MSG_REQ_GET_GOLW_UP_DAY", run);
+        Assert.Contains("NormalIcon", shows[3]);
+    }
 }
