@@ -138,4 +138,17 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_REQ_GET_GOLW_UP_DAY", run);
         Assert.Contains("NormalIcon", shows[3]);
     }
+
+    [Fact]
+    public void ADoubleRechargeIsTaken()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-doublerecharge.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("MoneyLabel label=\"6\"", shows[1]);
+        Assert.Contains("RechargeTips label=\"can\"", shows[1]);
+        Assert.Contains("<- MSG_REQ_DOUBLE_DIAMOND", run);
+        Assert.Contains("NormalIcon", shows[2]);
+    }
 }
