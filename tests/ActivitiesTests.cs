@@ -151,4 +151,17 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_REQ_DOUBLE_DIAMOND", run);
         Assert.Contains("NormalIcon", shows[2]);
     }
+
+    [Fact]
+    public void AWeekendRechargeDayIsClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-weekendrecharge.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("MoneyLabels label=\"[00ff06]100[-]/100\"", shows[1]);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_WEEKEND_CHARGE", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+    }
 }
