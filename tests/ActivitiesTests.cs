@@ -164,4 +164,17 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_DO_WEEKEND_CHARGE", run);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
     }
+
+    [Fact]
+    public void ARechargeDayIsClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-rechargedays.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_TOTAL_CHARGE_DAY", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
+    }
 }
