@@ -146,10 +146,10 @@ public class ActivitiesTests
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 3, run);
-        Assert.Contains("MoneyLabel label=\"6\"", shows[1]);
         Assert.Contains("RechargeTips label=\"can\"", shows[1]);
         Assert.Contains("<- MSG_REQ_DOUBLE_DIAMOND", run);
-        Assert.Contains("NormalIcon", shows[2]);
+        Assert.Contains("-> Protocol.GSACK_DO_ACTIVITY", run);
+        Assert.Contains("ActiveRewardWnd(Clone)_XIYOUWNDNAME", shows[2]);
     }
 
     [Fact]
@@ -176,5 +176,18 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_DO_TOTAL_CHARGE_DAY", run);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
         Assert.Contains("Label label=\"Claimed\"", shows[3]);
+    }
+
+    [Fact]
+    public void ARepeatedRechargeRewardIsTaken()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-repeatedrecharge.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("MoneyLabel label=\"6\"", shows[1]);
+        Assert.Contains("NumLabel label=\"800\"", shows[1]);
+        Assert.Contains("<- MSG_TOPUP_REPEAT_REQ_OPEN_BOX", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
     }
 }
