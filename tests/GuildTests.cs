@@ -3,52 +3,62 @@ using Xunit;
 // Issue 13: the guild windows, from the main screen (replies/guild.xml).
 public class GuildTests
 {
+    // social-guildlist.txt: GuildListWnd's pages, apply and withdraw, detail, search; GuildFoundWnd
+    // founds a guild, which opens MyGuildWnd.
     [Fact]
-    public void GuildListAppliesSearchesAndFoundingAGuildOpensMyGuild()
+    public void GuildListAppliesWithdrawsSearchesAndFoundingAGuildOpensMyGuild()
     {
-        string run = GameRun.PlayLoggedIn(
-            "click PlayerInfoWnd/standardButtonRoot/StdButton04",
-            "wait 0.5",
-            "click GuildEntry/Button",
-            "wait 1",
-            "show GuildListWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApplyPanel",
-            "click ApplyList/000000001",
-            "click GuildListWnd(Clone)_XIYOUWNDNAME/ButtonGroup/Button0",
-            "wait 0.5",
-            "click GuildListWnd(Clone)_XIYOUWNDNAME/Anchor-Center/InputBar/ButtonSearch",
-            "wait 0.5",
-            "input GuildListWnd(Clone)_XIYOUWNDNAME/Anchor-Center/InputBar/InputField Dusk",
-            "click GuildListWnd(Clone)_XIYOUWNDNAME/Anchor-Center/InputBar/ButtonSearch",
-            "wait 1",
-            "show GuildListWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApplyPanel",
-            "click GuildListWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button2",
-            "wait 1",
-            "input GuildFoundWnd(Clone)_XIYOUWNDNAME/Anchor-Center/InputBar/InputField Sunrise",
-            "click GuildFoundWnd(Clone)_XIYOUWNDNAME/Anchor-Center/InputBar/ButtonCheckName",
-            "wait 0.5",
-            "click GuildFoundWnd(Clone)_XIYOUWNDNAME/ButtonGroup/Button0",
-            "wait 0.5",
-            "show GuildFoundWnd(Clone)_XIYOUWNDNAME/Anchor-Center/GuildFoundConfirm",
-            "click GuildFoundConfirm/goConfirmButton",
-            "wait 1",
-            "show MyGuildWnd(Clone)_XIYOUWNDNAME/MyGuildWnd/guildDetailPanel");
+        string run = GameRun.Play(GameRun.Job("social-guildlist.txt"));
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 5, run);
+        Assert.True(shows.Length == 8, run);
         Assert.Contains("lblGuildName label=\"Dawn\"", shows[1]);
-        Assert.Contains("lblGuildName label=\"Dusk\"", shows[1]);
         Assert.Contains("lblGuildMemberInfo label=\"18/30\"", shows[1]);
+        Assert.Contains("ApplyNum label=\"5\"", shows[1]);
+        Assert.Contains("Notify pop, text : 254", run);
+        Assert.Contains("Notify pop, text : 255", run);
+        // Apply, then the same button withdraws.
+        Assert.Contains("Notify pop, text : 267", shows[1]);
+        Assert.Contains("lblText label=\"Withdraw\"", shows[2]);
+        Assert.Contains("Notify pop, text : 323", shows[2]);
+        Assert.Contains("lblText label=\"Apply\"", shows[3]);
+        Assert.Contains("lblGuildNameCardOpButtonText label=\"View leader\"", shows[4]);
+        Assert.Contains("Notify pop, text : 318", shows[4]);
+        Assert.DoesNotContain("Dawn", shows[5]);
+        Assert.Contains("lblGuildName label=\"Dusk\"", shows[5]);
+        Assert.Contains("Notify pop, text : 252", shows[5]);
+        Assert.Contains("Notify pop, text : 263", shows[5]);
+        Assert.Contains("lblPriceTips label=\"Founding a guild costs 50 diamonds.\"", shows[6]);
+        Assert.Contains("Notify pop, text : 262", shows[6]);
+        Assert.Contains("lblGuildName label=\"Sunrise\"", shows[7]);
+        Assert.Contains("lblGuildId label=\"601\"", shows[7]);
+        Assert.Contains("lblGuildNameCardOpButtonText label=\"Leave guild\"", shows[7]);
         Assert.Contains("<- MSG_GS_REQ_APPLY_JOIN_GUILD", run);
-        Assert.Contains("Notify pop, text : 267", run);
-        Assert.Contains("Notify pop, text : 318", run);
-        Assert.DoesNotContain("Dawn", shows[2]);
-        Assert.Contains("lblGuildName label=\"Dusk\"", shows[2]);
-        Assert.Contains("Notify pop, text : 263", run);
-        Assert.Contains("lblPriceTips label=\"Founding a guild costs 50 diamonds.\"", shows[3]);
-        Assert.Contains("lblGuildName label=\"Sunrise\"", shows[4]);
-        Assert.Contains("lblGuildChieftain label=\"Tester\"", shows[4]);
+        Assert.Contains("-> Protocol.ACK_PROCESS_APPLY_JOIN_GUILD", run);
         Assert.Contains("<- MSG_GS_REQ_SEARCH_GUILD", run);
+        Assert.Contains("<- MSG_GS_REQ_CHK_REPEATED_GUILD_NAME", run);
         Assert.Contains("<- MSG_GS_REQ_CREATE_GUILD", run);
         Assert.Contains("-> Protocol.ACK_GET_GUILD_DETAIL", run);
+    }
+
+    // guild-myguild.txt: MyGuildWnd buys a guild boss attack (the next costs more) and leaves the
+    // guild, which closes it.
+    [Fact]
+    public void MyGuildBuysABossAttackAndLeavesTheGuild()
+    {
+        string run = GameRun.Play(GameRun.Job("guild-myguild.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 6, run);
+        Assert.Contains("lblGuildMemberMaxNum label=\"20\"", shows[1]);
+        Assert.Contains("Label label=\"Buy one more guild boss attack for 20 diamonds?\"", shows[2]);
+        Assert.Contains("Notify pop, text : 140", shows[2]);
+        Assert.Contains("Label label=\"Buy one more guild boss attack for 40 diamonds?\"", shows[3]);
+        Assert.Contains("Label label=\"Leave the guild? You cannot join another guild for 24 hours.\"", shows[4]);
+        Assert.Contains("Notify pop, text : 188", shows[4]);
+        Assert.Contains("GuildEntry", shows[5]);
+        Assert.DoesNotContain("MyGuildWnd(Clone)", shows[5]);
+        Assert.Contains("-> Protocol.ACK_BUY_GUILD_ATK_BOSS_COUNT", run);
+        Assert.Contains("-> Protocol.ACK_MANAGER_GUILD_MEMBER", run);
     }
 }
