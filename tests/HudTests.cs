@@ -17,4 +17,25 @@ public class HudTests
         Assert.Contains("Label label=\"Quit the game?\"", exit);
         Assert.Contains("! nothing at UIRoot/Anchor/ExitGameMsgBoxWnd", exit);
     }
+
+    [Fact]
+    public void MenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
+    {
+        string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
+
+        Assert.Contains("<- MSG_GS_REQ_SET_PUSHMASK", run);
+        string settings = run.Substring(run.IndexOf("> show SysSettingWnd"));
+        Assert.Contains("CheckElite checked=True", settings);
+        Assert.Contains("lblText label=\"Save\"", settings);
+        string help = run.Substring(run.IndexOf("> show HelpWnd"));
+        Assert.Contains("Label label=\"Team\"", help);
+        Assert.Contains("Label label=\"AP is spent on stages", help);
+        string notice = run.Substring(run.IndexOf("> show NotifyMessageWnd"));
+        Assert.Contains("Message label=\"Please enter a gift code.\"", notice);
+        Assert.Contains("<- MSG_GS_DO_GIFT_CODE", run);
+        string reward = run.Substring(run.IndexOf("> show ActiveRewardWnd"));
+        Assert.Contains("NameLabel label=\"Gift code rewards\"", reward);
+        Assert.Contains("NormalIcon sprite=jinbi70", reward);
+        Assert.Contains("PopupNoticeListPanel", run.Substring(run.IndexOf("> show WebNoticeWnd")));
+    }
 }
