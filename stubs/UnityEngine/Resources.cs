@@ -26,6 +26,9 @@ namespace UnityEngine
             Type type = systemTypeInstance ?? typeof(Object);
             string file = FindFile(path);
             bool text = file != null && type.IsAssignableFrom(typeof(TextAsset));
+            // DB/ is the folder of the tables, which are all here: an untyped load there that finds no
+            // file is an asset that is not there (Unity gives null), not a prefab.
+            if (file == null && type == typeof(Object) && path.StartsWith("DB/")) return null;
             if (!text && type == typeof(Object)) type = typeof(GameObject);
             string key = path + "|" + (text ? "text" : type.FullName);
             Object asset;
