@@ -1,0 +1,48 @@
+using Xunit;
+
+// The campaign and the PvE battles: the chapter map (ZhandouWnd) and the stage window (LevelWnd),
+// the elite trials (ShiLianPreviewWnd, SaoDangWnd): sweep, buying runs, the mop-up fight's report.
+public class CampaignTests
+{
+    [Fact]
+    public void MapShowsTheChapterAndItsSpotAndTheStageItsFirstDifficulty()
+    {
+        string run = GameRun.Play(GameRun.Job("campaign-map.txt"));
+
+        string map = run.Substring(run.IndexOf("> show ZhandouWnd"));
+        Assert.Contains("1 label=\"3/15\"", map);
+        Assert.Contains("105black sprite=jinSuo", map);
+        Assert.Contains("Label_feiyong_ label=\"[ffffff]50/130\"", map);
+        string stage = run.Substring(run.IndexOf("> show LevelWnd"));
+        Assert.Contains("TaskTypeLbl label=\"Easy\"", stage);
+        Assert.Contains("ConditionLbl label=\"Win the fight\"", stage);
+        Assert.Contains("ExpLbl label=\"X20\"", stage);
+        Assert.Contains("GoldLbl label=\"X100\"", stage);
+    }
+
+    [Fact]
+    public void TrialSweepsBuysRunsRefusesAFullBuyAndFightsToTheBattleScene()
+    {
+        string run = GameRun.Play(GameRun.Job("campaign-trial.txt"));
+
+        Assert.Contains("lblShiLianCiShu label=\"Runs left: 2/3\"", run);
+        string trial = run.Substring(run.IndexOf("> show SaoDangWnd"));
+        Assert.Contains("TextLabel label=\"Goldx100\"", trial);
+        Assert.Contains("TextLabel label=\"Diamondsx10\"", trial);
+        Assert.Contains("RemainSaodangNum label=\"2/3\"", trial);
+        // The sweep's rewards, then the purchase asked and done; the second is refused.
+        Assert.Contains("<- MSG_GS_REQ_XIAODANG_MOPUP", run);
+        Assert.Contains("NameLabel label=\"Sweep rewards\"", trial);
+        Assert.Contains("NormalIcon sprite=jinbi70", trial.Substring(trial.IndexOf("> show ActiveRewardWnd")));
+        Assert.Contains("Label label=\"Buy a full set of runs for 20 diamonds? (3 purchases left today)\"", trial);
+        Assert.Contains("<- MSG_REQ_BUY_SHILIAN", run);
+        Assert.Contains("RemainSaodangNum label=\"Runs left: 3/3\"", trial);
+        Assert.Contains("Message label=\"All runs of this trial are left: there is nothing to buy.\"", trial);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "<- MSG_REQ_BUY_SHILIAN"));
+        // The fight: the report is read (one match of three rounds) and the battle scene loads.
+        Assert.Contains("-> Protocol.ACK_FIGHT_REPORT_GS errno 0", run);
+        Assert.Contains("typeGAME_FIGHT_TYPE_PVE_MOP_UP", run);
+        Assert.Contains("TotalRound3match.iWin2", run);
+        Assert.Contains("LoadLevel nantianmen", run);
+    }
+}
