@@ -40,6 +40,8 @@ public class CardsTests
             "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/jinbi_",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
             "wait 0.5",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button2",
+            "wait 0.5",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/starLianHua",
             "wait 1",
             "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/Rate_",
@@ -50,9 +52,11 @@ public class CardsTests
         Assert.True(shows.Length == 3, run);
         Assert.Contains("jinbi_ label=\"10000\"", shows[1]);
         Assert.Contains("Notify pop, text : 29267", shows[1]);
+        Assert.Contains("Notify pop, text : 40027", shows[1]);
         Assert.Contains("Rate_ label=\"100%\"", shows[2]);
         Assert.Contains("Notify pop, text : 29259", shows[2]);
         Assert.DoesNotContain("MSG_GS_ORNAMENT_SYNTHEIS", run);
+        Assert.DoesNotContain("MSG_GS_Ornament_Direct_Synthesis", run);
     }
 
     [Fact]
@@ -66,16 +70,69 @@ public class CardsTests
             "show SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/SelectCardWndPanel/ListParent",
             "click SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ButtonGroup(Clone)/Button0",
             "wait 1",
+            "click RenWuWnd(Clone)_XIYOUWNDNAME/choseStar_Button",
+            "wait 1",
+            "show PreviewWnd(Clone)_XIYOUWNDNAME",
             "click CardSplitWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
             "wait 1",
             "show RecylingRewardWnd(Clone)_XIYOUWNDNAME/CardRewardTemplate/RewardPanel");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 4, run);
         Assert.Contains("lV label=\"20\"", shows[1]);
-        Assert.Contains("SpriteIcon sprite=suipian14", shows[2]);
-        Assert.Contains("SpriteIcon sprite=jianghun", shows[2]);
-        Assert.Contains("LabelNum label=\"10\"", shows[2]);
+        Assert.Contains("StarName label=\"Golden Hermit\"", shows[2]);
+        Assert.Contains("LV label=\"20/100\"", shows[2]);
+        Assert.Contains("HP label=\"1740\"", shows[2]);
+        Assert.Contains("SpriteIcon sprite=suipian14", shows[3]);
+        Assert.Contains("SpriteIcon sprite=jianghun", shows[3]);
+        Assert.Contains("LabelNum label=\"10\"", shows[3]);
         Assert.Contains("game server <- MSG_GS_CARD_SPLIT", run);
+    }
+
+    [Fact]
+    public void CardDetailListsTheHandbookCardsAndOpensSortAndStrengthen()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ZhuanJingBtn",
+            "wait 2",
+            "show CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RankSort",
+            "wait 1",
+            "show SortWnd(Clone)_XIYOUWNDNAME",
+            "click SortWnd(Clone)_XIYOUWNDNAME/BackGround",
+            "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RightButtonList/QiangHua",
+            "wait 2",
+            "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        // Owned card 1005 (4 stars, level 20) first, then the unowned 101407 (5 stars).
+        Assert.Matches("01600001005\\s+lV label=\"20\"[\\s\\S]*11500101407", shows[1]);
+        Assert.Contains("RankParent", shows[2]);
+        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[3]);
+        Assert.Contains("game server <- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
+    }
+
+    [Fact]
+    public void TeamSetBonusesGreyWhatTheTeamDoesNotMeet()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd(Clone)/standardButtonRoot/StdButton00",
+            "wait 2",
+            "click ZuDuiWnd(Clone)_XIYOUWNDNAME/taoZhuangButton",
+            "wait 1",
+            "show DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/ListPanel/List",
+            "click DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/SwitchBtn/ButtonRace",
+            "wait 1",
+            "show DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/ListPanel/List");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("Name1Lbl label=\"3 cards of 3 stars\"", shows[1]);
+        Assert.Contains("Name2Lbl label=\"[8E8E8E]3 cards of 4 stars\"", shows[1]);
+        Assert.Contains("icon sprite=Ren", shows[2]);
+        Assert.Contains("Name1Lbl label=\"1 human card\"", shows[2]);
+        Assert.Contains("Name1Lbl label=\"[8E8E8E]2 demon cards\"", shows[2]);
     }
 }
