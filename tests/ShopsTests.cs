@@ -4,7 +4,7 @@ using Xunit;
 public class ShopsTests
 {
     [Fact]
-    public void MysteryShopOpensFromTheHudAndRefreshesItsGoods()
+    public void MysteryShopOpensFromTheHudRefreshesAndSellsItsGoods()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Left/MysteryShopBtn",
@@ -12,29 +12,48 @@ public class ShopsTests
             "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/Shop/Panel",
             "click LevelRewardWnd(Clone)_XIYOUWNDNAME/Shop/FeatInfo/ShopBtn",
             "wait 2",
-            "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/Shop/Panel");
+            "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/Shop/Panel",
+            "click LevelRewardWnd(Clone)_XIYOUWNDNAME/FrameWnd/ButtonGroup(Clone)/Button0",
+            "wait 3",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 4, run);
         Assert.DoesNotContain("GoldX5000", shows[1]);
         Assert.Contains("NameLabel label=\"GoldX5000\"", shows[2]);
         Assert.Contains("PriceLabel label=\"20\"", shows[2]);
         Assert.Contains("NameLabel label=\"DiamondsX50\"", shows[2]);
         Assert.Contains("<- MSG_GS_MYSTICAL_SHOP_REFRESH", run);
+        Assert.Contains("<- MSG_GS_BUY_PRESTIGE_SHOP_ITEM", run);
+        Assert.Contains("NameLabel label=\"Bought\"", shows[3]);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
     }
 
     [Fact]
-    public void ChipExchangeListsTheChipsOfTheFirstRace()
+    public void ChipExchangeAsksFirstThenTradesTheChipsForTheCard()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/StarRewardBtn",
             "wait 1",
-            "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/ChipRewardWnd/Anchor-Center/rewardPanelWnd");
+            "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/ChipRewardWnd/Anchor-Center/rewardPanelWnd",
+            "click LevelRewardWnd(Clone)_XIYOUWNDNAME/FrameWnd/ButtonGroup(Clone)/Button0",
+            "wait 0.5",
+            "show UIRoot/Anchor/OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME",
+            "click OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME/BtnOK",
+            "wait 3",
+            "show UIRoot/Anchor/LevelRewardWnd(Clone)_XIYOUWNDNAME/ChipRewardWnd/Anchor-Center/rewardPanelWnd",
+            "show UIRoot/Anchor/PreviewWnd(Clone)_XIYOUWNDNAME");
 
-        string shown = run.Substring(run.IndexOf("> show "));
-        Assert.Contains("NameLable label=\"Stone Monkey\"", shown);
-        Assert.Contains("RequireNum label=\"10\"", shown);
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 5, run);
+        Assert.Contains("NameLable label=\"Stone Monkey\"", shows[1]);
+        Assert.Contains("ProcessLabel label=\"12/\"", shows[1]);
+        Assert.Contains("RequireNum label=\"10\"", shows[1]);
         Assert.Contains("<- MSG_GS_GET_FRAAGMENT_LIST", run);
+        Assert.Contains("Label label=\"Exchange 10 chips for Stone Monkey?\"", shows[2]);
+        Assert.Contains("<- MSG_GS_USEFRAGMENT_CHANGE_CARD", run);
+        Assert.Contains("ProcessLabel label=\"2/\"", shows[3]);
+        Assert.Contains("RaceSpr sprite=Race1", shows[4]);
     }
 
     [Fact]
@@ -88,5 +107,44 @@ public class ShopsTests
         // One box bought: the owned count goes to 1 and the boxes left to buy today to 4.
         Assert.Matches(@"Caption\s+NumLabel label=""4""", shows[3]);
         Assert.Matches(@"OwnNum\s+NumLabel label=""1""", shows[3]);
+    }
+
+    [Fact]
+    public void DrawWindowDrawsForGoldAndSendsShortDiamondsToTheFirstPurchase()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/standardButtonRoot/StdButton02",
+            "wait 2",
+            "show UIRoot/Anchor/ChouJiangWnd(Clone)_XIYOUWNDNAME",
+            "click ChouJiangWnd(Clone)_XIYOUWNDNAME/JinBiTenButton",
+            "wait 0.5",
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "wait 3",
+            "click ChouJiangWnd(Clone)_XIYOUWNDNAME/JingBiOneButton",
+            "wait 1",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME",
+            "click ChouJiangWnd(Clone)_XIYOUWNDNAME/buyOneButton",
+            "wait 1",
+            "show UIRoot/Anchor/FirstChargeConfirmWnd(Clone)_XIYOUWNDNAME",
+            "click FirstChargeConfirmWnd(Clone)_XIYOUWNDNAME/BtnOK",
+            "wait 1",
+            "show UIRoot/Anchor/IOSRechargeWnd(Clone)_XIYOUWNDNAME/Anchor_Top");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 6, run);
+        Assert.Contains("buyOnePriceLabel label=\"X200\"", shows[1]);
+        Assert.Contains("ShowTenJinBiCost_ label=\"X20000\"", shows[1]);
+        Assert.Contains("JinBiNumLabel_ label=\"10000\"", shows[1]);
+        // Ten gold draws cost 20000 gold, the player has 10000: the game's own notice, no request.
+        Assert.Contains("Message label=\"Not enough gold.\"", shows[2]);
+        Assert.Contains("=SendTReqMyDrawCard4", run);
+        Assert.DoesNotContain("SendTReqMyDrawCard5", run);
+        Assert.Contains("<- MSG_GS_REQ_DRAW_CARD", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+        // 100 diamonds for a 200-diamond draw: the first-purchase prompt with its two rewards.
+        Assert.Contains("NameLabel label=\"Diamonds\"", shows[4]);
+        Assert.Contains("NumLabel label=\"5000\"", shows[4]);
+        Assert.Matches(@"YuanBao\s+Value label=""100""", shows[5]);
+        Assert.DoesNotContain("SendTReqMyDrawCard1", run);
     }
 }
