@@ -83,11 +83,17 @@ public class ShopsTests
     }
 
     [Fact]
-    public void MoonlightTreasureBoxIsBoughtThroughTheQuantityDialog()
+    public void MallShowsVipPacksAndSellsMoonlightBoxesThroughTheQuantityDialog()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/Box",
             "wait 1",
+            "show UIRoot/Anchor/ShoppingMallWnd(Clone)_XIYOUWNDNAME/VipGiftComp/Anchor-Center/Panel/Grid/01",
+            "click ShoppingMallWnd(Clone)_XIYOUWNDNAME/VipGiftComp/Anchor-Center/Panel/Grid/01/StartButton",
+            "wait 0.5",
+            "show UIRoot/Anchor/TouchTipsWnd(Clone)_XIYOUWNDNAME/Anchor_Center",
+            "click TouchTipsWnd(Clone)_XIYOUWNDNAME/Anchor_Center",
+            "wait 0.5",
             "click ShoppingMallWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate1/checkBox",
             "wait 0.5",
             "show UIRoot/Anchor/ShoppingMallWnd(Clone)_XIYOUWNDNAME/MoonLightTreasureComp/Anchor-Center/Mainview/Panel/Gold",
@@ -99,14 +105,18 @@ public class ShopsTests
             "show UIRoot/Anchor/ShoppingMallWnd(Clone)_XIYOUWNDNAME/MoonLightTreasureComp/Anchor-Center/Mainview/Panel/Gold");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
-        Assert.Matches(@"Caption\s+NumLabel label=""5""", shows[1]);
-        Assert.Contains("PrizeLabel label=\"50\"", shows[2]);
-        Assert.Contains("PrizeLabel label=\"1000\"", shows[2]);
+        Assert.True(shows.Length == 6, run);
+        Assert.Contains("NameLabel label=\"VIP1 gift pack\"", shows[1]);
+        Assert.Matches(@"DiscountPrice\s+PriceLabel label=""20""", shows[1]);
+        Assert.Contains("Label label=\"Your VIP level is too low for this gift pack.\"", shows[2]);
+        Assert.DoesNotContain("MSG_GS_BUY_VIPBOX", run);
+        Assert.Matches(@"Caption\s+NumLabel label=""5""", shows[3]);
+        Assert.Contains("PrizeLabel label=\"50\"", shows[4]);
+        Assert.Contains("PrizeLabel label=\"1000\"", shows[4]);
         Assert.Contains("<- MSG_GS_BUY_MOON_BOX", run);
         // One box bought: the owned count goes to 1 and the boxes left to buy today to 4.
-        Assert.Matches(@"Caption\s+NumLabel label=""4""", shows[3]);
-        Assert.Matches(@"OwnNum\s+NumLabel label=""1""", shows[3]);
+        Assert.Matches(@"Caption\s+NumLabel label=""4""", shows[5]);
+        Assert.Matches(@"OwnNum\s+NumLabel label=""1""", shows[5]);
     }
 
     [Fact]
