@@ -4,7 +4,7 @@ using Xunit;
 public class ActivitiesTests
 {
     [Fact]
-    public void ActivitiesShowTheServersTabsAndFreeStaminaIsClaimed()
+    public void ActivitiesShowTheServersTabsAndFreeStaminaAndWorshipAreClaimed()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonActivities",
@@ -15,16 +15,31 @@ public class ActivitiesTests
             "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp",
             "click ActivitiesWnd(Clone)_XIYOUWNDNAME/PeachMeetingComp/StartButton",
             "wait 1",
-            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME");
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "wait 3",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate2/checkBox",
+            "wait 1",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/GuanYinWndComp/goPrayButton",
+            "wait 1",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/GuanYinWndComp",
+            "show UIRoot/Anchor/NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate0/checkBox",
+            "wait 0.5",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/GodOfWealthWndComp/goBtnStart",
+            "wait 0.5");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
+        Assert.True(shows.Length == 6, run);
         Assert.Contains("lblTabName label=\"God of wealth\"", shows[1]);
         Assert.Contains("lblTabName label=\"Free stamina\"", shows[1]);
         Assert.Contains("TimeLLabel label=\"12:00-13:59\"", shows[2]);
         Assert.Contains("TimeRLabel label=\"18:00-19:59\"", shows[2]);
         Assert.Contains("Message label=\"Free stamina claimed: +60\"", shows[3]);
         Assert.Contains("<- MSG_GS_DO_ACT_AP", run);
+        Assert.Contains("lblButtonText label=\"Worship (1/3)\"", shows[4]);
+        Assert.Contains("lblGoldNum label=\"100\"", shows[4]);
+        Assert.Contains("Message label=\"The goddess blesses you.\"", shows[5]);
+        Assert.Contains("<- MSG_GS_DO_ACT_DIAMOND_RAND", run);
     }
 
     [Fact]
@@ -46,5 +61,66 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_DO_ACT_LEVEL_AWARD", run);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
         Assert.Equal(3, shows[2].Split("CardIcon").Length - 1);
+    }
+
+    [Fact]
+    public void DailyMissionsAreListedAndClaimedIntoTheRewardWindow()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonDailyMission",
+            "wait 1",
+            "show UIRoot/Anchor/DailyMissionWnd(Clone)_XIYOUWNDNAME/MissionWnd/Anchor-Center/Mission/Panel/MainGrid",
+            "click DailyMissionWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button1",
+            "wait 2",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("conditionLabel label=\"Win 3 battles\"", shows[1]);
+        Assert.Contains("processLabel label=\"3/3\"", shows[1]);
+        Assert.Contains("rewardLabel label=\"500Gold,10 EXP\"", shows[1]);
+        Assert.Contains("<- MSG_GS_MAJOR_EVERYDAYTASK_GET", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+    }
+
+    [Fact]
+    public void TheMonthlySignInShowsAtLoginAndFromTheHudAndADayIsPicked()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-signin.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 5, run);
+        Assert.Contains("BitTitle_ label=\"Jan. sign-in rewards\"", shows[1]);
+        Assert.Contains("NumLabel label=\"500\"", shows[2]);
+        Assert.Contains("CirleEffect", shows[2]);
+        Assert.Contains("<- MSG_GS_DO_PICK_LOGIN_SIGNCONF_DAYDict", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+        Assert.DoesNotContain("CirleEffect", shows[4]);
+    }
+
+    [Fact]
+    public void PendingBonusesAreShownFromTheHudAndReceivedTogether()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-bonus.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("BonusNum label=\"1\"", shows[1]);
+        Assert.Contains("<- MSG_GS_REQ_RECEIVE_ALL_ACTION_PRIZE", run);
+        Assert.Contains("Label label=\"All bonuses received.\"", shows[2]);
+    }
+
+    [Fact]
+    public void ALevelRushRowIsClaimedIntoTheRewardWindow()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-levelrush.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("LevelConditionLabel label=\"Reach level 5\"", shows[1]);
+        Assert.Contains("RemainNumLabel label=\"Left: 100/100\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_CHONGJI_REQ", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
     }
 }
