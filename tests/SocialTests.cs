@@ -31,19 +31,62 @@ public class SocialTests
         Assert.Contains("<- MSG_GS_REQ_DELTETE_MAIL", run);
     }
     [Fact]
-    public void ChatShowsTheChannelsAndAMessageAnotherPlayerSent()
+    public void ChatShowsAMessageAnotherPlayerSentAndTheActionsOfHisLink()
     {
-        string run = GameRun.PlayLoggedIn(
-            "click PlayerInfoWnd/Anchor-Top/ChatButton",
-            "wait 0.5",
-            "show ChatWnd(Clone)_XIYOUWNDNAME/MainView");
+        string run = GameRun.Play(GameRun.Job("social-chat.txt"));
 
-        string shown = run.Substring(run.IndexOf("> show "));
-        Assert.Contains("Channel1 checked=True", shown);
-        Assert.Contains("Text label=\"World\"", shown);
-        Assert.Contains("Text label=\"Guild\"", shown);
-        Assert.Contains("Content label=\"[FFFFFF]【World】Bravo: Hello there[-]\"", shown);
-        Assert.Contains("-> Protocol.ACK_CHAT", run);
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 6, run);
+        Assert.Contains("Channel1 checked=True", shows[1]);
+        Assert.Contains("Text label=\"World\"", shows[1]);
+        Assert.Contains("Content label=\"[FFFFFF]【World】Bravo: Hello there[-]\"", shows[1]);
+        Assert.Contains("pram=Bravo$20002", run);
+        // Add friend: the request and the game's notice.
+        Assert.Contains("<- MSG_GS_INVITE_FRIEND", run);
+        Assert.Contains("Message label=\"Your friend request was sent.\"", shows[3]);
+        // Private chat: the private channel to Bravo.
+        Assert.Contains("Channel3 checked=True", shows[4]);
+        Assert.Contains("targetNameLabel label=\"Bravo\"", shows[5]);
+        Assert.Contains("target0Label label=\"To\"", shows[5]);
+        // Fight: the free PvP report arrives and the battle scene loads.
+        Assert.Contains("<- MSG_COMMON_REQ_PVP", run);
+        Assert.Contains("free pvp result", run);
+        Assert.Contains("Log: LoadLevel ", run);
     }
 
+    [Fact]
+    public void SocialDeletesAFriendAnswersApplicationsAndFindsPlayers()
+    {
+        string run = GameRun.Play(GameRun.Job("social-friends.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 16, run);
+        Assert.Contains("Label_Nums label=\"3\"", shows[1]);
+        Assert.Contains("Content label=\"Alpha\"", shows[2]);
+        // Delete: asked, then told.
+        Assert.Contains("Label label=\"Remove Alpha from your friends?\"", shows[3]);
+        Assert.Contains("<- MSG_GS_DEL_FRIEND", run);
+        Assert.Contains("Label label=\"Alpha is no longer your friend.\"", shows[4]);
+        // Applications: reject one, agree to one, reject the rest.
+        Assert.Contains("Content label=\"Golf\"", shows[5]);
+        Assert.Contains("Content label=\"25/12/13 00:00\"", shows[5]);
+        Assert.Contains("Label label=\"The application was rejected.\"", shows[6]);
+        Assert.Contains("Message label=\"Foxtrot is now your friend.\"", shows[7]);
+        Assert.DoesNotContain("Golf", shows[8]);
+        Assert.Contains("Message label=\"All applications were rejected.\"", shows[9]);
+        Assert.Contains("Content label=\"Foxtrot\"", shows[10]);
+        Assert.DoesNotContain("Alpha", shows[10]);
+        // Recommended players: apply to one, then to all.
+        Assert.Contains("Content label=\"Charlie\"", shows[11]);
+        Assert.Contains("Content label=\"Delta\"", shows[11]);
+        Assert.Contains("Message label=\"Friend request sent to Charlie.\"", shows[12]);
+        Assert.Contains("Message label=\"Friend requests sent to everyone in the list.\"", shows[13]);
+        // Search: the empty field's tip, then the player found by name.
+        Assert.Contains("Label label=\"Please enter a player name.\"", shows[14]);
+        Assert.Contains("Content label=\"Echo\"", shows[15]);
+        Assert.DoesNotContain("Delta", shows[15]);
+        foreach (string request in new[] { "MSG_GS_REJECT_FRIEND", "MSG_GS_AGREE_ADD_FRIEND", "MSG_GS_OPER_MULTI_FRIEND",
+                                           "MSG_GS_REQ_RECOMMEND", "MSG_GS_INVITE_FRIEND", "MSG_GS_REQ_SEK_FRIEND" })
+            Assert.Contains("<- " + request, run);
+    }
 }
