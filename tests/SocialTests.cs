@@ -21,10 +21,11 @@ public class SocialTests
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 4, run);
-        Assert.Contains("TitleLabel label=\"Arena reward\"", shows[1]);
+        Assert.Contains("TitleLabel label=\"Rank 5 reward\"", shows[1]);
         Assert.Contains("TitleLabel label=\"Welcome\"", shows[1]);
-        Assert.Contains("ContentLabel label=\"Rank 5 reward: 100 gold (added to the bag)\"", shows[2]);
-        Assert.DoesNotContain("Arena reward", shows[3]);
+        Assert.Contains("ContentLabel label=\"You ended the arena season at rank 5. Your reward, added to your bag: Diamonds*50 Gold*10000 Prestige*300\"", shows[2]);
+        Assert.Contains("TitleLable label=\"Rank 5 reward\"", shows[2]);
+        Assert.DoesNotContain("Rank 5 reward", shows[3]);
         Assert.Contains("TitleLabel label=\"Welcome\"", shows[3]);
         Assert.Contains("Notify pop, text : The mail was deleted.", run);
         Assert.Contains("<- MSG_GS_REQ_MAIL_CONTENT", run);
