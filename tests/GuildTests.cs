@@ -33,6 +33,8 @@ public class GuildTests
         Assert.Contains("lblGuildName label=\"Sunrise\"", shows[7]);
         Assert.Contains("lblGuildId label=\"601\"", shows[7]);
         Assert.Contains("lblGuildNameCardOpButtonText label=\"Leave guild\"", shows[7]);
+        Assert.DoesNotContain("lblNameCardJoinTime label=\"1970/01/01\"", shows[7]);
+        Assert.Contains("-> Protocol.NTY_GUILD_USERINFO", run);
         Assert.Contains("<- MSG_GS_REQ_APPLY_JOIN_GUILD", run);
         Assert.Contains("-> Protocol.ACK_PROCESS_APPLY_JOIN_GUILD", run);
         Assert.Contains("<- MSG_GS_REQ_SEARCH_GUILD", run);
@@ -51,6 +53,7 @@ public class GuildTests
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 6, run);
         Assert.Contains("lblGuildMemberMaxNum label=\"20\"", shows[1]);
+        Assert.Contains("lblCurrentChallengeGuildBossNum label=\"3\"", shows[1]);
         Assert.Contains("Label label=\"Buy one more guild boss attack for 20 diamonds?\"", shows[2]);
         Assert.Contains("Notify pop, text : 140", shows[2]);
         Assert.Contains("Label label=\"Buy one more guild boss attack for 40 diamonds?\"", shows[3]);
