@@ -11,6 +11,10 @@ using Xunit;
 
 static class GameRun
 {
+    /// <summary>A change a test makes to the data of the next run's server stand-in once it has
+    /// started (a reply row dropped, to see the game wait in vain); used by that run only.</summary>
+    public static Action<GameServerStandIn> ChangeServer;
+
     /// <summary>Runs the player with these commands (one a line) against a fresh server stand-in and
     /// a fresh PlayerPrefs folder; returns what the player printed, then what the server logged.</summary>
     public static string Play(params string[] commands)
@@ -23,6 +27,11 @@ static class GameRun
         GameServerStandIn server = new GameServerStandIn();
         server.Log = line => { lock (serverLog) serverLog.Add(line); };
         server.Start();
+        if (ChangeServer != null)
+        {
+            ChangeServer(server);
+            ChangeServer = null;
+        }
         try
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet");

@@ -38,4 +38,47 @@ public class HudTests
         Assert.Contains("NormalIcon sprite=jinbi70", reward);
         Assert.Contains("PopupNoticeListPanel", run.Substring(run.IndexOf("> show WebNoticeWnd")));
     }
+
+    [Fact]
+    public void TheTutorialTalksRewardsAnEventAndSavesAtTheMenuButton()
+    {
+        string run = GameRun.Play(GameRun.Job("hud-guide.txt"));
+
+        string talk = run.Substring(run.IndexOf("> show GuideWnd"));
+        Assert.Contains("TextLabel label=\"Welcome to the main city. Tap to go on.\"", talk);
+        Assert.Contains("NameText1 label=\"Guide\"", talk);
+        Assert.Contains("<- MSG_GS_UP_GRADE_EVENT", run);
+        Assert.Contains("Anchor-Center", run.Substring(run.IndexOf("> show GuideColliderWnd")));
+        string reward = run.Substring(run.IndexOf("> show ActiveRewardWnd"));
+        Assert.Contains("NameLabel label=\"Newcomer rewards\"", reward);
+        string menuStep = run.Substring(run.IndexOf("> show GuideWnd", run.IndexOf("> show ActiveRewardWnd")));
+        Assert.Contains("TextLabel label=\"The menu holds your settings, help and gift codes. Tap it.\"", menuStep);
+        Assert.Contains("<- MSG_GS_SAVE_GUIDE_ID", run);
+        Assert.Contains("> show GuideWnd(Clone)_XIYOUWNDNAME\n! nothing at GuideWnd", run);
+        Assert.Contains("GiftCode", run.Substring(run.IndexOf("> show MenuWnd")));
+    }
+
+    [Fact]
+    public void WaitingWndTimesOutWhenNoAnswerComesAndLogsOut()
+    {
+        // The AP purchase goes unanswered: its reply row is dropped from the server stand-in.
+        GameRun.ChangeServer = server => server.Data.Replies.RemoveAll(r => r.Name == "MSG_GS_REQ_ADD_AP");
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/Anchor-Top/APInfo", "wait 1",
+            "click APRegainWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApRestore/BtuttonUse", "wait 29",
+            "show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME", "wait 2",
+            "show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME",
+            "show TouchTipsWnd(Clone)_XIYOUWNDNAME",
+            "click TouchTipsWnd(Clone)_XIYOUWNDNAME/Anchor_Center", "wait 2",
+            "show UIRoot/Anchor");
+
+        Assert.Contains("MSG_GS_REQ_ADD_AP (", run);
+        string waiting = run.Substring(run.IndexOf("> show UIRoot/Anchor/WaitingWnd"));
+        Assert.StartsWith("> show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME\nWaitingWnd", waiting);
+        string timedOut = waiting.Substring(waiting.IndexOf("> wait 2"));
+        Assert.Contains("! nothing at UIRoot/Anchor/WaitingWnd", timedOut);
+        Assert.Contains("The connection timed out. Please log in again.", timedOut);
+        Assert.Contains("<- MSG_GS_LOGOUTGAME", run);
+        Assert.Contains("LoginWnd", run.Substring(run.LastIndexOf("> show UIRoot/Anchor")));
+    }
 }

@@ -706,6 +706,8 @@ public partial class ClientProtocolMgr
 		// GetMainRole calls below depend on CreateMainRole having run first.
 		GameApp.GetNetManager().SendReqMsgInitPlayerInfo_GS();
 		GameApp.GetWorldManager().CreateMainRole(Nty);
+		// The tutorial step the server keeps for this player (-1: none); HUDWnd.DetectGuide starts it.
+		DBGuide.GameNowGuideStep = Nty.nGuideID;
 
 
 		GlobalSetting.RoleCreateTime = SocialData.SecondsToLocalTime(Nty.m_nCreateTime);

@@ -283,7 +283,7 @@ public class GameServerStandIn
     }
 
     /// <summary>
-    /// A value expression of the data file: request.FIELD, account.userId|account|name|password,
+    /// A value expression of the data file: request.FIELD, account.userId|account|name|password|guideStep,
     /// profile.NAME, profile.NAME.count, server.ip|lobbyPort|gameServerPort, now, Enum.Member, or a
     /// literal.
     /// </summary>
@@ -310,6 +310,7 @@ public class GameServerStandIn
                 case "account": return a.Account;
                 case "name": return a.Name;
                 case "password": return a.Password;
+                case "guideStep": return a.GuideStep;
             }
             throw new Exception("unknown value " + expr);
         }

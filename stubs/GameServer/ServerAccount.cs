@@ -7,4 +7,6 @@ public class ServerAccount
     public uint UserId;
     public string Name;
     public bool HasCharacter;
+    /// <summary>The tutorial step the login names (-1: none).</summary>
+    public string GuideStep = "-1";
 }

@@ -40,6 +40,8 @@ public class ServerData
             account.UserId = uint.Parse(e.GetAttribute("userId"), CultureInfo.InvariantCulture);
             account.Name = e.GetAttribute("name");
             account.HasCharacter = e.GetAttribute("hasCharacter") == "1";
+            if (e.HasAttribute("guideStep"))
+                account.GuideStep = e.GetAttribute("guideStep");
             Accounts.Add(account);
         }
         foreach (XmlElement e in Children(root["Profile"]))
