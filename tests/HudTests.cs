@@ -19,9 +19,11 @@ public class HudTests
     }
 
     [Fact]
-    public void MenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
+    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
     {
         string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
+
+        Assert.Contains("FlowNotice label=\"Welcome to the new server!\"", run.Substring(run.IndexOf("> show FlowNoticeWnd")));
 
         Assert.Contains("<- MSG_GS_REQ_SET_PUSHMASK", run);
         string settings = run.Substring(run.IndexOf("> show SysSettingWnd"));
@@ -40,7 +42,7 @@ public class HudTests
     }
 
     [Fact]
-    public void TheTutorialTalksRewardsAnEventAndSavesAtTheMenuButton()
+    public void TheTutorialTalksRewardsAnEventAndSavesAtTheMenuButtonAndTheOnlineRewardComesWhenDue()
     {
         string run = GameRun.Play(GameRun.Job("hud-guide.txt"));
 
@@ -56,6 +58,11 @@ public class HudTests
         Assert.Contains("<- MSG_GS_SAVE_GUIDE_ID", run);
         Assert.Contains("> show GuideWnd(Clone)_XIYOUWNDNAME\n! nothing at GuideWnd", run);
         Assert.Contains("GiftCode", run.Substring(run.IndexOf("> show MenuWnd")));
+        // The online reward: not ready at first, then claimed and hidden.
+        Assert.Contains("Message label=\"The reward is not ready yet.\"", run.Substring(run.IndexOf("> show NotifyMessageWnd")));
+        Assert.Contains("<- MSG_GS_DO_SOMETIME_PRIZE", run);
+        Assert.Contains("NameLabel label=\"Online rewards\"", run.Substring(run.LastIndexOf("> show ActiveRewardWnd")));
+        Assert.Contains("! not active: HUDWnd(Clone)_XIYOUWNDNAME/Top/GuideAwardObj", run);
     }
 
     [Fact]
