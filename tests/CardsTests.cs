@@ -13,16 +13,18 @@ public class CardsTests
             "click PackageWnd(Clone)_XIYOUWNDNAME/QieHuanItemObj",
             "wait 1",
             "show PackageWnd(Clone)_XIYOUWNDNAME/ListParent",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#2",
             "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
             "wait 1",
             "show ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid",
-            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#2",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#3",
             "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
             "wait 1");
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 4, run);
         Assert.Contains("NowShuliang_ label=\"5\"", shows[1]);
+        Assert.Contains("NumLabel label=\"x1\"", shows[2]);
         Assert.Contains("NumLabel label=\"x3\"", shows[2]);
         Assert.Contains("NumLabel label=\"x2\"", shows[2]);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
@@ -82,7 +84,8 @@ public class CardsTests
         Assert.Contains("lV label=\"20\"", shows[1]);
         Assert.Contains("StarName label=\"Golden Hermit\"", shows[2]);
         Assert.Contains("LV label=\"20/100\"", shows[2]);
-        Assert.Contains("HP label=\"1740\"", shows[2]);
+        // 1740 of its level and the 50 of the ornament it wears (profile: wornOrnaments).
+        Assert.Contains("HP label=\"1790\"", shows[2]);
         Assert.Contains("SpriteIcon sprite=suipian14", shows[3]);
         Assert.Contains("SpriteIcon sprite=jianghun", shows[3]);
         Assert.Contains("LabelNum label=\"10\"", shows[3]);
@@ -90,7 +93,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void CardDetailListsTheHandbookCardsAndOpensSortAndStrengthen()
+    public void CardDetailRaisesTheDegreeAndEquipsTheNextSuit()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ZhuanJingBtn",
@@ -101,17 +104,35 @@ public class CardsTests
             "show SortWnd(Clone)_XIYOUWNDNAME",
             "click SortWnd(Clone)_XIYOUWNDNAME/BackGround",
             "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/SendEqiupButton",
+            "wait 0.5",
+            "show OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME/Label",
+            "click OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME/BtnOK",
+            "wait 1",
+            "show CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent/01600001005/JingJieUpon",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/SendEqiupButton",
+            "wait 0.5",
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RightButtonList/QiangHua",
             "wait 2",
-            "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_");
+            "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/QuickEquipButton",
+            "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/ClickButton",
+            "wait 1");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
+        Assert.True(shows.Length == 6, run);
         // Owned card 1005 (4 stars, level 20) first, then the unowned 101407 (5 stars).
         Assert.Matches("01600001005\\s+lV label=\"20\"[\\s\\S]*11500101407", shows[1]);
         Assert.Contains("RankParent", shows[2]);
-        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[3]);
+        Assert.Contains("Label label=\"Raise the mastery for 5000 gold?\"", shows[3]);
+        Assert.Contains("JingJieUpon sprite=+1", shows[4]);
+        Assert.Contains("Notify pop, text : Equip all six items before raising the mastery.", shows[4]);
+        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[5]);
+        Assert.Contains("Notify pop, text : The items are on.", shows[5]);
         Assert.Contains("game server <- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
+        Assert.Contains("game server <- MSG_GS_INCREASE_CARD_DEGREE", run);
+        Assert.Contains("game server <- MSG_GS_EQUIP_CARD", run);
     }
 
     [Fact]
