@@ -123,4 +123,58 @@ public class ActivitiesTests
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
         Assert.Contains("Label label=\"Claimed\"", shows[3]);
     }
+
+    [Fact]
+    public void TheGrowthPlanIsBoughtAndADayClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-growthplan.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("MoneyLabel label=\"50\"", shows[1]);
+        Assert.Contains("Label label=\"Not yet\"", shows[1]);
+        Assert.Contains("<- MSG_REQ_BUY_GROW_PLAN", run);
+        Assert.Contains("Label label=\"Claim\"", shows[2]);
+        Assert.Contains("<- MSG_REQ_GET_GOLW_UP_DAY", run);
+        Assert.Contains("NormalIcon", shows[3]);
+    }
+
+    [Fact]
+    public void ADoubleRechargeIsTaken()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-doublerecharge.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("MoneyLabel label=\"6\"", shows[1]);
+        Assert.Contains("RechargeTips label=\"can\"", shows[1]);
+        Assert.Contains("<- MSG_REQ_DOUBLE_DIAMOND", run);
+        Assert.Contains("NormalIcon", shows[2]);
+    }
+
+    [Fact]
+    public void AWeekendRechargeDayIsClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-weekendrecharge.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("MoneyLabels label=\"[00ff06]100[-]/100\"", shows[1]);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_WEEKEND_CHARGE", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+    }
+
+    [Fact]
+    public void ARechargeDayIsClaimed()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-rechargedays.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_TOTAL_CHARGE_DAY", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
+    }
 }
