@@ -1,11 +1,13 @@
 using Xunit;
 
 // The main screen: HUDWnd and its requests, its side buttons, MenuWnd and the windows it leads to,
-// APRegainWnd, and the dialogs they pop (WaitingWnd, NotifyMessageWnd, ExitGameMsgBoxWnd).
+// APRegainWnd, the dialogs they pop (WaitingWnd and its time-out, NotifyMessageWnd, TouchTipsWnd,
+// ExitGameMsgBoxWnd, DelayBackWnd, ActiveRewardWnd, FlowNoticeWnd) and the tutorial (GuideWnd,
+// GuideColliderWnd, the HUD's online reward).
 public class HudTests
 {
     [Fact]
-    public void ApRegainBuysApAndTheBackKeyAsksBeforeQuitting()
+    public void ApRegainBuysApTheBackKeyAsksBeforeQuittingAndDelayBackWndCloses()
     {
         string run = GameRun.Play(GameRun.Job("hud-ap.txt"));
 
@@ -16,6 +18,13 @@ public class HudTests
         string exit = run.Substring(run.IndexOf("> show ExitGameMsgBoxWnd"));
         Assert.Contains("Label label=\"Quit the game?\"", exit);
         Assert.Contains("! nothing at UIRoot/Anchor/ExitGameMsgBoxWnd", exit);
+        string delay = run.Substring(run.IndexOf("> show DelayBackWnd"));
+        Assert.StartsWith("> show DelayBackWnd(Clone)_XIYOUWNDNAME\nDelayBackWnd", delay);
+        Assert.Contains("! nothing at UIRoot/Anchor/DelayBackWnd", delay);
+        Assert.Contains("! nothing at UIRoot/Anchor/GuildListWnd", delay);
+        // OK quits: the player ends before its last commands.
+        Assert.Contains("Application.Quit", run);
+        Assert.DoesNotContain("> quit", run);
     }
 
     [Fact]
