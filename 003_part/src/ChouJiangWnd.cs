@@ -58,6 +58,10 @@ public class ChouJiangWnd : BaseWnd
     }
     public void ChoujiangDataIn(int[] RaceList, uint[] CardList)
     {
+        if (ChouJiangWndPanel.Instance)
+        {
+            ChouJiangWndPanel.Instance.DataInit(RaceList, CardList);
+        }
     }
     /// <summary>
     /// Types 3 to 5 are shown in the generic reward window; types 1 and 2 update the free timer and
