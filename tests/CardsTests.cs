@@ -13,16 +13,18 @@ public class CardsTests
             "click PackageWnd(Clone)_XIYOUWNDNAME/QieHuanItemObj",
             "wait 1",
             "show PackageWnd(Clone)_XIYOUWNDNAME/ListParent",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#2",
             "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
             "wait 1",
             "show ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid",
-            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#2",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/prefabRole(Clone)#3",
             "click PackageWnd(Clone)_XIYOUWNDNAME/ClickUseItem",
             "wait 1");
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 4, run);
         Assert.Contains("NowShuliang_ label=\"5\"", shows[1]);
+        Assert.Contains("NumLabel label=\"x1\"", shows[2]);
         Assert.Contains("NumLabel label=\"x3\"", shows[2]);
         Assert.Contains("NumLabel label=\"x2\"", shows[2]);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
@@ -40,6 +42,8 @@ public class CardsTests
             "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/jinbi_",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
             "wait 0.5",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button2",
+            "wait 0.5",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/starLianHua",
             "wait 1",
             "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/Rate_",
@@ -50,9 +54,11 @@ public class CardsTests
         Assert.True(shows.Length == 3, run);
         Assert.Contains("jinbi_ label=\"10000\"", shows[1]);
         Assert.Contains("Notify pop, text : 29267", shows[1]);
+        Assert.Contains("Notify pop, text : 40027", shows[1]);
         Assert.Contains("Rate_ label=\"100%\"", shows[2]);
         Assert.Contains("Notify pop, text : 29259", shows[2]);
         Assert.DoesNotContain("MSG_GS_ORNAMENT_SYNTHEIS", run);
+        Assert.DoesNotContain("MSG_GS_Ornament_Direct_Synthesis", run);
     }
 
     [Fact]
@@ -66,16 +72,88 @@ public class CardsTests
             "show SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/SelectCardWndPanel/ListParent",
             "click SelectCardWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ButtonGroup(Clone)/Button0",
             "wait 1",
+            "click RenWuWnd(Clone)_XIYOUWNDNAME/choseStar_Button",
+            "wait 1",
+            "show PreviewWnd(Clone)_XIYOUWNDNAME",
             "click CardSplitWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
             "wait 1",
             "show RecylingRewardWnd(Clone)_XIYOUWNDNAME/CardRewardTemplate/RewardPanel");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 4, run);
         Assert.Contains("lV label=\"20\"", shows[1]);
-        Assert.Contains("SpriteIcon sprite=suipian14", shows[2]);
-        Assert.Contains("SpriteIcon sprite=jianghun", shows[2]);
-        Assert.Contains("LabelNum label=\"10\"", shows[2]);
+        Assert.Contains("StarName label=\"Golden Hermit\"", shows[2]);
+        Assert.Contains("LV label=\"20/100\"", shows[2]);
+        // 1740 of its level and the 50 of the ornament it wears (profile: wornOrnaments).
+        Assert.Contains("HP label=\"1790\"", shows[2]);
+        Assert.Contains("SpriteIcon sprite=suipian14", shows[3]);
+        Assert.Contains("SpriteIcon sprite=jianghun", shows[3]);
+        Assert.Contains("LabelNum label=\"10\"", shows[3]);
         Assert.Contains("game server <- MSG_GS_CARD_SPLIT", run);
+    }
+
+    [Fact]
+    public void CardDetailRaisesTheDegreeAndEquipsTheNextSuit()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ZhuanJingBtn",
+            "wait 2",
+            "show CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RankSort",
+            "wait 1",
+            "show SortWnd(Clone)_XIYOUWNDNAME",
+            "click SortWnd(Clone)_XIYOUWNDNAME/BackGround",
+            "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/SendEqiupButton",
+            "wait 0.5",
+            "show OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME/Label",
+            "click OkCancelMsgBoxWnd(Clone)_XIYOUWNDNAME/BtnOK",
+            "wait 1",
+            "show CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent/01600001005/JingJieUpon",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/SendEqiupButton",
+            "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RightButtonList/QiangHua",
+            "wait 2",
+            "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/QuickEquipButton",
+            "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/ClickButton",
+            "wait 1");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 6, run);
+        // Owned card 1005 (4 stars, level 20) first, then the unowned 101407 (5 stars).
+        Assert.Matches("01600001005\\s+lV label=\"20\"[\\s\\S]*11500101407", shows[1]);
+        Assert.Contains("RankParent", shows[2]);
+        Assert.Contains("Label label=\"Raise the mastery for 5000 gold?\"", shows[3]);
+        Assert.Contains("JingJieUpon sprite=+1", shows[4]);
+        Assert.Contains("Notify pop, text : Equip all six items before raising the mastery.", shows[4]);
+        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[5]);
+        Assert.Contains("Notify pop, text : The items are on.", shows[5]);
+        Assert.Contains("game server <- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
+        Assert.Contains("game server <- MSG_GS_INCREASE_CARD_DEGREE", run);
+        Assert.Contains("game server <- MSG_GS_EQUIP_CARD", run);
+    }
+
+    [Fact]
+    public void TeamSetBonusesGreyWhatTheTeamDoesNotMeet()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd(Clone)/standardButtonRoot/StdButton00",
+            "wait 2",
+            "click ZuDuiWnd(Clone)_XIYOUWNDNAME/taoZhuangButton",
+            "wait 1",
+            "show DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/ListPanel/List",
+            "click DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/SwitchBtn/ButtonRace",
+            "wait 1",
+            "show DuiWuTaoZhuangWnd(Clone)_XIYOUWNDNAME/ListPanel/List");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("Name1Lbl label=\"3 cards of 3 stars\"", shows[1]);
+        Assert.Contains("Name2Lbl label=\"[8E8E8E]3 cards of 4 stars\"", shows[1]);
+        Assert.Contains("icon sprite=Ren", shows[2]);
+        Assert.Contains("Name1Lbl label=\"1 human card\"", shows[2]);
+        Assert.Contains("Name1Lbl label=\"[8E8E8E]2 demon cards\"", shows[2]);
     }
 }

@@ -1,11 +1,13 @@
 using Xunit;
 
 // The main screen: HUDWnd and its requests, its side buttons, MenuWnd and the windows it leads to,
-// APRegainWnd, and the dialogs they pop (WaitingWnd, NotifyMessageWnd, ExitGameMsgBoxWnd).
+// APRegainWnd, the dialogs they pop (WaitingWnd and its time-out, NotifyMessageWnd, TouchTipsWnd,
+// ExitGameMsgBoxWnd, DelayBackWnd, ActiveRewardWnd, FlowNoticeWnd) and the tutorial (GuideWnd,
+// GuideColliderWnd, the HUD's online reward).
 public class HudTests
 {
     [Fact]
-    public void ApRegainBuysApAndTheBackKeyAsksBeforeQuitting()
+    public void ApRegainBuysApTheBackKeyAsksBeforeQuittingAndDelayBackWndCloses()
     {
         string run = GameRun.Play(GameRun.Job("hud-ap.txt"));
 
@@ -16,5 +18,83 @@ public class HudTests
         string exit = run.Substring(run.IndexOf("> show ExitGameMsgBoxWnd"));
         Assert.Contains("Label label=\"Quit the game?\"", exit);
         Assert.Contains("! nothing at UIRoot/Anchor/ExitGameMsgBoxWnd", exit);
+        string delay = run.Substring(run.IndexOf("> show DelayBackWnd"));
+        Assert.StartsWith("> show DelayBackWnd(Clone)_XIYOUWNDNAME\nDelayBackWnd", delay);
+        Assert.Contains("! nothing at UIRoot/Anchor/DelayBackWnd", delay);
+        Assert.Contains("! nothing at UIRoot/Anchor/GuildListWnd", delay);
+        // OK quits: the player ends before its last commands.
+        Assert.Contains("Application.Quit", run);
+        Assert.DoesNotContain("> quit", run);
+    }
+
+    [Fact]
+    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
+    {
+        string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
+
+        Assert.Contains("FlowNotice label=\"Welcome to the new server!\"", run.Substring(run.IndexOf("> show FlowNoticeWnd")));
+
+        Assert.Contains("<- MSG_GS_REQ_SET_PUSHMASK", run);
+        string settings = run.Substring(run.IndexOf("> show SysSettingWnd"));
+        Assert.Contains("CheckElite checked=True", settings);
+        Assert.Contains("lblText label=\"Save\"", settings);
+        string help = run.Substring(run.IndexOf("> show HelpWnd"));
+        Assert.Contains("Label label=\"Team\"", help);
+        Assert.Contains("Label label=\"AP is spent on stages", help);
+        string notice = run.Substring(run.IndexOf("> show NotifyMessageWnd"));
+        Assert.Contains("Message label=\"Please enter a gift code.\"", notice);
+        Assert.Contains("<- MSG_GS_DO_GIFT_CODE", run);
+        string reward = run.Substring(run.IndexOf("> show ActiveRewardWnd"));
+        Assert.Contains("NameLabel label=\"Gift code rewards\"", reward);
+        Assert.Contains("NormalIcon sprite=jinbi70", reward);
+        Assert.Contains("PopupNoticeListPanel", run.Substring(run.IndexOf("> show WebNoticeWnd")));
+    }
+
+    [Fact]
+    public void TheTutorialTalksRewardsAnEventAndSavesAtTheMenuButtonAndTheOnlineRewardComesWhenDue()
+    {
+        string run = GameRun.Play(GameRun.Job("hud-guide.txt"));
+
+        string talk = run.Substring(run.IndexOf("> show GuideWnd"));
+        Assert.Contains("TextLabel label=\"Welcome to the main city. Tap to go on.\"", talk);
+        Assert.Contains("NameText1 label=\"Guide\"", talk);
+        Assert.Contains("<- MSG_GS_UP_GRADE_EVENT", run);
+        Assert.Contains("Anchor-Center", run.Substring(run.IndexOf("> show GuideColliderWnd")));
+        string reward = run.Substring(run.IndexOf("> show ActiveRewardWnd"));
+        Assert.Contains("NameLabel label=\"Newcomer rewards\"", reward);
+        string menuStep = run.Substring(run.IndexOf("> show GuideWnd", run.IndexOf("> show ActiveRewardWnd")));
+        Assert.Contains("TextLabel label=\"The menu holds your settings, help and gift codes. Tap it.\"", menuStep);
+        Assert.Contains("<- MSG_GS_SAVE_GUIDE_ID", run);
+        Assert.Contains("> show GuideWnd(Clone)_XIYOUWNDNAME\n! nothing at GuideWnd", run);
+        Assert.Contains("GiftCode", run.Substring(run.IndexOf("> show MenuWnd")));
+        // The online reward: not ready at first, then claimed and hidden.
+        Assert.Contains("Message label=\"The reward is not ready yet.\"", run.Substring(run.IndexOf("> show NotifyMessageWnd")));
+        Assert.Contains("<- MSG_GS_DO_SOMETIME_PRIZE", run);
+        Assert.Contains("NameLabel label=\"Online rewards\"", run.Substring(run.LastIndexOf("> show ActiveRewardWnd")));
+        Assert.Contains("! not active: HUDWnd(Clone)_XIYOUWNDNAME/Top/GuideAwardObj", run);
+    }
+
+    [Fact]
+    public void WaitingWndTimesOutWhenNoAnswerComesAndLogsOut()
+    {
+        // The AP purchase goes unanswered: its reply row is dropped from the server stand-in.
+        GameRun.ChangeServer = server => server.Data.Replies.RemoveAll(r => r.Name == "MSG_GS_REQ_ADD_AP");
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/Anchor-Top/APInfo", "wait 1",
+            "click APRegainWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApRestore/BtuttonUse", "wait 29",
+            "show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME", "wait 2",
+            "show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME",
+            "show TouchTipsWnd(Clone)_XIYOUWNDNAME",
+            "click TouchTipsWnd(Clone)_XIYOUWNDNAME/Anchor_Center", "wait 2",
+            "show UIRoot/Anchor");
+
+        Assert.Contains("MSG_GS_REQ_ADD_AP (", run);
+        string waiting = run.Substring(run.IndexOf("> show UIRoot/Anchor/WaitingWnd"));
+        Assert.StartsWith("> show UIRoot/Anchor/WaitingWnd(Clone)_XIYOUWNDNAME\nWaitingWnd", waiting);
+        string timedOut = waiting.Substring(waiting.IndexOf("> wait 2"));
+        Assert.Contains("! nothing at UIRoot/Anchor/WaitingWnd", timedOut);
+        Assert.Contains("The connection timed out. Please log in again.", timedOut);
+        Assert.Contains("<- MSG_GS_LOGOUTGAME", run);
+        Assert.Contains("LoginWnd", run.Substring(run.LastIndexOf("> show UIRoot/Anchor")));
     }
 }
