@@ -190,4 +190,28 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_TOPUP_REPEAT_REQ_OPEN_BOX", run);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
     }
+
+    [Fact]
+    public void CumulativeRechargeShowsItsRowAndRankRewards()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-cumulative.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("NumLabel label=\"6\"", shows[1]);
+        Assert.Contains("NumLabel label=\"1000\"", shows[1]);
+        Assert.Contains("NOLabel label=\"1-10\"", shows[2]);
+        Assert.Contains("NumLabel label=\"2000\"", shows[2]);
+    }
+
+    [Fact]
+    public void ACardPackageDrawShowsTheCard()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-cardpackage.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 2, run);
+        Assert.Contains("<- MSG_GS_DO_SPECIAL_PACKAGE_SINGLE", run);
+        Assert.Contains("CardTemplate(Clone)", shows[1]);
+    }
 }
