@@ -5,7 +5,7 @@ using Xunit;
 public class CampaignTests
 {
     [Fact]
-    public void MapShowsTheChapterAndItsSpotAndTheStageItsFirstDifficulty()
+    public void MapShowsTheChapterAndItsSpotAndTheStageItsFirstDifficultyAndRefusesASweepWithoutAp()
     {
         string run = GameRun.Play(GameRun.Job("campaign-map.txt"));
 
@@ -18,6 +18,8 @@ public class CampaignTests
         Assert.Contains("ConditionLbl label=\"Win the fight\"", stage);
         Assert.Contains("ExpLbl label=\"X20\"", stage);
         Assert.Contains("GoldLbl label=\"X100\"", stage);
+        Assert.Contains("Message label=\"Not enough AP: a sweep of ten needs 60.\"", stage);
+        Assert.DoesNotContain("<- MSG_GS_REQ_PVE", run);
     }
 
     [Fact]
