@@ -26,8 +26,9 @@ namespace UnityEngine
             Type type = systemTypeInstance ?? typeof(Object);
             string file = FindFile(path);
             bool text = file != null && type.IsAssignableFrom(typeof(TextAsset));
-            // DB/ is the folder of the tables, which are all here: an untyped load there that finds no
-            // file is an asset that is not there (Unity gives null), not a prefab.
+            // DB/ holds the tables (all here) and no prefabs: an untyped load there that finds no file
+            // asks for missing art of a type the stand-in cannot know (the map textures); it gives null,
+            // as Unity does for an asset that is not there, not a GameObject placeholder.
             if (file == null && type == typeof(Object) && path.StartsWith("DB/")) return null;
             if (!text && type == typeof(Object)) type = typeof(GameObject);
             string key = path + "|" + (text ? "text" : type.FullName);
