@@ -32,6 +32,12 @@ public class HudTests
     {
         string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
 
+        // What the HUD asks for on opening is answered.
+        foreach (string request in new[] { "MSG_GS_GET_BATTLE_LESSION_INFO", "MSG_GS_MAJOR_GET_TASKINFO",
+            "MSG_GS_MAJOR_MISSION_STATE", "MSG_GS_DO_REQ_LOGIN_SIGNCONF_DAY", "MSG_GS_GET_FRIEND" })
+        {
+            Assert.Contains("<- " + request + "\n", run);
+        }
         Assert.Contains("FlowNotice label=\"Welcome to the new server!\"", run.Substring(run.IndexOf("> show FlowNoticeWnd")));
 
         Assert.Contains("<- MSG_GS_REQ_SET_PUSHMASK", run);
@@ -41,6 +47,7 @@ public class HudTests
         string help = run.Substring(run.IndexOf("> show HelpWnd"));
         Assert.Contains("Label label=\"Team\"", help);
         Assert.Contains("Label label=\"AP is spent on stages", help);
+        Assert.Contains("Label label=\"Friends help in battles", help.Substring(help.IndexOf("TiltleItem(Clone)#3")));
         string notice = run.Substring(run.IndexOf("> show NotifyMessageWnd"));
         Assert.Contains("Message label=\"Please enter a gift code.\"", notice);
         Assert.Contains("<- MSG_GS_DO_GIFT_CODE", run);
