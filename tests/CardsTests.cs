@@ -93,7 +93,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void CardDetailRaisesTheDegreeAndEquipsTheNextSuit()
+    public void CardDetailRaisesTheDegreePicksStrengthenMaterialAndEquipsTheNextSuit()
     {
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ZhuanJingBtn",
@@ -115,13 +115,21 @@ public class CardsTests
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RightButtonList/QiangHua",
             "wait 2",
             "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_",
+            "click QiangHuaWnd(Clone)_XIYOUWNDNAME/selectButton",
+            "wait 2",
+            "show SelectRoleWnd(Clone)_XIYOUWNDNAME/ListParent",
+            "click SelectRoleWnd(Clone)_XIYOUWNDNAME/ListParent/CardTempalte0",
+            "wait 0.5",
+            "show SelectRoleWnd(Clone)_XIYOUWNDNAME/ExpLabel",
+            "click UIRoot(Clone)/Anchor/ButtonGroup(Clone)/Button0",
+            "wait 1",
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/QuickEquipButton",
             "wait 0.5",
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/ClickButton",
             "wait 1");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 6, run);
+        Assert.True(shows.Length == 8, run);
         // Owned card 1005 (4 stars, level 20) first, then the unowned 101407 (5 stars).
         Assert.Matches("01600001005\\s+lV label=\"20\"[\\s\\S]*11500101407", shows[1]);
         Assert.Contains("RankParent", shows[2]);
@@ -129,7 +137,10 @@ public class CardsTests
         Assert.Contains("JingJieUpon sprite=+1", shows[4]);
         Assert.Contains("Notify pop, text : Equip all six items before raising the mastery.", shows[4]);
         Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[5]);
-        Assert.Contains("Notify pop, text : The items are on.", shows[5]);
+        // The strengthen material offered: card 1004 (level 5), the only one not in the team.
+        Assert.Matches("CardTempalte0\\s+lV label=\"5\"", shows[6]);
+        Assert.Contains("ExpLabel label=\"1100/2100\"", shows[7]);
+        Assert.Contains("Notify pop, text : The items are on.", shows[7]);
         Assert.Contains("game server <- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
         Assert.Contains("game server <- MSG_GS_INCREASE_CARD_DEGREE", run);
         Assert.Contains("game server <- MSG_GS_EQUIP_CARD", run);
