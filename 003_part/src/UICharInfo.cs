@@ -459,6 +459,7 @@ public class UICharInfo : MonoBehaviour
 
 	public void SetPlayerName(string playerName)
 	{
+		PlayerNameLabel.text = playerName;
 	}
 
 	/// <summary>
