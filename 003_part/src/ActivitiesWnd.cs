@@ -264,6 +264,11 @@ public class ActivitiesWnd : BaseWnd
     /// <param name="Type">窗口类型</param>
     public void GoToWnd(ActivitiesWndStatus Type)
     {
+        DBActivitiesBaseData.ActInfo actInfo = DBActivitiesBaseData.Instance().GetActInfoByActType(Type);
+        if (actInfo != null)
+        {
+            GoToWnd(actInfo.actID);
+        }
     }
 
     public void GoToWnd(int actID)
