@@ -457,5 +457,9 @@ public class UIGetPet : MonoBehaviour
 
     private void SetDiBan(int Race, int Rank)
     {
+        string tempStr = GameApp.GetLocalization().GetText("UILocal", 1004 + Race);
+        tempStr += (Rank == 1) ? "1" : (Rank - 1).ToString();
+        dibanSpr[0].spriteName = tempStr;
+        dibanSpr[1].spriteName = tempStr;
     }
 }
