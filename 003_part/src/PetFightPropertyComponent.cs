@@ -141,6 +141,11 @@ public class PetFightPropertyComponent
 
     public void ReInit()
     {
+        HP = OriginalHP;
+        ATK = OriginalATK;
+        MaxHP = OriginalMaxHP;
+        InjureLvl = OriginalInjureLvl;
+        Level = OriginalLevel;
     }
 
     public void DamageHP(int deltaHP)
