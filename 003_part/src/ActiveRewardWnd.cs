@@ -254,6 +254,15 @@ public class ActiveRewardComponent : MonoBehaviour
 
     void _ClickPreview(uint cardID)
     {
+        GameApp.GetUIManager().OpenWnd("PreviewWnd", true, true, eUILayer.MaxLayer);
+        PreviewWnd pw = (GameApp.GetUIManager().GetWnd("PreviewWnd") as PreviewWnd);
+        pw.PreviewDBInit((int)cardID, false);
+        pw.InitWndStr(_ReopenForHideThis, "ActiveRewardWnd", "ActiveRewardWnd", "ActiveRewardWnd");
+
+        if (DeleGateShow != null)
+        {
+            DeleGateShow();
+        }
     }
 
     void _Hide()
