@@ -200,6 +200,8 @@ public class ActivitiesTests
         Assert.True(shows.Length == 3, run);
         Assert.Contains("NumLabel label=\"6\"", shows[1]);
         Assert.Contains("NumLabel label=\"1000\"", shows[1]);
+        // The 600 recharged (kept under the panel's type) reaches the row's 6: its claim is open.
+        Assert.Contains("BG sprite=LanSeAnNiu1", shows[1]);
         Assert.Contains("NOLabel label=\"1-10\"", shows[2]);
         Assert.Contains("NumLabel label=\"2000\"", shows[2]);
     }

@@ -295,8 +295,8 @@ public partial class ClientProtocolMgr
             reward.RankList.Add(drawCardData);
         }
         data.RewardData = reward;
-        // The activity ID is forced to cumulative recharge regardless of the payload.
-        data.actID = (int) WNT_CARD.CumulativeReCharge;
+        // Kept under the cumulative-recharge panel's type, the key its amount and open condition use.
+        data.actID = (int) ActivitiesWnd.ActivitiesWndStatus.eAWS_Cumulative;
         DBCumulativeReward.Instance().SetData(data);
     }
 
