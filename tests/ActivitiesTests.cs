@@ -197,13 +197,57 @@ public class ActivitiesTests
         string run = GameRun.Play(GameRun.Job("activities-cumulative.txt"));
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 5, run);
         Assert.Contains("NumLabel label=\"6\"", shows[1]);
         Assert.Contains("NumLabel label=\"1000\"", shows[1]);
         // The 600 recharged (kept under the panel's type) reaches the row's 6: its claim is open.
         Assert.Contains("BG sprite=LanSeAnNiu1", shows[1]);
-        Assert.Contains("NOLabel label=\"1-10\"", shows[2]);
-        Assert.Contains("NumLabel label=\"2000\"", shows[2]);
+        // Claiming it: the server answers with the row, ActiveRewardWnd shows its gold and the
+        // row, claimed its one time, no longer offers the claim.
+        Assert.Contains("<- MSG_GS_DO_ACTI_TOTAL_CHARGE", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.DoesNotContain("BG sprite=LanSeAnNiu1", shows[3]);
+        Assert.Contains("NOLabel label=\"1-10\"", shows[4]);
+        Assert.Contains("NumLabel label=\"2000\"", shows[4]);
+    }
+
+    [Fact]
+    public void TheTurntableShowsItsCellsRefreshesAndSpins()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-turntable.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 4, run);
+        // Its config and cells, pushed at login, open its tab: eight cells, a spin costs 100 gold,
+        // one free refresh left.
+        Assert.Contains("NumLabel label=\"800\"", shows[1]);
+        Assert.Contains("LabelGoldOne label=\"100\"", shows[1]);
+        Assert.Contains("LabelFreeTime label=\"1\"", shows[1]);
+        Assert.Contains("Label label=\"Spin once\"", shows[1]);
+        // The free refresh used: the next costs 10 diamonds.
+        Assert.Contains("<- MSG_GS_FRESH_TURNTABLE", run);
+        Assert.Contains("LabelFreeTime label=\"10\"", shows[2]);
+        Assert.Contains("SpriteDiamond sprite=yuanbao70", shows[2]);
+        // The spin lands on its cell and ActiveRewardWnd shows the gold won.
+        Assert.Contains("<- MSG_GS_DO_ACTI_TURNTABLE", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+    }
+
+    [Fact]
+    public void TheCardPoolShowsItsStageAndADrawShowsTheCard()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-cardpool.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        // Its config, pushed at login: its card, a draw's cost in gold and the points it earns.
+        Assert.Contains("CardTemplate(Clone)", shows[1]);
+        Assert.Contains("NumLabel label=\"100\"", shows[1]);
+        Assert.Contains("MoneySprite sprite=jinbi70", shows[1]);
+        Assert.Contains("NumLabel label=\"10\"", shows[1]);
+        // Drawing: the card drawn shows over the panel.
+        Assert.Contains("<- MSG_GS_BUY_SPECIAL_PACKAGE_CODE", run);
+        Assert.Equal(2, shows[2].Split("CardTemplate(Clone)").Length - 1);
     }
 
     [Fact]

@@ -67,9 +67,8 @@ public partial class ClientProtocolMgr
 					uint result = 0;
 					int index = Marshal.SizeOf(gsacDoActivity);
 					_TryCopy(recvbuf, ref index, ref result);
-					// The activity type is passed as the id, so this call always receives the
-					// eAWS_CumulativeReward value.
-					RoleCumulativeReward.Instance().IncValue((int)gsacDoActivity.actiType, result);
+					// The claim is counted under the panel's type, where its row reads it.
+					RoleCumulativeReward.Instance().IncValue((int)ActivitiesWnd.ActivitiesWndStatus.eAWS_Cumulative, result);
 
 					break;
 				case (uint)GSActivitySpecificID.eAWS_MONTHCARD:

@@ -145,7 +145,7 @@ public class ServerData
         {
             if (c.Name == "Field")
             {
-                if (row.ReplyStruct.GetField(c.GetAttribute("name")) == null)
+                if (row.ReplyStruct.GetField(c.GetAttribute("name").Split('.')[0]) == null)
                     throw new Exception(row.ReplyStruct.Name + " has no field " + c.GetAttribute("name"));
                 row.Fields.Add(new KeyValuePair<string, string>(c.GetAttribute("name"), c.GetAttribute("value")));
             }
@@ -228,6 +228,17 @@ public class ServerData
 
     public static void SetField(object boxedStruct, string name, object value)
     {
+        // A field of a nested struct: "outer.inner".
+        int dot = name.IndexOf('.');
+        if (dot > 0)
+        {
+            object inner = GetField(boxedStruct, name.Substring(0, dot));
+            if (inner == null)
+                throw new Exception(boxedStruct.GetType().Name + " has no field " + name.Substring(0, dot));
+            SetField(inner, name.Substring(dot + 1), value);
+            SetField(boxedStruct, name.Substring(0, dot), inner);
+            return;
+        }
         FieldInfo field = boxedStruct.GetType().GetField(name);
         if (field == null)
             throw new Exception(boxedStruct.GetType().Name + " has no field " + name);
