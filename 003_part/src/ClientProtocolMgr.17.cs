@@ -321,7 +321,7 @@ public partial class ClientProtocolMgr
             // earlier total instead of throwing, as Add would.
             amounts[conf] = total;
         }
-        RoleCumulativeReward.Instance().SetData((int)WNT_CARD.CumulativeReCharge, amounts);
+        RoleCumulativeReward.Instance().SetData((int)ActivitiesWnd.ActivitiesWndStatus.eAWS_Cumulative, amounts);
     }
     //周、月卡
     public void HandleAckSuperWeekVipConf(byte[] recvbuf, int indent, NetSocket socket)
