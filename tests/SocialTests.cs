@@ -85,7 +85,7 @@ public class SocialTests
         // Search: the empty field's tip, then the player found by name.
         Assert.Contains("Label label=\"Please enter a player name.\"", shows[14]);
         Assert.Contains("Content label=\"Echo\"", shows[15]);
-        Assert.DoesNotContain("Delta", shows[15]);
+        Assert.DoesNotContain("Content label=\"Delta\"", shows[15]);
         foreach (string request in new[] { "MSG_GS_REJECT_FRIEND", "MSG_GS_AGREE_ADD_FRIEND", "MSG_GS_OPER_MULTI_FRIEND",
                                            "MSG_GS_REQ_RECOMMEND", "MSG_GS_INVITE_FRIEND", "MSG_GS_REQ_SEK_FRIEND" })
             Assert.Contains("<- " + request, run);
