@@ -32,8 +32,8 @@ public class ActivitiesTests
         Assert.True(shows.Length == 6, run);
         Assert.Contains("lblTabName label=\"God of wealth\"", shows[1]);
         Assert.Contains("lblTabName label=\"Free stamina\"", shows[1]);
-        Assert.Contains("TimeLLabel label=\"12:00-13:59\"", shows[2]);
-        Assert.Contains("TimeRLabel label=\"18:00-19:59\"", shows[2]);
+        Assert.Contains("TimeLLabel label=\"0:00-11:59\"", shows[2]);
+        Assert.Contains("TimeRLabel label=\"12:00-23:59\"", shows[2]);
         Assert.Contains("Message label=\"Free stamina claimed: +60\"", shows[3]);
         Assert.Contains("<- MSG_GS_DO_ACT_AP", run);
         Assert.Contains("lblButtonText label=\"Worship (1/3)\"", shows[4]);
