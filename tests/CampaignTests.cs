@@ -1,7 +1,7 @@
 using Xunit;
 
 // The campaign and the PvE battles: the chapter map (ZhandouWnd) and the stage window (LevelWnd),
-// the elite trials (ShiLianPreviewWnd, SaoDangWnd): sweep, buying runs, the mop-up fight's report.
+// the elite trials (ShiLianPreviewWnd, SaoDangWnd): sweep, buying runs, the team screen, the mop-up fight's report.
 public class CampaignTests
 {
     [Fact]
@@ -23,7 +23,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void TrialSweepsBuysRunsRefusesAFullBuyAndFightsToTheBattleScene()
+    public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamAndFightsToTheBattleScene()
     {
         string run = GameRun.Play(GameRun.Job("campaign-trial.txt"));
 
@@ -41,6 +41,12 @@ public class CampaignTests
         Assert.Contains("RemainSaodangNum label=\"Runs left: 3/3\"", trial);
         Assert.Contains("Message label=\"All runs of this trial are left: there is nothing to buy.\"", trial);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "<- MSG_REQ_BUY_SHILIAN"));
+        // The team from the trial: its buttons; back with nothing changed sends nothing and the trial shows again.
+        string team = run.Substring(run.IndexOf("> show ButtonGroup(Clone)#2"));
+        Assert.Contains("lblText label=\"Captain\"", team);
+        Assert.Contains("RemainSaodangNum label=\"Runs left: 3/3\"", team);
+        Assert.DoesNotContain("<- MSG_GS_CONFIG_CARD_POS", run);
+        Assert.DoesNotContain("<- MSG_GS_CONFIG_CAPATIN", run);
         // The fight: the report is read (one match of three rounds) and the battle scene loads.
         Assert.Contains("-> Protocol.ACK_FIGHT_REPORT_GS errno 0", run);
         Assert.Contains("typeGAME_FIGHT_TYPE_PVE_MOP_UP", run);
