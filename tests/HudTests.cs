@@ -82,6 +82,33 @@ public class HudTests
     }
 
     [Fact]
+    public void TheSideButtonsOpenTheirPagesAndBackShowsTheHudAgain()
+    {
+        string run = GameRun.Play(GameRun.Job("hud-sidebuttons.txt"));
+
+        // The opening-gift button: the seven-day login page, the HUD hidden behind it.
+        string gifts = run.Substring(run.IndexOf("> show ActivitiesWnd"));
+        Assert.StartsWith("> show ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/lblTitle\nlblTitle label=\"Seven-day login\"", gifts);
+        Assert.Contains("! not active: UIRoot/Anchor/HUDWnd(Clone)_XIYOUWNDNAME/Top", gifts);
+        // The recharge button of a player who never recharged: the first-charge page.
+        string first = run.Substring(run.IndexOf("> show ActivitiesWnd", run.IndexOf("> click HUDWnd(Clone)_XIYOUWNDNAME/Top/ChongZhiBtn")));
+        Assert.Contains("lblTitle label=\"First charge\"", first);
+        Assert.Contains("NameLabel label=\"Diamonds\"", first);
+        string recharge = run.Substring(run.IndexOf("> show IOSRechargeWnd"));
+        Assert.Contains("JinBi\n    Value label=\"10000\"", recharge);
+        Assert.Contains("YuanBao\n    Value label=\"100\"", recharge);
+        string vip = run.Substring(run.IndexOf("> show VIPWnd"));
+        Assert.Contains("RightLabel label=\"VIP1\"", vip);
+        Assert.Contains("NPriceLabel label=\"20\"", vip);
+        string chips = run.Substring(run.IndexOf("> show LevelRewardWnd"));
+        Assert.Contains("NameLable label=\"Stone Monkey\"", chips);
+        Assert.Contains("> show UIRoot/Anchor/HUDWnd(Clone)_XIYOUWNDNAME/Left\nLeft", run);
+        // The panel's growth button: the card detail asks for the handbook and lists the cards.
+        Assert.Contains("<- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
+        Assert.Contains("lV label=\"20\"", run.Substring(run.IndexOf("> show CardZhuanJingWnd")));
+    }
+
+    [Fact]
     public void WaitingWndTimesOutWhenNoAnswerComesAndLogsOut()
     {
         // The AP purchase goes unanswered: its reply row is dropped from the server stand-in.
