@@ -5,7 +5,7 @@ using Xunit;
 public class ArenaTests
 {
     [Fact]
-    public void RankListShowsThePowerThenTheLevelRanking()
+    public void RankListShowsThePowerLevelAndStarsRankingsAndACardPreview()
     {
         string run = GameRun.Play(GameRun.Job("arena-ranklist.txt"));
 
@@ -14,6 +14,11 @@ public class ArenaTests
         Assert.Contains("LblName label=\"[fffed3]Alpha[-][ffd800]Lv.40\"", shown);
         Assert.Contains("LblMyRankValue label=\"My level: 10\"", shown);
         Assert.Contains("-> Protocol.ACK_GET_INTEGRATED_RANKING errno 0", run);
+        Assert.Contains("LblMyRankValue label=\"My stars: 3\"", shown);
+        // The first row's card, Alpha's at level 40, in PreviewWnd.
+        string preview = run.Substring(run.IndexOf("> show PreviewWnd"));
+        Assert.Contains("LV label=\"40\"", preview);
+        Assert.Contains("HP label=\"2940\"", preview);
     }
 
 }
