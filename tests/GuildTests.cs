@@ -43,25 +43,38 @@ public class GuildTests
         Assert.Contains("-> Protocol.ACK_GET_GUILD_DETAIL", run);
     }
 
-    // guild-myguild.txt: MyGuildWnd buys a guild boss attack (the next costs more) and leaves the
-    // guild, which closes it.
+    // guild-myguild.txt: MyGuildWnd buys a guild boss attack (the next costs more), the guild boss
+    // panel's attack list opens GuildBossDamageWnd (the boss, the attackers, add friend),
+    // and leaving the guild closes MyGuildWnd.
     [Fact]
-    public void MyGuildBuysABossAttackAndLeavesTheGuild()
+    public void MyGuildBuysABossAttackListsTheAttackersAndLeavesTheGuild()
     {
         string run = GameRun.Play(GameRun.Job("guild-myguild.txt"));
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 6, run);
+        Assert.True(shows.Length == 9, run);
         Assert.Contains("lblGuildMemberMaxNum label=\"20\"", shows[1]);
         Assert.Contains("lblCurrentChallengeGuildBossNum label=\"3\"", shows[1]);
         Assert.Contains("Label label=\"Buy one more guild boss attack for 20 diamonds?\"", shows[2]);
         Assert.Contains("Notify pop, text : 140", shows[2]);
         Assert.Contains("Label label=\"Buy one more guild boss attack for 40 diamonds?\"", shows[3]);
-        Assert.Contains("Label label=\"Leave the guild? You cannot join another guild for 24 hours.\"", shows[4]);
-        Assert.Contains("Notify pop, text : 188", shows[4]);
-        Assert.Contains("GuildEntry", shows[5]);
-        Assert.DoesNotContain("MyGuildWnd(Clone)", shows[5]);
+        // GuildBossDamageWnd: the current boss, then the attackers.
+        Assert.Contains("Title label=\"Stone Golem\"", shows[4]);
+        Assert.Contains("BloodCurMax label=\"0/0\"", shows[4]);
+        // A card's name ranks it in the grid: uint.MaxValue less its week's damage.
+        Assert.Contains("4294955295", shows[5]);
+        Assert.Contains("lblMemberName label=\"Alpha\"", shows[5]);
+        Assert.Contains("lblMemberName label=\"Tester\"", shows[5]);
+        Assert.Contains("lblGuildTitle label=\"Member\"", shows[5]);
+        Assert.Contains("lblGuildTitle label=\"Chairman\"", shows[5]);
+        Assert.Contains("Message label=\"Your friend request was sent.\"", shows[6]);
+        Assert.Contains("Label label=\"Leave the guild? You cannot join another guild for 24 hours.\"", shows[7]);
+        Assert.Contains("Notify pop, text : 188", shows[7]);
+        Assert.Contains("GuildEntry", shows[8]);
+        Assert.DoesNotContain("MyGuildWnd(Clone)", shows[8]);
         Assert.Contains("-> Protocol.ACK_BUY_GUILD_ATK_BOSS_COUNT", run);
+        Assert.Contains("-> Protocol.ACK_GET_GUILD_MEMBER_LIST", run);
+        Assert.Contains("-> Protocol.ACK_MSG_INVITE_FRIEND", run);
         Assert.Contains("-> Protocol.ACK_MANAGER_GUILD_MEMBER", run);
     }
 }
