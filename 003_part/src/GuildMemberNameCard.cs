@@ -176,10 +176,10 @@ public class GuildMemberNameCard : MonoBehaviour
 
     private void SetDataField(int index, int tagLocalId, string contentText)
     {
-        // The arrays, the index and their lengths are checked before use; a missing array or an
-        // index outside range logs a warning and does nothing.
-        if (lblInfoTag == null || lblInfoContent == null || index < 0 || index >= lblInfoTag.Length
-            || index >= lblInfoContent.Length || lblInfoTag.Length == 0 || lblInfoContent.Length == 0)
+        // Index and array lengths are checked before use, and an index outside range logs a
+        // warning and does nothing.
+        if (index < 0 || index >= lblInfoTag.Length || index >= lblInfoContent.Length 
+            || lblInfoTag == null || lblInfoContent == null || lblInfoTag.Length == 0 || lblInfoContent.Length == 0)
         {
             Debuger.LogWarning("Index out of range!!");
             return;

@@ -390,6 +390,9 @@ namespace UnityEngine
                         Type ft = f.FieldType;
                         if (!Object.IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
                         if (ft == typeof(Material) && Object.IsNull(f.GetValue(mb) as Object)) { f.SetValue(mb, new Material()); continue; }
+                        // As Unity deserializes a prefab, a serialized array or list left without a value is empty, never null.
+                        if (f.GetValue(mb) == null && ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (f.GetValue(mb) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
                         if (ft.IsArray && f.GetValue(mb) is Array items)
                         {
                             // An array keeps the length its initializer gives; each empty element gets a child "NAME0", "NAME1", ...
