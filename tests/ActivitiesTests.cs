@@ -260,4 +260,26 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_DO_SPECIAL_PACKAGE_SINGLE", run);
         Assert.Contains("CardTemplate(Clone)", shows[1]);
     }
+
+    [Fact]
+    public void ASevenDayLoginDayIsClaimedAndTheFirstChargeShowsItsPet()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-sevenday.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 5, run);
+        // The seven days pushed at login: day 1 claimed, day 2 to claim, the rest later.
+        Assert.Contains("NumLabel label=\"Day 7 login gift\"", shows[1]);
+        Assert.Contains("Label label=\"Claimed\"", shows[1]);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("Label label=\"Not yet\"", shows[1]);
+        // Claiming day 2: its reward shows and its row turns claimed.
+        Assert.Contains("<- MSG_REQ_SEVEN_DAY", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
+        // The first-charge page: its rewards and the model of its pet (DB/CardBasic 101401).
+        Assert.Contains("Pet_101401(Clone)", shows[4]);
+        Assert.Contains("NameLabel label=\"Diamonds\"", shows[4]);
+        Assert.DoesNotContain("<CreatePet Error>", run);
+    }
 }
