@@ -262,12 +262,12 @@ public class ActivitiesTests
     }
 
     [Fact]
-    public void ASevenDayLoginDayIsClaimedAndTheFirstChargeShowsItsPet()
+    public void ASevenDayLoginDayIsClaimedTheFirstChargeShowsItsPetAndTheCardsAskToBuy()
     {
-        string run = GameRun.Play(GameRun.Job("activities-sevenday.txt"));
+        string run = GameRun.Play(GameRun.Job("activities-giftsandcards.txt"));
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 5, run);
+        Assert.True(shows.Length == 7, run);
         // The seven days pushed at login: day 1 claimed, day 2 to claim, the rest later.
         Assert.Contains("NumLabel label=\"Day 7 login gift\"", shows[1]);
         Assert.Contains("Label label=\"Claimed\"", shows[1]);
@@ -281,5 +281,13 @@ public class ActivitiesTests
         Assert.Contains("Pet_101401(Clone)", shows[4]);
         Assert.Contains("NameLabel label=\"Diamonds\"", shows[4]);
         Assert.DoesNotContain("<CreatePet Error>", run);
+        // The month and week cards: their prices and rewards pushed at login; each buy button's
+        // check is answered, and RequestBuy then sends nothing.
+        Assert.Contains("MoneyLabel label=\"100\"", shows[5]);
+        Assert.Contains("NumLabel label=\"120\"", shows[5]);
+        Assert.Contains("MoneyLabel label=\"60\"", shows[6]);
+        Assert.Contains("<- MSG_GS_DO_CG_WEEKMONTHVIP", run);
+        Assert.Contains("<- MSG_GS_CAN_BUY_WEEK_MOON_VIP", run);
+        Assert.Equal(3, run.Split("-> Protocol.ACK_CANBUYWEEKMONTHVIP").Length);
     }
 }
