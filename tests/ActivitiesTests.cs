@@ -72,15 +72,17 @@ public class ActivitiesTests
             "show UIRoot/Anchor/DailyMissionWnd(Clone)_XIYOUWNDNAME/MissionWnd/Anchor-Center/Mission/Panel/MainGrid",
             "click DailyMissionWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button1",
             "wait 2",
-            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid");
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid",
+            "show UIRoot/Anchor/DailyMissionWnd(Clone)_XIYOUWNDNAME/MissionWnd/Anchor-TopRight/XiangMoLing");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 4, run);
         Assert.Contains("conditionLabel label=\"Win 3 battles\"", shows[1]);
         Assert.Contains("processLabel label=\"3/3\"", shows[1]);
         Assert.Contains("rewardLabel label=\"500Gold,10 EXP\"", shows[1]);
         Assert.Contains("<- MSG_GS_MAJOR_EVERYDAYTASK_GET", run);
         Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Value label=\"120\"", shows[3]);
     }
 
     [Fact]
