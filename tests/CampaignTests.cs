@@ -23,6 +23,29 @@ public class CampaignTests
     }
 
     [Fact]
+    public void StageSweepOfTenShowsItsRewardsAndTheLevelUp()
+    {
+        // With 60 AP or more the sweep of ten goes out; its result shows the rewards and the
+        // level-up that came with it.
+        GameRun.ChangeServer = server => server.Data.Values["ap"] = "100";
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/extraButtons0",
+            "wait 3",
+            "click ZhandouWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ZhanDouWndPanel/MapPanel/101",
+            "wait 3",
+            "click LevelWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1",
+            "wait 2",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME",
+            "show UIRoot/Anchor/LevelUpWnd(Clone)_XIYOUWNDNAME/UpPanel");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("typeGAME_FIGHT_TYPE_TEN", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[1]);
+        Assert.Contains("LblLevel label=", shows[2]);
+    }
+
+    [Fact]
     public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamAndFightsToTheBattleScene()
     {
         string run = GameRun.Play(GameRun.Job("campaign-trial.txt"));
