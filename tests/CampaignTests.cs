@@ -5,7 +5,7 @@ using Xunit;
 public class CampaignTests
 {
     [Fact]
-    public void MapShowsTheChapterAndItsSpotAndTheStageItsFirstDifficultyAndRefusesASweepWithoutAp()
+    public void MapShowsTheChapterAndItsSpotAndTheStageItsFirstDifficultyRefusesASweepWithoutApAndFights()
     {
         string run = GameRun.Play(GameRun.Job("campaign-map.txt"));
 
@@ -19,7 +19,11 @@ public class CampaignTests
         Assert.Contains("ExpLbl label=\"X20\"", stage);
         Assert.Contains("GoldLbl label=\"X100\"", stage);
         Assert.Contains("Message label=\"Not enough AP: a sweep of ten needs 60.\"", stage);
-        Assert.DoesNotContain("<- MSG_GS_REQ_PVE", run);
+        Assert.DoesNotContain("typeGAME_FIGHT_TYPE_TEN", run);
+        // The challenge: the stage's fight is asked for, its report read, the battle scene loaded.
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "<- MSG_GS_REQ_PVE"));
+        Assert.Contains("typeGAME_FIGHT_TYPE_PVE", run);
+        Assert.Contains("LoadLevel nantianmen", run);
     }
 
     [Fact]
