@@ -34,8 +34,17 @@ public class CardsTests
     }
 
     [Fact]
-    public void RefineWindowsRefuseAnEmptyChoice()
+    public void RefineWindowsRefuseAnEmptyChoiceAndRefineWhatTheAutoButtonsChoose()
     {
+        // Six more rank-1 ornaments (one is loose already) and six gold level-1 refine cards (1006),
+        // out of the team.
+        GameRun.ChangeServer = server =>
+        {
+            for (uint i = 0; i < 5; i++)
+                server.Data.Items["ornaments"].Add(CLIENT_PROTOCOL_DEFINE.StructToBytes(new OrnamentPropertyMsg { UUID = 9002 + i, DBID = 301 }));
+            for (uint i = 0; i < 6; i++)
+                server.Data.Items["cards"].Add(CLIENT_PROTOCOL_DEFINE.StructToBytes(new TCardInfo { unCardDBID = 1006, unCardUUID = 11 + i, unLevel = 1 }));
+        };
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Left/LianHua",
             "wait 1",
@@ -44,20 +53,35 @@ public class CardsTests
             "wait 0.5",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button2",
             "wait 0.5",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1",
+            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "wait 1",
+            "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/IntroLabel_",
             "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/starLianHua",
             "wait 1",
             "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/Rate_",
             "click LianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
-            "wait 0.5");
+            "wait 0.5",
+            "click LianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1",
+            "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel",
+            "click LianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "wait 1");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 3, run);
+        Assert.True(shows.Length == 5, run);
         Assert.Contains("jinbi_ label=\"10000\"", shows[1]);
         Assert.Contains("Notify pop, text : 29267", shows[1]);
         Assert.Contains("Notify pop, text : 40027", shows[1]);
-        Assert.Contains("Rate_ label=\"100%\"", shows[2]);
-        Assert.Contains("Notify pop, text : 29259", shows[2]);
-        Assert.DoesNotContain("MSG_GS_ORNAMENT_SYNTHEIS", run);
+        Assert.Contains("IntroLabel_ label=\"Refine six ornaments into a new one.\"", shows[2]);
+        Assert.Contains("Rate_ label=\"100%\"", shows[3]);
+        Assert.Contains("Notify pop, text : 29259", shows[3]);
+        // The auto button puts the six level-1 cards on the window.
+        Assert.Matches("CardTemplate\\(Clone\\)\\s+lV label=\"1\"", shows[4]);
+        Assert.Contains("IntroLabel_ label=\"Refine six cards into a new one.\"", shows[4]);
+        Assert.Contains("game server <- MSG_GS_ORNAMENT_SYNTHEIS", run);
+        Assert.Contains("game server -> Protocol.GSTACK_ACK_ORNAMENT_SYNTHESIS_CARDORCHIP", run);
+        Assert.Contains("game server <- MSG_GS_CARD_SYNTHESIS", run);
+        Assert.Contains("game server -> Protocol.GSTACK_ACK_CARD_SYNTHESIS_CARDORCHIP", run);
         Assert.DoesNotContain("MSG_GS_Ornament_Direct_Synthesis", run);
     }
 
