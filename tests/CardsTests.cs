@@ -10,6 +10,9 @@ public class CardsTests
             "click PlayerInfoWnd(Clone)/standardButtonRoot/StdButton03",
             "wait 1",
             "show PackageWnd(Clone)_XIYOUWNDNAME/NowShuliang_",
+            "click PackageWnd(Clone)_XIYOUWNDNAME/ListParent/CardTemplate(Clone)#2",
+            "wait 0.5",
+            "show PackageWnd(Clone)_XIYOUWNDNAME/ShowSingle",
             "click PackageWnd(Clone)_XIYOUWNDNAME/QieHuanItemObj",
             "wait 1",
             "show PackageWnd(Clone)_XIYOUWNDNAME/ListParent",
@@ -22,12 +25,15 @@ public class CardsTests
             "wait 1");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
+        Assert.True(shows.Length == 5, run);
         Assert.Contains("NowShuliang_ label=\"5\"", shows[1]);
-        Assert.Contains("NumLabel label=\"x1\"", shows[2]);
-        Assert.Contains("NumLabel label=\"x3\"", shows[2]);
-        Assert.Contains("NumLabel label=\"x2\"", shows[2]);
-        Assert.Contains("NormalIcon sprite=jinbi70", shows[3]);
+        // The second card of the bag chosen: card 1003 at level 10.
+        Assert.Contains("StarName label=\"Pig Warrior\"", shows[2]);
+        Assert.Contains("LV label=\"10/100\"", shows[2]);
+        Assert.Contains("NumLabel label=\"x1\"", shows[3]);
+        Assert.Contains("NumLabel label=\"x3\"", shows[3]);
+        Assert.Contains("NumLabel label=\"x2\"", shows[3]);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[4]);
         Assert.Contains("Notify pop, text : AP +60.", run);
         Assert.Contains("game server <- MSG_GS_USE_ITEM_BOX", run);
         Assert.Contains("game server <- MSG_GS_REQ_ADD_AP", run);
