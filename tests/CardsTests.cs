@@ -142,6 +142,11 @@ public class CardsTests
             "show CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent/01600001005/JingJieUpon",
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/SendEqiupButton",
             "wait 0.5",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent/11500101407",
+            "wait 1",
+            "show ZhuanJingRenWuWnd(Clone)_XIYOUWNDNAME",
+            "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/CardListParent/01600001005",
+            "wait 0.5",
             "click CardZhuanJingWnd(Clone)_XIYOUWNDNAME/RightButtonList/QiangHua",
             "wait 2",
             "show QiangHuaWnd(Clone)_XIYOUWNDNAME/Lable_jinbi_",
@@ -159,18 +164,23 @@ public class CardsTests
             "wait 1");
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 8, run);
+        Assert.True(shows.Length == 9, run);
         // Owned card 1005 (4 stars, level 20) first, then the unowned 101407 (5 stars).
         Assert.Matches("01600001005\\s+lV label=\"20\"[\\s\\S]*11500101407", shows[1]);
         Assert.Contains("RankParent", shows[2]);
         Assert.Contains("Label label=\"Raise the mastery for 5000 gold?\"", shows[3]);
         Assert.Contains("JingJieUpon sprite=+1", shows[4]);
         Assert.Contains("Notify pop, text : Equip all six items before raising the mastery.", shows[4]);
-        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[5]);
+        // A card not owned (101407) opens the card panel with its table values at level 1.
+        Assert.Contains("StarName label=\"Heavenly General\"", shows[5]);
+        Assert.Contains("LV label=\"1/100\"", shows[5]);
+        Assert.Contains("HP label=\"600+[ffc600]0\"", shows[5]);
+        Assert.Contains("ATK label=\"120+[ffc600]0\"", shows[5]);
+        Assert.Contains("Lable_jinbi_ label=\"10000\"", shows[6]);
         // The strengthen material offered: card 1004 (level 5), the only one not in the team.
-        Assert.Matches("CardTempalte0\\s+lV label=\"5\"", shows[6]);
-        Assert.Contains("ExpLabel label=\"1100/2100\"", shows[7]);
-        Assert.Contains("Notify pop, text : The items are on.", shows[7]);
+        Assert.Matches("CardTempalte0\\s+lV label=\"5\"", shows[7]);
+        Assert.Contains("ExpLabel label=\"1100/2100\"", shows[8]);
+        Assert.Contains("Notify pop, text : The items are on.", shows[8]);
         Assert.Contains("game server <- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
         Assert.Contains("game server <- MSG_GS_INCREASE_CARD_DEGREE", run);
         Assert.Contains("game server <- MSG_GS_EQUIP_CARD", run);
