@@ -51,19 +51,32 @@ public class CardsTests
             for (uint i = 0; i < 6; i++)
                 server.Data.Items["cards"].Add(CLIENT_PROTOCOL_DEFINE.StructToBytes(new TCardInfo { unCardDBID = 1006, unCardUUID = 11 + i, unLevel = 1 }));
         };
+        const string ShiPin = "ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/";
         string run = GameRun.PlayLoggedIn(
             "click HUDWnd(Clone)_XIYOUWNDNAME/Left/LianHua",
             "wait 1",
-            "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/jinbi_",
-            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "show " + ShiPin + "Anchor-Center/LianHuaPanel/jinbi_",
+            "click " + ShiPin + "ButtonGroup(Clone)/Button0",
             "wait 0.5",
-            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button2",
+            "click " + ShiPin + "ButtonGroup(Clone)/goButtonsSet/Button2",
             "wait 0.5",
-            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1",
-            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
+            "click " + ShiPin + "ButtonGroup(Clone)/goButtonsSet/Button1",
+            "click " + ShiPin + "ButtonGroup(Clone)/goButtonsSet/Button2",
+            "wait 0.5",
+            "show " + ShiPin + "Anchor-Center/LianHuaPanel/myDirectpanel",
+            "click " + ShiPin + "Anchor-Center/LianHuaPanel/directSendButton",
+            "wait 0.5",
+            "click " + ShiPin + "Anchor-Center/LianHuaPanel/myDirectpanel/prefabe(Clone)",
+            "click " + ShiPin + "Anchor-Center/LianHuaPanel/directSendButton",
             "wait 1",
-            "show ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/IntroLabel_",
-            "click ShiPinLianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/starLianHua",
+            "click " + ShiPin + "ButtonGroup(Clone)/goButtonsSet/Button4",
+            "wait 0.5",
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Left/LianHua",
+            "wait 1",
+            "click " + ShiPin + "ButtonGroup(Clone)/goButtonsSet/Button1",
+            "click " + ShiPin + "ButtonGroup(Clone)/Button0",
+            "wait 1",
+            "click " + ShiPin + "Anchor-Center/LianHuaPanel/starLianHua",
             "wait 1",
             "show LianHuaWnd(Clone)_XIYOUWNDNAME/Anchor-Center/LianHuaPanel/Rate_",
             "click LianHuaWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/Button0",
@@ -78,17 +91,22 @@ public class CardsTests
         Assert.Contains("jinbi_ label=\"10000\"", shows[1]);
         Assert.Contains("Notify pop, text : 29267", shows[1]);
         Assert.Contains("Notify pop, text : 40027", shows[1]);
-        Assert.Contains("IntroLabel_ label=\"Refine six ornaments into a new one.\"", shows[2]);
+        // The direct refine offers the rank-2 ornament (303) for the rank's price; sending with
+        // none chosen gets 40028.
+        Assert.Contains("prise_ label=\"50\"", shows[2]);
+        Assert.Contains("IconSpr sprite=ShiPin303", shows[2]);
+        Assert.Contains("Notify pop, text : 40028", shows[2]);
         Assert.Contains("Rate_ label=\"100%\"", shows[3]);
         Assert.Contains("Notify pop, text : 29259", shows[3]);
         // The auto button puts the six level-1 cards on the window.
         Assert.Matches("CardTemplate\\(Clone\\)\\s+lV label=\"1\"", shows[4]);
         Assert.Contains("IntroLabel_ label=\"Refine six cards into a new one.\"", shows[4]);
+        Assert.Contains("game server <- MSG_GS_Ornament_Direct_Synthesis", run);
+        Assert.Contains("game server -> PROTOCAL_ORNAMENT_DIRECTIONAL_CONF.ACK_GS__ORNAMENT_DIRECTIONAL_SYNTHESIS", run);
         Assert.Contains("game server <- MSG_GS_ORNAMENT_SYNTHEIS", run);
         Assert.Contains("game server -> Protocol.GSTACK_ACK_ORNAMENT_SYNTHESIS_CARDORCHIP", run);
         Assert.Contains("game server <- MSG_GS_CARD_SYNTHESIS", run);
         Assert.Contains("game server -> Protocol.GSTACK_ACK_CARD_SYNTHESIS_CARDORCHIP", run);
-        Assert.DoesNotContain("MSG_GS_Ornament_Direct_Synthesis", run);
     }
 
     [Fact]
