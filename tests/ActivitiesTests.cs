@@ -292,4 +292,34 @@ public class ActivitiesTests
         Assert.Contains("<- MSG_GS_CAN_BUY_WEEK_MOON_VIP", run);
         Assert.Equal(3, run.Split("-> Protocol.ACK_CANBUYWEEKMONTHVIP").Length);
     }
+
+    [Fact]
+    public void ConsumeAndSingleRechargeRowsAreClaimedAndSpendMoreIsTaken()
+    {
+        string run = GameRun.Play(GameRun.Job("activities-consume.txt"));
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 10, run);
+        // Cumulative consume: the 300 spent (pushed at login) opens its row's claim; the claim's
+        // answer shows its gold and the row turns claimed.
+        Assert.Contains("MoneyLabel label=\"300\"", shows[1]);
+        Assert.Contains("Label label=\"Claim\"", shows[1]);
+        Assert.Contains("<- MSG_GS_DO_ACTI_TOTAL_CONSUME", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.Contains("Label label=\"Claimed\"", shows[3]);
+        // Single recharge: the 60 recharged once is claimed the same way.
+        Assert.Contains("NumLabel label=\"0.60\"", shows[4]);
+        Assert.Contains("Label label=\"Claim\"", shows[4]);
+        Assert.Contains("<- MSG_GS_DO_ACTI_ONE_CHARGE", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[5]);
+        Assert.Contains("Label label=\"Claimed\"", shows[6]);
+        // Spend more: today's 100 of 100, none of three days taken, 300 gold; taking it shows it.
+        Assert.Contains("MiddleNums label=\"100\"", shows[7]);
+        Assert.Contains("Down2Nums label=\"3\"", shows[7]);
+        Assert.Contains("NumLabel label=\"300\"", shows[7]);
+        Assert.Contains("<- MSG_GS_DO_GET_ACTI_PERFOR_XIAOFEI", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[8]);
+        // Recharge more: its 60 of 60 shows (its take button is hooked by the prefab only).
+        Assert.Contains("MiddleNums label=\"0.60\"", shows[9]);
+    }
 }

@@ -113,7 +113,7 @@ public partial class ClientProtocolMgr
 					int index2 = Marshal.SizeOf(gsacDoActivity);
 					uint result2 = 0;
 					_TryCopy(recvbuf, ref index2, ref result2);
-					RoleSingleRecharge.Instance().IncValue((int)gsacDoActivity.actiType, result2);
+					RoleSingleRecharge.Instance().IncValue((int)ActivitiesWnd.ActivitiesWndStatus.eAWS_SingleRecharge, result2);
 
 					break;
 
@@ -122,7 +122,7 @@ public partial class ClientProtocolMgr
 					int index3 = Marshal.SizeOf(gsacDoActivity);
 					uint result3 = 0;
 					_TryCopy(recvbuf, ref index3, ref result3);
-					RoleCumulativeConsume.Instance().IncValue((int)gsacDoActivity.actiType, result3);
+					RoleCumulativeConsume.Instance().IncValue((int)ActivitiesWnd.ActivitiesWndStatus.eAWS_CumulativeConsume, result3);
 
 					break;
 
