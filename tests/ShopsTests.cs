@@ -157,4 +157,31 @@ public class ShopsTests
         Assert.Matches(@"YuanBao\s+Value label=""100""", shows[5]);
         Assert.DoesNotContain("SendTReqMyDrawCard1", run);
     }
+
+    [Fact]
+    public void AtVipOneTheVipGiftPackIsBoughtAndItsRewardsShow()
+    {
+        // A player at VIP 1 (the profile's vip): the VIP 1 pack (DB/VIP rewardid, DB/RewardRule
+        // 101: 500 gold) may be bought; the buy (ReqBuyVipBox) is answered with success and the
+        // window shows what the pack gave.
+        GameRun.ChangeServer = server => server.Data.Values["vip"] = "1";
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/Anchor-Top/MenuButton",
+            "wait 0.5",
+            "click MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/VIP",
+            "wait 1",
+            "show UIRoot/Anchor/VIPWnd(Clone)_XIYOUWNDNAME/MainView/VIPWelfare/VIPWelfare/VIPWelfareTemp(Clone)/RightFrame",
+            "click VIPWnd(Clone)_XIYOUWNDNAME/MainView/VIPWelfare/VIPWelfare/VIPWelfareTemp(Clone)/RightFrame/PurchaseBtn",
+            "wait 1",
+            "show UIRoot/Anchor/ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Panel/Grid");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("RightLabel label=\"VIP1\"", shows[1]);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[1]);
+        Assert.Contains("<- MSG_GS_BUY_VIPBOX", run);
+        Assert.Contains("-> Protocol.ACK_BUY_VIP_BOX errno 0", run);
+        Assert.Contains("NormalIcon sprite=jinbi70", shows[2]);
+        Assert.DoesNotContain("too low for this gift pack", run);
+    }
 }
