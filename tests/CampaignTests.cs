@@ -1,7 +1,7 @@
 using Xunit;
 
 // The campaign and the PvE battles: the chapter map (ZhandouWnd) and the stage window (LevelWnd),
-// the elite trials (ShiLianPreviewWnd, SaoDangWnd): sweep, buying runs, the team screen, the mop-up fight's report.
+// its talk (LevelTalkWnd) and monster view, the elite trials (ShiLianPreviewWnd, SaoDangWnd): sweep, buying runs, the team screen, the mop-up fight's report.
 public class CampaignTests
 {
     [Fact]
@@ -20,6 +20,13 @@ public class CampaignTests
         Assert.Contains("GoldLbl label=\"X100\"", stage);
         Assert.Contains("Message label=\"Not enough AP: a sweep of ten needs 60.\"", stage);
         Assert.DoesNotContain("typeGAME_FIGHT_TYPE_TEN", run);
+        // The monster view: the stage's monsters with the chosen (hard) difficulty's health and
+        // attack; back shows the difficulties again.
+        string monsters = run.Substring(run.IndexOf("> show LevelWnd(Clone)_XIYOUWNDNAME/MonstersDetailWnd"));
+        Assert.Contains("lblHp label=\"450\"", monsters);
+        Assert.Contains("lblATK label=\"105\"", monsters);
+        string back = run.Substring(run.IndexOf("> show LevelWnd(Clone)_XIYOUWNDNAME/LevelWnd/TemplateContainer101"));
+        Assert.StartsWith("> show LevelWnd(Clone)_XIYOUWNDNAME/LevelWnd/TemplateContainer101\nTemplateContainer101", back.Replace("\r", ""));
         // The challenge: the stage's fight is asked for, its report read, the battle scene loaded.
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "<- MSG_GS_REQ_PVE"));
         Assert.Contains("typeGAME_FIGHT_TYPE_PVE", run);
@@ -79,5 +86,41 @@ public class CampaignTests
         Assert.Contains("typeGAME_FIGHT_TYPE_PVE_MOP_UP", run);
         Assert.Contains("TotalRound3match.iWin2", run);
         Assert.Contains("LoadLevel nantianmen", run);
+    }
+
+    [Fact]
+    public void AStageNotYetWonOpensItsTalkLineByLine()
+    {
+        // Stage 1 with no star yet: its spot opens LevelWnd and the stage's talk (LevelTalkWnd,
+        // DB/LevelStoryTalk.xml) over it; each tap shows the next line, the tap after the last closes it.
+        GameRun.ChangeServer = server => server.Data.Items["levels"][0] = new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 };
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/extraButtons0",
+            "wait 3",
+            "click ZhandouWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ZhanDouWndPanel/MapPanel/101",
+            "wait 3",
+            "show LevelTalkWnd(Clone)_XIYOUWNDNAME",
+            "click LevelTalkWnd(Clone)_XIYOUWNDNAME/TextBack1",
+            "wait 1",
+            "show LevelTalkWnd(Clone)_XIYOUWNDNAME",
+            "click LevelTalkWnd(Clone)_XIYOUWNDNAME/TextBack2",
+            "wait 1",
+            "show LevelTalkWnd(Clone)_XIYOUWNDNAME/TextBack2",
+            "click LevelTalkWnd(Clone)_XIYOUWNDNAME/TextBack2",
+            "wait 1",
+            "show LevelTalkWnd(Clone)_XIYOUWNDNAME",
+            "show LevelWnd(Clone)_XIYOUWNDNAME/LevelWnd/Top/Star01");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 6, run);
+        // The talk: its first line's two speakers, then its second; still open after the last
+        // line, closed by the next tap.
+        Assert.Contains("ModlePosition1\n    Pet_1001(Clone)", shows[1].Replace("\r", ""));
+        Assert.Contains("ModlePosition2\n    Pet_1002(Clone)", shows[1].Replace("\r", ""));
+        Assert.Contains("Pet_1002(Clone)", shows[2]);
+        Assert.DoesNotContain("! ", shows[3]);
+        Assert.StartsWith("LevelTalkWnd(Clone)_XIYOUWNDNAME\n! nothing", shows[4].Replace("\r", ""));
+        // The stage not won: no star lit.
+        Assert.Contains("Star01 sprite=icon_star02", shows[5]);
     }
 }
