@@ -57,7 +57,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamAndFightsToTheBattleScene()
+    public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamAndItsHelpAndFightsToTheBattleScene()
     {
         string run = GameRun.Play(GameRun.Job("campaign-trial.txt"));
 
@@ -79,6 +79,14 @@ public class CampaignTests
         string team = run.Substring(run.IndexOf("> show ButtonGroup(Clone)#2"));
         Assert.Contains("lblText label=\"Captain\"", team);
         Assert.Contains("RemainSaodangNum label=\"Runs left: 3/3\"", team);
+        // Its help: the captain's topic (DB/Help.xml row 4); back shows the team again.
+        Assert.Contains("Label label=\"Tap Captain, then a card of the team", team);
+        Assert.Contains("> show ZuDuiWnd(Clone)_XIYOUWNDNAME/PanelTitle\nPanelTitle", team.Replace("\r", ""));
+        // OK with the team unchanged closes it and the trial shows again.
+        string ok = team.Replace("\r", "");
+        ok = ok.Substring(ok.IndexOf("> show ZuDuiWnd(Clone)_XIYOUWNDNAME\n"));
+        Assert.Contains("! nothing at ZuDuiWnd", ok);
+        Assert.Contains("RemainSaodangNum label=\"Runs left: 3/3\"", ok);
         Assert.DoesNotContain("<- MSG_GS_CONFIG_CARD_POS", run);
         Assert.DoesNotContain("<- MSG_GS_CONFIG_CAPATIN", run);
         // The fight: the report is read (one match of three rounds) and the battle scene loads.
