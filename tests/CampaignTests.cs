@@ -57,7 +57,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamAndItsHelpAndFightsToTheBattleScene()
+    public void TrialSweepsBuysRunsRefusesAFullBuyOpensTheTeamItsHelpAndCardPickerAndFightsToTheBattleScene()
     {
         string run = GameRun.Play(GameRun.Job("campaign-trial.txt"));
 
@@ -82,6 +82,12 @@ public class CampaignTests
         // Its help: the captain's topic (DB/Help.xml row 4); back shows the team again.
         Assert.Contains("Label label=\"Tap Captain, then a card of the team", team);
         Assert.Contains("> show ZuDuiWnd(Clone)_XIYOUWNDNAME/PanelTitle\nPanelTitle", team.Replace("\r", ""));
+        // The card picker from the team: the team's first card (level 10); its back returns to the team.
+        string picker = run.Replace("\r", "");
+        picker = picker.Substring(picker.IndexOf("> show SelectZuDuiWnd"));
+        Assert.Contains("CardTemplate(Clone)\n    lV label=\"10\"", picker);
+        picker = picker.Substring(picker.IndexOf("goBackButton"));
+        Assert.Contains("> show ZuDuiWnd(Clone)_XIYOUWNDNAME/PanelTitle\nPanelTitle", picker);
         // OK with the team unchanged closes it and the trial shows again.
         string ok = team.Replace("\r", "");
         ok = ok.Substring(ok.IndexOf("> show ZuDuiWnd(Clone)_XIYOUWNDNAME\n"));
