@@ -5,7 +5,7 @@ using Xunit;
 public class ArenaTests
 {
     [Fact]
-    public void RankListShowsThePowerLevelAndStarsRankingsAndACardPreview()
+    public void RankListShowsThePowerLevelAndStarsRankingsACardPreviewAndCloses()
     {
         string run = GameRun.Play(GameRun.Job("arena-ranklist.txt"));
 
@@ -19,6 +19,8 @@ public class ArenaTests
         string preview = run.Substring(run.IndexOf("> show PreviewWnd"));
         Assert.Contains("LV label=\"40\"", preview);
         Assert.Contains("HP label=\"2940\"", preview);
+        // Back closes the leaderboards.
+        Assert.Contains("! nothing at RankListWnd", run.Substring(run.LastIndexOf("> show RankListWnd")));
     }
 
 }
