@@ -103,6 +103,14 @@ public class HudTests
         string chips = run.Substring(run.IndexOf("> show LevelRewardWnd"));
         Assert.Contains("NameLable label=\"Stone Monkey\"", chips);
         Assert.Contains("> show UIRoot/Anchor/HUDWnd(Clone)_XIYOUWNDNAME/Left\nLeft", run);
+        // The panel's explore points: asked, bought, shown; its energy: the offers, bought.
+        Assert.Contains("<- MSG_GS_REQ_BUY_EXPORE_POINT", run);
+        Assert.Contains("Notify pop, text : 341", run);
+        Assert.Contains("EpLabel label=\"5/10\"", run);
+        string energy = run.Substring(run.IndexOf("> show ShopWnd"));
+        Assert.Contains("NumLabel label=\"30\"", energy);
+        Assert.Contains("<- MSG_GS_REDUCE_MONSTER_COOLINGTIME", run);
+        Assert.Contains("GoldInfo\n  ContentLabel label=\"99\"", energy);
         // The panel's growth button: the card detail asks for the handbook and lists the cards.
         Assert.Contains("<- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
         Assert.Contains("lV label=\"20\"", run.Substring(run.IndexOf("> show CardZhuanJingWnd")));

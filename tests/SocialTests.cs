@@ -3,31 +3,34 @@ using Xunit;
 // Issue 12: mail, chat and friends, from the main screen (replies/social.xml).
 public class SocialTests
 {
+    // social-mail.txt: the list, its tabs, read the reward mail and go back, delete it, delete all.
     [Fact]
-    public void MailListsReadsAndDeletesAMail()
+    public void MailListsItsTabsReadsAndDeletesAMailThenAll()
     {
-        string run = GameRun.PlayLoggedIn(
-            "click PlayerInfoWnd/Anchor-Top/MenuButton",
-            "wait 0.5",
-            "click MenuBtn/Mail",
-            "wait 1",
-            "show MailWnd(Clone)_XIYOUWNDNAME/MainView",
-            "click MailGrid/0000000000252938329500000000000000000001",
-            "wait 1",
-            "show MailWnd(Clone)_XIYOUWNDNAME/DetailView",
-            "click MailWnd(Clone)_XIYOUWNDNAME/ButtonGroup/Button0",
-            "wait 0.5",
-            "show MailWnd(Clone)_XIYOUWNDNAME/MainView");
+        string run = GameRun.Play(GameRun.Job("social-mail.txt"));
 
         string[] shows = run.Split("> show ");
-        Assert.True(shows.Length == 4, run);
+        Assert.True(shows.Length == 11, run);
         Assert.Contains("TitleLabel label=\"Rank 5 reward\"", shows[1]);
         Assert.Contains("TitleLabel label=\"Welcome\"", shows[1]);
-        Assert.Contains("ContentLabel label=\"You ended the arena season at rank 5. Your reward, added to your bag: Diamonds*50 Gold*10000 Prestige*300\"", shows[2]);
-        Assert.Contains("TitleLable label=\"Rank 5 reward\"", shows[2]);
+        // The tabs: personal mail, then system mail.
+        Assert.Contains("Rank 5 reward", shows[2]);
+        Assert.DoesNotContain("Welcome", shows[2]);
+        Assert.Contains("Welcome", shows[3]);
         Assert.DoesNotContain("Rank 5 reward", shows[3]);
-        Assert.Contains("TitleLabel label=\"Welcome\"", shows[3]);
-        Assert.Contains("Notify pop, text : The mail was deleted.", run);
+        Assert.Contains("ContentLabel label=\"You ended the arena season at rank 5. Your reward, added to your bag: Diamonds*50 Gold*10000 Prestige*300\"", shows[4]);
+        Assert.Contains("TitleLable label=\"Rank 5 reward\"", shows[4]);
+        // Back: the list again.
+        Assert.Contains("Rank 5 reward", shows[5]);
+        Assert.Contains("Welcome", shows[5]);
+        // Deleted: one mail left, and the notice.
+        Assert.DoesNotContain("Rank 5 reward", shows[6]);
+        Assert.Contains("TitleLabel label=\"Welcome\"", shows[6]);
+        Assert.Contains("Message label=\"The mail was deleted.\"", shows[7]);
+        // Delete all: asked, then the list is empty.
+        Assert.Contains("Label label=\"Delete all\"", shows[8]);
+        Assert.DoesNotContain("Welcome", shows[9]);
+        Assert.Contains("NumLabel label=\"0\"", shows[10]);
         Assert.Contains("<- MSG_GS_REQ_MAIL_CONTENT", run);
         Assert.Contains("<- MSG_GS_REQ_DELTETE_MAIL", run);
     }
@@ -86,6 +89,14 @@ public class SocialTests
         Assert.Contains("Label label=\"Please enter a player name.\"", shows[14]);
         Assert.Contains("Content label=\"Echo\"", shows[15]);
         Assert.DoesNotContain("Content label=\"Delta\"", shows[15]);
+        // Refresh asked for the recommended players again.
+        Assert.Equal(2, run.Split("<- MSG_GS_REQ_RECOMMEND").Length - 1);
+        // Fight Foxtrot: the friend fight's report comes and the battle scene loads.
+        string fight = run.Substring(run.LastIndexOf("> click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button3"));
+        Assert.Contains("<- MSG_GS_REQ_PVE", fight);
+        Assert.Contains("check_point_id20007", fight);
+        Assert.Contains("friend fight type set.", fight);
+        Assert.Contains("Log: LoadLevel ", fight);
         foreach (string request in new[] { "MSG_GS_REJECT_FRIEND", "MSG_GS_AGREE_ADD_FRIEND", "MSG_GS_OPER_MULTI_FRIEND",
                                            "MSG_GS_REQ_RECOMMEND", "MSG_GS_INVITE_FRIEND", "MSG_GS_REQ_SEK_FRIEND" })
             Assert.Contains("<- " + request, run);
