@@ -28,7 +28,7 @@ public class HudTests
     }
 
     [Fact]
-    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
+    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpRedeemsAGiftCodeAndOpensRechargeAndVip()
     {
         string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
 
@@ -55,6 +55,12 @@ public class HudTests
         Assert.Contains("NameLabel label=\"Gift code rewards\"", reward);
         Assert.Contains("NormalIcon sprite=jinbi70", reward);
         Assert.Contains("PopupNoticeListPanel", run.Substring(run.IndexOf("> show WebNoticeWnd")));
+        // The menu's recharge and VIP buttons: their windows, and Back shows the menu again.
+        string recharge = run.Substring(run.IndexOf("> show IOSRechargeWnd"));
+        Assert.Contains("YuanBao\n    Value label=\"100\"", recharge);
+        Assert.Contains("> show UIRoot/Anchor/MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/VIP\nVIP\n", recharge);
+        Assert.Contains("RightLabel label=\"VIP1\"", recharge);
+        Assert.Contains("> show UIRoot/Anchor/MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/Notice\nNotice\n", recharge);
     }
 
     [Fact]
