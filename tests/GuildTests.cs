@@ -27,7 +27,9 @@ public class GuildTests
         Assert.DoesNotContain("Dawn", shows[5]);
         Assert.Contains("lblGuildName label=\"Dusk\"", shows[5]);
         Assert.Contains("Notify pop, text : 252", shows[5]);
+        Assert.Contains("Notify pop, text : 327", shows[5]);
         Assert.Contains("Notify pop, text : 263", shows[5]);
+        Assert.True(shows[5].IndexOf("text : 327") < shows[5].IndexOf("text : 263"), run);
         Assert.Contains("lblPriceTips label=\"Founding a guild costs 50 diamonds.\"", shows[6]);
         Assert.Contains("Notify pop, text : 262", shows[6]);
         Assert.Contains("lblGuildName label=\"Sunrise\"", shows[7]);
