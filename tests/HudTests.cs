@@ -15,6 +15,10 @@ public class HudTests
         Assert.Contains("<- MSG_GS_REQ_ADD_AP", run);
         string notice = run.Substring(run.IndexOf("> show NotifyMessageWnd"));
         Assert.Contains("Message label=\"AP +60.\"", notice);
+        // AP from a potion.
+        string potion = run.Substring(run.IndexOf("> click APRegainWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApRestorePotion/BtuttonUse"));
+        Assert.Contains("HandleAckMsgAddAp_GS, type: 2 ap:60", potion);
+        Assert.Contains("Message label=\"AP +60.\"", potion);
         string exit = run.Substring(run.IndexOf("> show ExitGameMsgBoxWnd"));
         Assert.Contains("Label label=\"Quit the game?\"", exit);
         Assert.Contains("! nothing at UIRoot/Anchor/ExitGameMsgBoxWnd", exit);
