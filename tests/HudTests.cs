@@ -15,6 +15,10 @@ public class HudTests
         Assert.Contains("<- MSG_GS_REQ_ADD_AP", run);
         string notice = run.Substring(run.IndexOf("> show NotifyMessageWnd"));
         Assert.Contains("Message label=\"AP +60.\"", notice);
+        // AP from a potion.
+        string potion = run.Substring(run.IndexOf("> click APRegainWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ApRestorePotion/BtuttonUse"));
+        Assert.Contains("HandleAckMsgAddAp_GS, type: 2 ap:60", potion);
+        Assert.Contains("Message label=\"AP +60.\"", potion);
         string exit = run.Substring(run.IndexOf("> show ExitGameMsgBoxWnd"));
         Assert.Contains("Label label=\"Quit the game?\"", exit);
         Assert.Contains("! nothing at UIRoot/Anchor/ExitGameMsgBoxWnd", exit);
@@ -28,7 +32,7 @@ public class HudTests
     }
 
     [Fact]
-    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpAndRedeemsAGiftCode()
+    public void SystemNoticeFlowsAndTheMenuSavesThePushNoticeShowsHelpRedeemsAGiftCodeAndOpensRechargeAndVip()
     {
         string run = GameRun.Play(GameRun.Job("hud-menu.txt"));
 
@@ -55,6 +59,12 @@ public class HudTests
         Assert.Contains("NameLabel label=\"Gift code rewards\"", reward);
         Assert.Contains("NormalIcon sprite=jinbi70", reward);
         Assert.Contains("PopupNoticeListPanel", run.Substring(run.IndexOf("> show WebNoticeWnd")));
+        // The menu's recharge and VIP buttons: their windows, and Back shows the menu again.
+        string recharge = run.Substring(run.IndexOf("> show IOSRechargeWnd"));
+        Assert.Contains("YuanBao\n    Value label=\"100\"", recharge);
+        Assert.Contains("> show UIRoot/Anchor/MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/VIP\nVIP\n", recharge);
+        Assert.Contains("RightLabel label=\"VIP1\"", recharge);
+        Assert.Contains("> show UIRoot/Anchor/MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/Notice\nNotice\n", recharge);
     }
 
     [Fact]
@@ -103,6 +113,14 @@ public class HudTests
         string chips = run.Substring(run.IndexOf("> show LevelRewardWnd"));
         Assert.Contains("NameLable label=\"Stone Monkey\"", chips);
         Assert.Contains("> show UIRoot/Anchor/HUDWnd(Clone)_XIYOUWNDNAME/Left\nLeft", run);
+        // The panel's explore points: asked, bought, shown; its energy: the offers, bought.
+        Assert.Contains("<- MSG_GS_REQ_BUY_EXPORE_POINT", run);
+        Assert.Contains("Notify pop, text : 341", run);
+        Assert.Contains("EpLabel label=\"5/10\"", run);
+        string energy = run.Substring(run.IndexOf("> show ShopWnd"));
+        Assert.Contains("NumLabel label=\"30\"", energy);
+        Assert.Contains("<- MSG_GS_REDUCE_MONSTER_COOLINGTIME", run);
+        Assert.Contains("GoldInfo\n  ContentLabel label=\"99\"", energy);
         // The panel's growth button: the card detail asks for the handbook and lists the cards.
         Assert.Contains("<- MSG_GS_REQ_ALL_ILLUSTRATIONS", run);
         Assert.Contains("lV label=\"20\"", run.Substring(run.IndexOf("> show CardZhuanJingWnd")));
