@@ -13,7 +13,7 @@ public class ActivityCompBase : MonoBehaviour
             RegDelegate();
             _regCount++;
         }
-        else if(_regCount == 1)
+        else if(!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount--;
