@@ -38,12 +38,13 @@ public class ActivityTab : MonoBehaviour
     }
 
 	/// <summary>
-	/// This overload stores the status enum but not the int id, so DeleOnSel reports whatever the
-	/// int field last held.
+	/// This overload stores the status enum and its int id, so DeleOnSel reports this tab's
+	/// activity.
 	/// </summary>
 	public void SetTab(ActivitiesWnd.ActivitiesWndStatus activity, string title, string iconSprtName, bool isChecked, bool isTimeLimit)
 	{
 		activityWnd = activity;
+		_activityWnd = (int)activity;
 		lblTabName.text = title;
 		sprtTabIcon.spriteName = iconSprtName;
 		checkBox.isChecked = isChecked;
