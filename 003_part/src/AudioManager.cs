@@ -495,10 +495,9 @@ public class AudioManager : MonoBehaviour
                 {
                     m_EffectAudioSourceList[i].clip = GameApp.GetResourceManager().GetResource(ResName) as AudioClip;
                     m_EffectAudioSourceList[i].playOnAwake = false;
-                    // A reused source takes the UI volume and mute, while a new one takes the
-                    // effect settings.
-                    m_EffectAudioSourceList[i].volume = UIAudioVolume;
-                    m_EffectAudioSourceList[i].mute = !IsUIAudioOpen;
+                    // A reused source takes the effect volume and mute, like a new one.
+                    m_EffectAudioSourceList[i].volume = EffectAudioVolume;
+                    m_EffectAudioSourceList[i].mute = !IsEffectAudioOpen;
                     m_EffectAudioSourceList[i].loop = false;
                     m_EffectAudioSourceList[i].Play();
                     Boolean = true;
@@ -546,6 +545,10 @@ public class AudioManager : MonoBehaviour
         }
 
 
+        if (ResName != CurMusicName)
+        {
+            yield break;
+        }
         MusicSource.clip = GameApp.GetResourceManager().GetResource(ResName) as AudioClip;
         MusicSource.Play();
     }
@@ -606,8 +609,8 @@ public class AudioManager : MonoBehaviour
             {
                 m_EffectAudioSourceList[i].clip = GameApp.GetResourceManager().GetResource(ResName) as AudioClip;
                 m_EffectAudioSourceList[i].playOnAwake = false;
-                m_EffectAudioSourceList[i].volume = UIAudioVolume;
-                m_EffectAudioSourceList[i].mute = !IsUIAudioOpen;
+                m_EffectAudioSourceList[i].volume = EffectAudioVolume;
+                m_EffectAudioSourceList[i].mute = !IsEffectAudioOpen;
                 m_EffectAudioSourceList[i].loop = false;
                 m_EffectAudioSourceList[i].Play();
                 bUseOld = true;
