@@ -195,6 +195,8 @@ public class AutoHuntWnd : BaseWnd
                 GameApp.GetUIManager().OpenWnd("APRegainWnd", true, true, eUILayer.MaxLayer);
             }
 
+            SetHuntOperation(eNextOperType.eNOT_INTERRUPT);
+            ContinueHunting();
             return;
         }
 
@@ -202,6 +204,8 @@ public class AutoHuntWnd : BaseWnd
         {
             GameApp.GetUIManager().PopTouchTipsWnd(null, "85", string.Empty, "3");
             GameApp.GetUIManager().GetWnd("WaitingWnd").CloseWnd();
+            SetHuntOperation(eNextOperType.eNOT_INTERRUPT);
+            ContinueHunting();
             return;
         }
 
