@@ -308,8 +308,8 @@ public abstract class BaseExploreEvent
 
     public bool CanForceOver()
     {
-        // Allowed only while in post-op or eEndPostOp, so Over never runs twice.
-        return mbCanForcedOver && mStage >= ExploreEventStage.ePostOpIng && mStage < ExploreEventStage.eOvering;
+        // Allowed only while in pre-op or check, so post-op and Over never run twice.
+        return mbCanForcedOver && mStage >= ExploreEventStage.eBeginPreOp && mStage < ExploreEventStage.eBeginPostOp;
     }
 
     public virtual void ShowFriendAddEffect()
