@@ -396,7 +396,10 @@ public class SkillTrifleTexture : SkillTrifleBase
             else
             {
                 Pet pet = (GameApp.GetReplayManager()).GetPetByPosition(skillEvent.TargetPos);
-                pet.RendererComp.Reset();
+                if (pet != null)
+                {
+                    pet.RendererComp.Reset();
+                }
             }
         }
         else
@@ -420,7 +423,10 @@ public class SkillTrifleTexture : SkillTrifleBase
             else
             {
                 Pet pet = (GameApp.GetReplayManager()).GetPetByPosition(skillEvent.TargetPos);
-                pet.RendererComp.ChangeTex(texResList);
+                if (pet != null)
+                {
+                    pet.RendererComp.ChangeTex(texResList);
+                }
             }
         }
     }
