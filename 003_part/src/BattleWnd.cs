@@ -282,10 +282,14 @@ public class BattleWnd : BaseWnd
         NGUITools.SetActive(goSkillNameTemplate, false);
 
         // The component is added only when the root has none. Otherwise the field keeps its editor
-        // binding and is not re-read.
+        // binding, and is re-read from the root only when empty.
         if (WndRootGameobject.GetComponent<BattleWndSkillNameEffect>() == null)
         {
             EffectComp = WndRootGameobject.AddComponent(typeof(BattleWndSkillNameEffect)) as BattleWndSkillNameEffect;
+        }
+        if (EffectComp == null)
+        {
+            EffectComp = WndRootGameobject.GetComponent<BattleWndSkillNameEffect>();
         }
 
         // 战力比较模板
@@ -298,6 +302,10 @@ public class BattleWnd : BaseWnd
         if (WndRootGameobject.GetComponent<BattlePreAppearUI>() == null)
         {
             BattlePreAppearComp = WndRootGameobject.AddComponent(typeof(BattlePreAppearUI)) as BattlePreAppearUI;
+        }
+        if (BattlePreAppearComp == null)
+        {
+            BattlePreAppearComp = WndRootGameobject.GetComponent<BattlePreAppearUI>();
         }
 
         //气血管理模板
@@ -394,11 +402,11 @@ public class BattleWnd : BaseWnd
             }
 
             // The skip gate applies to PVE fights where the easy condition is newly finished or
-            // not yet finished, to offline level reports, and to dungeon fights. The second
-            // operand of the inner OR reads perLevelData without the null check used by the first.
+            // not yet finished (a level with no data has not been finished), to offline level
+            // reports, and to dungeon fights.
             bool condition = (GameApp.GetReplayManager().CurGameFightType == enGameFightType.GAME_FIGHT_TYPE_PVE
                               && ((perLevelData != null && perLevelData.bEasyConditionFinished && perLevelData.bEasyNew)
-                                || perLevelData.bEasyConditionFinished == false))
+                                || perLevelData == null || perLevelData.bEasyConditionFinished == false))
                     || GameApp.GetReplayManager().OfflineReportType == enOfflineFightType.OFFLINE_FIGHT_TYPE_LEVEL
                     || GameApp.GetReplayManager().CurGameFightType == enGameFightType.GAME_FIGHT_TYPE_Dungeon;
             if (condition)
@@ -1639,7 +1647,7 @@ public class BattleWnd : BaseWnd
             bool condition = (GameApp.GetReplayManager().CurGameFightType == enGameFightType.GAME_FIGHT_TYPE_PVE
                               && ((tempPerLevelData != null
                                 && tempPerLevelData.bEasyConditionFinished && tempPerLevelData.bEasyNew)
-                                || tempPerLevelData.bEasyConditionFinished == false))
+                                || tempPerLevelData == null || tempPerLevelData.bEasyConditionFinished == false))
                             || GameApp.GetReplayManager().OfflineReportType == enOfflineFightType.OFFLINE_FIGHT_TYPE_LEVEL
               || GameApp.GetReplayManager().CurGameFightType == enGameFightType.GAME_FIGHT_TYPE_Dungeon;
             if (condition)
