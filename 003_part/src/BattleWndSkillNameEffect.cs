@@ -30,9 +30,13 @@ public class BattleWndSkillNameEffect : MonoBehaviour
     private List<GameObject> LstGo = new List<GameObject>();
     private List<GameObject> LstGoDelete = new List<GameObject>();
 
+    // 各槽位是否被占用
+    private bool[] bLeftSlotUsed = new bool[3];
+    private bool[] bRightSlotUsed = new bool[3];
+
     /// <summary>
-    /// Each side holds at most three texts, with slots 0 to 2. The current count of a side is used
-    /// as the slot index for the new text.
+    /// Each side holds at most three texts, with slots 0 to 2. The new text takes the lowest free
+    /// slot of its side.
     /// </summary>
     public void BeginNameEffect(int textID, bool bLeft)
     {
@@ -62,31 +66,32 @@ public class BattleWndSkillNameEffect : MonoBehaviour
 
         // 赋值
         Transform tranClone = goClone.transform;
+        int nSlot = TakeFreeSlot(bLeft ? bLeftSlotUsed : bRightSlotUsed);
         
         if (bLeft)
         {
             // The name stores the side and the slot, for example "L_1". OnMoveInComplete and
             // OnMoveOut read the side and slot back from this name, so this format must be kept.
-            goClone.name = "L_" + nEffectLeftNum.ToString();
+            goClone.name = "L_" + nSlot.ToString();
             // The start x is half a screen width away from the centre, so the text slides in from
             // the screen edge.
-            tranClone.localPosition = new Vector3(vec2LeftInitPos[nEffectLeftNum].x, vec2LeftInitPos[nEffectLeftNum].y, 0);
+            tranClone.localPosition = new Vector3(vec2LeftInitPos[nSlot].x, vec2LeftInitPos[nSlot].y, 0);
         }
         else
         {
-            goClone.name = "R_" + nEffectRightNum.ToString();
-            tranClone.localPosition = new Vector3(vec2RightInitPos[nEffectRightNum].x, vec2RightInitPos[nEffectRightNum].y, 0);
+            goClone.name = "R_" + nSlot.ToString();
+            tranClone.localPosition = new Vector3(vec2RightInitPos[nSlot].x, vec2RightInitPos[nSlot].y, 0);
         }
 
         // 移入
         Hashtable hs = new Hashtable();
         if (bLeft)
         {
-            hs.Add("x", vec2LeftDestPos[nEffectLeftNum].x);
+            hs.Add("x", vec2LeftDestPos[nSlot].x);
         }
         else
         {
-            hs.Add("x", vec2RightDestPos[nEffectRightNum].x);
+            hs.Add("x", vec2RightDestPos[nSlot].x);
         }
         hs.Add("time", 0.35f);
         hs.Add("easetype", iTween.EaseType.easeInBounce);
@@ -101,7 +106,7 @@ public class BattleWndSkillNameEffect : MonoBehaviour
         // 顺序加1
         if (bLeft)
         {
-            // The count goes up only after it has been used as the index above.
+            // The count goes up after the text has taken its slot above.
             nEffectLeftNum++;
         }
         else
@@ -122,6 +127,8 @@ public class BattleWndSkillNameEffect : MonoBehaviour
             LstGo.Clear();
         }
         LstGoDelete.Clear();
+        System.Array.Clear(bLeftSlotUsed, 0, bLeftSlotUsed.Length);
+        System.Array.Clear(bRightSlotUsed, 0, bRightSlotUsed.Length);
         // The counts are reset so that new texts start again from slot 0.
         nEffectLeftNum = 0;
         nEffectRightNum = 0;
@@ -168,18 +175,35 @@ public class BattleWndSkillNameEffect : MonoBehaviour
         // 减
         GameObject go = (GameObject)obj;
         string bLeft = go.name.Substring(0, 1);
+        int index = System.Convert.ToInt32(go.name.Substring(2));
 
         if (bLeft.Equals("L"))
         {
             nEffectLeftNum--;
+            bLeftSlotUsed[index] = false;
         }
         else
         {
             nEffectRightNum--;
+            bRightSlotUsed[index] = false;
         }
 
         // 删除
         LstGoDelete.Add((GameObject)obj);
+    }
+
+    // 占用最小的空闲槽位
+    private int TakeFreeSlot(bool[] slots)
+    {
+        for (int i = 0; i < slots.Length; i++)
+        {
+            if (!slots[i])
+            {
+                slots[i] = true;
+                return i;
+            }
+        }
+        return 0;
     }
 
     // 开始渐变事件
