@@ -628,6 +628,7 @@ public class BoxInfoWnd : BaseWnd
         // Duplicate ids from the self and friend lists are ignored, so the first entry wins.
         if (mBoxTempDic.ContainsKey(boxID))
         {
+            IncFiltedItems();
             return;
         }
 
