@@ -195,9 +195,9 @@ public class CLIENT_PROTOCOL_DEFINE
         {
             for (int i = 0; i < bytes.Length; i++)
             {
-                // Each byte is written with no padding, so 0x0A becomes "A" rather than "0A". The
-                // output cannot be split back into bytes, and a null input gives an empty string.
-                hexstr += bytes[i].ToString("X");
+                // Each byte is written as two hex digits, so 0x0A becomes "0A". The output can be
+                // split back into bytes, and a null input gives an empty string.
+                hexstr += bytes[i].ToString("X2");
             }
         }
         return hexstr;
