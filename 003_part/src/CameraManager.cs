@@ -573,14 +573,14 @@ public class CameraManager : MonoBehaviour
 
         SplineDataItem[] transformList = new SplineDataItem[cameraGroup.mCameraNodeList.Count];
 
-        // The list runs back to front, so relite gets its flags in reverse node order while
-        // positionLerp reads them front to back.
-        for (int i = cameraGroup.mCameraNodeList.Count - 1; i >= 0; --i)
+        // The list runs front to back, so relite gets its flags in node order, as positionLerp
+        // reads them.
+        for (int i = 0; i < cameraGroup.mCameraNodeList.Count; ++i)
         {
             transformList[i] = new SplineDataItem();
 
             // The indexer throws for a missing ID before the null check runs. BeginCustomCamera
-            // logs such groups but still builds them.
+            // logs such groups and returns before building them.
             if (this.m_CustomCameraMap[cameraGroup.mCameraNodeList[i]] != null && transformList[i] != null)
             {
                 if (!isRotation)
@@ -625,16 +625,21 @@ public class CameraManager : MonoBehaviour
             {
                 int nodeStep = (fileStep + 1) * CameraIndexStep;
 
+                CustomCameraGroup shifted = new CustomCameraGroup();
+                shifted.name = cameraGroup.name;
+                shifted.mDuration = cameraGroup.mDuration;
+                shifted.DurationTimeList.AddRange(cameraGroup.DurationTimeList);
                 for (int i = 0; i < cameraGroup.mCameraNodeList.Count; ++i)
                 {
-                    // The node IDs are shifted in place, so passing the same group object again
-                    // adds the file offset a second time.
-                    cameraGroup.mCameraNodeList[i] += nodeStep;
+                    // The node IDs are shifted into a copy, so the passed group keeps its local
+                    // IDs and can be played again.
+                    shifted.mCameraNodeList.Add(cameraGroup.mCameraNodeList[i] + nodeStep);
                 }
+                cameraGroup = shifted;
             }
         }
         // valErr is true when the group is valid; an empty group or one unknown ID makes it false,
-        // and only a log follows.
+        // and playback is not started.
         bool valErr = cameraGroup.mCameraNodeList.Count > 0;
         for (int i = 0; i < cameraGroup.mCameraNodeList.Count; ++i)
         {
@@ -646,6 +651,7 @@ public class CameraManager : MonoBehaviour
         if (!valErr)
         {
             Debuger.LogError("=================================================== Invalid Custom Camera Group");
+            return;
         }
         //进入自定义摄像机模式
         this.m_CameraMode = eCAMERAMode.CUSTOM_CAMERA;
@@ -1516,6 +1522,15 @@ public class CameraManager : MonoBehaviour
                             Quaternion.Euler(m_CurCustomCamera.m_fPitch * this.mEpsilonPI,
                                 m_CurCustomCamera.m_fYaw * this.mEpsilonPI, 0);
                     }
+                }
+                m_CamCurTime += Time.deltaTime;
+                if (m_CamCurTime >= m_CamTotalTime)
+                {
+                    Camera.main.transform.parent = null;
+                    m_CameraMode = eCAMERAMode.NORMAL_CAMERA;
+                    m_CamTotalTime = 0.0f;
+                    Camera.main.transform.position = mSavedCameraPosition;
+                    Camera.main.transform.rotation = mSavedCameraRotation;
                 }
             }
             else
