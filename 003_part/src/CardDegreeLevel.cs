@@ -164,13 +164,13 @@ public class CardDegreeLevelData
     }
 
     /// <summary>
-    /// Base ATK for the level plus every ATK bonus from slots 1-5 whose unlock level is at or below
-    /// the level. Slots 6-10 are never added here.
+    /// Base ATK for the level plus every ATK bonus from slots 1-10 whose unlock level is at or below
+    /// the level.
     /// </summary>
     public uint GetTotalAttack(int level)
     {
         uint attack = GetAttack(level);
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < 11; i++)
         {
             uint[] data = GetDeg(i);
 
@@ -188,12 +188,12 @@ public class CardDegreeLevelData
     }
 
     /// <summary>
-    /// Same rule as GetTotalAttack but for HP, again only over slots 1-5.
+    /// Same rule as GetTotalAttack but for HP, again over slots 1-10.
     /// </summary>
     public uint GetTotalBlood(int level)
     {
         uint blood = GetBlood(level);
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < 11; i++)
         {
             uint[] data = GetDeg(i);
 
