@@ -484,6 +484,7 @@ using System.Collections.Generic;
             UIGetPet.Instance.getPet(mSelectedPlayer);
             // Adds the handler again after the preview because leaving for PreviewWnd closed
             // RenWuWnd.
+            UIGetPet.Instance.OnClickPreview -= Preview;
             UIGetPet.Instance.OnClickPreview += Preview;
         }
 
