@@ -75,10 +75,10 @@ public class CardShengJiPopComponent : MonoBehaviour
     {
         //开始合并数值
         iTween.ValueTo(gameObject, iTween.Hash("from", iAttackFromValue, "to", iAttackToValue, "time", 1.5f, "easetype", iTween.EaseType.easeInCirc,
-                                                                                     "onupdatetarget", gameObject, "onupdate", "ATKNumUp"));
+                                                                                     "onupdatetarget", gameObject, "onupdate", "ATKNumUpFloat"));
 
         iTween.ValueTo(gameObject, iTween.Hash("from", iBloodFromValue, "to", iBloodToValue, "time", 1.5f, "easetype", iTween.EaseType.easeInCirc,
-                                                                                     "onupdatetarget", gameObject, "onupdate", "HpNumUp"));
+                                                                                     "onupdatetarget", gameObject, "onupdate", "HpNumUpFloat"));
     }
 
     /// <summary>
@@ -94,6 +94,16 @@ public class CardShengJiPopComponent : MonoBehaviour
     {
         if (ToAttack)
             ToAttack.text = "+" + Value.ToString();
+    }
+
+    private void HpNumUpFloat(float Value)
+    {
+        HpNumUp(Mathf.RoundToInt(Value));
+    }
+
+    private void ATKNumUpFloat(float Value)
+    {
+        ATKNumUp(Mathf.RoundToInt(Value));
     }
 
     //////////////play upgrade animation////////////////
