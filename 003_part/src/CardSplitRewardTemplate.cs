@@ -131,7 +131,7 @@ public class CardSplitRewardTemplate : MonoBehaviour
             {
                 backGroud.transform.localScale = new Vector3(452, 210, 1);
                 Vector4 temp = dragPanel.clipRange;
-                dragPanel.clipRange = new Vector4(temp.x, 57, temp.x, 120);
+                dragPanel.clipRange = new Vector4(temp.x, 57, temp.z, 120);
             }
             //先将模版显示
             awardTemplate.SetActive(true);
