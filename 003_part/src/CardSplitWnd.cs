@@ -284,6 +284,7 @@ using System.Collections.Generic;
 
             UIGetPet.Instance.SetPanelPosition(-304, -207);
             UIGetPet.Instance.getPet(mSelectedPlayer);
+            UIGetPet.Instance.OnClickPreview -= Preview;
             UIGetPet.Instance.OnClickPreview += Preview;
         }
     }
