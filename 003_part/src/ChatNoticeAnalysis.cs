@@ -60,8 +60,8 @@ public class ChatNoticeAnalysis
         replacedArr[0] = "@USER";
         replacedArr[1] = "@CARD";
         replacedArr[2] = "@TEXT";
-        // "@CARD" is a prefix of "@CARDCHIP", so a "@CARDCHIP" token is also found as a "@CARD"
-        // token.
+        // "@CARD" is a prefix of "@CARDCHIP", so a "@CARD" search skips matches that are
+        // "@CARDCHIP" tokens.
         replacedArr[3] = "@CARDCHIP";
         replacedArr[4] = "@BOSS";
         replacedArr[5] = "@EQUIP";
@@ -86,7 +86,7 @@ public class ChatNoticeAnalysis
 
             // Each step replaces the first remaining occurrence of the token, which matches the
             // sorted order only when earlier tokens of that type were already replaced.
-            noticeContent = noticeContent.Substring(0, noticeContent.IndexOf(replacedArr[(int)replaceData.replaceType])) + replaceData.replaceText + noticeContent.Substring(noticeContent.IndexOf(replacedArr[(int)replaceData.replaceType]) + replacedArr[(int)replaceData.replaceType].Length);
+            noticeContent = noticeContent.Substring(0, _IndexOfToken(noticeContent, replacedArr[(int)replaceData.replaceType])) + replaceData.replaceText + noticeContent.Substring(_IndexOfToken(noticeContent, replacedArr[(int)replaceData.replaceType]) + replacedArr[(int)replaceData.replaceType].Length);
         }
 
     }
@@ -118,13 +118,25 @@ public class ChatNoticeAnalysis
 
     private bool _Space(string replacedText, ref string reserveText, ref int index)
     {
-        if (reserveText.Contains(replacedText) == false)
+        int found = _IndexOfToken(reserveText, replacedText);
+        if (found < 0)
             return false;
 
-        index = reserveText.IndexOf(replacedText);
+        index = found;
         reserveText = reserveText.Substring(index + replacedText.Length);
 
         return true;
+    }
+
+    private int _IndexOfToken(string text, string token)
+    {
+        string chipToken = replacedArr[(int)ReplaceType.CARD_CHIP];
+        int index = text.IndexOf(token);
+        while (index >= 0 && token == replacedArr[(int)ReplaceType.CARD] && string.CompareOrdinal(text, index, chipToken, 0, chipToken.Length) == 0)
+        {
+            index = text.IndexOf(token, index + token.Length);
+        }
+        return index;
     }
 
     private int _Compare(ReplaceNoticeData data0, ReplaceNoticeData data1)
