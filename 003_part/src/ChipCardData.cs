@@ -240,7 +240,7 @@ public class ChipCardData
     {
         int commNum = 0;
         // Stays -1 when the player has no such chip. That makes RequiredNum 0 still pass without
-        // common chips, and reduces the combined total by one with common chips.
+        // common chips, and is counted as zero with common chips.
         int num = -1;
         uint id = data.ID;
         RoleChipData cardChipData = new RoleChipData();
@@ -268,7 +268,7 @@ public class ChipCardData
         else
         {
 
-            if (data.RequiredNum <= (commNum + num))
+            if (data.RequiredNum <= (commNum + (num < 0 ? 0 : num)))
             {
                 return true;
             }
