@@ -227,7 +227,7 @@ public class ChipExchangeComponent : MonoBehaviour
         uint cardId = m_SelectItem.GetData().CardID;
         uint itemId = m_SelectItem.GetData().ID;
         
-        if ( _isEnable( itemId ) )
+        if ( _isEnable( itemId ) || m_SelectItem.IsEnable() )
         {
             // The server is sent the card ID and rank, not the chip row ID.
             GameApp.GetNetManager().RequestChipExchange(cardId, m_SelectItem.GetData().Rank);
