@@ -167,6 +167,7 @@ public class ChipItemTemplate : MonoBehaviour
             // Cards with CardFlash set use the glossy high-rank texture in place of the plain one.
             if (DBManager.GetDBPet().GetPetData((int)_data.CardID).CardFlash == 0)
             {
+                NGUITools.SetActive(HighRankTexture.gameObject, false);
                 if (custom != null)
                 {
                     cardTexture.mainTexture = custom;
@@ -194,6 +195,7 @@ public class ChipItemTemplate : MonoBehaviour
         }
         else
         {
+            NGUITools.SetActive(HighRankTexture.gameObject, false);
             NameLable.text = string.Empty;
 
             ProcessLabel.text = string.Empty;
