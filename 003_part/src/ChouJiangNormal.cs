@@ -72,8 +72,8 @@ public class ChouJiangNormal : MonoBehaviour
 
 
     /// <summary>
-    /// Handlers were added with +=, so they are cleared here; otherwise a re-created panel reusing
-    /// these buttons would fire twice.
+    /// Handlers are cleared here so a re-created panel reusing these buttons does not keep stale
+    /// ones.
     /// </summary>
     void OnDestroy()
     {
@@ -100,12 +100,12 @@ public class ChouJiangNormal : MonoBehaviour
 
         JinBiSerInit();
 
-        // These use +=, so each extra Init call stacks one more handler and one click sends that
-        // many requests. The two below use = and stay single.
-        UIEventListener.Get(buyOneButton).onClick += buyNormalCard;
-        UIEventListener.Get(buyTenButton).onClick += buyTenCard;
-        UIEventListener.Get(JingBiOneButton).onClick += buyJinBiNormalCard;
-        UIEventListener.Get(JinBiTenButton).onClick += buyJinBiTenCard;
+        // These use =, so an extra Init call replaces the handler and one click sends one
+        // request. The two below use = as well.
+        UIEventListener.Get(buyOneButton).onClick = buyNormalCard;
+        UIEventListener.Get(buyTenButton).onClick = buyTenCard;
+        UIEventListener.Get(JingBiOneButton).onClick = buyJinBiNormalCard;
+        UIEventListener.Get(JinBiTenButton).onClick = buyJinBiTenCard;
 
 
         UIEventListener.Get(RealZhiZunDianJiangButton).onClick = ChangeVip;
@@ -250,9 +250,8 @@ public class ChouJiangNormal : MonoBehaviour
         remainGoalTime = RemainTime;
         freeDesTimeSecond = TimeDes;
         introText = thisIntroText;
-        // The membership panel gets the same intro text as the normal panel; thisVipIntroText is
-        // not stored.
-        ChouJiangVip.introText = thisIntroText;
+        // The membership panel gets its own intro text.
+        ChouJiangVip.introText = thisVipIntroText;
         normalDBID.Clear();
         normalDBID.AddRange(OneDBID);
         tenDBIDS.Clear();
