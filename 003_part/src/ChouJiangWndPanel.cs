@@ -396,6 +396,8 @@ public class ChouJiangWndPanel : MonoBehaviour {
 	/// </summary>
 	public void NiuDanGruidInit() {
 		EmptyEgg = 0;
+		alreadyNiuDan.Clear();
+		alreadyKuang.Clear();
 		for (int i = 0;i < allNiuDanTex.Length;i++) {
 			allNiuDanTex[i].GetComponent<NiuDanTexAni>().SetOffset(1);
 			AllNiuDanKuang[i].spriteName = "niudanan02";
