@@ -253,7 +253,10 @@ public partial class ClientProtocolMgr
         if (ack.unFlag == 0)
         {
 			// Clearing the queued result makes a later flag-1 event 7 skip the silver-box upgrade.
-			wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData = null;
+			if (wnd.GetExploreSceneMgr() != null)
+			{
+				wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData = null;
+			}
 			ExploreMsgData data1 = new ExploreMsgData();
 			
              data1.mEventID = (int)ack.uEventID;
@@ -285,7 +288,7 @@ public partial class ClientProtocolMgr
 			{
 				// The upgrade only applies when the queued result is event 5; otherwise event 7
 				// changes nothing.
-				if(wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData != null && wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData.mEventID == 5)
+				if(wnd.GetExploreSceneMgr() != null && wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData != null && wnd.GetExploreSceneMgr().mEventData_Auto.singleExploreData.mEventID == 5)
 				{
 					wnd.GetExploreSceneMgr().mEventData_Auto.isChangeToSilverBox = true;
 				}
@@ -306,7 +309,7 @@ public partial class ClientProtocolMgr
                 data2.mBaseExp = ack.uBaseExp;
                 data2.mBaseGold = ack.uBaseGold;
                 data2.mBaseDiamond = ack.uBaseDiamond;
-				if(wnd.IsOpen())
+				if(wnd.IsOpen() && wnd.GetExploreSceneMgr() != null)
 				{
 					wnd.GetExploreSceneMgr().mEventData_Auto.isChangeToSilverBox = false;
 					wnd.GetExploreSceneMgr().mEventData_Auto.SetCharID(0,"Big Boss",1,0,0,0,"Bite me!!!",1);
