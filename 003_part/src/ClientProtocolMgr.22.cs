@@ -661,6 +661,7 @@ public partial class ClientProtocolMgr
 
 		AckShenQiInfo temp;
 		temp = new AckShenQiInfo ();
+		if (!_HasRecvBytes(recvbuf, indent, cofstructSize)) return;
 		Array.Copy (recvbuf, indent, configStruct, 0, cofstructSize);
 		temp = (AckShenQiInfo)cmd.BytesToStruct (configStruct, temp.GetType ());
 		//已经添加数据
