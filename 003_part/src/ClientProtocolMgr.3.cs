@@ -647,6 +647,11 @@ public partial class ClientProtocolMgr
         else if (pAck.msgNote.uMsgErrno != 0u
             && pAck.msgNote.uMsgErrno != 2u)
         {
+            if (LoginWnd.Instance != null)
+                LoginWnd.Instance.loginComp.SetOperationForbidden(false);
+
+            LoginWnd.Instance.IsGuestLogin = false;
+
             GameApp.GetUIManager().PopTouchTipsWnd(null, "45", string.Empty, "3");
             Debuger.LogError("Unhandled error, error code : " + pAck.msgNote.uMsgErrno);
         }
