@@ -410,13 +410,11 @@ public partial class ClientProtocolMgr
                     offset += offsetDuration;     // Next package
                 }
 
-                // The current global config version is the default. It is assigned only to
-                // activities that were not in the previous list.
+                // The current global config version is the default. An activity that was in the
+                // previous list takes its recorded version instead.
                 uint ver = DBActivitiesBaseData.Instance().ActConfigVersion;
-                if (!_IsActExists(tempList, actInfo, ref ver))
-                {
-                    actInfo.ActConfigVersion = ver;
-                }
+                _IsActExists(tempList, actInfo, ref ver);
+                actInfo.ActConfigVersion = ver;
 
                 DBActivitiesBaseData.Instance().CurrentActs.Add(actInfo);
             }
