@@ -208,8 +208,8 @@ public class CollectionWnd : BaseWnd
         }
     }
     /// <summary>
-    /// Returns early until _achievements is set. A new ID is copied into a local array, so the
-    /// stored list stays as it was.
+    /// Returns early until _achievements is set. A new ID is copied into a grown array, which
+    /// replaces the stored list.
     /// </summary>
     public static void UpdateOldAchievments(uint achievementID)
     {
@@ -232,6 +232,7 @@ public class CollectionWnd : BaseWnd
             uint[] newAchievements = new uint[_achievements.Length + 1];
             _achievements.CopyTo(newAchievements, 0);
             newAchievements[_achievements.Length] = achievementID;
+            _achievements = newAchievements;
         }
     }
 
