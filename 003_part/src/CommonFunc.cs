@@ -662,8 +662,8 @@ public class CommonFunc
         }
 
         string bString = elem.GetAttribute(propName);
-        // Anything other than "0" is true, including a missing attribute, so bDefaultValue is used
-        // only when elem is null.
+        // A missing attribute gives bDefaultValue; any other value than "0" is true.
+        if (bString == String.Empty) return bDefaultValue;
         return (bString != "0") ? true : false;
     }
 
@@ -986,7 +986,7 @@ public class CommonFunc
     /// <returns></returns>
     public static bool IsNumAndChars(string text)
     {
-        Regex reg = new Regex("[a-z0-9A-Z_]+");
+        Regex reg = new Regex("^[a-z0-9A-Z_]+$");
         Match match = reg.Match(text);
         return match.Success;
     }
