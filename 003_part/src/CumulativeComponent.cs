@@ -358,14 +358,14 @@ public class CumulativeComponent : MonoBehaviour
 
     public void SetVisible(bool isVisible)
     {
-        // _regCount keeps the event subscriptions single. Any call made while registered
-        // unsubscribes, including a repeated show, which then rebinds with no events attached.
+        // _regCount keeps the event subscriptions single. Only a hide made while registered
+        // unsubscribes; a repeated show keeps the events attached.
         if (isVisible && _regCount == 0)
         {
             RegDelegate();
             _regCount++;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount--;
