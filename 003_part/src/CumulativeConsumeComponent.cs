@@ -373,15 +373,14 @@ public class CumulativeConsumeComponent : MonoBehaviour {
 
     public void SetVisible(bool isVisible)
     {
-        // Subscribes on the first show. Any call while subscribed, including a repeated show,
-        // unsubscribes; a repeated true call therefore detaches the handlers but still rebinds
-        // below.
+        // Subscribes on the first show and unsubscribes on hide; a repeated show keeps the
+        // handlers attached and still rebinds below.
         if(isVisible && _regCount == 0)
         {
             RegDelegate();
             _regCount ++;
         }
-        else if(_regCount == 1)
+        else if(!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount --;
