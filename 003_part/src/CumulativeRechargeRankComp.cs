@@ -49,10 +49,10 @@ public class CumulativeRechargeRankComp : MonoBehaviour
     void _Destroy()
     {
         // Keys are copied out first because destroying while enumerating _dic.Keys would modify
-        // the collection being iterated; the byte cast keeps a rank only when it is below 256.
-        var keys = new List<byte>();
+        // the collection being iterated.
+        var keys = new List<uint>();
         foreach (var key in _dic.Keys)
-            keys.Add((byte)key);
+            keys.Add(key);
         for (int i = 0; i < keys.Count; i++)
         {
             NGUITools.Destroy(_dic[keys[i]].gameObject);
