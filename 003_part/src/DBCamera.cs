@@ -97,6 +97,7 @@ public class DBCamera
     {
         m_MaxCustomCameraID = 0;
         m_CustomCameraMap.Clear();
+        m_CustomCameraComent.Clear();
         XmlDocument doc = new XmlDocument();
 
         TextAsset content = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
