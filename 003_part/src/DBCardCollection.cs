@@ -80,6 +80,7 @@ public class DBCardCollection
 
         // The fame total restarts at zero on each load.
         totalFame = 0;
+        m_dicCardCollection.Clear();
 
         foreach (XmlNode childNode in firstList)
         {
