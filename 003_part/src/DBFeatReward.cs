@@ -105,7 +105,7 @@ public class DBFeatReward
             }
             else
             {
-                if (data.PlayerLevel < _needLevelid)
+                if (data.PlayerLevel != 0 && data.PlayerLevel < _needLevelid)
                     _needLevelid = data.PlayerLevel;
             }
             data.RewardType = CommonFunc.XmlGetValue<ushort>(e, "RewardType", (ushort)0);
