@@ -63,7 +63,7 @@ public class DBLevelReward
             {
                 DBLevelGroupRewardData group = new DBLevelGroupRewardData();
                 group.PrevLevel = cur;
-                group.GroupID = i / 3;
+                group.GroupID = i / size;
                 // The last group may be short, so indices past the end are skipped instead of
                 // read.
                 for (int j = i; j < (i + size); j++)
