@@ -133,6 +133,7 @@ public class DBPet
     {
         DicPetData.Clear();
         DicTupoSkillData.Clear();
+        DicTupoDBData.Clear();
         XmlDocument doc = new XmlDocument();
 
         TextAsset xmlText = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
