@@ -143,7 +143,7 @@ public class DBPropStore
     }
     /// <summary>
     /// Each item keeps the version stored for the same id under this activity, and new ids take the
-    /// current activity config version. The incoming list is stored first so new activities have an
+    /// current activity config version. An empty list is stored first so new activities have an
     /// entry, then replaced by rList.
     /// </summary>
     public void SetDataList(int actID, List<DBDBPropStoreConf> list)
@@ -153,7 +153,7 @@ public class DBPropStore
         {
             DBDBPropStoreGroupConf g = new DBDBPropStoreGroupConf();
             g.actID = actID;
-            g.list = list;
+            g.list = new List<DBDBPropStoreConf>();
             _dic[actID] = g;
         }
 
