@@ -262,7 +262,7 @@ public class DailySignInComponent : MonoBehaviour
             RegDelegate();
             _regCount++;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount--;
