@@ -56,14 +56,14 @@ public class DrawCardPopRankComponent : MonoBehaviour
     {
         // Keys are copied to a list before destroying so the dictionary is not changed while it is
         // enumerated.
-        List<byte> keyList = new List<byte>();
-        foreach (byte key in _dic.Keys)
+        List<uint> keyList = new List<uint>();
+        foreach (uint key in _dic.Keys)
         {
             keyList.Add(key);
         }
         for (int i = 0; i < keyList.Count; i++)
         {
-            byte key = keyList[i];
+            uint key = keyList[i];
             NGUITools.Destroy(_dic[key].gameObject);
         }
         _dic.Clear();
