@@ -82,7 +82,7 @@ public class DrawCardRewardTemplate : MonoBehaviour
         for (int i = 0; i < _data.AwardLlist.Count; i++)
         {
 
-            if (!_dic.ContainsKey((ushort)_data.AwardLlist[i].type))
+            if (!_dic.ContainsKey((ushort)i))
             {
 
                 GameObject clone = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
