@@ -32,6 +32,7 @@ public class DreamlandRankAwardWnd : BaseWnd
         AddEventListener();
         AttachUICamera();
         lblMyRankPos.text = (DreamLandData.Instance().DreamlandInfo.m_yesterdayRank).ToString();
+        ClearRankRewardsList();
         // One row is added for each reward entry the database enumerates.
         DBManager.GetDbDreamLand().EnumerateDreamlandRankAwardsInfo((data) =>
         {
