@@ -89,7 +89,7 @@ public class DungeonSingleTemplate : MonoBehaviour
 			}
 		else
 		{
-			info2.text = GameApp.GetLocalization().GetText("UILocal",28554)+thisFubenRow.Note;
+			info2.text = info2.text + "\n" + GameApp.GetLocalization().GetText("UILocal",28554)+thisFubenRow.Note;
 		}
 		
 		infoBottom.text = GameApp.GetLocalization().GetText("UILocal",28505+(int)thisFubenRow.fighttype);
