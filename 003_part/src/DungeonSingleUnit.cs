@@ -113,7 +113,7 @@ public class DungeonSingleUnit : MonoBehaviour
         {
             // Remaining seconds = opentime + holdtime hours - now. For example, with holdtime 48
             // and 10000 s since opening: 172800 - 10000 = 162800 s, shown as 1 day and 21 hours.
-            uint endtimebefore = DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].holdtime*3600 + DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].opentime-GlobalSetting.UServerTime;
+            uint endtimebefore = GlobalSetting.UServerTime < DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].holdtime*3600 + DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].opentime ? DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].holdtime*3600 + DBdungeon.BigDungeonData[thisFubenRow.BigFubenID].opentime-GlobalSetting.UServerTime : 0;
             Debuger.Log(endtimebefore+ "Day" + endtimebefore / 3600 / 24+ "hour" + (endtimebefore - (endtimebefore / 3600 / 24) * 3600 * 24) / 3600);
             infoUpon.text = GameApp.GetLocalization().GetText("UILocal", 28529) + (endtimebefore / 3600 / 24).ToString() + GameApp.GetLocalization().GetText("UILocal", 50477) + ((endtimebefore - (endtimebefore / 3600 / 24) * 3600 * 24) / 3600).ToString() + GameApp.GetLocalization().GetText("UILocal", 28528);
         }
