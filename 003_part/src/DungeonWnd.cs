@@ -223,7 +223,7 @@ public class DungeonWnd : BaseWnd
 
         // JiyiUnit holds a tier's SmallThisId and is used as a 1-based index into the tier list,
         // so tier ids must match their list positions.
-        if (JiyiUnit != 0)
+        if (JiyiUnit != 0 && JiyiDungeon == selectDungeon.myBigRow.FubenID)
         {
             ClickUnit(DungeonUnitLi[(int)JiyiUnit - 1].gameObject);
         }
@@ -413,7 +413,7 @@ public class DungeonWnd : BaseWnd
         {
             foreach (var item in DungeonUnitLi)
             {
-                DestroyImmediate(item);
+                DestroyImmediate(item.gameObject);
             }
         }
 
@@ -423,7 +423,7 @@ public class DungeonWnd : BaseWnd
         {
             foreach (var item in DungeonSingleLi)
             {
-                DestroyImmediate(item);
+                DestroyImmediate(item.gameObject);
             }
         }
         DungeonSingleLi.Clear();
