@@ -25,6 +25,7 @@ public class DynamicResLoad
 	static DynamicResLoad 			_instance;	
 
 	WebLoadStream 					S_Stream = new WebLoadStream(1024);
+	readonly object					_streamLock = new object();
 	
 	public DynamicResLoad ()
 	{
@@ -41,6 +42,7 @@ public class DynamicResLoad
 		if (_newThread != null)
 			return;
 		
+		_newThreadEnd = false;
 		_newThread = new Thread(_ThreadCallback);
 		_newThread.IsBackground = true;
 		_newThread.Start();
@@ -52,7 +54,7 @@ public class DynamicResLoad
 	{
 		while(true)
 		{
-			if (_newThreadEnd)
+			if (_newThreadEnd || _newThread != Thread.CurrentThread)
 				break;
 
 			_ToReadStream();
@@ -64,11 +66,16 @@ public class DynamicResLoad
 	{
 		try {
 
-			S_Stream.Read(_stream);
+			lock (_streamLock)
+				if (_stream != null)
+					S_Stream.Read(_stream);
 		} 
 		catch (Exception ex)
 		{
-			Debuger.LogWarning("_TryLoad" + _loadDic[_loadList[0]] +" Error/" + ex);	
+			Debuger.LogWarning("_TryLoad" + (_loadList.Count > 0 ? _loadDic[_loadList[0]] : "") +" Error/" + ex);	
+			lock (_streamLock)
+				_stream = null;
+			_requestState = WebRequestState.EXCEPTION;
 		}
 	}
 
@@ -166,10 +173,12 @@ public class DynamicResLoad
 	public void LoadEnd()
 	{
 		_newThreadEnd = true;
+		_newThread = null;
 		
 		_requestState = WebRequestState.NONE;
 		
 		_loadList.Clear();
+		_loadDic.Clear();
 		_webRequest = null;
 		_webResponse = null;
 	}
@@ -199,9 +208,12 @@ public class DynamicResLoad
 		}
 		else
 		{
-			this._stream = this._webResponse.GetResponseStream();
-			this.S_Stream.Reset();
-			this.S_Stream.Size = (int)this._webResponse.ContentLength;
+			lock (_streamLock)
+			{
+				this._stream = this._webResponse.GetResponseStream();
+				this.S_Stream.Reset();
+				this.S_Stream.Size = (int)this._webResponse.ContentLength;
+			}
 			
 			this._requestState = WebRequestState.LOADING;
 		}
