@@ -182,7 +182,8 @@ public class EventBoxItem
             // The name sorts the grid newest first: subtracting the find time from 16 nines and
             // padding to 16 digits makes a later time give a smaller string; find time 100 gives
             // "9999999999999899-" plus the UUID.
-            mObject.name = (9999999999999999 - mRecord.mFindTime).ToString("d16") + "-" + mRecord.mBoxUUID.ToString();
+            // Before basic info arrives a 16-character placeholder stands in for the key.
+            mObject.name = (mbIsDataInited ? (9999999999999999 - mRecord.mFindTime).ToString("d16") : "xxxxxxxxxxxxxxxx") + "-" + mRecord.mBoxUUID.ToString();
             // Kept hidden until Update has run twice, so the row is not shown before its texts are
             // filled.
             mObject.SetActive(false);
@@ -856,9 +857,12 @@ public class EventBoxItem
         if (mObject != null)
         {
             // Swaps a 16-character placeholder in the object name for the find-time sort key, then
-            // re-sorts the grid; mGrid is used without a null check here.
+            // re-sorts the grid when there is one.
             mObject.name = mObject.name.Replace("xxxxxxxxxxxxxxxx", (9999999999999999 - mRecord.mFindTime).ToString("d16"));
-            mGrid.Reposition();
+            if (mGrid != null)
+            {
+                mGrid.Reposition();
+            }
         }
 
         mbIsDataInited = true;
