@@ -15,6 +15,7 @@ public class ExploreInfoPanel
 
     private Vector3 mTextPosition = Vector3.zero;
     private Vector3 mBoardScale = new Vector3(1f, 1f, 1f);
+    private float mBoardAlpha = 1f;
     private ExploreEventType mEventType = ExploreEventType.eNormal;
     private float mDuration = -1;
     private float mDurationTimer = 0f;
@@ -55,6 +56,7 @@ public class ExploreInfoPanel
         {
             mBoardSprite = childTrans.gameObject.GetComponent<UISprite>();
             mBoardScale = mBoardSprite.transform.localScale;
+            mBoardAlpha = mBoardSprite.alpha;
             // Clicks on the board are the only direct input; any other child does not advance the
             // stages.
             UIEventListener.Get(childTrans.gameObject).onClick = OnClicked;
@@ -86,6 +88,7 @@ public class ExploreInfoPanel
         mMsgStageNums = 0;
         mMsgStage = -1;
         mBoardSprite.transform.localScale = mBoardScale;
+        mBoardSprite.alpha = mBoardAlpha;
         mTextLabel.transform.position = mTextPosition;
         mDescLabel.enabled = true;
         mIconSprite.enabled = true;
@@ -160,7 +163,7 @@ public class ExploreInfoPanel
                 }
             case (ExploreEventType.eDebris):
                 {
-                    if (mMsgData.mEventData != null)
+                    if (mMsgData.mEventData != null && mMsgStage == 0)
                     {
                         DebrisEventData data = (DebrisEventData)mMsgData.mEventData;
                         int debrisType = data.mDebrisType;
@@ -392,7 +395,7 @@ public class ExploreInfoPanel
                 }
             case (ExploreEventType.eAccessory):
                 {
-                    if (mMsgData.mEventData != null)
+                    if (mMsgData.mEventData != null && mMsgStage == 0)
                     {
                         // Opens the reward window only if it is not already open, so an existing
                         // instance is reused. Its callback advances the stage.
