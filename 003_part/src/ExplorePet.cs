@@ -118,7 +118,7 @@ internal class ExplorePet : BaseExploreObject
 		{
 			// Half a turn about the pet's own up axis, in whatever unit this RotateAround overload
 			// takes.
-			mPet.m_ObjInstance.transform.RotateAround(mPet.m_ObjInstance.transform.up,180f);
+			mPet.m_ObjInstance.transform.RotateAround(mPet.m_ObjInstance.transform.up, Mathf.PI);
 		}
 	}
     public void TurnAround(float angleDelta)
