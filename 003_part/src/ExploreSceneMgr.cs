@@ -452,6 +452,8 @@ public class ExploreSceneMgr : MonoBehaviour
 
         UpdateSpecialEvent();
 
+        UpdateRequest();
+
         UpdateWnd();
 
         UpdateQuality();
