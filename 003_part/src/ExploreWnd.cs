@@ -408,8 +408,8 @@ public class ExploreWnd : BaseWnd
 			Transform TowerSweepConfirm = CommonFunc.Find (AnchorTopcenter, ref sTowerSweepConfirm);
 			if (null != TowerSweepConfirm) {
 				towerSweepComp = TowerSweepConfirm.GetComponent<TowerSweepConfirmComponent>();
-				UIEventListener.Get(towerSweepComp.goBtnConfirmSweep).onClick += OnConfirmSweepTowerBtnClicked;
-				UIEventListener.Get(towerSweepComp.goBtnCancelSweep).onClick += OnCancelSweepTowerBtnClicked;
+				UIEventListener.Get(towerSweepComp.goBtnConfirmSweep).onClick = OnConfirmSweepTowerBtnClicked;
+				UIEventListener.Get(towerSweepComp.goBtnCancelSweep).onClick = OnCancelSweepTowerBtnClicked;
 				towerSweepComp.gameObject.SetActive(false);
 			}
 
@@ -432,8 +432,8 @@ public class ExploreWnd : BaseWnd
 			Transform BuyReliveConfirm = CommonFunc.Find (AnchorTopcenter, ref sBuyReliveConfirm);
 			if (null != BuyReliveConfirm) {
 				buyReliveComp = BuyReliveConfirm.GetComponent<BuyReliveComponent>();
-				UIEventListener.Get(buyReliveComp.goBtnConfirm).onClick += OnConfirmBuyReliveBtnClicked;
-				UIEventListener.Get(buyReliveComp.goBtnCancel).onClick += OnCancelBuyReliveBtnClicked;
+				UIEventListener.Get(buyReliveComp.goBtnConfirm).onClick = OnConfirmBuyReliveBtnClicked;
+				UIEventListener.Get(buyReliveComp.goBtnCancel).onClick = OnCancelBuyReliveBtnClicked;
 				buyReliveComp.gameObject.SetActive(false);
 			}
 
