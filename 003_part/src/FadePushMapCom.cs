@@ -20,13 +20,13 @@ public class FadePushMapCom : MonoBehaviour
 		if(newPushMapWnd.WillChangeMap)
 		{
 			BlackObj.GetComponent<UISprite>().color=new Color(0,0,0,0);
-			// NGUI colours take 0–1 channels; 255 alpha is simply fully opaque once clamped.
-			TweenColor.Begin(BlackObj , 0.2f, new Color(0,0,0,255));
+			// NGUI colours take 0–1 channels; an alpha of 1 is fully opaque.
+			TweenColor.Begin(BlackObj , 0.2f, new Color(0,0,0,1));
 			
 		}
 		else
 		{
-			BlackObj.GetComponent<UISprite>().color=new Color(0,0,0,255);
+			BlackObj.GetComponent<UISprite>().color=new Color(0,0,0,1);
 			TweenColor.Begin(BlackObj , 0.2f, new Color(0,0,0,0));
 		}
 		
