@@ -629,6 +629,7 @@ public class FeatProcessComponent : MonoBehaviour
         if (num != 999)
         {
             RewardDatali.RemoveAt(num);
+            FeatTemplateControlli.RemoveAt(num);
         }
     }
 
