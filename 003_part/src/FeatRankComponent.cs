@@ -51,7 +51,7 @@ public class FeatRankComponent : MonoBehaviour
             RegDelegate();
             ++_regCount;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             --_regCount;
