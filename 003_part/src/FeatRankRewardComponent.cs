@@ -45,7 +45,7 @@ public class FeatRankRewardComponent : MonoBehaviour
             RegDelegate();
             ++_regCount;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             --_regCount;
