@@ -53,7 +53,7 @@ public class FeatShopComponent : MonoBehaviour
 			RegDelegate();
 			_regCount++;
 		}
-		else if (_regCount == 1)
+		else if (!isVisible && _regCount == 1)
 		{
 			RemoveDelegate();
 			_regCount--;
