@@ -404,7 +404,7 @@ public class FlowNoticeWnd : BaseWnd
         }
 
         int beginIndex = content.IndexOf("<a ");
-        int endIndex = content.IndexOf("</a>");
+        int endIndex = content.IndexOf("</a>", beginIndex);
 
         if (endIndex > beginIndex)
         {
