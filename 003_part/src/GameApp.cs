@@ -618,7 +618,7 @@ public class GameApp
         //启动的时候，加载资源列表需要一定的时间
         if (GameStartTime < 1.5f)
         {
-            GameStartTime += Time.deltaTime;
+            GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
         }
         else
         {
@@ -642,7 +642,7 @@ public class GameApp
                     LoadingBar.Instance.ResetProgressBar();
                     LoadingBar.Instance.UpdateProgress_ResLoading(1, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 2.4f)
             {
@@ -652,7 +652,7 @@ public class GameApp
                     DBManager.Instance().Init_3();
                     LoadingBar.Instance.UpdateProgress_ResLoading(2, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 2.8f)
             {
@@ -662,7 +662,7 @@ public class GameApp
                     DBManager.Instance().Init_4();
                     LoadingBar.Instance.UpdateProgress_ResLoading(3, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 3.2f)
             {
@@ -672,7 +672,7 @@ public class GameApp
                     DBManager.Instance().Init_5();
                     LoadingBar.Instance.UpdateProgress_ResLoading(4, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 3.6f)
             {
@@ -682,7 +682,7 @@ public class GameApp
                     DBManager.Instance().Init_6();
                     LoadingBar.Instance.UpdateProgress_ResLoading(5, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 4.0f)
             {
@@ -692,7 +692,7 @@ public class GameApp
                     DBManager.Instance().Init_7();
                     LoadingBar.Instance.UpdateProgress_ResLoading(6, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 4.4f)
             {
@@ -702,7 +702,7 @@ public class GameApp
                     DBManager.Instance().Init_8();
                     LoadingBar.Instance.UpdateProgress_ResLoading(7, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 4.8f)
             {
@@ -712,7 +712,7 @@ public class GameApp
                     DBManager.Instance().Init_9();
                     LoadingBar.Instance.UpdateProgress_ResLoading(8, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 5.2f)
             {
@@ -722,7 +722,7 @@ public class GameApp
                     DBManager.Instance().Init_10();
                     LoadingBar.Instance.UpdateProgress_ResLoading(9, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 5.6f)
             {
@@ -732,7 +732,7 @@ public class GameApp
                     DBManager.Instance().Init_11();
                     LoadingBar.Instance.UpdateProgress_ResLoading(10, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 6.0f)
             {
@@ -742,7 +742,7 @@ public class GameApp
                     DBManager.Instance().Init_12();
                     LoadingBar.Instance.UpdateProgress_ResLoading(11, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else if (GameStartTime < 6.4f)
             {
@@ -752,7 +752,7 @@ public class GameApp
                     DBManager.Instance().Init_13();
                     LoadingBar.Instance.UpdateProgress_ResLoading(12, 12);
                 }
-                GameStartTime += Time.deltaTime;
+                GameStartTime += Mathf.Min(Time.deltaTime, 0.4f);
             }
             else       
             //显示登陆界面
