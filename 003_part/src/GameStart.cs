@@ -133,9 +133,10 @@ public class GameStart : MonoBehaviour
 		
         GameApp.Instance().Reset();
 
-        // Loading opens here for every build; with SplitApplication it is opened again after the
+        // Loading opens here unless SplitApplication runs on Android; then it is opened after the
         // expansion file loads.
-        GameApp.Instance().OpenLoadingScene();
+        if (!SplitApplication || !GooglePlayDownloader.RunningOnAndroid())
+            GameApp.Instance().OpenLoadingScene();
 
     }
 
