@@ -67,6 +67,26 @@ public class HudTests
         Assert.Contains("> show UIRoot/Anchor/MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/Notice\nNotice\n", recharge);
     }
 
+    // A second gift code after the window reopened: the closed window's success handler is gone.
+    [Fact]
+    public void ASecondGiftCodeIsRedeemedByTheReopenedWindowAlone()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd/Anchor-Top/MenuButton", "wait 0.5",
+            "click MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/GiftCode", "wait 0.5",
+            "input GiftExchangeVolumeWnd(Clone)_XIYOUWNDNAME/Anchor-Code/Input ABC123",
+            "click GiftExchangeVolumeWnd(Clone)_XIYOUWNDNAME/Anchor-Code/OKButton", "wait 1",
+            "click ActiveRewardWnd(Clone)_XIYOUWNDNAME/Blue/Zhezhao", "wait 0.5",
+            "click MenuWnd(Clone)_XIYOUWNDNAME/MenuBtn/GiftCode", "wait 0.5",
+            "input GiftExchangeVolumeWnd(Clone)_XIYOUWNDNAME/Anchor-Code/Input XYZ789",
+            "click GiftExchangeVolumeWnd(Clone)_XIYOUWNDNAME/Anchor-Code/OKButton", "wait 1",
+            "show ActiveRewardWnd(Clone)_XIYOUWNDNAME");
+
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run, "<- MSG_GS_DO_GIFT_CODE").Count);
+        Assert.DoesNotContain("GiftExchangeVolumeWnd._OnSuccess", run);
+        Assert.Contains("NameLabel label=\"Gift code rewards\"", run.Substring(run.LastIndexOf("> show ActiveRewardWnd")));
+    }
+
     [Fact]
     public void TheTutorialTalksRewardsAnEventAndSavesAtTheMenuButtonAndTheOnlineRewardComesWhenDue()
     {

@@ -12,8 +12,8 @@ public class GiftExchangeVolumeWnd : BaseWnd {
 	private GameObject _zhezhao;
 
 	/// <summary>
-	/// Error and success handlers are registered on open and removed only by _Close, so any other
-	/// close path leaves them attached.
+	/// Error and success handlers are registered on open and removed by _Close and _OnSuccess, so any
+	/// other close path leaves them attached.
 	/// </summary>
 	protected override void OnOpen()
 	{
@@ -66,6 +66,7 @@ public class GiftExchangeVolumeWnd : BaseWnd {
 		NGUITools.SetActive(_codeRewardComponent.gameObject,true);
 		NGUITools.SetActive(_codecomponent.gameObject, false);
 		_ShowSuccessMessage(list);
+		RemoveDelegate();
 		CloseWnd();
 	}
 
