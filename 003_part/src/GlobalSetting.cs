@@ -199,7 +199,7 @@ public class GlobalSetting : MonoBehaviour
     public static string ConverLocalPath(string AssetBundleName)
     {
         // Builds the path under Application.dataPath with the same platform folder names as
-        // ConverToFtpPath.
+        // ConverToFtpPath, except in the Windows editor, which returns a StreamingAssets URL.
         string path = string.Empty;
         switch (Application.platform)
         {
@@ -220,7 +220,7 @@ public class GlobalSetting : MonoBehaviour
                 path = "Mac";
                 break;
             case RuntimePlatform.WindowsEditor:
-                path = "file:///" + Application.streamingAssetsPath + "/" + AssetBundleName;
+                return "file:///" + Application.streamingAssetsPath + "/" + AssetBundleName;
                 break;
             // Windows独立播放器
             case RuntimePlatform.WindowsPlayer:
