@@ -267,16 +267,15 @@ public class GrowUpComponent : MonoBehaviour {
 
 	private void _SetTimeLabel()
     {
-        // The difference is taken as int and cast to uint, so a past end time wraps to a very
-        // large value rather than a negative one.
-        uint time = (uint)((int)UnBuyDay - (int)GlobalSetting.UServerTime);
+        // The difference is taken as int, so a past end time gives a negative value.
+        int time = (int)UnBuyDay - (int)GlobalSetting.UServerTime;
 	    if (time < 0)
 	    {
             _weekVip.SetBuyBtn(false);
 	        _SetOutTimeText();
 	    }
 	    else if (ReMainTimeLabel != null)
-	            ReMainTimeLabel.text = CommonFunc.SecondsToLocalTime(time).Day + GameApp.GetLocalization().GetText("UILocal", 50477);
+	            ReMainTimeLabel.text = CommonFunc.SecondsToLocalTime((uint)time).Day + GameApp.GetLocalization().GetText("UILocal", 50477);
 	}
 
     private uint _GetSecodes(byte cardType, uint fromSecodes)
