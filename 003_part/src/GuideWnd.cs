@@ -116,8 +116,8 @@ public class GuideWnd :BaseWnd
         }
 
         // A chain that exists but is already used up is replaced by the main progress step; if
-        // that step also maps to an empty list this recurses without end.
-        if (myGuideList.ContainsKey(StartID) && myGuideList[StartID].Count == 0)
+        // that step is itself the used-up chain it is not replaced again.
+        if (myGuideList.ContainsKey(StartID) && myGuideList[StartID].Count == 0 && StartID != DBGuide.GameNowGuideStep)
         {
             GuideStart(DBGuide.GameNowGuideStep);
             return;
@@ -1071,10 +1071,15 @@ public class GuideWnd :BaseWnd
        
         bool NeedCloseWnd = NowGuide.IsClose;
         int NextGuide = NowGuide.NextGuide;
-        // When the window is already closed there are no live listeners to detach, so the step
-        // list is advanced without calling LineShutDown.
+        // When the window is already closed its panel is gone, but the step's button listener and
+        // click callback live outside it and are detached before the step list is advanced.
         if (!GameApp.GetUIManager().GetWnd("GuideWnd").IsOpen())
         {
+            newUIClickCallBackEvent = null;
+            if (GameObject.Find(NowGuide.ExcuteButton))
+            {
+                UIEventListener.Get(GameObject.Find(NowGuide.ExcuteButton)).onClick -= FirstUIClickTask;
+            }
             if (NowGuide.NextID == -1)
             {
                 myGuideList[NowBigSaveID].Clear();
