@@ -64,6 +64,7 @@ public class GuildBossRankAwardWnd : BaseWnd
 
     protected override void OnClose()
     {
+        ClearRankRewardsList();
         NGUITools.Destroy(btnGroup.gameObject);
         btnGroup = null;
     }
