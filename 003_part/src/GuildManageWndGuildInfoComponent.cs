@@ -38,9 +38,10 @@ public class GuildManageWndGuildInfoComponent : MonoBehaviour {
         guildInfo.m_pattern = (byte)symbolSelection.iconList.CurrentSelectedId;
         guildInfo.m_badge = (byte)symbolSelection.badgeList.CurrentSelectedId;
         uint qqNumber;
-        // Text that does not parse keeps the stored number. An empty field therefore keeps the old
-        // value here, although an empty field was sent as 0.
-        guildInfo.m_qq = uint.TryParse(inputNewQQGroup.text, out qqNumber) ? qqNumber : guildInfo.m_qq;
+        // Text that does not parse keeps the stored number. An empty field clears the group and is
+        // sent as 0.
+        guildInfo.m_qq = string.IsNullOrEmpty(inputNewQQGroup.text) ? 0u
+            : (uint.TryParse(inputNewQQGroup.text, out qqNumber) ? qqNumber : guildInfo.m_qq);
         guildInfo.m_notice = inputNewGuildNotice.text;
         // Assigned back because the struct or its setter may not update in place.
         GuildData.Instance().MyGuildInfo = guildInfo;
