@@ -40,14 +40,18 @@ public class GuildSymbolSelection : MonoBehaviour
             DBManager.GetDBGuild().EnumerateIconList(iconListEnum);
             // When useMyGuildSymbolAsDefault is set, the default is the guild's current pattern.
             // Otherwise a random index in [0, Count) is chosen. FindIndex returns -1 when there is
-            // no match, and that index is used as is.
+            // no match, in which case the first entry is used instead.
             initialSelectedItemIdx = useMyGuildSymbolAsDefault ? 
                                     newAddItems.FindIndex(delegate(GuildSymbolSelectionItem item) { return item.Id == GuildData.Instance().MyGuildInfo.m_pattern; })
                                     : Random.Range(0, newAddItems.Count);
-            iconList.gridList.GetComponent<FocusOnTarget>().Focus(newAddItems[initialSelectedItemIdx].gameObject);
-            // Called directly as well as through Focus, so the preview and selected id are set
-            // even before the list's Start has wired its callbacks.
-            iconList.OnItemFocused(newAddItems[initialSelectedItemIdx].gameObject);
+            if (initialSelectedItemIdx < 0) initialSelectedItemIdx = 0;
+            if (newAddItems.Count > 0)
+            {
+                iconList.gridList.GetComponent<FocusOnTarget>().Focus(newAddItems[initialSelectedItemIdx].gameObject);
+                // Called directly as well as through Focus, so the preview and selected id are set
+                // even before the list's Start has wired its callbacks.
+                iconList.OnItemFocused(newAddItems[initialSelectedItemIdx].gameObject);
+            }
         }
         newAddItems.Clear();
 
@@ -63,6 +67,7 @@ public class GuildSymbolSelection : MonoBehaviour
             initialSelectedItemIdx = useMyGuildSymbolAsDefault ?
                                     newAddItems.FindIndex(delegate(GuildSymbolSelectionItem item) { return item.Id == GuildData.Instance().MyGuildInfo.m_badge; })
                                     : Random.Range(0, newAddItems.Count);
+            if (initialSelectedItemIdx < 0) initialSelectedItemIdx = 0;
             badgeList.gridList.GetComponent<FocusOnTarget>().Focus(newAddItems[initialSelectedItemIdx].gameObject);
             badgeList.OnItemFocused(newAddItems[initialSelectedItemIdx].gameObject);
 
