@@ -297,6 +297,7 @@ public class HUDWnd : BaseWnd
     }
     private void _RegDelegate()
     {
+        MiscData.Instance().OnError -= this._DeleRecharge;
         MiscData.Instance().OnError += this._DeleRecharge;
     }
     private void _RemoveDelegate()
@@ -1650,7 +1651,7 @@ public class HUDWnd : BaseWnd
     {
         // The opening gift button is hidden once all seven login days are done, and then its dot
         // is not touched.
-        if (this.kaiFuDaLiButton.gameObject.activeSelf)
+        if (this.kaiFuDaLiButton != null && this.kaiFuDaLiButton.gameObject.activeSelf)
         {
             bool isActive = DBActivitiesBaseData.Instance().GetActNotifyState(25);
             this.kaiFuDaLiButton.GetComponent<PlayerinfoButton>().notifyCtrl.SetNotify(
@@ -1668,7 +1669,10 @@ public class HUDWnd : BaseWnd
         // is, when the left count still equals the full count.
         bool isCanFreeRefresh = GameApp.GetMainRole().Level > 9 && ((long)RoleMystericalShop.Instance().LeftRefleshedTimes) == count;
 
-        this.mysteryShopButton.GetComponent<PlayerinfoButton>().notifyCtrl.SetNotify(MenuNotifyEnum.Activities, isCanFreeRefresh ? 1 : 0);
+        if (this.mysteryShopButton != null)
+        {
+            this.mysteryShopButton.GetComponent<PlayerinfoButton>().notifyCtrl.SetNotify(MenuNotifyEnum.Activities, isCanFreeRefresh ? 1 : 0);
+        }
     }
     #endregion
 
