@@ -108,7 +108,7 @@ public class HtmlCommonFunc
 
         // Punctuation is checked first, so CJK punctuation is never counted as a full-width
         // letter.
-        if (System.Char.IsPunctuation(input, index))
+        if (System.Char.IsPunctuation(input, index) || System.Char.IsSurrogate(input, index))
             return false;
 
         //[/u4e00-/u9fff]是unicode编码中汉字的范围。  
@@ -161,9 +161,9 @@ public class HtmlCommonFunc
 
     public static bool ReplaceColorCode(ref string content)
     {
-        // Matches "[rrggbb]", then any text on the same line, then "[-]". The .* is greedy, so one
-        // match runs from the first opener to the last closer on that line.
-        MatchCollection mc = CalculateColorCodeCount(content, "[[][0-9a-fA-F]{6}[]].*[[]-[]]");
+        // Matches "[rrggbb]", then any text on the same line, then "[-]". The .*? is lazy, so each
+        // match runs from an opener to the nearest closer after it.
+        MatchCollection mc = CalculateColorCodeCount(content, "[[][0-9a-fA-F]{6}[]].*?[[]-[]]");
 
         for (int i = 0; i < mc.Count; i++)
         {
@@ -576,7 +576,7 @@ public class HtmlContent
         int index = text.IndexOf(symbol.SymbolStartPrefix);
         int index_color = text.IndexOf("[HTML_$$$$$$$$$$");
 
-        if (index > index_color || index == -1 && index_color != -1)
+        if (index_color != -1 && (index > index_color || index == -1))
         {
             if (index_color == 0)
             {
@@ -708,13 +708,17 @@ public class HtmlContent
                     count--;
                     _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, HtmlCommonFunc.GetBrHtmlNode());
                     count--;
-                    _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, newNode);
+                    if (string.IsNullOrEmpty(node.SingleText))
+                        _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, newNode);
+                    else
+                        nodes[count] = newNode;
                 }
                 else
                 {
                     _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, HtmlCommonFunc.GetBrHtmlNode());
                     count--;
-                    _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, node);
+                    if (node.Width <= _maxWidth || _maxWidth < _defaultScale.x)
+                        _AddNode(ref returnNodes, ref count, ref rowCount, ref widthTotal, node);
                 }
             }
             else
