@@ -52,6 +52,7 @@ public class IOSRechargeWnd : BaseWnd
 
 			_iosRechargeComponent.SetVisible(bActive);
 			GameApp.GetAudioManager().PlayBackgroundMusic("MainScence");
+			base.SetActive(bActive);
 		}
 	}
 	
