@@ -24,6 +24,10 @@ public class IconTemplate : MonoBehaviour
 
 	private UISprite _bGSprite;
 
+	private string _bGSpriteName;
+
+	private bool _bGEffectActive;
+
 	private CommIconControl _icon;
 
 	private string _itemName = string.Empty;
@@ -39,6 +43,12 @@ public class IconTemplate : MonoBehaviour
 		_textObj = base.transform.Find("Text").gameObject;
 		_bGEffectSprite = base.transform.Find("BGEffectSprite").GetComponent<UISprite>();
 		_bGSprite = base.transform.Find("BGSprite").GetComponent<UISprite>();
+		// Callers run Init before every SetData, so the prefab's look is kept from the first Init only.
+		if (_bGSpriteName == null)
+		{
+			_bGSpriteName = _bGSprite.spriteName;
+			_bGEffectActive = _bGEffectSprite.gameObject.activeSelf;
+		}
 		_icon = base.transform.Find("Icon").GetComponent<CommIconControl>();
 		_icon.OnClick = _OnClick;
 		_icon.Init();
@@ -86,6 +96,11 @@ public class IconTemplate : MonoBehaviour
 	{
 		_SetIcon();
 		_SetName();
+		NGUITools.SetActive(_multiLabel.gameObject, true);
+		NGUITools.SetActive(_numLabel.gameObject, true);
+		_bGSprite.spriteName = _bGSpriteName;
+		NGUITools.SetActive(_bGEffectSprite.gameObject, _bGEffectActive);
+		NGUITools.SetActive(_textObj, true);
 		_numLabel.text = _num.ToString();
 		// The amount is pinned at x 10 and the multiplier sign is moved left by half the scaled
 		// label width.
