@@ -84,10 +84,10 @@ public class JiNengWnd : BaseWnd
 		MyJiNengPanel.MyJiNengUnit[0].GetSkill(int.Parse(MyPet.DBData.Skill1ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 1), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill1ID) + MyPet.uFirstSkillUpCount), MyPet.uFirstSkillUpCount, int.Parse(array[0]));
 		MyJiNengPanel.MyJiNengUnit[1].GetSkill(int.Parse(MyPet.DBData.Skill2ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 2), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill2ID) + MyPet.uSecondSkillUpCount), MyPet.uSecondSkillUpCount, int.Parse(array[1]));
 		MyJiNengPanel.MyJiNengUnit[2].GetSkill(int.Parse(MyPet.DBData.Skill3ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 3), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill3ID) + MyPet.uThirdSkillUpCount), MyPet.uThirdSkillUpCount, int.Parse(array[2]));
-		// Skill IDs are the dictionary keys, so if two skills share an ID, Add throws.
-		everyPrise.Add(int.Parse(MyPet.DBData.Skill1ID), MyJiNengPanel.MyJiNengUnit[0]);
-		everyPrise.Add(int.Parse(MyPet.DBData.Skill2ID), MyJiNengPanel.MyJiNengUnit[1]);
-		everyPrise.Add(int.Parse(MyPet.DBData.Skill3ID), MyJiNengPanel.MyJiNengUnit[2]);
+		// Skill IDs are the dictionary keys, so if two skills share an ID, the later row is kept.
+		everyPrise[int.Parse(MyPet.DBData.Skill1ID)] = MyJiNengPanel.MyJiNengUnit[0];
+		everyPrise[int.Parse(MyPet.DBData.Skill2ID)] = MyJiNengPanel.MyJiNengUnit[1];
+		everyPrise[int.Parse(MyPet.DBData.Skill3ID)] = MyJiNengPanel.MyJiNengUnit[2];
 		for (int i = 0; i < 3; i++)
 		{
 			willSkillLi[i] = int.Parse(array[i]);
