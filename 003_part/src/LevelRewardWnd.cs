@@ -154,8 +154,8 @@ public class LevelRewardWnd : BaseWnd
     }
 
     /// <summary>
-    /// When the window is closed this goes through OnOpen instead, which calls SetCurrPanel again
-    /// while opening and so reaches the display branch.
+    /// When the window is closed it is opened through the UI manager instead, whose OnOpen calls
+    /// SetCurrPanel again while opening and so reaches the display branch.
     /// </summary>
     public void SetCurrPanel(ExchangeWndStatus type)
     {
@@ -167,7 +167,7 @@ public class LevelRewardWnd : BaseWnd
         }
         else
         {
-            OnOpen();
+            GameApp.GetUIManager().OpenWnd("LevelRewardWnd");
         }
     }
 
