@@ -330,9 +330,6 @@ public class LevelTemplateComponent : MonoBehaviour {
                 rewardCtrlList[i].gameObject.SetActive(false);
             }
         }
-        // The finish mark is hidden again on every return, including after the finished branches
-        // enabled it, so a completed tier shows only its finish text here.
-        spriteFinish.enabled = false;
         return currentLevelTaskState;
     }
 
