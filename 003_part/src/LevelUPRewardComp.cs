@@ -74,7 +74,7 @@ public class LevelUPRewardComp : MonoBehaviour
             ++_regCount;
             _RegDelegate();
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             --_regCount;
             _RemoveDelegate();
