@@ -81,6 +81,11 @@ public class LevelUpCardRewardTemp : MonoBehaviour
 
     void _BindRewards()
     {
+        _height = 0;
+        foreach (Transform child in _rewardsRoot.transform)
+        {
+            Destroy(child.gameObject);
+        }
         for (int i = 0; i < _data.Awards.Count; ++i)
         {
             // Awards beyond the second are not shown on a card entry.
@@ -238,12 +243,8 @@ public class LevelUpCardRewardTemp : MonoBehaviour
             _target.transform.localPosition = new Vector3(6, -94, 200);
             _target.transform.localEulerAngles = new Vector3(0, 0, 0);
         }
-        // If the pet had no instance, _target is null here and this call throws.
-        Transform[] rr = _target.GetComponentsInChildren<Transform>();
-        foreach (Transform r in rr)
-        {
-            r.gameObject.layer = 8;  //RenderTextureobjLayer
-        }
+        // If the pet had no instance, _target is null here and no layers are changed.
+        _SetModelLayer();
         UIEventListener.Get(_cardBagObj).onClick = _ShowCardPrev;
         // The card id rides on the listener so the preview handler can read it back.
         UIEventListener.Get(_cardBagObj).parameter = (uint)cardID;
