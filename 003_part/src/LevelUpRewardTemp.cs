@@ -63,6 +63,14 @@ public class LevelUpRewardTemp : MonoBehaviour
 
     void _BindRewards()
     {
+        for (int c = _rewardsRoot.transform.childCount - 1; c >= 0; --c)
+        {
+            Transform child = _rewardsRoot.transform.GetChild(c);
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
+        _height = 0;
+
         for (int i = 0; i < _data.Awards.Count; ++i)
         {
             _AddIcon(_data.Awards[i]);
@@ -122,8 +130,7 @@ public class LevelUpRewardTemp : MonoBehaviour
         GameObject rScrollView = NGUITools.AddChild(_rewardsRoot, _iconTemplate);
         rScrollView.SetActive(true);
         rScrollView.name = data.type.ToString("D2");
-        // _height is never reset, so rebinding through Reflesh places the new icons further down
-        // after the old ones.
+        // _height is reset in _BindRewards before the icons are rebuilt.
         rScrollView.transform.localPosition = _rewardsRootPos + new Vector3(0, _height, 0);
         LevelRewardIconControl comIcon = rScrollView.GetComponent<LevelRewardIconControl>();
         comIcon.Init();
