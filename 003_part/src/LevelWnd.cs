@@ -1163,12 +1163,20 @@ public class LevelWnd : BaseWnd {
     }
 
     /// <summary>
-    /// This expects a record for the stage. The checks run in order and the last match wins. For
-    /// example, with Easy and Normal done and MaxStarNum 3, Hard ends up selected.
+    /// A stage with no record yet selects Easy. The checks run in order and the last match wins.
+    /// For example, with Easy and Normal done and MaxStarNum 3, Hard ends up selected.
     /// </summary>
     private void GetFirstChoseDifficulty()
     {
         PerLevelData perLevelData = LevelData.Instance().GetDataByID(levelDBData.ID);
+
+        if (null == perLevelData)
+        {
+            currentLevelIndex = 0;
+            DicLevelTemplate[0].SetSelectThisDifficulty(true);
+            btnGroup.GetButtonByPos(1).SetState(ButtonGroup.ButtonStatus.eBS_HIDE);
+            return;
+        }
 
         if (!perLevelData.bEasyConditionFinished)
         {
