@@ -57,7 +57,9 @@ public class LoadManager
 		string convertPath = ConvertToAssetBundleName(path);
 
 		if (StreamResourceData.MyVersionStreamPool.ContainsKey( convertPath ) == true ) {
-			callback ( StreamResourceData.OutStreamObj( convertPath ) );
+			NGUITools.Destroy (go_loadres);
+			if (callback != null)
+				callback ( StreamResourceData.OutStreamObj( convertPath ) );
 			return null;
 		}
 		
@@ -81,7 +83,7 @@ public class LoadManager
 	public UnityEngine.Object Load (string path, ResType type)
 	{
 		LoadRes loadres = Load (path, type, null);
-		return loadres.Data;
+		return loadres != null ? loadres.Data : StreamResourceData.OutStreamObj( ConvertToAssetBundleName(path) );
 	}
 	
 	public void DelectLoad (string path)
