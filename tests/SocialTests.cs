@@ -11,7 +11,8 @@ public class SocialTests
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 11, run);
-        Assert.Contains("TitleLabel label=\"Rank 5 reward\"", shows[1]);
+        // It opens on the system tab, since a system mail is held, and lists the system mail.
+        Assert.DoesNotContain("Rank 5 reward", shows[1]);
         Assert.Contains("TitleLabel label=\"Welcome\"", shows[1]);
         // The tabs: personal mail, then system mail.
         Assert.Contains("Rank 5 reward", shows[2]);

@@ -65,7 +65,7 @@ public class MailWnd : BaseWnd
 
     private void _BindMailList()
     {
-        mainComponent.BindType((int)MailBelongType.ALL);
+        mainComponent.BindType((int)(GameApp.GetMainRole().LocalPlayerMail.IsHaveSysteMail() ? MailBelongType.System : MailBelongType.ALL));
     }
 
     private void RemoveReference()
