@@ -274,7 +274,7 @@ public class MysteryShopComponent : MonoBehaviour
 
         string text = _GetConfirmText(_selectedItem.Data);
 
-        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirmReflesh, null, text, string.Empty, "1", "2");
+        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirm, null, text, string.Empty, "1", "2");
     }
 
     void Update()
@@ -681,6 +681,7 @@ public class MysteryShopComponent : MonoBehaviour
             GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
         }
         _SetColiderEnable(false);
+        _EndReflesh();
     }
     void _CloseWin()
     {
