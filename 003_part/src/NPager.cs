@@ -31,14 +31,14 @@ public class NPager : MonoBehaviour
                 Debuger.LogWarning(GetType() + " requires " + typeof(UIDraggablePanel) + " on a parent object in order to work", this);
                 return;
             }
-            mDrag.onDragFinished = OnDragFinished;
+            mDrag.onDragFinished = _UpdateTarget;
             if (mDrag.horizontalScrollBar != null)
             {
-                mDrag.horizontalScrollBar.onDragFinished = OnDragFinished;
+                mDrag.horizontalScrollBar.onDragFinished = _UpdateTarget;
             }
             if (mDrag.verticalScrollBar != null)
             {
-                mDrag.verticalScrollBar.onDragFinished = OnDragFinished;
+                mDrag.verticalScrollBar.onDragFinished = _UpdateTarget;
             }
         }
 
@@ -57,12 +57,15 @@ public class NPager : MonoBehaviour
     Vector4 _startClips = new Vector4(0f, 0f, 0f, 0f);
 
     /// <summary>
-    /// Runs every frame, so the nearest child is picked again and a new spring is started each
-    /// frame.
+    /// Picks the nearest child until one has been focused; after that a new spring starts only
+    /// when a drag finishes.
     /// </summary>
     void Update()
     {
-        _UpdateTarget();
+        if (mfocusedObject == null)
+        {
+            _UpdateTarget();
+        }
     }
     /// <summary>
     /// The offset is measured in the panel's local space. Axes whose drag scale is 0 are zeroed so
@@ -223,8 +226,8 @@ public class PagerA
         }
         else
         {
-            start = midstart - _PrevSize + 1;
-            end = midstart + _CurrSize + _TailSize + 1;
+            start = midstart - _PrevSize;
+            end = midstart + _CurrSize + _TailSize - 1;
         }
         return 0;
     }
