@@ -113,7 +113,7 @@ public class NetManager : MonoBehaviour
 
     public void ConnectToGameServer(string ip, int port)
     {
-        m_NetSocket.ConnectGameServer(strIP, port);
+        m_NetSocket.ConnectGameServer(ip, port);
     }
 
     public void CloseGameServer()
@@ -2720,7 +2720,7 @@ public class NetManager : MonoBehaviour
         toSend.content = content + Blank;
         // Here contentSize is the UTF-8 byte count, whereas SendChatMsg sends a character count.
         toSend.contentSize = (ushort)contentByteArr.Length;        
-        toSend.targetname = GameApp.GetMainRole().PlayerName;
+        toSend.targetname = targetName;
 
         toSend.msgNote.uMsgSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(toSend);
         toSend.msgNote.uMsgMagic = 0xF1E2D3C4;
