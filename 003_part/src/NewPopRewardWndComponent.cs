@@ -209,7 +209,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
 
         if (commonRewardMode)
         {
-            rewardDataList.Clear();
+            rewardDataList = new List<DBRewardRuleItemData>();
             DBRewardRuleItemData data = new DBRewardRuleItemData();
             data.type = (byte)global::RewardType.AT_GOLD;
             data.paramList.Add(gold);
@@ -325,7 +325,7 @@ public class NewPopRewardWndComponent : MonoBehaviour
 
         if (commonRewardMode)
         {
-            rewardDataList.Clear();
+            rewardDataList = new List<DBRewardRuleItemData>();
             DBRewardRuleItemData data = new DBRewardRuleItemData();
             data.type = (byte)global::RewardType.AT_GOLD;
             data.paramList.Add(gold + extraGold);
