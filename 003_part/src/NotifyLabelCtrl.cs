@@ -166,7 +166,7 @@ public class PopExploreReward : IEventHandler
     {
         // Both windows are checked for being open, but the z value always comes from BoxInfoWnd's
         // root. Turning off AddHUDToTarget keeps the adjusted position from being overridden.
-        if (BoxInfoWnd.Instance != null && BoxInfoWnd.Instance.IsOpen() || (MonstersInfoWnd.Instance != null && MonstersInfoWnd.Instance.IsOpen()))
+        if (mGameObj != null && (BoxInfoWnd.Instance != null && BoxInfoWnd.Instance.IsOpen() || (MonstersInfoWnd.Instance != null && MonstersInfoWnd.Instance.IsOpen())))
         {
             //由于BoxInfoWnd宝箱抽取结果也是用Win界面,所以这里机制就改成用地图BoxInfoWnd做为基础uiform,同时修改其与BoxInfo的z值
             mGameObj.GetComponent<AddHUDToTarget>().enabled = false;
@@ -432,7 +432,7 @@ public class PopExploreReward : IEventHandler
         {
             // Uses a strict comparison and adds time afterwards, so even with zero delay the popup
             // appears one frame later, when the timer has grown past zero.
-            if (mDelayTimer > mDelayTime)
+            if (mDelayTimer > mDelayTime && mGameObj != null)
             {
                 mbNeedPopup = false;
                 SetVisible(true);
