@@ -102,6 +102,21 @@ public class CampaignTests
         Assert.Contains("LoadLevel nantianmen", run);
     }
 
+    // A second refusal while the first notice still shows: the new notice stays its own time.
+    [Fact]
+    public void ASecondNoticeIsNotFoldedByTheFirstOnesStay()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/PlayerInfoWnd(Clone)/extraButtons0", "wait 3",
+            "click ZhandouWnd(Clone)_XIYOUWNDNAME/Anchor-Center/ZhanDouWndPanel/MapPanel/101", "wait 3",
+            "click LevelWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1", "wait 1.2",
+            "click APRegainWnd(Clone)_XIYOUWNDNAME/Anchor-Right/Buttons/ButtonQuit",
+            "click LevelWnd(Clone)_XIYOUWNDNAME/ButtonGroup(Clone)/goButtonsSet/Button1", "wait 1.3",
+            "show NotifyMessageWnd(Clone)_XIYOUWNDNAME");
+
+        Assert.Contains("Message label=\"Not enough AP: a sweep of ten needs 60.\"", run.Substring(run.LastIndexOf("> show NotifyMessageWnd")));
+    }
+
     [Fact]
     public void AStageNotYetWonOpensItsTalkLineByLine()
     {

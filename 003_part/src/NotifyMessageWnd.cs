@@ -126,6 +126,9 @@ using UnityEngine;
 
             NGUITools.SetActive(WndRootGameobject, true);
 
+            sprtBackground.StopAllCoroutines();
+            goClickArea.SetActive(false);
+
             m_bModal = data.isModal;
 
             string temString = GameApp.GetLocalization().GetText("TipsLocal", data.textIdOrText);
