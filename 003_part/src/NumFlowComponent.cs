@@ -31,7 +31,10 @@ public class NumFlowComponent : MonoBehaviour
     void Start()
     {
         // Update stays off until SetNum supplies digits.
-        this.enabled = false;
+        if (flowCount == null)
+        {
+            this.enabled = false;
+        }
     }
 
     public void SetNum(int oldValue, int newValue)
@@ -120,6 +123,11 @@ public class NumFlowComponent : MonoBehaviour
         this.GetComponent<UILabel>().text = addStr;
         _count += 1;
         GameApp.GetAudioManager().PlayUIAudio("10", 0f);
+
+        if (!end && Callback != null)
+        {
+            Callback();
+        }
     }
 
 }
