@@ -120,7 +120,7 @@ public class Pet : PsGameObject
                 Transform[] allChildTransforms = m_ObjInstance.GetComponentsInChildren<Transform>();
                 foreach (Transform r in allChildTransforms)
                 {
-                    r.gameObject.layer = 8;
+                    r.gameObject.layer = (int)layer;
                 }
             }
         }
