@@ -455,7 +455,8 @@ public class PopRewardEarnComponent : MonoBehaviour
         {
             // Halving undoes the doubling done in BoxAnimStep4 before the card scales in from
             // three times its size.
-            rewardCardControl.Card.transform.localScale = rewardCardControl.Card.transform.localScale / 2;
+            if (isHaveOpenBoxAnim)
+                rewardCardControl.Card.transform.localScale = rewardCardControl.Card.transform.localScale / 2;
             rewardCardControl.Card.transform.localPosition = Vector3.zero;
             Vector3 targetSize = rewardCardControl.Card.transform.localScale;
             Vector3 sourceSize = targetSize * 3;
