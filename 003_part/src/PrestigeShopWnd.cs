@@ -87,6 +87,7 @@ public class PrestigeShopWnd : BaseWnd
 		{
 			GameObject.Destroy(this.itemList[i].go);
 		}
+		this.itemList.Clear();
 	}
 
 	private void AddReference()
@@ -136,8 +137,7 @@ public class PrestigeShopWnd : BaseWnd
 			return;
 		}
 
-		// The first entry is selected only if it is available; when entry 0 is skipped, no item
-		// starts selected and the buy button keeps its previous state.
+		// The first available entry is selected; unavailable entries are skipped.
 		for (int i = 0; i < listData.Count; ++i)
 		{
 			if (MiscData.Instance().IsShopItemAvailable((UInt32)(listData[i].id)))
@@ -149,7 +149,7 @@ public class PrestigeShopWnd : BaseWnd
 				itemData.itemControl = itemData.go.GetComponent<PrestigeTemplateControl>();
 				itemData.itemControl.SetInfo(listData[i]);
 
-				if (0 == i)
+				if (0 == this.itemList.Count)
 				{
 					this.CurSelectItem = itemData.go;
 				}
