@@ -373,6 +373,8 @@ public class PreviewGetPet : MonoBehaviour
         //种族背景
         RaceSpr.spriteName = "Race" + tempPet.DBData.Race;
         //添加模型
+        if (target != null && target != tempPet.m_ObjInstance)
+            Destroy(target);
         if (tempPet.m_ObjInstance != null)
             target = (GameObject)Instantiate(tempPet.m_ObjInstance);
         else
@@ -710,7 +712,7 @@ public class PreviewGetPet : MonoBehaviour
         CardDegreeLevelData tempData = CardDegreeData.Instance().GetCardDegreeLevelData(dbidgo);
 
         List<int> tempDegreeJiNeng = new List<int>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; tempData == null && i < 3; i++)
         {
             tempDegreeJiNeng.Add(0);
         }
@@ -818,6 +820,8 @@ public class PreviewGetPet : MonoBehaviour
         ATK.text = atk.ToString();
         ATkADDLabel.text = "" + tempPet.DBData.ZiZhi;
         RaceSpr.spriteName = "Race" + tempPet.DBData.Race;
+        if (target != null && target != tempPet.m_ObjInstance)
+            Destroy(target);
         if (tempPet.m_ObjInstance != null)
             target = (GameObject)Instantiate(tempPet.m_ObjInstance);
         else
