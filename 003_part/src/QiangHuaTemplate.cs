@@ -194,6 +194,7 @@ public class QiangHuaTemplate : MonoBehaviour
         }
         else
         {
+            ZCardInit(SelectedNumIDList.Count);
             InitPet.Clear();
             foreach (ulong item in SelectedNumIDList)
             {
