@@ -337,8 +337,8 @@ public class RechargeSumDayComponent : MonoBehaviour
 	//接受领取
 	public void ReciveGetThisDay()
 	{
-		// The reward popup is shown only when a request was recorded, but ChangeStatus still reads
-		// NowSendData.Day.
+		// The reward popup is shown only when a request was recorded; ChangeStatus likewise skips
+		// the day write without one.
 		if(NowSendData != null){
 			_popSuccess(NowSendData);
 		}
@@ -349,7 +349,9 @@ public class RechargeSumDayComponent : MonoBehaviour
 	//改变按钮状态
 	public void ChangeStatus(){
 		// Marks the requested day claimed locally, then recounts days with status 1 or 2.
-		weekendReChargeStatusCount[(int)NowSendData.Day] = 2;
+		if(NowSendData != null){
+			weekendReChargeStatusCount[(int)NowSendData.Day] = 2;
+		}
 		int nowHasGot = 0;
 		foreach(int mark in weekendReChargeStatusCount)
 		{
