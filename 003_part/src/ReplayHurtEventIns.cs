@@ -38,6 +38,10 @@ public class ReplayHurtEventIns : ReplayEventInsBase
     public override void OnBegin()
     {
         base.OnBegin();
+		if (pet == null)
+		{
+			return;
+		}
 		
 		//重伤处理
 		HeavyInjuryEvent();
