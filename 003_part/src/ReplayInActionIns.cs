@@ -87,11 +87,11 @@ public class ReplayInActionIns : ReplayInsBase
                 nSkillID = DBManager.GetDBReportEvent().GetAllSkillID((int)DataList[CurIndex].eventID);
             }
 
-            // A negative skill ID returns without advancing CurIndex, so the same entry is retried
-            // on every later Update.
+            // A negative skill ID skips the entry, so the next Update moves on to the following one.
             if (nSkillID < 0)
             {
                 Debuger.LogWarning("ReplayInActionIns## petpos" + PetPos + "DataList[CurIndex].eventID" + DataList[CurIndex].eventID + "#######skillID" + nSkillID);
+                CurIndex++;
                 return;
             }
 
