@@ -79,11 +79,11 @@ public class ReplayInRoundCCCastersEventIns : ReplayEventInsBase
         if (CurIndex < Count)
         {
             Pet pet = GameApp.GetReplayManager().GetPetByPosition(OwnData.ccCasterInfoList[CurIndex].uPos);
-            // A missing pet returns before CurIndex++, so this entry is retried every frame and
-            // the event never ends.
+            // A missing pet skips this entry and moves on to the next one.
             if (pet == null)
             {
                 Debuger.LogWarning("pet is null in ReplayInRoundCCCastersEventIns");
+                CurIndex++;
                 return;
             }
 
