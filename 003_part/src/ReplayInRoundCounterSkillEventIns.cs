@@ -75,11 +75,11 @@ public class ReplayInRoundCounterSkillEventIns : ReplayEventInsBase
         if (CurIndex < Count)
         {
             Pet pet = GameApp.GetReplayManager().GetPetByPosition(OwnData.counterSkillInfoList[CurIndex].uPos);
-            // A missing pet returns before CurIndex++, so the same entry is tried again every
-            // frame.
+            // A missing pet skips this entry and moves on to the next one.
             if (pet == null)
             {
                 Debuger.LogWarning("pet is null in ReplayInRoundCounterSkillEventIns");
+                CurIndex++;
                 return;
             }
 
