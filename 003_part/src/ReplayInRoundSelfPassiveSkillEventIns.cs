@@ -71,11 +71,11 @@ public class ReplayInRoundSelfPassiveSkillEventIns : ReplayEventInsBase
         if (CurIndex < Count)
         {
             Pet pet = GameApp.GetReplayManager().GetPetByPosition(OwnData.selfPassiveSkillInfoList[CurIndex].targetPos);
-            // A missing pet returns before CurIndex++, so this entry is retried every frame and
-            // the event never ends.
+            // A missing pet skips this entry so the event can still end.
             if( pet == null )
             {
                 Debuger.LogWarning( "pet is null in ReplayInRoundSelfPassiveSkillEventIns" );
+                CurIndex++;
                 return;
             }
 
