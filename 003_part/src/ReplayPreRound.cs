@@ -256,6 +256,7 @@ public class ReplayDebutCSEventIns : ReplayEventInsBase
         if (pet == null)
         {
             Debug.LogWarning("<ReplayDebutCSEventIns Data Error> Target not exist, TargetPos = " + OwnData.targetPos);
+            End();
             return;
         }
         base.Begin();
