@@ -32,14 +32,14 @@ public class ScenesFNode : LogicBaseFNode
         // FadeOp is stored as the integer value of the enum. Renumbering SceneFadeOp changes the
         // meaning of existing data files.
         mFadeOp = (SceneFadeOp)System.Convert.ToInt32(xmlElem.GetAttribute("FadeOp"));
-        mFadeTime = System.Convert.ToSingle(xmlElem.GetAttribute("FadeTime"));
+        mFadeTime = System.Convert.ToSingle(xmlElem.GetAttribute("FadeTime"), System.Globalization.CultureInfo.InvariantCulture);
         return true;
     }
     public override bool SaveXml(XmlElement xmlElem)
     {
         xmlElem.SetAttribute("SceneName", mSceneName);
         xmlElem.SetAttribute("FadeOp", ((int)mFadeOp).ToString());
-        xmlElem.SetAttribute("FadeTime", mFadeTime.ToString());
+        xmlElem.SetAttribute("FadeTime", mFadeTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
         return true;
     }
     public override void DrawInspector()
