@@ -837,9 +837,9 @@ public class SelectZuDuiPanel : MonoBehaviour {
                 
                 if (indexPlus>=InitPet.Count)
                 {
-                    // If no card was built at all, the loading state stays on, and the counters
-                    // are not reset.
-                    if (allPetlist.Count==0)
+                    // If pets were given but no card was built, the loading state stays on, and
+                    // the counters are not reset.
+                    if (allPetlist.Count==0 && InitPet.Count>0)
 	                {
                         return;
 	                }
