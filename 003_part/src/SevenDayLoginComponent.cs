@@ -202,7 +202,7 @@ public class SevenDayLoginComponent : MonoBehaviour
             RegDelegate();
             _regCount++;
         }
-        else
+        else if (!isVisible)
         {
             if (_regCount == 1)
             {
