@@ -599,7 +599,7 @@ public class ShenQiComponent : MonoBehaviour
             cardWnd.GetTuPoComponent().SetCurData((int)tuPoNum, AtkValue2, AtkValue, HpValue2, HpValue, TuPo3Tips, data.Icon);
             cardWnd.GetTuPoComponent().OpenPop();
         }
-        else
+        else if (cardWnd.GetTuPoComponent() != null)
         {
             cardWnd.GetTuPoComponent().SetPreData((int)tuPoNum, AtkValue2, AtkValue, HpValue2, HpValue);
         }
@@ -800,7 +800,7 @@ public class ShenQiComponent : MonoBehaviour
     //设置星级Icon
     private void SetRankNumSprite(int rank)
     {
-        if (rank < 10 || rank > 3)
+        if (rank <= 3)
         {
             rankSprite.spriteName = rank.ToString();
         }
