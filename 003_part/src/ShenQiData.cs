@@ -417,6 +417,7 @@ public class ShenQiData
             else
             {
                 isShenQi1Max = true;
+                curNeedChipNum = 0;
             }
             if (curChipNum > 0 && curNeedChipNum > 0 && curChipNum >= curNeedChipNum)
                 return true;
@@ -442,6 +443,7 @@ public class ShenQiData
             else
             {
                 isShenQi2Max = true;
+                curNeedChipNum = 0;
             }
             if (curChipNum > 0 && curNeedChipNum > 0 && curChipNum >= curNeedChipNum)
                 return true;
