@@ -422,7 +422,7 @@ public class ShoppingMallWnd : BaseWnd
             case ActivitiesWnd.ActivitiesWndStatus.eAWS_BugCard:
                 {
                 }
-                break;
+                return;
             // For other types the panels stay hidden, and the title and selection are left
             // unchanged.
             default:
