@@ -300,9 +300,10 @@ public class ShowCardWnd : BaseWnd
             OnShowCardComplete();
         }
 
-        // Clears the card data after the preview has been handed the list; mbIsShowing stays true,
-        // so Update keeps running with no items.
+        // Clears the card data after the preview has been handed the list and ends the show,
+        // so Update stops running.
         Reset();
+        mbIsShowing = false;
     }
 
     private void OnSkipClicked(GameObject go)
