@@ -51,6 +51,8 @@ public class SingleLevelUpReward : MonoBehaviour {
 			sprtRewardIcon.transform.localScale = new Vector3(30.0f, 33.0f, 1.0f);
 			break;
 		}
+		rewardType = type;
+		rewardNum = num;
 		lblRewardNum.text = num.ToString();
 	}
 }
