@@ -62,6 +62,11 @@ public class SingleRechargeComponent : MonoBehaviour
 	/// </summary>
 	private void _BindItem()
 	{
+		foreach(SingleRechargeTemplate template in _dic.Values)
+		{
+			NGUITools.Destroy(template.gameObject);
+		}
+		_dic.Clear();
 		NGUITools.SetActive(_itemPrefareObj.gameObject, true);
 		DBSingleRechargeGroupData data = new DBSingleRechargeGroupData();
 		if(DBSingleRecharge.Instance().TryGetData(_type, ref data))
@@ -246,8 +251,8 @@ public class SingleRechargeComponent : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Hiding unsubscribes, showing subscribes once; a visible call with _regCount already 1 falls
-	/// into the else branch and unsubscribes before rebinding.
+	/// Hiding unsubscribes, showing subscribes once; a visible call with _regCount already 1 keeps
+	/// the existing subscription and only rebinds.
 	/// </summary>
 	public void SetVisible( bool isVisible )
 	{
@@ -256,7 +261,7 @@ public class SingleRechargeComponent : MonoBehaviour
 			RegDelegate();
 			_regCount++;
 		}
-		else if (_regCount == 1)
+		else if (!isVisible && _regCount == 1)
 		{
 			RemoveDelegate();
 			_regCount--;
