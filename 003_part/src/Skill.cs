@@ -413,7 +413,7 @@ public class SkillAction
         evt.PushUserData(EventOwner.TargetPos);
         // For server-targeted steps the event is sent to the target pet, which can be null. In
         // every other case the skill owner receives it.
-        if (EventOwner.Data.Target.Value == "server")
+        if (EventOwner.Data.Target != null && EventOwner.Data.Target.Value == "server")
         {
             GameEvent.DispatchEvent(targetPet, evt);   
         }
@@ -496,8 +496,12 @@ public class SkillCamera
         }
         else //给target设置镜头
         {
-            // A missing pet at a nonzero TargetPos is not checked before m_ObjInstance is read.
+            // A missing pet at a nonzero TargetPos falls back to the skill owner.
             Pet targetpet = GameApp.GetReplayManager().GetPetByPosition(EventOwner.TargetPos);
+            if (targetpet == null)
+            {
+                targetpet = EventOwner.SkillOwner.PetOwner;
+            }
             GameApp.GetCameraManager().SetCameraVars(cameraMode, Data.id, Data.t, transbool, Data.Offset, targetpet.m_ObjInstance, Data.speed, rotationbool);  
 
         }
