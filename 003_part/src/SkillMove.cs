@@ -47,6 +47,10 @@ public class SkillMove
 
                     TargetPos += pet.GetPosition();
                 }
+                else
+                {
+                    TargetPos = EventOwner.SkillOwner.PetOwner.GetPosition();
+                }
                 break;
             case "targetFront":
                 if (pet != null)
@@ -57,6 +61,10 @@ public class SkillMove
                         TargetPos = PosOffset(t.forward, Data.Offset + new Vector3(0f, 0f, 7));
                         TargetPos += t.position;
                     }
+                }
+                else
+                {
+                    TargetPos = EventOwner.SkillOwner.PetOwner.GetPosition();
                 }
                 break;
             case "back":
@@ -102,6 +110,10 @@ public class SkillMove
                         TargetPos += t.position;
                     }
                 }
+                else
+                {
+                    TargetPos = EventOwner.SkillOwner.PetOwner.GetPosition();
+                }
                 break;
             default:
                 break;
@@ -120,7 +132,7 @@ public class SkillMove
         float SpeedZ = Dis.z * Data.SpeedXZ;
         // With rise time T/2, Height = A·(T/2)²/2 gives A = 8H/T². Example: H = 2 and T = 1 give A
         // = 16 and a starting upward speed V = 8.
-        float A = 2 * Data.Height / (T * T * 0.25f);
+        float A = T > 0f ? 2 * Data.Height / (T * T * 0.25f) : 0f;
         float V = A * T * 0.5f;
 
         EventOwner.SkillOwner.PetOwner.MovementComp.SetHorizonSpeed(SpeedX, SpeedZ);
@@ -128,7 +140,7 @@ public class SkillMove
         EventOwner.SkillOwner.PetOwner.MovementComp.SetVerticalAlpha(-A);
         EventOwner.SkillOwner.PetOwner.MovementComp.SetVerticalSpeed(V);
 
-        // A SpeedXZ of 0, or a zero distance, makes T infinite or zero, so A and V become
+        // A SpeedXZ of 0 makes T infinite, so A and V become
         // non-finite.
         EndTime = Time.time + T;
     }
