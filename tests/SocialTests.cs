@@ -102,4 +102,24 @@ public class SocialTests
                                            "MSG_GS_REQ_RECOMMEND", "MSG_GS_INVITE_FRIEND", "MSG_GS_REQ_SEK_FRIEND" })
             Assert.Contains("<- " + request, run);
     }
+
+    // Refresh tapped while a friend request is still unanswered: the answer names the invited player.
+    [Fact]
+    public void RefreshWaitsForTheFriendRequestsAnswer()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd/standardButtonRoot/StdButton04", "wait 1",
+            "click SocialEntry/Button", "wait 2",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/Button0", "wait 2.5",
+            "click PlayersList/Charlie",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button1",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button2", "wait 2.5",
+            "show NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "show SocialWnd(Clone)_XIYOUWNDNAME/Anchor-Center/PlayersPanel");
+
+        Assert.Contains("Message label=\"Friend request sent to Charlie.\"", run);
+        string players = run.Substring(run.LastIndexOf("> show SocialWnd"));
+        Assert.DoesNotContain("Charlie", players);
+        Assert.Contains("Content label=\"Delta\"", players);
+    }
 }

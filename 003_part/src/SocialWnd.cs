@@ -390,7 +390,10 @@ public class SocialWnd : BaseWnd
 			this.DeleteCurrentFriend();
 			break;
 		case SocialWnd.SocialWndStatus.eSWS_SEARCH_LIST:
-			this.RefreshRandomSearchResults();
+			if (!this.isInviting)
+			{
+				this.RefreshRandomSearchResults();
+			}
 			break;
 		case SocialWnd.SocialWndStatus.sSWS_APPLICATION:
 			this.DeleteCurrentApplication();
@@ -492,7 +495,7 @@ public class SocialWnd : BaseWnd
 	/// </summary>
 	private void OnSearchButtonClicked(GameObject go)
 	{
-		if (this.isSearching)
+		if (this.isSearching || this.isInviting)
 		{
 			return;
 		}
