@@ -220,8 +220,10 @@ public class SquaresComp: IEventHandler
     {
         int sum = 0;
         for (int i = 0;i < 3;i++) {
-            // No null check here, so this throws unless all three slots hold pets.
-            sum += m_CombatPets[i].PropertyValue.ATK;
+            // Empty slots are skipped.
+            if (m_CombatPets[i] != null) {
+                sum += m_CombatPets[i].PropertyValue.ATK;
+            }
         }
         return sum;
     }   
