@@ -90,6 +90,12 @@ public class StarSoulProgress : MonoBehaviour
             }
         }
 
+        if (temp == null)
+        {
+            Debuger.LogWarning("Daily mission data error!!!!");
+            return;
+        }
+
         bool isAllFinished = false;
         if (selectedMission == null)
         {
