@@ -263,11 +263,11 @@ public class StoryUIComp : MonoBehaviour
                 }
                 break;
             case StoryStage.eCallback:
+                Over();
                 if (mStoryOverCallback != null)
                 {
                     mStoryOverCallback();
                 }
-                JumpToNextStage();
                 break;
             case StoryStage.eOver:
                 Over();
