@@ -1,8 +1,10 @@
 using UnityEngine;
+using System.Runtime.InteropServices;
 
 /// <summary>
-/// No StructLayout attribute, so default packing applies.
+/// Sequential layout with 1-byte packing, matching the network message.
 /// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
 public struct TAckMsgChatText
 {
 	public TMsgNote msgNote;
