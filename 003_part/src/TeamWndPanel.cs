@@ -811,11 +811,15 @@ public class TeamWndPanel : MonoBehaviour {
     /// </summary>
     public void CapChangeRespon()
     {
+        GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].CaptainCardUUID = CapPetID;
         // With no previous captain, only the new card is marked. Otherwise the old card is
         // unmarked first so exactly one card is captain.
         if (BeginCapPetID == 0)
         {
-            CardData.Instance().GetCardByUniqueID(CapPetID).IsCaptain = true;
+            if (CapPetID != 0)
+            {
+                CardData.Instance().GetCardByUniqueID(CapPetID).IsCaptain = true;
+            }
             BeginCapPetID = CapPetID;
             if (NowLender)
             {
@@ -838,7 +842,6 @@ public class TeamWndPanel : MonoBehaviour {
             canSendClose = true;
             yesSend(this.gameObject);
         }
-        GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].CaptainCardUUID = CapPetID;
     }
     void priewActor(UInt64 ID)
     {
