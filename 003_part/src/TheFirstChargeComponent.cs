@@ -63,7 +63,7 @@ public class TheFirstChargeComponent : MonoBehaviour
 			RegDelegate();
 			_regCount++;
 		}
-		else if (_regCount == 1)
+		else if (!isVisible && _regCount == 1)
 		{
 			RemoveDelegate();
 			_regCount--;
