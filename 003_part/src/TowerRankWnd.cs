@@ -71,14 +71,15 @@ public class TowerRankWnd : BaseWnd
     void _OpenWin()
     {
         Debuger.Log("_OpenWin:" + OpenerWndName + "," + BaseWnd.sLastOpenWndName);
-        // Returns to the opener window if known; with no opener it falls back to ExploreWnd.
+        // Returns to the opener window if known; with no opener it falls back to the last opened
+        // window, then to ExploreWnd.
         if (!string.IsNullOrEmpty(OpenerWndName))
         {
             _SetWndActive(OpenerWndName);
         }
         else if (!string.IsNullOrEmpty(BaseWnd.sLastOpenWndName))
         {
-            _SetWndActive(OpenerWndName);
+            _SetWndActive(BaseWnd.sLastOpenWndName);
         }
         else
         {
