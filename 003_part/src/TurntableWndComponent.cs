@@ -516,7 +516,7 @@ public class TurntableWndComponent : MonoBehaviour
         {
             List<int> rewardCardList = groupData.mRewardCardList;
             List<DBRewardRuleItemData> groupDataList = groupData.mEightAwardList;
-            Dictionary<byte, DBRewardRuleItemData> Temp = new Dictionary<byte, DBRewardRuleItemData>();
+            Dictionary<long, DBRewardRuleItemData> Temp = new Dictionary<long, DBRewardRuleItemData>();
             Temp.Clear();
             foreach (var item in rewardCardList)                
             {
@@ -525,19 +525,19 @@ public class TurntableWndComponent : MonoBehaviour
                 {
                     DBRewardRuleItemData DataItem = groupDataList[iRCL];
                     byte ResSecondType = DataItem.type;
-                    // For these types, paramList[0] * 10 becomes the dictionary key, so different
-                    // items of the same type stay as separate entries. The cast to byte wraps
-                    // values above 255.
+                    long rewardKey = ResSecondType;
+                    // For these types, paramList[0] together with the type becomes the dictionary
+                    // key, so different items of the same type stay as separate entries.
                     if (ResSecondType == 6 || ResSecondType == 9 || ResSecondType == 10 || ResSecondType == 29 || ResSecondType == 41 || ResSecondType == 42)
                     {
                         if (DataItem.paramList.Count > 0)
                         {
-                            ResSecondType = (byte)(DataItem.paramList[0] * 10);
+                            rewardKey = ((long)DataItem.paramList[0] + 1) * 256 + ResSecondType;
                         }
                     }
-                    if (Temp.ContainsKey(ResSecondType) == true)
+                    if (Temp.ContainsKey(rewardKey) == true)
                     {
-                        Temp[ResSecondType].SetNum(Temp[ResSecondType].GetNum() + DataItem.GetNum());
+                        Temp[rewardKey].SetNum(Temp[rewardKey].GetNum() + DataItem.GetNum());
                     }
                     else
                     {
@@ -548,7 +548,7 @@ public class TurntableWndComponent : MonoBehaviour
                         // and only the first card of a key seeds the entry.
                         if (tempItem.paramList.Count > 0)
                         {
-                            Temp.Add(ResSecondType, tempItem);
+                            Temp.Add(rewardKey, tempItem);
                         }
                     }
                 }
