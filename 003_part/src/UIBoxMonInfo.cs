@@ -148,9 +148,9 @@ public class UIBoxMonInfo : MonoBehaviour
     {
         int btn_id = int.Parse(go.name);
         Debuger.Log("OnTabBtnClicked:" + btn_id);
-        // While tab 1 is active, every tab click is refused below the feat-reward level; this
-        // checks the current tab, not the clicked one.
-        if (ActiveTab == 1)
+        // A click on tab 1 is refused below the feat-reward level; this
+        // checks the clicked tab, not the current one.
+        if (btn_id == 1)
         {
             Debuger.Log("DBManager.GetDBFeatReward().RequireLevel:" + DBManager.GetDBFeatReward().RequireLevel);
             if(GameApp.GetMainRole().Level < DBManager.GetDBFeatReward().RequireLevel)
