@@ -84,7 +84,7 @@ public class UICtrlComp : MonoBehaviour
         mTimer = 0.0f;
         mDuration = duration;
         mCtrlMode = UICtrlMode.eMoving;
-        mSpeed = mOffset / mDuration;
+        mSpeed = -mOffset / mDuration;
         mbDstIn = false;
     }
 }
