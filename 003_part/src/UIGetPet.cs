@@ -33,6 +33,7 @@ public class UIGetPet : MonoBehaviour
     public PreviewLevelUpData DBTempPreviewData;
     private bool showIdle;
     public GameObject LuoMoPrefab;
+    private GameObject placeholderObj;
 
     // 突破是升级伪代码
     int OrLevel;
@@ -105,7 +106,7 @@ public class UIGetPet : MonoBehaviour
             }
 
             IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFade(TempAni);
-            IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFadeQueued(TempAni);
+            IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFadeQueued("Idle");
             showIdle = true;
         }
     }
@@ -131,7 +132,9 @@ public class UIGetPet : MonoBehaviour
             HP.text = "--";
             ATK.text = "--";
 
+            DestroyPlaceholder();
             target = NGUITools.AddChild(RenwuPosition.gameObject, LuoMoPrefab);
+            placeholderObj = target;
             target.transform.parent = RenwuPosition;
             target.transform.localScale = new Vector3(modleTall, modleTall, modleTall);
             target.transform.localPosition = new Vector3(0, 0, -130);
@@ -145,6 +148,7 @@ public class UIGetPet : MonoBehaviour
             return;
         }
 
+        DestroyPlaceholder();
         // Same card again: only the numbers are refreshed. The model, skills and stars are kept,
         // and the exp preview bar is hidden.
         if (ID == ActiveID)
@@ -230,6 +234,15 @@ public class UIGetPet : MonoBehaviour
         setSkill(temp2);
 
         test(ID);
+    }
+
+    private void DestroyPlaceholder()
+    {
+        if (placeholderObj != null)
+        {
+            Destroy(placeholderObj);
+            placeholderObj = null;
+        }
     }
 
     public void SetDbPetInfo(PreviewLevelUpData newLevelUpData)
