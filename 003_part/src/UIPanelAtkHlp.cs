@@ -47,6 +47,8 @@ public class UIPanelAtkHlp : MonoBehaviour
     #region 怪物助手界面相关
     UInt64 mMonsterID;                                                        //生成怪物的ID
     EventMonsterRecord mMonsterRecord = null;
+    Vector3 mBloodSlotBaseScale;                                              //血条初始缩放
+    bool mBloodSlotScaleSaved = false;
     #endregion
 
     #region 面板类型
@@ -137,7 +139,7 @@ public class UIPanelAtkHlp : MonoBehaviour
     #region 血量及计时器初始化
     /// <summary>
     /// Writes the "cur/max" text, then scales the bar by cur/max; for example, 30/120 scales the
-    /// bar to a quarter of its current width.
+    /// bar to a quarter of its original width.
     /// </summary>
     void InitBloodSlot(int curHp, int maxHp)
     {
@@ -148,9 +150,14 @@ public class UIPanelAtkHlp : MonoBehaviour
             // sliver; a true 1 HP is hidden as well.
             curHp = Mathf.Max(1, curHp);
             MonBloodSlot.alpha = curHp == 1 ? 0 : 1;
-            // Scales the existing width, so calling this twice on the same object compounds; maxHp
+            // Scales the width saved on the first call, so repeated calls do not compound; maxHp
             // of 0 would divide by zero.
-            MonBloodSlot.transform.localScale = new Vector3(MonBloodSlot.transform.localScale.x * curHp / maxHp, MonBloodSlot.transform.localScale.y, MonBloodSlot.transform.localScale.z);
+            if (!mBloodSlotScaleSaved)
+            {
+                mBloodSlotBaseScale = MonBloodSlot.transform.localScale;
+                mBloodSlotScaleSaved = true;
+            }
+            MonBloodSlot.transform.localScale = new Vector3(mBloodSlotBaseScale.x * curHp / maxHp, MonBloodSlot.transform.localScale.y, MonBloodSlot.transform.localScale.z);
         }
     }
 
