@@ -25,6 +25,7 @@ public class UIPanelFeatReward : BaseUIPanel
     private GameObject _itemPrefareObj;
     private bool _isInited = false;
     private FeatTemplateControl _selectItem = null;
+    private FeatTemplateControl _rotatingItem = null;
 	private bool mbRefreshBtnGroup = true;
 
     private UILabel _featRewardLabel;
@@ -400,8 +401,8 @@ public class UIPanelFeatReward : BaseUIPanel
     }
 
     /// <summary>
-    /// The selected item's rotation starts here. When the animation finishes, the selection is
-    /// cleared.
+    /// The selected item's rotation starts here. When the animation finishes, that item is
+    /// refreshed and deselected.
     /// </summary>
     private void _OnItemObtain(ushort id)
     {
@@ -409,6 +410,7 @@ public class UIPanelFeatReward : BaseUIPanel
 
         if (_selectItem != null)
         {
+            _rotatingItem = _selectItem;
             _selectItem.StartRotation();
         }
         _SetGoted();
@@ -423,14 +425,18 @@ public class UIPanelFeatReward : BaseUIPanel
     }
 
     /// <summary>
-    /// Assumes the selection set when the animation started is still there, because _selectItem is
+    /// Assumes the item recorded when the animation started is still there, because _rotatingItem is
     /// used without a null check.
     /// </summary>
     private void _OnPlayAnimiFinished()
     {
-        _selectItem.Reflesh();
-        _selectItem.SetSelected(false);
-        _selectItem = null;
+        _rotatingItem.Reflesh();
+        _rotatingItem.SetSelected(false);
+        if (_selectItem == _rotatingItem)
+        {
+            _selectItem = null;
+        }
+        _rotatingItem = null;
         _CheckVisible();
     }
 
