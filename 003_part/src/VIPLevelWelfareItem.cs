@@ -69,7 +69,7 @@ public class VIPLevelWelfareItem : MonoBehaviour
                GameApp.GetUIManager().GetWnd("VIPWnd").SetActive(false);
           }
           GameApp.GetUIManager().OpenWnd("PreviewWnd", true, true, eUILayer.MaxLayer);
-          PreviewWnd.mInstance.PreviewDBInit(go.GetComponent<VipLevelRewardItem>().GetID(), false);
+          PreviewWnd.mInstance.PreviewDBInit((int)go.GetComponent<UIBindData>().UserData, false);
 
           PreviewWnd.mInstance.InitWndStr("VIPWnd", "VIPWnd", "VIPWnd");
      }
