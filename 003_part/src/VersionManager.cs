@@ -486,6 +486,11 @@ public class VersionManager : MonoBehaviour
 
         _DifferenceHandle(_DicVersionMD5_AllLoading);
         GameApp.GetScenesManager().GetLoadingScene().ShowLoadingBar(true, "0%");
+        if (_IsAllLoadTaskComplate())
+        {
+            DynamicResLoad.Instance.OnLoadComplateCallback = _OnVersiongMD5LoadComplateCallback;
+            DynamicResLoad.Instance.Load(GlobalSetting.ConverToFtpPath(VersionMD5FileName), VersionMD5FileName);
+        }
     }
 
     void _ContinueLoadAfterLast()
@@ -528,12 +533,13 @@ public class VersionManager : MonoBehaviour
             switch (data.State)
             {
                 case WillDisposeVersionData.DisposeState.DELLECT:
-                    if (File.Exists(data.VersionData.FileName) && _IsInDynamicAssetsFolder(data.VersionData.FileName))
+                    if (File.Exists(LoadManager.GetDynamicAssetsPath(data.VersionData.FileName)) && _IsInDynamicAssetsFolder(data.VersionData.FileName))
                     {
                         Debuger.Log(" ____________DELLECT_data____________" + data.VersionData.FileName);
                         File.Delete(LoadManager.GetDynamicAssetsPath(data.VersionData.FileName));
-                        _DicVersionMD5_Temp.Add(data.VersionData.FileName, data.VersionData);
                     }
+                    if (!_DicVersionMD5_Temp.ContainsKey(data.VersionData.FileName))
+                        _DicVersionMD5_Temp.Add(data.VersionData.FileName, data.VersionData);
                     break;
                 case WillDisposeVersionData.DisposeState.UPDATE:
                     _ReadyToLoadRes(data.VersionData.FileName);
@@ -660,7 +666,7 @@ public class VersionManager : MonoBehaviour
 
     bool _IsAllLoadTaskComplate()
     {
-        return _DicVersionMD5_AllLoading.Count == _DicVersionMD5_Temp.Count;
+        return _DicVersionMD5_AllLoading.All(d => _DicVersionMD5_Temp.ContainsKey(d.VersionData.FileName));
     }
 
     bool _GetDicVersionMD5(string path, out VersionManagerData data)
