@@ -365,7 +365,7 @@ public class WeekCardComponent : MonoBehaviour
             RegDelegate();
             _regCount++;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount--;
