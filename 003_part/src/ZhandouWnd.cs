@@ -52,6 +52,7 @@ public class ZhandouWnd : BaseWnd
     private GameObject QieHuanShiLianButton;
     public bool isNewOpenShiLian;
     private GameObject hongdianSpr;
+    private List<GameObject> explorePointInstance = new List<GameObject>();
 
 
     private void AddTestWayPoints(int mapID)
@@ -347,6 +348,15 @@ public class ZhandouWnd : BaseWnd
             }
         }
         PointStarList.Clear();
+        foreach (GameObject go in explorePointInstance)
+        {
+            if (go != null)
+            {
+                MapGrid.allStaff.Remove(go.transform);
+                GameObject.DestroyImmediate(go);
+            }
+        }
+        explorePointInstance.Clear();
         InitBlackPoint(WhatMap);
         foreach (KeyValuePair<int, singleMapRecord> pair in MapPoint)
         {
@@ -394,16 +404,17 @@ public class ZhandouWnd : BaseWnd
         // Copied rather than referenced so Update can still play the crash effect on these IDs
         // after the caller's list changes.
         tempSingleBlock.AddRange(pointId);
+
+        // Each new spot is drawn if it is not yet, then gets a black cover over its icon; Update
+        // breaks these covers after one second.
+        foreach (int id in pointId)
+        {
+            AddPoint(MapRecordList[id]);
+            AddTempBlackPoint(MapRecordList[id]);
+        }
         if (theFarstTipPointIns != null)
         {
             this.theFarstTipPointIns.SetActive(false);
-        }
-
-        // Each new spot first gets a black cover over its already drawn icon; Update breaks these
-        // covers after one second.
-        foreach (int id in pointId)
-        {
-            AddTempBlackPoint(MapRecordList[id]);
         }
         // The full-map collider stays enabled to swallow clicks until Update finishes the unlock
         // animation and turns it off.
@@ -475,9 +486,9 @@ public class ZhandouWnd : BaseWnd
             MapPoint.Add(single.M_id, single);
             Debuger.Log(single.M_id + "newPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPPP");
         }
-        // The map texture is darkened each time a spot is added; OpenWayPoint resets it to white
-        // when it switches map.
-        SourceMap.GetComponent<UITexture>().color = new Color(0f, 0f, 0f);
+        // The map texture is set to white each time a spot is added; OpenWayPoint also resets it
+        // to white when it switches map.
+        SourceMap.GetComponent<UITexture>().color = new Color(1f, 1f, 1f);
         // An unlocked spot replaces its locked cover, so the cover is destroyed and dropped from
         // the dictionary to keep the two dictionaries apart.
         if (blackPointInstance.ContainsKey(single.M_id))
@@ -562,6 +573,7 @@ public class ZhandouWnd : BaseWnd
     private void AddExplorePoint(ExploreMapRecord single)
     {
         GameObject instance = NGUITools.AddChild(PointParentTrans, taoSuoPointPrefab);
+        explorePointInstance.Add(instance);
         instance.name = single.mID.ToString();
         instance.transform.localScale = new Vector3(12, 12, 1);
         // Explore points use the same map-pixel to panel conversion as level spots: subtract 480
@@ -1139,6 +1151,15 @@ public class ZhandouWnd : BaseWnd
             }
         }
         PointStarList.Clear();
+        foreach (GameObject go in explorePointInstance)
+        {
+            if (go != null)
+            {
+                MapGrid.allStaff.Remove(go.transform);
+                GameObject.DestroyImmediate(go);
+            }
+        }
+        explorePointInstance.Clear();
         btnSet = null;
     }
 
