@@ -159,9 +159,8 @@ public class ZhuanJingGetPet : MonoBehaviour
                 return;
             }
             IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFade(TempAni);
-            // Queues the same clip again, so the action plays twice before LateUpdate falls back
-            // to Idle.
-            IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFadeQueued(TempAni);
+            // Queues Idle behind the action, so the model returns to rest after it.
+            IndexPet.m_ObjInstance.GetComponent<Animation>().CrossFadeQueued("Idle");
             showIdle = true;
         }
     }
@@ -192,6 +191,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         if (temp.DBData.IsDegree == 1)
         {
             CardDegreeData.Instance().GetTotalAddValue((uint)temp.DBData.ID, ref addhp, ref tempp, ref degrreJiNeng,false);
+            JingJieNum.gameObject.SetActive(true);
             JingJieNum.spriteName = "+"+CardDegreeData.Instance().GetCardZhuanJingDegree((uint)temp.DBData.ID).ToString();
             // Places the degree badge right after the card name, about 10 units per character; a
             // 4-character name puts it at x = 62.
@@ -228,6 +228,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         }
 
         ActiveID = ID;
+        DBActiveID = 0;
 
         LV.text = temp.Level.ToString() + "/" + temp.PropertyValue.MaxLevel.ToString();
         OrLeveMax = (int)temp.PropertyValue.MaxLevel;
@@ -302,6 +303,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         }
 
         DBActiveID = ID;
+        ActiveID = 0;
 
         Pet temp = new Pet(ID, 0);
         temp.CreateInstance(GlobalSetting.Layer.NONE);
@@ -360,6 +362,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         if (tempPet.DBData.IsDegree == 1)
         {
             CardDegreeData.Instance().GetTotalAddValue((uint)tempPet.DBData.ID, ref addhp, ref tempp, ref degrreJiNeng,false);
+            JingJieNum.gameObject.SetActive(true);
             // Reads the degree from IndexPet, not tempPet; both refer to the same table ID in the
             // calls here.
             JingJieNum.spriteName = "+"  + CardDegreeData.Instance().GetCardZhuanJingDegree((uint)IndexPet.DBData.ID).ToString();
@@ -545,7 +548,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         if (CardData.Instance().GetCardDic().ContainsKey(apet.m_NetObjectID))
         {
             allPreviewSkill[0].SetSkillOpen(true);
-            if (DegreeJiNeng[0] == 1 || DegreeJiNeng[1] == 100)
+            if (DegreeJiNeng[0] == 1)
             {
                 allPreviewSkill[0].GetSkill((int.Parse(apet.DBData.Skill1ID) + (int)apet.uFirstSkillUpCount + 1), false);
             }
