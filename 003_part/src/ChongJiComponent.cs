@@ -319,7 +319,7 @@ public class ChongJiComponent : MonoBehaviour {
 			RegDelegate();
 			_regCount++;
 		}
-		else if(_regCount == 1)
+		else if(!isVisible && _regCount == 1)
 		{
 			RemoveDelegate();
 			_regCount--;

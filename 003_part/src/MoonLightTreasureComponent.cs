@@ -219,14 +219,14 @@ public class MoonLightTreasureComponent : MonoBehaviour
 
     public void SetVisible(bool isVisible)
     {
-		// _regCount stays 0 or 1, so handlers are never added twice. Note the else branch: any
-		// call made while registered, including SetVisible(true) again, unregisters.
+		// _regCount stays 0 or 1, so handlers are never added twice. Only a hide made while
+		// registered unregisters; SetVisible(true) again keeps the handlers.
 		if(isVisible && _regCount == 0)
 		{
 			RegDelegate();
 			_regCount++;	
 		}
-		else if (_regCount == 1)
+		else if (!isVisible && _regCount == 1)
 		{
 			RemoveDelegate();
 			_regCount--;

@@ -100,14 +100,14 @@ public class TowerRankWndWeekRankComponent : MonoBehaviour
 
     public void SetVisible(bool isVisible)
     {
-        // _regCount keeps delegates registered at most once: show registers only from 0, and any
-        // other call with the count at 1 unregisters, including show while already shown.
+        // _regCount keeps delegates registered at most once: show registers only from 0, and a
+        // hide with the count at 1 unregisters; show while already shown keeps them.
         if (isVisible && _regCount == 0)
         {
             _RegDelegate();
             _regCount++;
         }
-        else if(_regCount == 1)
+        else if(!isVisible && _regCount == 1)
         {
             _RemoveDelegate();
             _regCount--;

@@ -422,7 +422,7 @@ public class WeekendRechargeComponent : MonoBehaviour
             RegDelegate();
             _regCount++;
         }
-        else if (_regCount == 1)
+        else if (!isVisible && _regCount == 1)
         {
             RemoveDelegate();
             _regCount--;
