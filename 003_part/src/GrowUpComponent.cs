@@ -419,7 +419,10 @@ public class GrowUpComponent : MonoBehaviour {
             _popSuccess(NowSendData);
         }
         // Marks the claimed day as status 1; NowSendData.Day is used as the list index.
-        GrowUpPlanStatus[(int)NowSendData.Day] = 1;
+        if (NowSendData != null)
+        {
+            GrowUpPlanStatus[(int)NowSendData.Day] = 1;
+        }
         ChangeStatus();
         _CloseWaitingWnd();
     }

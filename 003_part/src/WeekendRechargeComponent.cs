@@ -461,14 +461,17 @@ public class WeekendRechargeComponent : MonoBehaviour
         {
             _popSuccess(NowSendData);
         }
-        // Needs NowSendData set by GetThisDayAward; its Day value must be a valid index into
-        // weekendReChargeStatusCount.
+        // Without NowSendData set by GetThisDayAward no day is marked; its Day value must be a
+        // valid index into weekendReChargeStatusCount.
         ChangeStatus();
         _CloseWaitingWnd();
 
     }
     public void ChangeStatus()
     {
-        weekendReChargeStatusCount[(int)(NowSendData.Day)] = 1;
+        if (NowSendData != null)
+        {
+            weekendReChargeStatusCount[(int)(NowSendData.Day)] = 1;
+        }
     }
 }
