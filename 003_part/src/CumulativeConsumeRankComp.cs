@@ -56,16 +56,16 @@ public class CumulativeConsumeRankComp : MonoBehaviour {
     /// </summary>
     private void _Destroy()
     {
-        List<byte> list = new List<byte>();
+        List<uint> list = new List<uint>();
 
-        foreach (byte key in _dic.Keys)
+        foreach (uint key in _dic.Keys)
         {
             list.Add(key);
         }
 
         for (int i = 0; i < list.Count; i++ )
         {
-            byte key = list[i];
+            uint key = list[i];
             NGUITools.Destroy(_dic[key].gameObject);
         }
         _dic.Clear();

@@ -47,9 +47,9 @@ public class CumulativeRechargeRewardComp : MonoBehaviour
 
     void _Destroy()
     {
-        var keys = new List<byte>();
+        var keys = new List<uint>();
         foreach (var key in _dic.Keys)
-            keys.Add((byte)key);
+            keys.Add(key);
         for (int i = 0; i < keys.Count; i++)
         {
             NGUITools.Destroy(_dic[keys[i]].gameObject);
