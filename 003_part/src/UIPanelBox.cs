@@ -233,6 +233,7 @@ public class UIPanelBox : BaseUIPanel
 	{
 		if (mBoxDic.ContainsKey(boxID))
 		{
+			IncFiltedItems();
 			return;
 		}
 		
