@@ -1125,12 +1125,12 @@ public class CommonFunc
             return string.Empty;
         }
         string strResult = string.Empty;
-        // Each byte is written without padding, so 0x0A becomes "A" and the output can't be split
+        // Each byte is written as two hex digits, so 0x0A becomes "0A" and the output can be split
         // back into bytes.
         byte[] arrByte = System.Text.Encoding.Default.GetBytes(strOriginal);
         for (int i = 0; i < arrByte.Length; ++i)
         {
-            strResult += arrByte[i].ToString("X");
+            strResult += arrByte[i].ToString("X2");
         }
         return strResult;
     }
