@@ -62,7 +62,7 @@ public class StoryFNode : LogicBaseFNode
         mbFlyOut = System.Convert.ToBoolean(xmlElem.GetAttribute("FlyOut"));
         if (xmlElem.HasAttribute("Duration"))
         {
-            mDuration = System.Convert.ToSingle(xmlElem.GetAttribute("Duration"));
+            mDuration = System.Convert.ToSingle(xmlElem.GetAttribute("Duration"), System.Globalization.CultureInfo.InvariantCulture);
         }
         return true;
     }
@@ -74,7 +74,7 @@ public class StoryFNode : LogicBaseFNode
         xmlElem.SetAttribute("TalkID", mTalkID.ToString());
         xmlElem.SetAttribute("FlyIn",mbFlyIn.ToString());
         xmlElem.SetAttribute("FlyOut",mbFlyOut.ToString());
-        xmlElem.SetAttribute("Duration",mDuration.ToString());
+        xmlElem.SetAttribute("Duration",mDuration.ToString(System.Globalization.CultureInfo.InvariantCulture));
         return true;
     }
     public override void DrawInspector()

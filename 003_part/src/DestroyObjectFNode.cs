@@ -27,13 +27,13 @@ public class DestroyObjectFNode : LogicBaseFNode
     public override bool LoadXml(XmlElement xmlElem)
     {
         mUniqueID = System.Convert.ToInt32(xmlElem.GetAttribute("Index"));
-        mDelay = System.Convert.ToSingle(xmlElem.GetAttribute("Delay"));
+        mDelay = System.Convert.ToSingle(xmlElem.GetAttribute("Delay"), System.Globalization.CultureInfo.InvariantCulture);
         return true;
     }
     public override bool SaveXml(XmlElement xmlElem)
     {
         xmlElem.SetAttribute("Index", mUniqueID.ToString());
-        xmlElem.SetAttribute("Delay", mDelay.ToString());
+        xmlElem.SetAttribute("Delay", mDelay.ToString(System.Globalization.CultureInfo.InvariantCulture));
         return true;
     }
     public override void DrawInspector()

@@ -46,7 +46,7 @@ public class FullScreenTextFNode : LogicBaseFNode
         mbFlyOut = System.Convert.ToBoolean(xmlElem.GetAttribute("FlyOut"));
         if (xmlElem.HasAttribute("Duration"))
         {
-            mDuration = System.Convert.ToSingle(xmlElem.GetAttribute("Duration"));
+            mDuration = System.Convert.ToSingle(xmlElem.GetAttribute("Duration"), System.Globalization.CultureInfo.InvariantCulture);
         }
         return true;
     }
@@ -56,7 +56,7 @@ public class FullScreenTextFNode : LogicBaseFNode
         xmlElem.SetAttribute("TalkID", mTalkID.ToString());
         xmlElem.SetAttribute("FlyIn",mbFlyIn.ToString());
         xmlElem.SetAttribute("FlyOut",mbFlyOut.ToString());
-        xmlElem.SetAttribute("Duration",mDuration.ToString());
+        xmlElem.SetAttribute("Duration",mDuration.ToString(System.Globalization.CultureInfo.InvariantCulture));
         return true;
     }
     public override void DrawInspector()
