@@ -47,6 +47,10 @@ public class SkillP2PCamera
         else
         {
             Pet pet = GameApp.GetReplayManager().GetPetByPosition(EventOwner.TargetPos);
+            if (pet == null)
+            {
+                pet = EventOwner.SkillOwner.PetOwner;
+            }
             GameApp.GetCameraManager().SetOffsetTarget(pet.m_ObjInstance);
         }
 
