@@ -52,6 +52,8 @@ public class FeatProcessComponent : MonoBehaviour
 
     private FeatTemplateControl _selectItem;
 
+    private FeatTemplateControl _rotatingItem;
+
     private List<FeatTemplateControl> _list = new List<FeatTemplateControl>();
 
     private GameObject _rankBtn;
@@ -605,6 +607,7 @@ public class FeatProcessComponent : MonoBehaviour
         _CloseWatingWnd();
         if (_selectItem != null)
         {
+            _rotatingItem = _selectItem;
             _selectItem.StartRotation();
         }
         _SetGoted();
@@ -708,10 +711,14 @@ public class FeatProcessComponent : MonoBehaviour
     private void _OnPlayAnimiFinished()
     {
         // Called after the claim animation; clearing the selection lets _CheckVisible pick the
-        // next unclaimed tier.
-        _selectItem.Reflesh();
-        _selectItem.SetSelected(false);
-        _selectItem = null;
+        // next unclaimed tier, unless another item was selected meanwhile.
+        _rotatingItem.Reflesh();
+        _rotatingItem.SetSelected(false);
+        if (_selectItem == _rotatingItem)
+        {
+            _selectItem = null;
+        }
+        _rotatingItem = null;
         _CheckVisible();
     }
 
