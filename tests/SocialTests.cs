@@ -11,7 +11,8 @@ public class SocialTests
 
         string[] shows = run.Split("> show ");
         Assert.True(shows.Length == 11, run);
-        Assert.Contains("TitleLabel label=\"Rank 5 reward\"", shows[1]);
+        // It opens on the system tab, since a system mail is held, and lists the system mail.
+        Assert.DoesNotContain("Rank 5 reward", shows[1]);
         Assert.Contains("TitleLabel label=\"Welcome\"", shows[1]);
         // The tabs: personal mail, then system mail.
         Assert.Contains("Rank 5 reward", shows[2]);
@@ -100,5 +101,25 @@ public class SocialTests
         foreach (string request in new[] { "MSG_GS_REJECT_FRIEND", "MSG_GS_AGREE_ADD_FRIEND", "MSG_GS_OPER_MULTI_FRIEND",
                                            "MSG_GS_REQ_RECOMMEND", "MSG_GS_INVITE_FRIEND", "MSG_GS_REQ_SEK_FRIEND" })
             Assert.Contains("<- " + request, run);
+    }
+
+    // Refresh tapped while a friend request is still unanswered: the answer names the invited player.
+    [Fact]
+    public void RefreshWaitsForTheFriendRequestsAnswer()
+    {
+        string run = GameRun.PlayLoggedIn(
+            "click PlayerInfoWnd/standardButtonRoot/StdButton04", "wait 1",
+            "click SocialEntry/Button", "wait 2",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/Button0", "wait 2.5",
+            "click PlayersList/Charlie",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button1",
+            "click SocialWnd(Clone)_XIYOUWNDNAME/ButtonGroup/goButtonsSet/Button2", "wait 2.5",
+            "show NotifyMessageWnd(Clone)_XIYOUWNDNAME",
+            "show SocialWnd(Clone)_XIYOUWNDNAME/Anchor-Center/PlayersPanel");
+
+        Assert.Contains("Message label=\"Friend request sent to Charlie.\"", run);
+        string players = run.Substring(run.LastIndexOf("> show SocialWnd"));
+        Assert.DoesNotContain("Charlie", players);
+        Assert.Contains("Content label=\"Delta\"", players);
     }
 }
