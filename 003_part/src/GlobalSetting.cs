@@ -221,7 +221,6 @@ public class GlobalSetting : MonoBehaviour
                 break;
             case RuntimePlatform.WindowsEditor:
                 return "file:///" + Application.streamingAssetsPath + "/" + AssetBundleName;
-                break;
             // Windows独立播放器
             case RuntimePlatform.WindowsPlayer:
                 path = "Windows32";
