@@ -303,6 +303,8 @@ public class openMapJuanZhou : MonoBehaviour
                             // If the index is already at a column start, it just steps back one,
                             // so the increment leaves it unchanged.
                             CountIndex = (CountIndex / mColumnSize + 1) * mColumnSize - 1;
+                            if ((CountIndex + 1) % mPageSize == 0)
+                                mbIsPageFull = true;
                         }
                         else
                         {
@@ -519,8 +521,9 @@ public class openMapJuanZhou : MonoBehaviour
     {
         if (TextMoveEnable == false)
             return;
-        if (mbIsPageFull)
+        if (mbIsPageFull && allWords.Count > 0)
             return;
+        mbIsPageFull = false;
 
         TimeDis += Time.deltaTime;
         // Character n appears once TimeDis passes n * speed + 0.8 s. At the default 0.12 s, the
