@@ -77,14 +77,14 @@ public class saoDangPrePanel : MonoBehaviour
         if (!CanFight)
         {
             InfoLabel.text = GameApp.GetLocalization().GetText("UILocal", 20480);
-            // Fight handlers are added with +=, while the sweep handler at line 696 is assigned.
-            UIEventListener.Get(FightButton).onClick += OnFightForbitClick;
+            // Fight handlers are assigned, as is the sweep handler.
+            UIEventListener.Get(FightButton).onClick = OnFightForbitClick;
             SaoDangButton.GetComponentInChildren<UISprite>().spriteName = "lanseanniuquse";
             SaoDangButton.GetComponent<BoxCollider>().enabled = false;
         }
         else
         {
-            UIEventListener.Get(FightButton).onClick += OnFightClick;
+            UIEventListener.Get(FightButton).onClick = OnFightClick;
         }
 
         //新手期不开放扫荡，首先屏蔽小挑战，然后将扫荡改为灰色...
@@ -100,7 +100,7 @@ public class saoDangPrePanel : MonoBehaviour
             return;
         }
 
-        if (StarNum >= 1)
+        if (StarNum >= 1 && CanFight)
         {
             InfoLabel.text = GameApp.GetLocalization().GetText("UILocal", 20452);
             UIEventListener.Get(SaoDangButton).onClick = OnSaoDangClick;
