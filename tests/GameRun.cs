@@ -79,7 +79,7 @@ static class GameRun
         return File.ReadAllLines(Path.Combine(RepositoryRoot(), "example", "Player", "jobs", file));
     }
 
-    // The player finds 003_part/Resources by walking up from its working directory.
+    // The player finds Resources by walking up from its working directory.
     static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
     {
         return Path.GetDirectoryName(Path.GetDirectoryName(here));

@@ -16,7 +16,7 @@ namespace UnityEngine
         static string s_ResourcesRoot;
         static string s_DataDir;
 
-        // The folder that holds the game's Resources (default: 003_part/Resources, found by walking up from
+        // The folder that holds the game's Resources (default: the Resources folder beside src, found by walking up from
         // the current directory and from the program's folder).
         public static string ResourcesRoot
         {
@@ -24,7 +24,7 @@ namespace UnityEngine
             {
                 if (s_ResourcesRoot == null)
                     s_ResourcesRoot = FindResources(Directory.GetCurrentDirectory()) ?? FindResources(AppContext.BaseDirectory)
-                        ?? Path.Combine(Directory.GetCurrentDirectory(), "003_part", "Resources");
+                        ?? Path.Combine(Directory.GetCurrentDirectory(), "Resources");
                 return s_ResourcesRoot;
             }
             set { s_ResourcesRoot = value; Resources.ResetIndex(); }
@@ -52,8 +52,8 @@ namespace UnityEngine
         {
             for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent)
             {
-                string p = Path.Combine(d.FullName, "003_part", "Resources");
-                if (Directory.Exists(p)) return p;
+                string p = Path.Combine(d.FullName, "Resources");
+                if (Directory.Exists(Path.Combine(p, "DB"))) return p;
             }
             return null;
         }

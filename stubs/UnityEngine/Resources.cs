@@ -1,5 +1,5 @@
 // Part of the engine stand-in (a plain replacement for Unity 4.x's UnityEngine assembly; not Unity's code).
-// Resources: a file under EngineHost.ResourcesRoot (003_part/Resources) with the path plus .xml/.txt/.bytes
+// Resources: a file under EngineHost.ResourcesRoot (Resources) with the path plus .xml/.txt/.bytes
 // comes back as a TextAsset. Everything else (prefabs, atlases, fonts, textures, sounds) is missing art: a blank
 // placeholder of the asked type; a GameObject placeholder is marked so that it makes the children and
 // components that code asks of it (see GameObject). Like Unity, the same path gives the same asset.

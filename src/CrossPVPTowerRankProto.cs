@@ -315,7 +315,7 @@ public enum ERROR_CODE : int
     USER_ERROR_SHENQI_LEVELUP_CONF_ERROR = 425,
     USER_ERROR_SHOULD_HAD_THIS_CARD_BEFORE = 426,
     USER_ERROR_SHENQI_LEVEL_REACH_MAX = 427,
-    // Codes read by the cool-down, chip, feat and VIP-box replies (ClientProtocolMgr.14.cs); numbers
+    // Codes read by the cool-down, chip, feat and VIP-box replies (ClientProtocolMgr.FeatsAndFragments.cs); numbers
     // from 500 up, which no code above uses. The guild and shop pushes there treat SUCCESS apart from 0.
     SUCCESS = 516,
     USER_ERROR_NO_ENOUTH_DIAMOND = 500,

@@ -201,6 +201,10 @@ public class DBShenQi
 }
 
 /***************************神器加载数据**************/
+/// <summary>
+/// Artifact stats. The four Add, ChipNeed and similar fields appear to be per-tier values indexed
+/// 0–3.
+/// </summary>
 public class DBShenQiBasicData 
 {
     public int ID;
