@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 11: activities and daily rewards, from the main screen (replies/activities.xml).
+// Activities and daily rewards, from the main screen (replies/activities.xml).
 public class ActivitiesTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 9: cards and items, from the main screen (replies/cards.xml).
+// Cards and items, from the main screen (replies/cards.xml).
 public class CardsTests
 {
     [Fact]

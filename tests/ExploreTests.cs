@@ -1,6 +1,6 @@
 using Xunit;
 
-// Exploring from the HUD (issue 8): the treasure-box, monster and dreamland-shop lists the login
+// Exploring from the HUD: the treasure-box, monster and dreamland-shop lists the login
 // asks for, and the explore button that loads the explore scene under ExploreWnd.
 public class ExploreTests
 {

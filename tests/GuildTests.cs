@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 13: the guild windows, from the main screen (replies/guild.xml).
+// The guild windows, from the main screen (replies/guild.xml).
 public class GuildTests
 {
     // social-guildlist.txt: GuildListWnd's pages, apply and withdraw, detail, search; GuildFoundWnd

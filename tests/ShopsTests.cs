@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 10: gacha, shops, recharge and VIP, from the main screen (replies/shops.xml).
+// Gacha, shops, recharge and VIP, from the main screen (replies/shops.xml).
 public class ShopsTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 12: mail, chat and friends, from the main screen (replies/social.xml).
+// Mail, chat and friends, from the main screen (replies/social.xml).
 public class SocialTests
 {
     // social-mail.txt: the list, its tabs, read the reward mail and go back, delete it, delete all.
