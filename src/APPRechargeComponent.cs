@@ -143,16 +143,16 @@ public class APPRechargeComponent : MonoBehaviour {
     /// </summary>
     private void _BindCardsData()
     {
-        var item = new DBMonthCardItemData();
-        if (DBMonthCard.Instance().TryGetData(2, ref item))
+        var monthCardData = new DBMonthCardItemData();
+        if (DBMonthCard.Instance().TryGetData(2, ref monthCardData))
         {
-            _monthVip.SetData(item);
+            _monthVip.SetData(monthCardData);
         }
 
-        var item2 = new DBMonthCardItemData();
-        if (DBMonthCard.Instance().TryGetData(1, ref item2))
+        var weekCardData = new DBMonthCardItemData();
+        if (DBMonthCard.Instance().TryGetData(1, ref weekCardData))
         {
-            _weekVip.SetData(item2);
+            _weekVip.SetData(weekCardData);
         }
     }
 

@@ -31,9 +31,9 @@ class AccessoryEvent : BaseExploreEvent
   
         // The fragment model is placed at the center spawn point and lifted 0.5 so it sits above
         // it.
-        ExploreObj obj = new ExploreObj(Object.Instantiate(GO) as GameObject, mObjectMgr.GetSpawnPoint(ExploreSpawnType.eCenter), Quaternion.identity);
-        obj.GetInstance().transform.position += new Vector3(0f, 0.5f, 0f);
-        mObjectMgr.AddExploreObj(obj);
+        ExploreObj fragmentObj = new ExploreObj(Object.Instantiate(GO) as GameObject, mObjectMgr.GetSpawnPoint(ExploreSpawnType.eCenter), Quaternion.identity);
+        fragmentObj.GetInstance().transform.position += new Vector3(0f, 0.5f, 0f);
+        mObjectMgr.AddExploreObj(fragmentObj);
     }
 
     public override  void Over()

@@ -607,13 +607,13 @@ public class ActivitiesWnd : BaseWnd
         }
 
     }
-    void SetHUDWndAndPushMapWndActive(bool b)
+    void SetHUDWndAndPushMapWndActive(bool active)
     {
         if (!string.IsNullOrEmpty(OpenerWndName))
         {
             if (GameApp.GetUIManager().GetWnd(OpenerWndName).IsOpen())
             {
-                GameApp.GetUIManager().GetWnd(OpenerWndName).SetActive(b);
+                GameApp.GetUIManager().GetWnd(OpenerWndName).SetActive(active);
             }
             else
             {
@@ -626,7 +626,7 @@ public class ActivitiesWnd : BaseWnd
             {
                 if (GameApp.GetUIManager().GetWnd("HUDWnd").IsOpen())
                 {
-                    GameApp.GetUIManager().GetWnd("HUDWnd").SetActive(b);
+                    GameApp.GetUIManager().GetWnd("HUDWnd").SetActive(active);
                 }
                 else
                 {
@@ -638,7 +638,7 @@ public class ActivitiesWnd : BaseWnd
             {
                 if (GameApp.GetUIManager().GetWnd("MenuWnd").IsOpen())
                 {
-                    GameApp.GetUIManager().GetWnd("MenuWnd").SetActive(b);
+                    GameApp.GetUIManager().GetWnd("MenuWnd").SetActive(active);
                 }
                 else
                 {
@@ -1023,14 +1023,14 @@ public class ActivitiesWnd : BaseWnd
         
         #region 新方式
 		int actType = 0;
-        int index2 = 0;
+        int firstTabIndex = 0;
         // The first tab that TryGetEnable accepts wins and gets focus. If none is accepted, the
         // first added tab is opened without a Focus call. If no tab was added at all, firstOpenID
         // stays 0 and GoToWnd(0) shows nothing unless ID 0 resolves.
-        if (_TryGetFirstEnable(ref actType, ref index2))
+        if (_TryGetFirstEnable(ref actType, ref firstTabIndex))
         {
             GoToWnd(actType);
-            frameWndComp.Focus(index2);
+            frameWndComp.Focus(firstTabIndex);
         }
         else
         {
@@ -1051,50 +1051,50 @@ public class ActivitiesWnd : BaseWnd
         {
             case ActivitiesWndStatus.eAWS_DrawCard:
             case ActivitiesWndStatus.eAWS_SPECIAL_PACKAGE_SINGLE1102:
-                DBSpecialPackageSingleConf data1 = new DBSpecialPackageSingleConf();
+                DBSpecialPackageSingleConf drawCardConf = new DBSpecialPackageSingleConf();
                 // The lookup key is the activity type, not the actID, so all draw-card activities
                 // of one type share a single condition record. The turntable case below looks up
                 // by actID instead.
-                if (DBDrawCardDataManager.Instance().TryGetData((uint)actInfo.actType, ref data1))
+                if (DBDrawCardDataManager.Instance().TryGetData((uint)actInfo.actType, ref drawCardConf))
                 {
-                    return _IsOpenConditionArrived(data1.conf);
+                    return _IsOpenConditionArrived(drawCardConf.conf);
                 }
                 break;
             case ActivitiesWndStatus.eAWS_CumulativeConsume:
-                DBCumulativeConsumeGroupData data5 = new DBCumulativeConsumeGroupData();
-                if (DBCumulativeConsume.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_CumulativeConsume, ref data5))
+                DBCumulativeConsumeGroupData consumeGroupData = new DBCumulativeConsumeGroupData();
+                if (DBCumulativeConsume.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_CumulativeConsume, ref consumeGroupData))
                 {
-                    return _IsOpenConditionArrived(data5.Conf);
+                    return _IsOpenConditionArrived(consumeGroupData.Conf);
                 }
                 break;
             case ActivitiesWndStatus.eAWS_Cumulative:
-                DBTotalAmountConfData data3 = new DBTotalAmountConfData();
-                if (DBCumulativeReward.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_Cumulative, ref data3))
+                DBTotalAmountConfData totalAmountConf = new DBTotalAmountConfData();
+                if (DBCumulativeReward.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_Cumulative, ref totalAmountConf))
                 {
-                    return _IsOpenConditionArrived(data3.Conf);
+                    return _IsOpenConditionArrived(totalAmountConf.Conf);
                 }
                 break;
             case ActivitiesWndStatus.eAWS_SingleRecharge:
-                DBSingleRechargeGroupData data4 = new DBSingleRechargeGroupData();
-                if (DBSingleRecharge.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_SingleRecharge, ref data4))
+                DBSingleRechargeGroupData singleRechargeData = new DBSingleRechargeGroupData();
+                if (DBSingleRecharge.Instance().TryGetData((int)ActivitiesWndStatus.eAWS_SingleRecharge, ref singleRechargeData))
                 {
-                    return _IsOpenConditionArrived(data4.Conf);
+                    return _IsOpenConditionArrived(singleRechargeData.Conf);
                 }
                 break;
             case ActivitiesWndStatus.eAWS_Turntable:
-                DBTurntableNeed data6 = new DBTurntableNeed();
-                if (TurntableData.Instance.TryGetTurntableNeed(actInfo.actID, ref data6))
+                DBTurntableNeed turntableNeed = new DBTurntableNeed();
+                if (TurntableData.Instance.TryGetTurntableNeed(actInfo.actID, ref turntableNeed))
                 {
-                    DBActiBodyAttrConf data7 = new DBActiBodyAttrConf();
+                    DBActiBodyAttrConf openCondition = new DBActiBodyAttrConf();
                     // Copies the turntable limits into the shared condition record so that the
                     // common check can apply them. Each value is cast to byte, so anything above
                     // 255 wraps around; 256 would become 0 and turn that check off.
-                    data7.weekvip = (byte)data6.mWeekVip;
-                    data7.vip = (byte)data6.mVip;
-                    data7.show = (byte)data6.mShow;
-                    data7.playerlevel = (byte)data6.mPlayerLevel;
-                    data7.monthvip = (byte)data6.mMonthVip;
-                    return _IsOpenConditionArrived(data7);
+                    openCondition.weekvip = (byte)turntableNeed.mWeekVip;
+                    openCondition.vip = (byte)turntableNeed.mVip;
+                    openCondition.show = (byte)turntableNeed.mShow;
+                    openCondition.playerlevel = (byte)turntableNeed.mPlayerLevel;
+                    openCondition.monthvip = (byte)turntableNeed.mMonthVip;
+                    return _IsOpenConditionArrived(openCondition);
                 }else
                     return false;
         }
@@ -1307,14 +1307,14 @@ public class ActivitiesWnd : BaseWnd
         // 金刚石发送改变事件
         GameApp.GetMainRole().OntDiamondNumChanged -= _SetDiamondNumLabel;
     }
-    void _SetGoldLabel(int num)
+    void _SetGoldLabel(int gold)
     {
-        frameWndComp.SetGoldNum(num);
+        frameWndComp.SetGoldNum(gold);
     }
 
-    void _SetDiamondNumLabel(int num)
+    void _SetDiamondNumLabel(int diamondNum)
     {
-        frameWndComp.SetDiamondNum(num);
+        frameWndComp.SetDiamondNum(diamondNum);
     }
     #endregion
 

@@ -32,8 +32,8 @@ public class AthleticsWnd : BaseWnd
 		// FromWnd stays "pvp" only while this window is open; OnClose sets it back to empty.
 		PVPWnd pVPWnd = GameApp.GetUIManager().GetWnd("PVPWnd") as PVPWnd;
 		pVPWnd.FromWnd = "pvp";
-		UnityEngine.Transform transform = this.WndRootGameobject.transform.Find("Anchor-Center");
-		transform.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
+		UnityEngine.Transform anchorCenter = this.WndRootGameobject.transform.Find("Anchor-Center");
+		anchorCenter.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
 		this.athleticsPanel = this.WndRootGameobject.GetComponentInChildren<AthleticsPanelInfo>();
 		// The button group is created once and reused, but its back button is reconfigured on
 		// every open.
@@ -137,15 +137,15 @@ public class AthleticsWnd : BaseWnd
 
 	public void OpenExplore(UnityEngine.GameObject go)
 	{
-		if (GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen(4).PlayerLevel)
+		if (GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SYSTEM_EXPLORATION).PlayerLevel)
 		{
-			GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen(4).LocalID.ToString(), true, null);
+			GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SYSTEM_EXPLORATION).LocalID.ToString(), true, null);
 			return;
 		}
 		ZhandouWnd zhandouWnd = GameApp.GetUIManager().GetWnd("ZhandouWnd") as ZhandouWnd;
 		int maxMapID = LevelData.Instance().GetMaxMapID();
 		ExploreDBData exploreDBData = null;
-		bool flag = false;
+		bool foundMap = false;
 		// Scans from the highest map down to 1 for the first map that has explore data and enough
 		// stars. If maxMapID is 0 or less, it goes straight to the notice.
 		while (maxMapID > 0)
@@ -153,12 +153,12 @@ public class AthleticsWnd : BaseWnd
 			exploreDBData = DBManager.GetDBExplore().GetExploreDBDataByMapID(maxMapID);
 			if (exploreDBData != null && zhandouWnd.CountMapStar(maxMapID) >= exploreDBData.NeedStarNum)
 			{
-				flag = true;
+				foundMap = true;
 				break;
 			}
 			maxMapID--;
 		}
-		if (!flag)
+		if (!foundMap)
 		{
 			GameApp.GetUIManager().PopNotifyMessageWnd("126", true, null);
 			return;
@@ -205,9 +205,9 @@ public class AthleticsWnd : BaseWnd
 
 	public void OpenShiLian(UnityEngine.GameObject go)
 	{
-		if (GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen(1).PlayerLevel)
+		if (GameApp.Instance().NewBie && GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SHILIAN_LEVEL_UNLOCK).PlayerLevel)
 		{
-			GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen(1).LocalID.ToString(), true, null);
+			GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SHILIAN_LEVEL_UNLOCK).LocalID.ToString(), true, null);
 			return;
 		}
 		HUDWnd hUDWnd = GameApp.GetUIManager().GetWnd("HUDWnd") as HUDWnd;
@@ -249,18 +249,18 @@ public class AthleticsWnd : BaseWnd
 			}
 			if (current.Value.Level > 10u && GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen(10).PlayerLevel)
 			{
-				uint num = 0u;
+				uint sameCardCount = 0u;
 				// Counts other cards with the same DBData.ID, excluding this one by m_NetObjectID.
-				// With three copies, each copy gets num = 2.
-				foreach (KeyValuePair<ulong, Pet> current2 in CardData.Instance().GetCardDic())
+				// With three copies, each copy gets sameCardCount = 2.
+				foreach (KeyValuePair<ulong, Pet> otherCard in CardData.Instance().GetCardDic())
 				{
-					if (current2.Value.DBData.ID == current.Value.DBData.ID && current2.Value.m_NetObjectID != current.Value.m_NetObjectID)
+					if (otherCard.Value.DBData.ID == current.Value.DBData.ID && otherCard.Value.m_NetObjectID != current.Value.m_NetObjectID)
 					{
-						num += 1u;
+						sameCardCount += 1u;
 					}
 				}
 				// The BreakThroughNum < 6 guard keeps the lookup key at most 6.
-				if (current.Value.BreakThroughNum < 6 && (long)((ulong)num) >= DBManager.GetDBPet().GetDicPetTuPoDBData()[current.Value.BreakThroughNum + 1].NeedCardNum)
+				if (current.Value.BreakThroughNum < 6 && (long)((ulong)sameCardCount) >= DBManager.GetDBPet().GetDicPetTuPoDBData()[current.Value.BreakThroughNum + 1].NeedCardNum)
 				{
 					return true;
 				}

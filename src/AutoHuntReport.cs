@@ -92,21 +92,21 @@ public class AutoHuntReport : MonoBehaviour
 	{
 		float result = 0f;
 		this.huntResultData = huntResult;
-		BoxCollider component = base.GetComponent<BoxCollider>();
+		BoxCollider boardCollider = base.GetComponent<BoxCollider>();
 		this.reportType = type;
 		switch (this.reportType)
 		{
 		case AutoHuntReport.eReportType.eRT_BATTLE_WIN:
 			this.goBattleResultBoard.SetActive(true);
 			this.goBattleEndBoard.SetActive(false);
-			this.boardHeight = component.size.y;
+			this.boardHeight = boardCollider.size.y;
 			result = -222f;
 			this.sprtBattleResult.spriteName = "ZhanDouShengLi";
 			break;
 		case AutoHuntReport.eReportType.eRT_BATTLE_LOSE:
 			this.goBattleResultBoard.SetActive(true);
 			this.goBattleEndBoard.SetActive(false);
-			this.boardHeight = component.size.y;
+			this.boardHeight = boardCollider.size.y;
 			result = -222f;
 			this.sprtBattleResult.spriteName = "ZhanDouJieSuan";
 			break;
@@ -114,16 +114,16 @@ public class AutoHuntReport : MonoBehaviour
 		{
 			this.goBattleResultBoard.SetActive(false);
 			this.goBattleEndBoard.SetActive(true);
-			this.boardHeight = component.size.y;
+			this.boardHeight = boardCollider.size.y;
 			result = -242f;
 			// endMsg is tried as a TipsLocal key. If the lookup returns "no string", the raw text
 			// is shown.
-			string text = GameApp.GetLocalization().GetText("TipsLocal", endMsg);
-			if (text.Equals("no string"))
+			string endText = GameApp.GetLocalization().GetText("TipsLocal", endMsg);
+			if (endText.Equals("no string"))
 			{
-				text = endMsg;
+				endText = endMsg;
 			}
-			this.lblEndMessage.text = text;
+			this.lblEndMessage.text = endText;
 			break;
 		}
 		default:
@@ -306,51 +306,51 @@ public class AutoHuntReport : MonoBehaviour
 	{
 		// Children are collected before destroying, so destruction cannot disturb the child
 		// indexing.
-		GameObject[] array = new GameObject[cardSlot.childCount];
+		GameObject[] oldChildren = new GameObject[cardSlot.childCount];
 		for (int i = 0; i < cardSlot.childCount; i++)
 		{
-			array[i] = cardSlot.GetChild(i).gameObject;
+			oldChildren[i] = cardSlot.GetChild(i).gameObject;
 		}
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < oldChildren.Length; j++)
 		{
-			NGUITools.Destroy(array[j]);
-			array[j] = null;
+			NGUITools.Destroy(oldChildren[j]);
+			oldChildren[j] = null;
 		}
 		// 0 and -1 both mean no card; the slot is left empty.
 		if (dbID == 0 || dbID == -1)
 		{
 			return null;
 		}
-		int num = -1;
+		int specialCardID = -1;
 		// Special cards are built from their own id through SpecialCardInit and never get the chip
 		// mask.
 		if (CommonFunc.IsSpecialCard(dbID))
 		{
-			num = dbID;
+			specialCardID = dbID;
 			dbID = CardData.Instance().GetCaptainDBID();
 			isChip = false;
 		}
 		GameObject loadObj = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Common/CardTemplate") as GameObject;
 		GameObject go = NGUITools.AddChild(cardSlot.gameObject, loadObj);
-		CardTemplateControl component = go.GetComponent<CardTemplateControl>();
-		if (num > 0)
+		CardTemplateControl cardControl = go.GetComponent<CardTemplateControl>();
+		if (specialCardID > 0)
 		{
-			component.SpecialCardInit(num.ToString(), false, false, 0.85f);
+			cardControl.SpecialCardInit(specialCardID.ToString(), false, false, 0.85f);
 		}
 		else
 		{
-			component.CardInit(DBManager.GetDBPet().GetPetData(dbID).Card, false, false, 0.85f);
+			cardControl.CardInit(DBManager.GetDBPet().GetPetData(dbID).Card, false, false, 0.85f);
 		}
-		component.Card.alpha = 1f;
+		cardControl.Card.alpha = 1f;
 		if (isChip)
 		{
-			SprtStateCopy sprtStateCopy = NGUITools.AddChild(component.gameObject, this.sprtChipMask.gameObject).GetComponent<SprtStateCopy>();
-			sprtStateCopy.texCopyTarget = component.Card;
+			SprtStateCopy sprtStateCopy = NGUITools.AddChild(cardControl.gameObject, this.sprtChipMask.gameObject).GetComponent<SprtStateCopy>();
+			sprtStateCopy.texCopyTarget = cardControl.Card;
 			Vector3 localPosition = sprtStateCopy.transform.localPosition;
 			// Only z is changed; x and y keep the mask's own offset.
 			localPosition.z = -3f;
 			sprtStateCopy.transform.localPosition = localPosition;
 		}
-		return component;
+		return cardControl;
 	}
 }

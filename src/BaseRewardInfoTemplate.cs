@@ -67,7 +67,7 @@ public class BaseRewardInfoTemplate : MonoBehaviour
         iTween.ValueTo(gameObject, iTween.Hash(
                 "from", (float)0,
                 "to", (float)1,
-                "time", (float)animDuration,
+                "time", animDuration,
                 "easetype", iTween.EaseType.easeOutCubic,
                 "onupdatetarget", gameObject,
                 "onupdate", "OnAnimUpdating",

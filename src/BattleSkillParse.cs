@@ -96,7 +96,7 @@ public class SkillTrifleHide : SkillTrifleBase
                         if (oFlag)
                         {
                             LayerManager.Instance().showLayer(ShowLayer.character,
-                                GetTeammateList((int)skillEvent.SkillOwner.PetOwner.ServerPetPos),
+                                GetTeammateList(skillEvent.SkillOwner.PetOwner.ServerPetPos),
                                 fade, fadeSeconds);
                         }
                         else
@@ -111,7 +111,7 @@ public class SkillTrifleHide : SkillTrifleBase
                         if (oFlag)
                         {
                             LayerManager.Instance().showLayer(ShowLayer.character,
-                                GetOthersList((int)skillEvent.SkillOwner.PetOwner.ServerPetPos),
+                                GetOthersList(skillEvent.SkillOwner.PetOwner.ServerPetPos),
                                 fade, fadeSeconds);
                         }
                         else
@@ -256,14 +256,14 @@ public class SkillTrifleMoveCamera : SkillTrifleBase
     public override void Begin(SkillEvent skillEvent)
     {
         base.Begin(skillEvent);
-        bool flag = (move == 0) ? false : true;
-        (GameApp.GetReplayManager()).EnableCameraMove(flag);
+        bool cameraMoveEnabled = (move == 0) ? false : true;
+        (GameApp.GetReplayManager()).EnableCameraMove(cameraMoveEnabled);
         BattleWnd bwnd = GameApp.GetUIManager().GetWnd("BattleWnd") as BattleWnd;
         // While camera movement is disabled, an open battle window shows tip text "60299";
         // enabling movement hides the tip again.
         if (bwnd.IsOpen())
         {
-            if (!flag)
+            if (!cameraMoveEnabled)
             {
                 bwnd.ShowBattleTips(true);
                 bwnd.SetBattleTips("60299");

@@ -24,38 +24,38 @@ public class BattleSlotComponent : MonoBehaviour
     private float timeScaleBeforePause;
     private Vector3 vec3ProgressBackgound;
 
-    private void OnBloodAddUpdate(object obj)
+    private void OnBloodAddUpdate(object value)
     {
-        this.BloodProgress.sliderValue = (float)obj;
+        this.BloodProgress.sliderValue = (float)value;
     }
 
-    private void OnBloodDecreaseUpdate(object obj)
+    private void OnBloodDecreaseUpdate(object value)
     {
         // Scales only x, relative to the width captured at init, so the background bar shrinks
         // from its left edge.
-        this.progressBackground.transform.localScale = new Vector3(((float)obj) * this.vec3ProgressBackgound.x, this.vec3ProgressBackgound.y, this.vec3ProgressBackgound.z);
+        this.progressBackground.transform.localScale = new Vector3(((float)value) * this.vec3ProgressBackgound.x, this.vec3ProgressBackgound.y, this.vec3ProgressBackgound.z);
     }
 
-    private void OnCurUpdate(object obj)
+    private void OnCurUpdate(object value)
     {
         // Called every tween step with the interpolated value; the label is rebuilt from it and
         // the stored MaxHP.
-        int num = Convert.ToInt32(obj);
-        this.CurMaxBloodLabel.text = num.ToString() + "/" + this.MaxHP.ToString();
+        int shownHP = Convert.ToInt32(value);
+        this.CurMaxBloodLabel.text = shownHP.ToString() + "/" + this.MaxHP.ToString();
         // The dead mask appears only when the counter reaches zero and is decided by the pet's
         // live HP rather than the tweened number.
-        if (num == 0)
+        if (shownHP == 0)
         {
             this.SetDeadMask(this.pet.FightProperty.HP);
         }
     }
 
-    private void OnMaxUpdate(object obj)
+    private void OnMaxUpdate(object value)
     {
-        int num = Convert.ToInt32(obj);
+        int shownMaxHP = Convert.ToInt32(value);
         // Uses CurHP, which SetCurBlood sets before its own tween starts, so both halves stay
         // consistent during simultaneous tweens.
-        this.CurMaxBloodLabel.text = this.CurHP.ToString() + "/" + num.ToString();
+        this.CurMaxBloodLabel.text = this.CurHP.ToString() + "/" + shownMaxHP.ToString();
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class BattleSlotComponent : MonoBehaviour
         this.CurHP = hp;
         if (bInitValue)
         {
-            this.CurMaxBloodLabel.text = hp + "/" + ((uint)this.MaxHP);
+            this.CurMaxBloodLabel.text = hp + "/" + this.MaxHP;
         }
         else
         {
@@ -127,14 +127,14 @@ public class BattleSlotComponent : MonoBehaviour
             // "cur/max" form, which the init path writes. A negative printed value is clamped to 0
             // first.
             string[] strArray = this.CurMaxBloodLabel.text.Split(new char[] { '/' });
-            int a = Convert.ToInt32(strArray[0]);
-            if (a < 0)
+            int shownHP = Convert.ToInt32(strArray[0]);
+            if (shownHP < 0)
             {
-                a = 0;
+                shownHP = 0;
             }
-            if (a != hp)
+            if (shownHP != hp)
             {
-                iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", a, "to", (int)hp, "easeType", iTween.EaseType.linear, "onupdate", "OnCurUpdate" }));
+                iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", shownHP, "to", (int)hp, "easeType", iTween.EaseType.linear, "onupdate", "OnCurUpdate" }));
             }
         }
     }
@@ -156,8 +156,8 @@ public class BattleSlotComponent : MonoBehaviour
         }
         // Places the type icon 10 units left of the attack label, using the label's rendered
         // width, so this must run after the attack text is set.
-        float num = this.ATKNumLabel.relativeSize.x * this.ATKNumLabel.transform.localScale.x;
-        this.ATKType.transform.localPosition = new Vector3(this.ATKNumLabel.transform.localPosition.x - (num + 10f), this.ATKType.transform.localPosition.y, this.ATKType.transform.localPosition.z);
+        float labelWidth = this.ATKNumLabel.relativeSize.x * this.ATKNumLabel.transform.localScale.x;
+        this.ATKType.transform.localPosition = new Vector3(this.ATKNumLabel.transform.localPosition.x - (labelWidth + 10f), this.ATKType.transform.localPosition.y, this.ATKType.transform.localPosition.z);
         this.ATKType.MakePixelPerfect();
     }
 
@@ -180,14 +180,14 @@ public class BattleSlotComponent : MonoBehaviour
         }
     }
 
-    public void SetBGEffectGreenActive(bool b)
+    public void SetBGEffectGreenActive(bool isActive)
     {
-        this.goBGEffectGreen.SetActive(b);
+        this.goBGEffectGreen.SetActive(isActive);
     }
 
-    public void SetBGEffectRedActive(bool b)
+    public void SetBGEffectRedActive(bool isActive)
     {
-        this.goBGEffectRed.SetActive(b);
+        this.goBGEffectRed.SetActive(isActive);
     }
 
     private void SetBloodProgress(uint hp, uint maxHP)
@@ -265,14 +265,14 @@ public class BattleSlotComponent : MonoBehaviour
             // Reads the max half of the "cur/max" label as the tween start; needs the init text
             // already written.
             string[] strArray = this.CurMaxBloodLabel.text.Split(new char[] { '/' });
-            int a = Convert.ToInt32(strArray[1]);
-            if (a < 0)
+            int shownMaxHP = Convert.ToInt32(strArray[1]);
+            if (shownMaxHP < 0)
             {
-                a = 0;
+                shownMaxHP = 0;
             }
-            if (a != maxHP)
+            if (shownMaxHP != maxHP)
             {
-                iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", a, "to", (int)maxHP, "easeType", iTween.EaseType.linear, "onupdate", "OnMaxUpdate" }));
+                iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", shownMaxHP, "to", (int)maxHP, "easeType", iTween.EaseType.linear, "onupdate", "OnMaxUpdate" }));
             }
         }
     }

@@ -752,26 +752,26 @@ public class BattleWnd : BaseWnd
         this.cardRewardA = cardA;
         this.cardRewardB = cardB;
     }
-    public void EnableSkipBtn(bool b)
+    public void EnableSkipBtn(bool enable)
     {
-        uiSkipBtn.enabled = b;
+        uiSkipBtn.enabled = enable;
     }
 
     /// <summary>
     /// 是否显示跳过战斗按钮
     /// </summary>
-    /// <param name="b"></param>
-    public void ShowSkipBtn(bool b)
+    /// <param name="show"></param>
+    public void ShowSkipBtn(bool show)
     {
-        SkipBtn.gameObject.SetActive(b);
+        SkipBtn.gameObject.SetActive(show);
     }
     /// <summary>
     /// 是否显示战斗加速按钮
     /// </summary>
-    /// <param name="b"></param>
-    public void ShowSpeedupBtn(bool b)
+    /// <param name="show"></param>
+    public void ShowSpeedupBtn(bool show)
     {
-        SpeedupBtn.gameObject.SetActive(b);
+        SpeedupBtn.gameObject.SetActive(show);
     }
 
     /// <summary>

@@ -91,9 +91,9 @@ public class CameraManager : MonoBehaviour
         return camMove;
     }
 
-    public void SetMove(bool flag)
+    public void SetMove(bool canMove)
     {
-        camMove = flag;
+        camMove = canMove;
     }
 
      public void SaveCustomCamera()
@@ -1216,10 +1216,10 @@ public class CameraManager : MonoBehaviour
         }
         return false;
     }
-    public void SetCustomCameraDoneFlagPE( bool flag)
+    public void SetCustomCameraDoneFlagPE( bool isDone)
     {
         m_CameraMode = eCAMERAMode.NORMAL_CAMERA;
-        isCustomCameraDoneFlag = flag;
+        isCustomCameraDoneFlag = isDone;
     }
 
     public void EndCustomCameraPE()

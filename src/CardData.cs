@@ -299,21 +299,21 @@ public class CardData
                     Debuger.Log("==================================" +
                     "====== Add Card From Monster");
                 }
-                mCardList_Mon.Add((uint)card.unCardDBID);
+                mCardList_Mon.Add(card.unCardDBID);
                 break;
             case (byte)AddCardSrc.AC_FROM_BOX:
                 {
                     Debuger.Log("==================================" +
                     "====== Add Card From Box");
                 }
-                mCardList_Box.Add((uint)card.unCardDBID);
+                mCardList_Box.Add(card.unCardDBID);
                 break;
             case (byte)AddCardSrc.AC_FROM_BATTLE:
                 {
                     Debuger.Log("==================================" +
                     "====== Add Card From Battle");
                 }
-                mCardList_Bat.Add((uint)card.unCardDBID);
+                mCardList_Bat.Add(card.unCardDBID);
                 // Rewards from a battle arrive in pairs. On the second card both IDs go to
                 // BattleWnd and the list is emptied, so a single leftover card waits for the next
                 // one.

@@ -274,7 +274,7 @@ public class CardDegreeData
 
     public int GetCardZhuanJingDegree(uint cardId)
     {
-        CardOrnamentProperty cardOrProperty = Instance().GetCardOrnamentProperty((uint)cardId);
+        CardOrnamentProperty cardOrProperty = Instance().GetCardOrnamentProperty(cardId);
         int deg = 0;
         if (null != cardOrProperty)
         {

@@ -129,13 +129,13 @@ using System.Collections.Generic;
             }
         }
 
-        private void UpdateDiamond(int num)
+        private void UpdateDiamond(int diamondNum)
         {
             UILabel lebal = WndRootGameobject.transform.Find("PlayerInfo/LabelfeiyongNum").GetComponent<UILabel>();
 
             if (lebal != null)
             {
-                lebal.text = num.ToString();
+                lebal.text = diamondNum.ToString();
             }
         }
 
@@ -489,10 +489,10 @@ using System.Collections.Generic;
         }
 
         //突破转易碎品
-        private int FromBreakToCard(int num)
+        private int FromBreakToCard(int breakThroughNum)
         {
             int Itemnum = 0;
-            switch (num)
+            switch (breakThroughNum)
             {
                 case 0:
                     Itemnum = 1;

@@ -481,8 +481,8 @@ public class CardTemplateControl : MonoBehaviour {
 		{
 			// The scale factor runs from 1.39 at the anchor down to 0.89 at distance LagerScale.
 			// With LagerScale 0.4, 0.2 away gives 1.39 - 0.25 = 1.14. Z keeps the start scale.
-			float num = 1.39f - 0.5f * (Vector3.Distance(this.TempDisAppearPos, base.transform.position) / this.LagerScale);
-			base.transform.localScale = new Vector3(this.startScale.x * num, this.startScale.y * num, this.startScale.z);
+			float scaleFactor = 1.39f - 0.5f * (Vector3.Distance(this.TempDisAppearPos, base.transform.position) / this.LagerScale);
+			base.transform.localScale = new Vector3(this.startScale.x * scaleFactor, this.startScale.y * scaleFactor, this.startScale.z);
 			return;
 		}
 		// The return above skips this while the card is in the growth range. Outside it, only a

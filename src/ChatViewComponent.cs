@@ -8,8 +8,8 @@ public class ChatViewComponent : MonoBehaviour {
     public ChatInputTransformSelfAdapt chatInputTransformSelfAdapt;
     public UIBoxColliderPosUpdate boxColliderPosUpdate;
 
-    public void SetChatTabObj(GameObject obj) {
-        _ChatTabObj = obj;
+    public void SetChatTabObj(GameObject tabTemplate) {
+        _ChatTabObj = tabTemplate;
         _ChatTabObj.SetActive(false);
     }
 
@@ -20,30 +20,30 @@ public class ChatViewComponent : MonoBehaviour {
         Vector3 curPos = new Vector3(chatTabRootObj.transform.childCount * 120, 0, 0); 
 
         _ChatTabObj.SetActive(true);
-        GameObject obj = NGUITools.AddChild(chatTabRootObj, _ChatTabObj);
+        GameObject tabObj = NGUITools.AddChild(chatTabRootObj, _ChatTabObj);
         _ChatTabObj.SetActive(false);
-        obj.name = "Channel" + (int)channel;
+        tabObj.name = "Channel" + (int)channel;
 
-        UILabel textLabel = obj.transform.Find("Text").GetComponent<UILabel>();
+        UILabel textLabel = tabObj.transform.Find("Text").GetComponent<UILabel>();
         textLabel.text = label;
-        UIBindData data = obj.AddComponent<UIBindData>();
+        UIBindData data = tabObj.AddComponent<UIBindData>();
         data.UserData = channel;
-        obj.transform.localPosition = curPos;
+        tabObj.transform.localPosition = curPos;
     }
 
     public void SetCurrTab(ChatChannel channel) {
         for (int i = 0; i < this.chatTabRootObj.transform.childCount; i++) {
-            GameObject obj = this.chatTabRootObj.transform.GetChild(i).gameObject;
-            UIBindData data = obj.GetComponent<UIBindData>();
+            GameObject tabObj = this.chatTabRootObj.transform.GetChild(i).gameObject;
+            UIBindData data = tabObj.GetComponent<UIBindData>();
             if (data == null) { 
                 continue; 
             }
 
             if (channel == (ChatChannel)data.UserData) {
-                UICheckbox tmp = obj.GetComponent<UICheckbox>();
+                UICheckbox tmp = tabObj.GetComponent<UICheckbox>();
                 if (tmp != null) tmp.isChecked = true;
             } else {
-                UICheckbox tmp = obj.GetComponent<UICheckbox>();
+                UICheckbox tmp = tabObj.GetComponent<UICheckbox>();
                 if (tmp != null) tmp.isChecked = false; 
             }
         }

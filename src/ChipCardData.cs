@@ -202,15 +202,15 @@ public class ChipCardData
     {
         // A uint sum of ushort counts. The greater-than-zero check only skips zero entries, since
         // ushort cannot be negative.
-        uint num = 0;
+        uint total = 0;
         foreach (var it in m_chipCardDic)
         {
             if (it.Value.usShortNum > 0)
             {
-                num += it.Value.usShortNum;
+                total += it.Value.usShortNum;
             }
         }
-        return num;
+        return total;
     }
 
 
@@ -241,7 +241,7 @@ public class ChipCardData
         int commNum = 0;
         // Stays -1 when the player has no such chip. That makes RequiredNum 0 still pass without
         // common chips, and is counted as zero with common chips.
-        int num = -1;
+        int ownedNum = -1;
         uint id = data.ID;
         RoleChipData cardChipData = new RoleChipData();
         if (withComm)
@@ -257,22 +257,22 @@ public class ChipCardData
         bool hasCard = Instance().TryGetChipCard(id, ref cardChipData);
         if (hasCard)
         {
-            num = cardChipData.usShortNum;
+            ownedNum = cardChipData.usShortNum;
         }
                 
         if (data.VersatileSupport == 0)
         {
-            // The uint RequiredNum and int num are compared as long, so -1 does not wrap.
-            return data.RequiredNum <= num;
+            // The uint RequiredNum and int ownedNum are compared as long, so -1 does not wrap.
+            return data.RequiredNum <= ownedNum;
         }
         else
         {
 
-            if (data.RequiredNum <= (commNum + (num < 0 ? 0 : num)))
+            if (data.RequiredNum <= (commNum + (ownedNum < 0 ? 0 : ownedNum)))
             {
                 return true;
             }
-            Debuger.LogWarning("RequiredNum" + data.RequiredNum + "num" + num);
+            Debuger.LogWarning("RequiredNum" + data.RequiredNum + "num" + ownedNum);
         }
         return false;
     }

@@ -124,18 +124,18 @@ public class ChipItemTemplate : MonoBehaviour
     {
         if (_data != null && _data.VersatileSupport > 0 )
         {
-            int num = 0;
+            int needCommNum = 0;
 
             if (_raleChipData.usShortNum < _data.RequiredNum)
             {
-                num = (int)_data.RequiredNum - _raleChipData.usShortNum;
+                needCommNum = (int)_data.RequiredNum - _raleChipData.usShortNum;
             }
 
             int commNum = (int)ChipCardData.Instance().GetCommChipNum((byte)_data.Race);
 
-            num = Mathf.Min(num, commNum);
+            needCommNum = Mathf.Min(needCommNum, commNum);
 
-            return num;
+            return needCommNum;
         }
 
         return 0;
@@ -153,7 +153,7 @@ public class ChipItemTemplate : MonoBehaviour
             // Shows only the owned count and a slash; the required count is in its own label.
             ProcessLabel.text = string.Format( "{0}/", ChipCardData.Instance().GetChipCardNum(_data.ID));
 
-            int num = _GetNeedCommNum();
+            int needCommNum = _GetNeedCommNum();
 
             _requireNumLabel.text = _data.RequiredNum.ToString();
 

@@ -46,8 +46,8 @@ public class ChongJiUnit : MonoBehaviour {
 		{
 			if(!_dic.ContainsKey((ushort)i))
 			{
-				GameObject obj = NGUITools.AddChild(gameObject, _itemTemplate.gameObject);
-				CommIconControl item = obj.GetComponent<CommIconControl>();
+				GameObject iconObj = NGUITools.AddChild(gameObject, _itemTemplate.gameObject);
+				CommIconControl item = iconObj.GetComponent<CommIconControl>();
 				item.Init();
 				item.SetData(data.AwardList[i]);
 				if(_isCardOrChip(data.AwardList[i].type)||_isFaBao(data.AwardList[i].type))

@@ -186,7 +186,7 @@ public partial class ClientProtocolMgr
             // change nothing.
             if (ack.bSuccess == 1 && ack.nData > 0)
             {
-                GameApp.GetMainRole().lvUpGainAP += (int)ack.nData;
+                GameApp.GetMainRole().lvUpGainAP += ack.nData;
                 // During a ten-fight run the gained stamina is stored, but the level-up stamina
                 // change is not applied yet.
                 if ((GameApp.GetUIManager().GetWnd(typeof(LevelWnd).Name).IsOpen() && (GameApp.GetUIManager().GetWnd(typeof(LevelWnd).Name) as LevelWnd).fightTypeNow == enGameFightType.GAME_FIGHT_TYPE_TEN))

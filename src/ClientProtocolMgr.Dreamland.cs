@@ -775,8 +775,8 @@ public partial class ClientProtocolMgr
             // After sorting, at most the first 10 prize IDs are requested. For example, 14 prizes
             // give a request for 10, and 3 prizes give a request for 3.
             PrizeData.Instance.Sort(false);
-            int num = PrizeData.Instance.PrizeList.Count < 10 ? PrizeData.Instance.PrizeList.Count : 10;
-            ulong[] prizeList = new ulong[num];
+            int requestCount = PrizeData.Instance.PrizeList.Count < 10 ? PrizeData.Instance.PrizeList.Count : 10;
+            ulong[] prizeList = new ulong[requestCount];
             for (int iLoop = 0; iLoop < prizeList.Length; ++iLoop)
                 prizeList[iLoop] = PrizeData.Instance.PrizeList[iLoop].prizeId;
 

@@ -53,16 +53,16 @@ public partial class ClientProtocolMgr
 			{
 				GameApp.GetUIManager().CloseWnd("WaitingWnd");
 			}
-			string text1 = GameApp.GetLocalization().GetText("UILocal","60530");
-			GameApp.GetUIManager().PopNotifyMessageWnd(text1,true);
+			string tipText = GameApp.GetLocalization().GetText("UILocal","60530");
+			GameApp.GetUIManager().PopNotifyMessageWnd(tipText,true);
 			
 			return;
 		}else
 		{
 			// On success the localized notice is shown first, then the equip view refreshes if it
 			// is open.
-			string text1 = GameApp.GetLocalization().GetText("UILocal","60514");
-			GameApp.GetUIManager().PopNotifyMessageWnd(text1,true);
+			string tipText = GameApp.GetLocalization().GetText("UILocal","60514");
+			GameApp.GetUIManager().PopNotifyMessageWnd(tipText,true);
 
 			CardZhuanJingWnd wnd = GameApp.GetUIManager().GetWnd("CardZhuanJingWnd") as CardZhuanJingWnd;
 			if(wnd!=null&&wnd.IsOpen())

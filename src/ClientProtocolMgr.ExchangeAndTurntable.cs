@@ -65,7 +65,7 @@ public partial class ClientProtocolMgr
 
 
     /// <summary>
-    /// Per-row exchange counts follow the fixed header as rowCount pairs of uint32 (rowId, num).
+    /// Per-row exchange counts follow the fixed header as rowCount pairs of uint32 (rowId, exchangeCount).
     /// Each pair takes 8 bytes, so 3 rows take 24 bytes past the header.
     /// </summary>
     public void HandleAckGoodsExchange( byte[] recvbuf, int indent, NetSocket socket)
@@ -88,10 +88,10 @@ public partial class ClientProtocolMgr
             uint rowId = System.BitConverter.ToUInt32(recvbuf, offset);
             offset += 4;
 
-            uint num = System.BitConverter.ToUInt32(recvbuf, offset);
+            uint exchangeCount = System.BitConverter.ToUInt32(recvbuf, offset);
             offset += 4;
 
-            CollectionActivityData.Instance.AddExchangeState(rowId, num);
+            CollectionActivityData.Instance.AddExchangeState(rowId, exchangeCount);
         }
 
     }

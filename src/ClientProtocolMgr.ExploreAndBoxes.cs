@@ -536,16 +536,16 @@ public partial class ClientProtocolMgr
             int selfcount = 0;
             int helpcount = 0;
             int helpablecount = 0;
-            foreach (KeyValuePair<ulong, EventBoxItem> item1 in PlayerInfoControl.DicNotifyBoxes)
+            foreach (KeyValuePair<ulong, EventBoxItem> boxEntry in PlayerInfoControl.DicNotifyBoxes)
             {
-                if (item1.Value.GetOpStateForNotify() == EventBoxOpState.eToGet || item1.Value.GetOpStateForNotify() == EventBoxOpState.eToHelp)
+                if (boxEntry.Value.GetOpStateForNotify() == EventBoxOpState.eToGet || boxEntry.Value.GetOpStateForNotify() == EventBoxOpState.eToHelp)
                 {
                     // Friend boxes count as help and self boxes as self; helpablecount is the
                     // friend boxes whose OpState is eToHelp.
-                    if (item1.Value.GetIsFromFriendForNotify())
+                    if (boxEntry.Value.GetIsFromFriendForNotify())
                     {
                         helpcount++;
-                        if (item1.Value.OpState == EventBoxOpState.eToHelp)
+                        if (boxEntry.Value.OpState == EventBoxOpState.eToHelp)
                         {
                             helpablecount++;
                         }

@@ -56,7 +56,7 @@ public partial class ClientProtocolMgr {
 		// The report body is everything after the header up to uMsgSize; bytes beyond uMsgSize in
 		// recvbuf are ignored.
 		byte[] reportChunk = new byte[(int)(msg.msgNote.uMsgSize - offset)];
-		Array.Copy(recvbuf, (int)offset, reportChunk, 0, (int)(msg.msgNote.uMsgSize - offset));
+		Array.Copy(recvbuf, offset, reportChunk, 0, (int)(msg.msgNote.uMsgSize - offset));
 
 		if (GameApp.Instance().OffLinePVE) {
 			FileStream fs = new FileStream("D:\\FightReport.bin", FileMode.Create);
@@ -272,7 +272,7 @@ public partial class ClientProtocolMgr {
         Debuger.Log("HandlegConfigCardPos_GS" + (COMMON_ERROR_CODE)msgTemp.msgNote.uMsgErrno);
         // This errno value is the only failure the handler filters; every other errno, success or
         // not, reaches the team panel.
-        if (msgTemp.msgNote.uMsgErrno == 61440u)
+        if (msgTemp.msgNote.uMsgErrno == (uint)COMMON_ERROR_CODE.ERR_ERROR)
         {
             return;
         }
@@ -357,7 +357,7 @@ public partial class ClientProtocolMgr {
                 break;
             }
             TUserFriendRecord recordTemp = new TUserFriendRecord();
-            Array.Copy(recvbuf, nOffSet, recordtemp, (int)0, nSizeFriendRecord);
+            Array.Copy(recvbuf, nOffSet, recordtemp, 0, nSizeFriendRecord);
             //记录的字节数组转换成结构体
             recordTemp = (TUserFriendRecord)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recordtemp, recordTemp.GetType());
 
@@ -570,7 +570,7 @@ public partial class ClientProtocolMgr {
 			}
 			return;
 		}
-		if (msgTemp.msgNote.uMsgErrno != 0)
+		if (msgTemp.msgNote.uMsgErrno != (int)COMMON_ERROR_CODE.SUCC_RETURN)
 		{
 			GameApp.GetUIManager().PopTouchTipsWnd(null, "11", string.Empty, "3");
 			if (SocialWnd.Instance != null)
@@ -604,7 +604,7 @@ public partial class ClientProtocolMgr {
                 break;
             }
             TUserFriendRecord contentTemp = new TUserFriendRecord();
-            Array.Copy(recvbuf, nOffset, contentByte, (int)0, nSizeContent);
+            Array.Copy(recvbuf, nOffset, contentByte, 0, nSizeContent);
 			//记录的字节数组转换成结构体
 			contentTemp = (TUserFriendRecord)CLIENT_PROTOCOL_DEFINE.BytesToStruct(contentByte, contentTemp.GetType());
             Debuger.Log("Searched user: " + contentTemp.szPlayerName + " captain id = " + contentTemp.unCampCaptainID);
@@ -680,7 +680,7 @@ public partial class ClientProtocolMgr {
         }
 
 		// Any error not matched above closes the waiting window silently apart from the log line.
-		if (msgTemp.msgNote.uMsgErrno != 0)
+		if (msgTemp.msgNote.uMsgErrno != (int)COMMON_ERROR_CODE.SUCC_RETURN)
 		{
 			GameApp.GetUIManager().GetWnd("WaitingWnd").CloseWnd();
 			Debuger.Log("Invite friend error : " + msgTemp.msgNote.uMsgErrno);

@@ -9,8 +9,8 @@ public partial class ClientProtocolMgr
 	private bool _GetNoticeContent(TAckChat ack, ref string content)
 	{
 		bool result = false;
-		string text = GameApp.GetLocalization().GetText("Publicradiolocal", (int)ack.subtype);
-		string[] array = content.Split(new char[]
+		string noticeFormat = GameApp.GetLocalization().GetText("Publicradiolocal", (int)ack.subtype);
+		string[] noticeParams = content.Split(new char[]
 		{
 			','
 		});
@@ -18,32 +18,32 @@ public partial class ClientProtocolMgr
 		{
 		case ChatSubtype.CHAT_SUBTYPE_GET_EGG:
 		{
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			int iType = (int)Convert.ChangeType(array[2], typeof(int));
-			int iTempID = (int)Convert.ChangeType(array[3], typeof(int));
+			int iType = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int iTempID = (int)Convert.ChangeType(noticeParams[3], typeof(int));
 			if (iType == 0)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
 			}
 			else if (iType == 1)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40087);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40087);
 			}
 			else
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
 			}
 			DBPetData petData = DBManager.GetDBPet().GetPetData(iTempID);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID.ToString(),
@@ -57,21 +57,21 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_LOOT_MONSTER:
 		{
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			int iTempID2 = (int)Convert.ChangeType(array[2], typeof(int));
-			int iTempID3 = (int)Convert.ChangeType(array[3], typeof(int));
-			array[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
+			int iTempID2 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int iTempID3 = (int)Convert.ChangeType(noticeParams[3], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
 			DBPetData petData2 = DBManager.GetDBPet().GetPetData(iTempID3);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID3.ToString(),
@@ -85,32 +85,32 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED1:
 		{
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			int iType2 = (int)Convert.ChangeType(array[2], typeof(int));
-			int iTempID4 = (int)Convert.ChangeType(array[3], typeof(int));
+			int iType2 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int iTempID4 = (int)Convert.ChangeType(noticeParams[3], typeof(int));
 			if (iType2 == 0)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
 			}
 			else if (iType2 == 1)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
 			}
 			else
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
 			}
 			DBPetData petData3 = DBManager.GetDBPet().GetPetData(iTempID4);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID4.ToString(),
@@ -124,40 +124,40 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED2:
 		{
-			if (array[0] == GameApp.GetMainRole().PlayerName)
+			if (noticeParams[0] == GameApp.GetMainRole().PlayerName)
 			{
 				result = true;
 			}
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			int num = (int)Convert.ChangeType(array[2], typeof(int));
-			array[1] = GameApp.GetLocalization().GetText("UILocal", 2000 + num);
+			int num = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 2000 + num);
 			break;
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED3:
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED4:
 		{
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			int iTempID5 = (int)Convert.ChangeType(array[2], typeof(int));
+			int iTempID5 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
 			DBPetData petData4 = DBManager.GetDBPet().GetPetData(iTempID5);
-			array[1] = string.Concat(new object[]
+			noticeParams[1] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID5.ToString(),
@@ -171,96 +171,96 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_PVP_RANK_CHANGE:
 		{
-			if (array[0] == GameApp.GetMainRole().PlayerName)
+			if (noticeParams[0] == GameApp.GetMainRole().PlayerName)
 			{
 				result = true;
 			}
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			array[1] = string.Concat(new string[]
+			noticeParams[1] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[2],
+				noticeParams[2],
 				"$",
-				array[3],
+				noticeParams[3],
 				"'/>",
-				array[2],
+				noticeParams[2],
 				"</a>"
 			});
-			array[2] = array[4];
+			noticeParams[2] = noticeParams[4];
 			break;
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED5:
 		case ChatSubtype.CHAT_SUBTYPE_PVP_RANK_REWARD:
 		{
-			array[0] = string.Concat(new string[]
+			noticeParams[0] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[0],
+				noticeParams[0],
 				"$",
-				array[1],
+				noticeParams[1],
 				"'/>",
-				array[0],
+				noticeParams[0],
 				"</a>"
 			});
-			array[1] = array[2];
+			noticeParams[1] = noticeParams[2];
 			break;
 		}
 		case ChatSubtype.CHAT_SUBTYPE_PVP_RANK_TOP1_ONLINE:
 		{
-			array[1] = string.Concat(new string[]
+			noticeParams[1] = string.Concat(new string[]
 			{
 				"<a href='PlayerLink' pram='",
-				array[1],
+				noticeParams[1],
 				"$",
-				array[2],
+				noticeParams[2],
 				"'/>",
-				array[1],
+				noticeParams[1],
 				"</a>"
 			});
 			break;
 		}
 		}
-		content = string.Format(text, array);
+		content = string.Format(noticeFormat, noticeParams);
 		return result;
 	}
 
 	private void _GetNoticeContent2(TAckChat ack, ref string content)
 	{
-		string text = GameApp.GetLocalization().GetText("Publicradiolocal", (int)ack.subtype);
-		string[] array = content.Split(new char[]
+		string noticeFormat = GameApp.GetLocalization().GetText("Publicradiolocal", (int)ack.subtype);
+		string[] noticeParams = content.Split(new char[]
 		{
 			','
 		});
-		array[0] = "<a href='PlayerLink' pram='" + array[0] + "'/>" + array[0] + "</a>";
+		noticeParams[0] = "<a href='PlayerLink' pram='" + noticeParams[0] + "'/>" + noticeParams[0] + "</a>";
 		switch ((ChatSubtype)ack.subtype)
 		{
 		case ChatSubtype.CHAT_SUBTYPE_GET_EGG:
 		{
-			int iType = (int)Convert.ChangeType(array[1], typeof(int));
-			int iTempID = (int)Convert.ChangeType(array[2], typeof(int));
+			int iType = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			int iTempID = (int)Convert.ChangeType(noticeParams[2], typeof(int));
 			if (iType == 0)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
 			}
 			else if (iType == 1)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40087);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40087);
 			}
 			else
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
 			}
 			DBPetData petData = DBManager.GetDBPet().GetPetData(iTempID);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID.ToString(),
@@ -274,11 +274,11 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_LOOT_MONSTER:
 		{
-			int iTempID2 = (int)Convert.ChangeType(array[1], typeof(int));
-			int iTempID3 = (int)Convert.ChangeType(array[2], typeof(int));
-			array[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
+			int iTempID2 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			int iTempID3 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
 			DBPetData petData2 = DBManager.GetDBPet().GetPetData(iTempID3);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID3.ToString(),
@@ -292,22 +292,22 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED1:
 		{
-			int iType2 = (int)Convert.ChangeType(array[1], typeof(int));
-			int iTempID4 = (int)Convert.ChangeType(array[2], typeof(int));
+			int iType2 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			int iTempID4 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
 			if (iType2 == 0)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
 			}
 			else if (iType2 == 1)
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
 			}
 			else
 			{
-				array[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
+				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
 			}
 			DBPetData petData3 = DBManager.GetDBPet().GetPetData(iTempID4);
-			array[2] = string.Concat(new object[]
+			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID4.ToString(),
@@ -321,16 +321,16 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED2:
 		{
-			int num = (int)Convert.ChangeType(array[1], typeof(int));
-			array[1] = GameApp.GetLocalization().GetText("UILocal", 2000 + num);
+			int num = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 2000 + num);
 			break;
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED3:
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED4:
 		{
-			int iTempID5 = (int)Convert.ChangeType(array[1], typeof(int));
+			int iTempID5 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
 			DBPetData petData4 = DBManager.GetDBPet().GetPetData(iTempID5);
-			array[1] = string.Concat(new object[]
+			noticeParams[1] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
 				iTempID5.ToString(),
@@ -343,7 +343,7 @@ public partial class ClientProtocolMgr
 			break;
 		}
 		}
-		content = string.Format(text, array);
+		content = string.Format(noticeFormat, noticeParams);
 	}
 
 	public void HandleMailTitle(byte[] recvbuf, int indent, NetSocket socket)
@@ -378,9 +378,9 @@ public partial class ClientProtocolMgr
 		TAckMailContent tAckMailContent = new TAckMailContent();
 		tAckMailContent = (TAckMailContent)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recvbuf, tAckMailContent.GetType());
 		int startIndex = Marshal.SizeOf(tAckMailContent);
-		byte[] array = new byte[(int)tAckMailContent.length];
-		Array.Copy(recvbuf, startIndex, array, 0, (int)tAckMailContent.length);
-		string content = Encoding.UTF8.GetString(array);
+		byte[] contentBytes = new byte[(int)tAckMailContent.length];
+		Array.Copy(recvbuf, startIndex, contentBytes, 0, (int)tAckMailContent.length);
+		string content = Encoding.UTF8.GetString(contentBytes);
 		MailItemData mailItemData = new MailItemData();
 		mailItemData.Content = content;
 		mailItemData.SendTime = CommonFunc.SecondsToLocalTime(tAckMailContent.sendTime);
@@ -440,21 +440,21 @@ public partial class ClientProtocolMgr
 			return;
 		}
 		Debuger.Log("====Receive HandPvpRankList,size:" + tAckPvPRank.uCount);
-		int num = Marshal.SizeOf(tAckPvPRank);
+		int offset = Marshal.SizeOf(tAckPvPRank);
 		PVPData.Instance().ClearAll();
-		for (uint num2 = 0u; num2 < tAckPvPRank.uCount; num2 += 1u)
+		for (uint rankIndex = 0u; rankIndex < tAckPvPRank.uCount; rankIndex += 1u)
 		{
 			TPVPRankStruct tPVPRankStruct = new TPVPRankStruct();
-			int num3 = Marshal.SizeOf(typeof(TPVPRankStruct));
-			byte[] array = new byte[num3];
-			Array.Copy(recvbuf, num, array, 0, num3);
-			tPVPRankStruct = (TPVPRankStruct)CLIENT_PROTOCOL_DEFINE.BytesToStruct(array, tPVPRankStruct.GetType());
+			int rankSize = Marshal.SizeOf(typeof(TPVPRankStruct));
+			byte[] rankBytes = new byte[rankSize];
+			Array.Copy(recvbuf, offset, rankBytes, 0, rankSize);
+			tPVPRankStruct = (TPVPRankStruct)CLIENT_PROTOCOL_DEFINE.BytesToStruct(rankBytes, tPVPRankStruct.GetType());
 			PVPData.Instance().AddPVPData(tPVPRankStruct);
-			num += num3;
+			offset += rankSize;
 			Debuger.Log(string.Concat(new object[]
 			{
 				"====receive pvp rank list:",
-				num2,
+				rankIndex,
 				" ",
 				tPVPRankStruct.uRank,
 				"playerId: ",
@@ -622,17 +622,17 @@ public partial class ClientProtocolMgr
 			GameApp.GetUIManager().PopNotifyMessageWnd("169", true, null);
 			return;
 		}
-		string text = string.Empty;
+		string itemName = string.Empty;
 		if (PrestigeShopWnd.Instance.CurSelectItem != null)
 		{
-			text = PrestigeShopWnd.Instance.CurSelectItem.GetComponent<PrestigeTemplateControl>().ItemNameLbl.text;
-			string[] array = text.Split(new char[]
+			itemName = PrestigeShopWnd.Instance.CurSelectItem.GetComponent<PrestigeTemplateControl>().ItemNameLbl.text;
+			string[] nameParts = itemName.Split(new char[]
 			{
 				'*'
 			});
-			text = array[0];
+			itemName = nameParts[0];
 		}
-		string msgContent = GameApp.GetLocalization().GetText("TipsLocal", "170").Replace("param1", text);
+		string msgContent = GameApp.GetLocalization().GetText("TipsLocal", "170").Replace("param1", itemName);
 		GameApp.GetUIManager().PopNotifyMessageWnd(msgContent, true, null);
 	}
 
@@ -698,20 +698,20 @@ public partial class ClientProtocolMgr
 		}
 		RoleMystericalShop.Instance().SetRefleshTime(tAckMysticalShopItem.uiNextFreshTime);
 		List<RoleMysticalShopItem> list = new List<RoleMysticalShopItem>();
-		int num = Marshal.SizeOf(tAckMysticalShopItem);
+		int offset = Marshal.SizeOf(tAckMysticalShopItem);
 		for (int i = 0; i < tAckMysticalShopItem.uiShopCount; i++)
 		{
 			PlayerMysticalShopItem playerMysticalShopItem = new PlayerMysticalShopItem();
-			int num2 = Marshal.SizeOf(typeof(PlayerMysticalShopItem));
-			byte[] array = new byte[num2];
-			Array.Copy(recvbuf, num, array, 0, num2);
-			playerMysticalShopItem = (PlayerMysticalShopItem)CLIENT_PROTOCOL_DEFINE.BytesToStruct(array, playerMysticalShopItem.GetType());
+			int itemSize = Marshal.SizeOf(typeof(PlayerMysticalShopItem));
+			byte[] itemBytes = new byte[itemSize];
+			Array.Copy(recvbuf, offset, itemBytes, 0, itemSize);
+			playerMysticalShopItem = (PlayerMysticalShopItem)CLIENT_PROTOCOL_DEFINE.BytesToStruct(itemBytes, playerMysticalShopItem.GetType());
 			RoleMysticalShopItem roleMysticalShopItem = new RoleMysticalShopItem();
 			roleMysticalShopItem.iGoodID = playerMysticalShopItem.iGoodID;
 			roleMysticalShopItem.iSlotID = playerMysticalShopItem.iSlotID;
 			roleMysticalShopItem.uiBuyState = playerMysticalShopItem.uiBuyState;
 			list.Add(roleMysticalShopItem);
-			num += num2;
+			offset += itemSize;
 		}
 		if (list.Count == 1)
 		{

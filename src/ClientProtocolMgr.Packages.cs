@@ -95,17 +95,17 @@ public partial class ClientProtocolMgr
 					int indexTURNCARD = Marshal.SizeOf(gsacDoActivity);
 					// A one-byte count precedes the drawn ids, so at most 255 results fit. A count
 					// of zero gives an empty array and still updates the turn count.
-					byte num = 0;
-					_TryCopy(recvbuf, ref indexTURNCARD, ref num);
-					byte[] arrayDBID = new byte[num];
-					for (int i = 0; i < num; ++i)
+					byte resultCount = 0;
+					_TryCopy(recvbuf, ref indexTURNCARD, ref resultCount);
+					byte[] arrayDBID = new byte[resultCount];
+					for (int i = 0; i < resultCount; ++i)
 					{
 						_TryCopy(recvbuf, ref indexTURNCARD, ref arrayDBID[i]);
 					}
                     // The turn count is increased before the results are stored. Both calls are
                     // keyed by seqID, which identifies the turntable instance.
-                    TurntableData.Instance.IncTurnCardTime((int)gsacDoActivity.seqID, num);
-                    TurntableData.Instance.SetCardResult((int)gsacDoActivity.seqID, num, arrayDBID);
+                    TurntableData.Instance.IncTurnCardTime((int)gsacDoActivity.seqID, resultCount);
+                    TurntableData.Instance.SetCardResult((int)gsacDoActivity.seqID, resultCount, arrayDBID);
 					break;
 
 				case (uint)GSActivitySpecificID.eAWS_RECHARGE:

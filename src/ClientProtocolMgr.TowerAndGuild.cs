@@ -265,12 +265,12 @@ public partial class ClientProtocolMgr
         if (TowerData.Instance().NextTowerLevelRecord == null)
         {
             ExploreScene exploreScene = GameApp.GetScenesManager().GetExploreScene() as ExploreScene;
-            exploreScene.Explore((int)TowerData.Instance().CurrentTowerRecord.ExploreID, true);
+            exploreScene.Explore(TowerData.Instance().CurrentTowerRecord.ExploreID, true);
         }
         else
         {
             ExploreScene exploreScene = GameApp.GetScenesManager().GetExploreScene() as ExploreScene;
-            exploreScene.Explore((int)TowerData.Instance().NextTowerLevelRecord.ExploreID, true);
+            exploreScene.Explore(TowerData.Instance().NextTowerLevelRecord.ExploreID, true);
         }
     }
     /// <summary>

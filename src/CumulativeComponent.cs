@@ -166,12 +166,12 @@ public class CumulativeComponent : MonoBehaviour
         // row. The last one wins through the SetData below.
         if (!_dic.ContainsKey(data.costparam1))
         {
-            GameObject obj = NGUITools.AddChild(_grid.gameObject, _itemPrefareObj);
+            GameObject rowObj = NGUITools.AddChild(_grid.gameObject, _itemPrefareObj);
             // D8 zero-padding makes name sorting match numeric order. For example, 500 becomes
             // "00000500" and sorts before "00001000".
-            obj.name = data.costparam1.ToString("D8");
+            rowObj.name = data.costparam1.ToString("D8");
 
-            CumulativeRewardTemplate comp = obj.GetComponent<CumulativeRewardTemplate>();
+            CumulativeRewardTemplate comp = rowObj.GetComponent<CumulativeRewardTemplate>();
             comp.Init();
             comp.SetData(_type, data);
             comp.OnClick = this._OnClick;
@@ -267,20 +267,20 @@ public class CumulativeComponent : MonoBehaviour
     #region settext
     private void _SetText()
     {
-        uint num = RoleCumulativeReward.Instance().GetRechargeAmount( _type );
+        uint rechargeAmount = RoleCumulativeReward.Instance().GetRechargeAmount( _type );
         // Goes through the change handler so the first display and later updates use the same
         // formatting and refresh.
-        _OnRechargeAmountChanged(num);
+        _OnRechargeAmountChanged(rechargeAmount);
 
         DBActivitiesBaseData.ActInfo info = DBActivitiesBaseData.Instance().GetActInfoByActType(ActivitiesWnd.ActivitiesWndStatus.eAWS_Cumulative);
         // Assumes the event config exists. A missing entry makes info null here.
         _descLabel.text = info.actDesc;
     }
 
-    private void _OnRechargeAmountChanged(uint num)
+    private void _OnRechargeAmountChanged(uint rechargeAmount)
     { 
         string title = GameApp.GetLocalization().GetText("UILocal", "50235");
-        string money = CommonFunc.GetMoneyFomat(num.ToString());
+        string money = CommonFunc.GetMoneyFomat(rechargeAmount.ToString());
         title = string.Format(title, money);
 
         _numLabel.text = title;

@@ -273,8 +273,7 @@ public class CumulativeConsumeComponent : MonoBehaviour {
         DBActivitiesBaseData.ActInfo data = DBActivitiesBaseData.Instance().GetActInfoByActType(_type);
         _descLabel.text = data.actDesc;
 
-        uint num = RoleCumulativeConsume.Instance().GetCumulativeConsume(_type);
-        _SetMoneyLabel(num);
+        _SetMoneyLabel(RoleCumulativeConsume.Instance().GetCumulativeConsume(_type));
     }
 
     private void _SetTimeLabel()
@@ -289,9 +288,9 @@ public class CumulativeConsumeComponent : MonoBehaviour {
         _timeLabel.text = _GetTimeString(secondes);
     }
 
-    private void _SetMoneyLabel(uint num)
+    private void _SetMoneyLabel(uint amount)
     {
-        _moneyLabe.text = num.ToString();
+        _moneyLabe.text = amount.ToString();
         _SetCaptionPosition();
     }
 
@@ -332,35 +331,35 @@ public class CumulativeConsumeComponent : MonoBehaviour {
     private string _GetTimeString(uint secondes)
     {
         string result = string.Empty;
-        uint num = 0;
+        uint unitCount = 0;
         // Shows only the largest whole unit, rounded down: 90000 seconds gives 1 day, 5400 gives 1
         // hour.
         if(secondes >= TimeDefine.SECONDS_A_DAY)
         {
-            num = secondes/TimeDefine.SECONDS_A_DAY;
+            unitCount = secondes/TimeDefine.SECONDS_A_DAY;
             result = GameApp.GetLocalization().GetText("UILocal", "50239");	
         }
         else if(secondes >= TimeDefine.SECONDS_A_HOUR)
         {
-            num = secondes/TimeDefine.SECONDS_A_HOUR;	
+            unitCount = secondes/TimeDefine.SECONDS_A_HOUR;	
             result = GameApp.GetLocalization().GetText("UILocal", "50240");	
         }
         else if(secondes >= TimeDefine.SECONDS_A_MINUTE)
         {
-            num = secondes/TimeDefine.SECONDS_A_MINUTE;
+            unitCount = secondes/TimeDefine.SECONDS_A_MINUTE;
             result = GameApp.GetLocalization().GetText("UILocal", "50241");	
         }
         else if(secondes >= 0)
         {
-            num = secondes;
+            unitCount = secondes;
             result = GameApp.GetLocalization().GetText("UILocal", "50242");	
         }
         else
         {
-            num = secondes;
+            unitCount = secondes;
             result = GameApp.GetLocalization().GetText("UILocal", "50242");
         }
-        result = string.Format(result,num);
+        result = string.Format(result,unitCount);
         return result;
     }
 

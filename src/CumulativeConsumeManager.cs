@@ -67,10 +67,10 @@ public class CumulativeConsumeManager
 	/// </summary>
 	public static bool IsEnable(int actID, DBCumulativeConsumeData data)
 	{
-		bool b = IsRechargeActived(actID, data);
-		bool b1 = IsGot(actID, data);
+		bool isActived = IsRechargeActived(actID, data);
+		bool isGot = IsGot(actID, data);
 
-		return (b && !b1);
+		return (isActived && !isGot);
 	}
 
 	public static bool IsRechargeActived(int actID, DBCumulativeConsumeData data)

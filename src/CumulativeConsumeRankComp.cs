@@ -103,15 +103,15 @@ public class CumulativeConsumeRankComp : MonoBehaviour {
                 _AddItem(_list[i]);
             }
         }
-        uint num = RoleCumulativeConsume.Instance().GetCumulativeConsume(_actID);
+        uint consumeAmount = RoleCumulativeConsume.Instance().GetCumulativeConsume(_actID);
         // The number shown under the list is the local player's own cumulative spend for this
         // event.
-        _OnRechargeAmountChanged(num);
+        _OnRechargeAmountChanged(consumeAmount);
     }
 
-    private void _OnRechargeAmountChanged(uint num)
+    private void _OnRechargeAmountChanged(uint consumeAmount)
     {
-        _numLabel.text = num.ToString();
+        _numLabel.text = consumeAmount.ToString();
     }
 
     private void _AddItem(DBCumulativeConsumeRankData data)

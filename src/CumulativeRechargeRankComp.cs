@@ -124,9 +124,9 @@ public class CumulativeRechargeRankComp : MonoBehaviour
         NGUITools.SetActive(transform.gameObject, false);
     }
 
-    void _OnRechargeAmountChanged(uint num)
+    void _OnRechargeAmountChanged(uint rechargeAmount)
     {
-        _numLabel.text = num.ToString();
+        _numLabel.text = rechargeAmount.ToString();
     }
 
     /// <summary>

@@ -221,11 +221,11 @@ public class CumulativeRewardTemplate : MonoBehaviour
             conditionReached = false;
         }
 
-        var str2 = GameApp.GetLocalization().GetText("UILocal", "50508");
-        str2 = string.Format(str2, temp);
+        var requirementText = GameApp.GetLocalization().GetText("UILocal", "50508");
+        requirementText = string.Format(requirementText, temp);
         // Drops the last character of the formatted text, meant to remove the trailing comma of
         // the joined requirements.
-        conditionText = str2.Substring(0, str2.Length - 1);
+        conditionText = requirementText.Substring(0, requirementText.Length - 1);
 
         return conditionReached;
     }
