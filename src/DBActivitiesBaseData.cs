@@ -388,7 +388,7 @@ public class DBActivitiesBaseData
 
         
 
-        bool flag = RoleLevelUpReward.Instance().IsEnable();
+        bool isLevelUpRewardEnabled = RoleLevelUpReward.Instance().IsEnable();
 
 		DBActivitiesManager.Instance().Reflesh();
 	}

@@ -124,10 +124,10 @@ public class DBActivitiesManager
         }
         int index = info.actDuration.Count - 1;
         DBActivitiesBaseData.ActDuration actDuration = info.actDuration[index];
-        int t = (int)(actDuration.UTimeFrom - GlobalSetting.UServerTime);
-        if (t > 0)
+        int secondsToStart = (int)(actDuration.UTimeFrom - GlobalSetting.UServerTime);
+        if (secondsToStart > 0)
         {
-            return (uint)t;
+            return (uint)secondsToStart;
         }
         else
         {
@@ -146,9 +146,9 @@ public class DBActivitiesManager
         }
         int index = info.actDuration.Count - 1;
         DBActivitiesBaseData.ActDuration actDuration = info.actDuration[index];
-        TimeSpan t = actDuration.timeTo - GlobalSetting.ServerTime;
-        if (t.TotalSeconds > 0)
-            return (uint)t.TotalSeconds;
+        TimeSpan timeLeft = actDuration.timeTo - GlobalSetting.ServerTime;
+        if (timeLeft.TotalSeconds > 0)
+            return (uint)timeLeft.TotalSeconds;
         else
             return 0;
     }

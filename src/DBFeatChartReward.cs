@@ -174,10 +174,10 @@ public class DBFeatChartReward
     private void _LoadRank(XmlNode pnode, ref DBFeatChartRewardData data)
     {
         XmlElement element = pnode as XmlElement;
-        data.ID = (ushort)CommonFunc.XmlGetValue<int>(element, "ID", (int)0);
-        data.Placing = (ushort)CommonFunc.XmlGetValue<int>(element, "Placing", (int)0);
-        data.bottom = (ushort)CommonFunc.XmlGetValue<int>(element, "bottom", (int)0);
-        data.RewardRuleID = (ushort)CommonFunc.XmlGetValue<int>(element, "RewardRuleID", (int)0);
+        data.ID = (ushort)CommonFunc.XmlGetValue<int>(element, "ID", 0);
+        data.Placing = (ushort)CommonFunc.XmlGetValue<int>(element, "Placing", 0);
+        data.bottom = (ushort)CommonFunc.XmlGetValue<int>(element, "bottom", 0);
+        data.RewardRuleID = (ushort)CommonFunc.XmlGetValue<int>(element, "RewardRuleID", 0);
     }
 
 

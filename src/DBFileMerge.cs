@@ -314,17 +314,17 @@ public class DBFileMerge
                             DBRewardRuleItemData param = new DBRewardRuleItemData();
 
                             param.type = CommonFunc.XmlGetValue<byte>(pElement, "type", (byte)0);
-                            int param1 = CommonFunc.XmlGetValue<int>(pElement, "param1", (int)0);
+                            int param1 = CommonFunc.XmlGetValue<int>(pElement, "param1", 0);
                             if (param1 > 0)
                             {
                                 param.paramList.Add(param1);
                             }
-                            int param2 = CommonFunc.XmlGetValue<int>(pElement, "param2", (int)0);
+                            int param2 = CommonFunc.XmlGetValue<int>(pElement, "param2", 0);
                             if (param2 > 0)
                             {
                                 param.paramList.Add(param2);
                             }
-                            int param3 = CommonFunc.XmlGetValue<int>(pElement, "param3", (int)0);
+                            int param3 = CommonFunc.XmlGetValue<int>(pElement, "param3", 0);
                             if (param3 > 0)
                             {
                                 param.paramList.Add(param3);
@@ -352,9 +352,9 @@ public class DBFileMerge
                         DBSystemOpenData Data = new DBSystemOpenData();
                         // Missing attributes default to 1, not 0, so rows without an ID all
                         // collide on ID 1.
-                        Data.ID = CommonFunc.XmlGetValue<int>(Childelement, "ID", (int)1);//系统ID
-                        Data.PlayerLevel = CommonFunc.XmlGetValue<int>(Childelement, "PlayerLevel", (int)1);//系统开始等级
-                        Data.LocalID = CommonFunc.XmlGetValue<int>(Childelement, "LocalID", (int)1);//对应描述ID
+                        Data.ID = CommonFunc.XmlGetValue<int>(Childelement, "ID", 1);//系统ID
+                        Data.PlayerLevel = CommonFunc.XmlGetValue<int>(Childelement, "PlayerLevel", 1);//系统开始等级
+                        Data.LocalID = CommonFunc.XmlGetValue<int>(Childelement, "LocalID", 1);//对应描述ID
                         Data.Note = CommonFunc.XmlGetValue<string>(Childelement, "Note", "1");//系统开启描述如 "等级x级开启"
                         if (!mDicSystemOpenData.ContainsKey(Data.ID))
                         {
@@ -393,8 +393,8 @@ public class DBFileMerge
 										continue;
 								}
 
-								int level = CommonFunc.XmlGetValue<int>(element, "level", (int)0);
-								int times = CommonFunc.XmlGetValue<int>(element, "times", (int)0);
+								int level = CommonFunc.XmlGetValue<int>(element, "level", 0);
+								int times = CommonFunc.XmlGetValue<int>(element, "times", 0);
 
 								if (m_DicVipApBuyTimes.ContainsKey(level))
 								{
@@ -410,8 +410,8 @@ public class DBFileMerge
 						{
 							XmlElement Childelement = (XmlElement)Childnode;
 
-							int id = CommonFunc.XmlGetValue<int>(Childelement, "ID", (int)0);
-							int diamond = CommonFunc.XmlGetValue<int>(Childelement, "diamond", (int)0);
+							int id = CommonFunc.XmlGetValue<int>(Childelement, "ID", 0);
+							int diamond = CommonFunc.XmlGetValue<int>(Childelement, "diamond", 0);
 
 							if (m_DicApPrice.ContainsKey(id))
 							{
@@ -435,8 +435,8 @@ public class DBFileMerge
                             continue;
                         }
                         XmlElement Childelement = (XmlElement)Childnode;
-                        int energyValue = CommonFunc.XmlGetValue<int>(Childelement, "energy", (int)0);
-                        int energyPrice = CommonFunc.XmlGetValue<int>(Childelement, "diamond", (int)0);
+                        int energyValue = CommonFunc.XmlGetValue<int>(Childelement, "energy", 0);
+                        int energyPrice = CommonFunc.XmlGetValue<int>(Childelement, "diamond", 0);
                         // Rows with the same energy bound overwrite one another, so each bound
                         // appears once.
                         int key = m_ListEnergyPrice.FindIndex(delegate(DBEnergyPrice item)
@@ -507,8 +507,8 @@ public class DBFileMerge
                             continue;
                         }
                         XmlElement Childelement = (XmlElement)Childnode;
-                        level = CommonFunc.XmlGetValue<int>(Childelement, "Level", (int)1);
-                        power = CommonFunc.XmlGetValue<int>(Childelement, "Power", (int)1);
+                        level = CommonFunc.XmlGetValue<int>(Childelement, "Level", 1);
+                        power = CommonFunc.XmlGetValue<int>(Childelement, "Power", 1);
                         if (!mDicSkillPowerData.ContainsKey(level))
                         {
                             mDicSkillPowerData.Add(level, power);

@@ -34,8 +34,8 @@ public class DBGameCurrency
         string reStr = string.Empty;
         // Currency name keys sit at 1500 plus the enum value. For example, an enum value of 3
         // looks up "1503" in the UILocal table, so renumbering the enum shifts every name.
-        int num = 1500 + (int)type;
-        reStr = GameApp.GetLocalization().GetText("UILocal", num.ToString());
+        int nameKey = 1500 + (int)type;
+        reStr = GameApp.GetLocalization().GetText("UILocal", nameKey.ToString());
         return reStr;
     }
 

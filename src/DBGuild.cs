@@ -84,23 +84,23 @@ public class DBGuild
 				continue;
 			else if ( "BuildPlayerLevel" == element.Name )
 			{
-				foundGuildLevelLimit = CommonFunc.XmlGetValue( element, "PlayerLevel", (int) 0 );
+				foundGuildLevelLimit = CommonFunc.XmlGetValue( element, "PlayerLevel", 0 );
 			}
 			else if ( "BuildCost" == element.Name )
 			{
-				foundGuildCost = CommonFunc.XmlGetValue( element, "Diamond", (int) 0 );
+				foundGuildCost = CommonFunc.XmlGetValue( element, "Diamond", 0 );
 			}
 			else if ( "GuildApplyNum" == element.Name )
 			{
-				guildApplyNum = CommonFunc.XmlGetValue( element, "Value", (int) 0 );
+				guildApplyNum = CommonFunc.XmlGetValue( element, "Value", 0 );
 			}
 			else if ( "QuitTime" == element.Name )
 			{
-				guildJoinTimeLimit = CommonFunc.XmlGetValue( element, "Value", (int) 0 );
+				guildJoinTimeLimit = CommonFunc.XmlGetValue( element, "Value", 0 );
 			}
 			else if ( "CoupTime" == element.Name )
 			{
-				coupTimeLimit = CommonFunc.XmlGetValue( element, "Value", (int) 0 );
+				coupTimeLimit = CommonFunc.XmlGetValue( element, "Value", 0 );
 			}
 			else if ( "Donates" == element.Name )
 			{
@@ -115,25 +115,25 @@ public class DBGuild
 					
 					GuildDonatesData data = new GuildDonatesData();
 					
-					data.ID 			= CommonFunc.XmlGetValue( elem, "ID", 		(int) 0 );
-					data.Gold 			= CommonFunc.XmlGetValue( elem, "Gold", 	(int) 0 );
-					data.Diamond 		= CommonFunc.XmlGetValue( elem, "Diamond", 	(int) 0 );
-					data.GuildCoin 		= CommonFunc.XmlGetValue( elem, "GuildCoin", (int) 0 );
-					data.GuildDKP		= CommonFunc.XmlGetValue( elem, "GuildDKP", 	(int) 0 );
-					data.GuildEXP		= CommonFunc.XmlGetValue( elem, "GuildEXP", 	(int) 0 );
+					data.ID 			= CommonFunc.XmlGetValue( elem, "ID", 		0 );
+					data.Gold 			= CommonFunc.XmlGetValue( elem, "Gold", 	0 );
+					data.Diamond 		= CommonFunc.XmlGetValue( elem, "Diamond", 	0 );
+					data.GuildCoin 		= CommonFunc.XmlGetValue( elem, "GuildCoin", 0 );
+					data.GuildDKP		= CommonFunc.XmlGetValue( elem, "GuildDKP", 	0 );
+					data.GuildEXP		= CommonFunc.XmlGetValue( elem, "GuildEXP", 	0 );
 					
 					m_DicGuildDonateSelection[data.ID] = data;
 				}
 			}
 			else if ( "DemonDropAllot" == element.Name )
 			{
-				demonDropAllot = CommonFunc.XmlGetValue( element, "Diamond", (int) 0 );
+				demonDropAllot = CommonFunc.XmlGetValue( element, "Diamond", 0 );
 			}
 			else if ( "DemonTimes" == element.Name )
 			{
 				// Total is read from the DemonTimes element itself, while the children give the
 				// price per purchase number.
-				buyChallengeGuildBossLimit = CommonFunc.XmlGetValue( element, "Total", (int)0 );
+				buyChallengeGuildBossLimit = CommonFunc.XmlGetValue( element, "Total", 0 );
 				XmlNodeList no_list = element.ChildNodes;
 				foreach ( XmlNode n in no_list )
 				{
@@ -143,8 +143,8 @@ public class DBGuild
 					
 					// Key is the purchase number, for example the 3rd bought challenge, and the
 					// value is its diamond price. GetBuyAtkGuildBossPrice relies on this keying.
-					int times = CommonFunc.XmlGetValue( elem, "Value", (int) 0 );
-					int cost = CommonFunc.XmlGetValue( elem, "Diamond", (int) 0 );
+					int times = CommonFunc.XmlGetValue( elem, "Value", 0 );
+					int cost = CommonFunc.XmlGetValue( elem, "Diamond", 0 );
 						
 					m_DicBuyChallengeGuildBossPrice[times] = cost;
 				}
@@ -168,8 +168,8 @@ public class DBGuild
 					int id = 0;
 					string name;
 					
-					id 		= CommonFunc.XmlGetValue( elem, "ID", 	(int) 0 );
-					name 	= CommonFunc.XmlGetValue( elem, "Name", (string)string.Empty );
+					id 		= CommonFunc.XmlGetValue( elem, "ID", 	0 );
+					name 	= CommonFunc.XmlGetValue( elem, "Name", string.Empty );
 					
 					m_DicGuildBadgeSelection[id] = name;
 				}
@@ -186,8 +186,8 @@ public class DBGuild
 					int id = 0;
 					string name;
 					
-					id 		= CommonFunc.XmlGetValue( elem, "ID", 	(int) 0 );
-					name 	= CommonFunc.XmlGetValue( elem, "Name", (string)string.Empty );
+					id 		= CommonFunc.XmlGetValue( elem, "ID", 	0 );
+					name 	= CommonFunc.XmlGetValue( elem, "Name", string.Empty );
 					
 					m_DicGuildIconSelection[id] = name;
 				}
@@ -232,28 +232,28 @@ public class DBGuild
 				continue;
 			
 			GuildBossData bossData = new GuildBossData();
-			bossData.ID = CommonFunc.XmlGetValue(element, "ID", (int)0);
-			bossData.NameLocal = CommonFunc.XmlGetValue(element, "NameLocal", (int)0);
-			bossData.Icon = CommonFunc.XmlGetValue(element, "Icon", (int)0);
-			bossData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", (int)0);
-			bossData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", (int)0);
-			bossData.GuildDKP = CommonFunc.XmlGetValue(element, "GuildDKP", (int)0);
-			bossData.GuildEXP = CommonFunc.XmlGetValue(element, "GuildEXP", (int)0);
-			bossData.Race1 = CommonFunc.XmlGetValue(element, "Race1", (int)0);
-			bossData.Race2 = CommonFunc.XmlGetValue(element, "Race2", (int)0);
-			bossData.Race3 = CommonFunc.XmlGetValue(element, "Race3", (int)0);
-			bossData.Race4 = CommonFunc.XmlGetValue(element, "Race4", (int)0);
-			bossData.Team1 = CommonFunc.XmlGetValue(element, "Team1", (int)0);
-			bossData.Team2 = CommonFunc.XmlGetValue(element, "Team2", (int)0);
-			bossData.Team3 = CommonFunc.XmlGetValue(element, "Team3", (int)0);
-			bossData.Team4 = CommonFunc.XmlGetValue(element, "Team4", (int)0);
-			bossData.Level = CommonFunc.XmlGetValue(element, "Level", (int)0);
-			bossData.ATKAdd = CommonFunc.XmlGetValue(element, "ATKAdd", (int)0);
-			bossData.HPAdd = CommonFunc.XmlGetValue(element, "HPAdd", (int)0);
-			bossData.DropID1 = CommonFunc.XmlGetValue(element, "DropID1", (int)0);
-			bossData.DropID2 = CommonFunc.XmlGetValue(element, "DropID2", (int)0);
-			bossData.DropID3 = CommonFunc.XmlGetValue(element, "DropID3", (int)0);
-			bossData.DropID4 = CommonFunc.XmlGetValue(element, "DropID4", (int)0);
+			bossData.ID = CommonFunc.XmlGetValue(element, "ID", 0);
+			bossData.NameLocal = CommonFunc.XmlGetValue(element, "NameLocal", 0);
+			bossData.Icon = CommonFunc.XmlGetValue(element, "Icon", 0);
+			bossData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", 0);
+			bossData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", 0);
+			bossData.GuildDKP = CommonFunc.XmlGetValue(element, "GuildDKP", 0);
+			bossData.GuildEXP = CommonFunc.XmlGetValue(element, "GuildEXP", 0);
+			bossData.Race1 = CommonFunc.XmlGetValue(element, "Race1", 0);
+			bossData.Race2 = CommonFunc.XmlGetValue(element, "Race2", 0);
+			bossData.Race3 = CommonFunc.XmlGetValue(element, "Race3", 0);
+			bossData.Race4 = CommonFunc.XmlGetValue(element, "Race4", 0);
+			bossData.Team1 = CommonFunc.XmlGetValue(element, "Team1", 0);
+			bossData.Team2 = CommonFunc.XmlGetValue(element, "Team2", 0);
+			bossData.Team3 = CommonFunc.XmlGetValue(element, "Team3", 0);
+			bossData.Team4 = CommonFunc.XmlGetValue(element, "Team4", 0);
+			bossData.Level = CommonFunc.XmlGetValue(element, "Level", 0);
+			bossData.ATKAdd = CommonFunc.XmlGetValue(element, "ATKAdd", 0);
+			bossData.HPAdd = CommonFunc.XmlGetValue(element, "HPAdd", 0);
+			bossData.DropID1 = CommonFunc.XmlGetValue(element, "DropID1", 0);
+			bossData.DropID2 = CommonFunc.XmlGetValue(element, "DropID2", 0);
+			bossData.DropID3 = CommonFunc.XmlGetValue(element, "DropID3", 0);
+			bossData.DropID4 = CommonFunc.XmlGetValue(element, "DropID4", 0);
 			
 			m_DicGuildBoss[bossData.ID] = bossData;
 		}
@@ -291,14 +291,14 @@ public class DBGuild
 				continue;
 			
 			GuildDemonShopData shopData = new GuildDemonShopData();
-			shopData.ID = CommonFunc.XmlGetValue(element, "ID", (int)0);
-			shopData.DemonID = CommonFunc.XmlGetValue(element, "DemonID", (int)0);
-			shopData.type = CommonFunc.XmlGetValue(element, "type", (int)0);
-			shopData.param1 = CommonFunc.XmlGetValue(element, "param1", (int)0);
-			shopData.param2 = CommonFunc.XmlGetValue(element, "param2", (int)0);
-			shopData.param3 = CommonFunc.XmlGetValue(element, "param3", (int)0);
-			shopData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", (int)0);
-			shopData.Rare = CommonFunc.XmlGetValue(element, "Rare", (int)0);
+			shopData.ID = CommonFunc.XmlGetValue(element, "ID", 0);
+			shopData.DemonID = CommonFunc.XmlGetValue(element, "DemonID", 0);
+			shopData.type = CommonFunc.XmlGetValue(element, "type", 0);
+			shopData.param1 = CommonFunc.XmlGetValue(element, "param1", 0);
+			shopData.param2 = CommonFunc.XmlGetValue(element, "param2", 0);
+			shopData.param3 = CommonFunc.XmlGetValue(element, "param3", 0);
+			shopData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", 0);
+			shopData.Rare = CommonFunc.XmlGetValue(element, "Rare", 0);
 			
 			// Zero params are dropped, so paramList holds 0 to 3 entries and keeps the param1,
 			// param2, param3 order of the non-zero ones. A real zero value cannot be stored this
@@ -352,14 +352,14 @@ public class DBGuild
 				continue;
 			
 			GuildBossRankAwardData rankData = new GuildBossRankAwardData();
-			rankData.ID = CommonFunc.XmlGetValue(element, "ID", (int)0);
-			rankData.Rank1 = CommonFunc.XmlGetValue(element, "Rank1", (int)0);
-			rankData.Rank2 = CommonFunc.XmlGetValue(element, "Rank2", (int)0);
+			rankData.ID = CommonFunc.XmlGetValue(element, "ID", 0);
+			rankData.Rank1 = CommonFunc.XmlGetValue(element, "Rank1", 0);
+			rankData.Rank2 = CommonFunc.XmlGetValue(element, "Rank2", 0);
 			
-			rankData.Award1type = CommonFunc.XmlGetValue(element, "Award1type", (int)0);
-			rankData.Award1param1 = CommonFunc.XmlGetValue(element, "Award1param1", (int)0);
-			rankData.Award1param2 = CommonFunc.XmlGetValue(element, "Award1param2", (int)0);
-			rankData.Award1param3 = CommonFunc.XmlGetValue(element, "Award1param3", (int)0);
+			rankData.Award1type = CommonFunc.XmlGetValue(element, "Award1type", 0);
+			rankData.Award1param1 = CommonFunc.XmlGetValue(element, "Award1param1", 0);
+			rankData.Award1param2 = CommonFunc.XmlGetValue(element, "Award1param2", 0);
+			rankData.Award1param3 = CommonFunc.XmlGetValue(element, "Award1param3", 0);
 			
 			DBRewardRuleItemData data1 = new DBRewardRuleItemData();
 			// The type is cast to byte, so an XML value above 255 wraps. For example, 257 becomes
@@ -374,10 +374,10 @@ public class DBGuild
 			
 			rankData.RewardsList.Add(data1);
 			
-			rankData.Award2type = CommonFunc.XmlGetValue(element, "Award2type", (int)0);
-			rankData.Award2param1 = CommonFunc.XmlGetValue(element, "Award2param1", (int)0);
-			rankData.Award2param2 = CommonFunc.XmlGetValue(element, "Award2param2", (int)0);
-			rankData.Award2param3 = CommonFunc.XmlGetValue(element, "Award2param3", (int)0);
+			rankData.Award2type = CommonFunc.XmlGetValue(element, "Award2type", 0);
+			rankData.Award2param1 = CommonFunc.XmlGetValue(element, "Award2param1", 0);
+			rankData.Award2param2 = CommonFunc.XmlGetValue(element, "Award2param2", 0);
+			rankData.Award2param3 = CommonFunc.XmlGetValue(element, "Award2param3", 0);
 			
 			DBRewardRuleItemData data2 = new DBRewardRuleItemData();
 			data2.type = (byte)rankData.Award2type;
@@ -390,10 +390,10 @@ public class DBGuild
 			
 			rankData.RewardsList.Add(data2);
 			
-			rankData.Award3type = CommonFunc.XmlGetValue(element, "Award3type", (int)0);
-			rankData.Award3param1 = CommonFunc.XmlGetValue(element, "Award3param1", (int)0);
-			rankData.Award3param2 = CommonFunc.XmlGetValue(element, "Award3param2", (int)0);
-			rankData.Award3param3 = CommonFunc.XmlGetValue(element, "Award3param3", (int)0);
+			rankData.Award3type = CommonFunc.XmlGetValue(element, "Award3type", 0);
+			rankData.Award3param1 = CommonFunc.XmlGetValue(element, "Award3param1", 0);
+			rankData.Award3param2 = CommonFunc.XmlGetValue(element, "Award3param2", 0);
+			rankData.Award3param3 = CommonFunc.XmlGetValue(element, "Award3param3", 0);
 			
 			DBRewardRuleItemData data3 = new DBRewardRuleItemData();
 			data3.type = (byte)rankData.Award3type;
@@ -444,13 +444,13 @@ public class DBGuild
 			// One row per damage tier. Params are packed into rewardData with zeros removed, the
 			// same way as in the shop tables.
 			GuildDemonRewardData rewardData = new GuildDemonRewardData();
-			rewardData.ID = CommonFunc.XmlGetValue(element, "ID", (int)0);
-			rewardData.Damage = CommonFunc.XmlGetValue(element, "Damage", (int)0);
-			rewardData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", (int)0);
-			rewardData.Rewardtype = CommonFunc.XmlGetValue(element, "Rewardtype", (int)0);
-			rewardData.Rewardparam1 = CommonFunc.XmlGetValue(element, "Rewardparam1", (int)0);
-			rewardData.Rewardparam2 = CommonFunc.XmlGetValue(element, "Rewardparam2", (int)0);
-			rewardData.Rewardparam3 = CommonFunc.XmlGetValue(element, "Rewardparam3", (int)0);
+			rewardData.ID = CommonFunc.XmlGetValue(element, "ID", 0);
+			rewardData.Damage = CommonFunc.XmlGetValue(element, "Damage", 0);
+			rewardData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", 0);
+			rewardData.Rewardtype = CommonFunc.XmlGetValue(element, "Rewardtype", 0);
+			rewardData.Rewardparam1 = CommonFunc.XmlGetValue(element, "Rewardparam1", 0);
+			rewardData.Rewardparam2 = CommonFunc.XmlGetValue(element, "Rewardparam2", 0);
+			rewardData.Rewardparam3 = CommonFunc.XmlGetValue(element, "Rewardparam3", 0);
 			
 			rewardData.rewardData = new DBRewardRuleItemData();
 			rewardData.rewardData.type = (byte)rewardData.Rewardtype;
@@ -498,14 +498,14 @@ public class DBGuild
 				continue;
 			
 			GuildShopItemData shopData = new GuildShopItemData();
-			shopData.ID = CommonFunc.XmlGetValue(element, "ID", (int)0);
-			shopData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", (int)0);
-			shopData.type = CommonFunc.XmlGetValue(element, "type", (int)0);
-			shopData.param1 = CommonFunc.XmlGetValue(element, "param1", (int)0);
-			shopData.param2 = CommonFunc.XmlGetValue(element, "param2", (int)0);
-			shopData.param3 = CommonFunc.XmlGetValue(element, "param3", (int)0);
-			shopData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", (int)0);
-			shopData.Rare = CommonFunc.XmlGetValue(element, "Rare", (int)0);
+			shopData.ID = CommonFunc.XmlGetValue(element, "ID", 0);
+			shopData.GuildLevel = CommonFunc.XmlGetValue(element, "GuildLevel", 0);
+			shopData.type = CommonFunc.XmlGetValue(element, "type", 0);
+			shopData.param1 = CommonFunc.XmlGetValue(element, "param1", 0);
+			shopData.param2 = CommonFunc.XmlGetValue(element, "param2", 0);
+			shopData.param3 = CommonFunc.XmlGetValue(element, "param3", 0);
+			shopData.GuildCoin = CommonFunc.XmlGetValue(element, "GuildCoin", 0);
+			shopData.Rare = CommonFunc.XmlGetValue(element, "Rare", 0);
 			
 			// Same packing as the demon shop: only the non-zero params enter paramList.
 			shopData.itemData = new DBRewardRuleItemData();

@@ -54,7 +54,7 @@ public class DBHelp
 			
 			DBHelpData	info	= new DBHelpData();
 			
-			int nId							= CommonFunc.XmlGetValue(no as XmlElement, "id", (int) 0);
+			int nId							= CommonFunc.XmlGetValue(no as XmlElement, "id", 0);
 			// A missing listname or text falls back to the tag name itself, not an empty string.
 			info.sTitle						= CommonFunc.XmlGetValue(no as XmlElement, "listname", "listname");
 			info.sContent					= CommonFunc.XmlGetValue(no as XmlElement, "text", "text");

@@ -83,12 +83,12 @@ public class DBLevel
 	public int GetMaxLevelOfMap(int mapid)
 	{
 		int maxId = 0;
-		List<int> list = GetLevelIDListByMapId(mapid);
-		for (int i = 0; i < list.Count;i++ )
+		List<int> levelIDs = GetLevelIDListByMapId(mapid);
+		for (int i = 0; i < levelIDs.Count;i++ )
 		{
-			if (maxId < list[i])
+			if (maxId < levelIDs[i])
 			{
-				maxId = list[i];
+				maxId = levelIDs[i];
 			}
 		}
 		return maxId;

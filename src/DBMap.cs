@@ -86,8 +86,7 @@ public class DBMap
 	}
 	public Texture GetMiniMapText(int idex)
 	{
-		Texture texture = (Texture)GameApp.GetResourceManager().GetResource("DB/MapMini/" + idex);
-		return texture;
+		return (Texture)GameApp.GetResourceManager().GetResource("DB/MapMini/" + idex);
 	}
 	// 加载数据
 
@@ -302,9 +301,9 @@ public class DBMap
 			if (node.NodeType != XmlNodeType.Comment)
 			{
 				XmlElement element = (XmlElement)node;
-				int arg1 = int.Parse(element.GetAttribute("id"));
-				string arg2 = element.GetAttribute("text");
-				JuanZhouText.Add(arg1, arg2);
+				int juanZhouID = int.Parse(element.GetAttribute("id"));
+				string content = element.GetAttribute("text");
+				JuanZhouText.Add(juanZhouID, content);
 
 				//文本处理
 				List<string> subContent = new List<string>();
@@ -315,7 +314,7 @@ public class DBMap
 				{
 					subContent.Add(subElement.GetAttribute("text"));
 				}
-				JuanZhouBottonText.Add(arg1, subContent);
+				JuanZhouBottonText.Add(juanZhouID, subContent);
 			}
 		}
 	}

@@ -117,7 +117,7 @@ public class DBPackage
     /// </summary>
     public void PopItemTip(int sendType, int Param)
     {
-        int num = 0;
+        int matchCount = 0;
         if (DBItemTipLi.Count == 0)
         {
             return;
@@ -126,11 +126,11 @@ public class DBPackage
         {
             if (unit.ItemType == sendType)
             {
-                num++;
+                matchCount++;
             }
         }
 
-        if (num == 1)
+        if (matchCount == 1)
         {
             foreach (DBItemTipUnit unit in DBItemTipLi)
             {
@@ -141,7 +141,7 @@ public class DBPackage
             }
         }
 
-        if (num > 1)
+        if (matchCount > 1)
         {
             foreach (DBItemTipUnit unit in DBItemTipLi)
             {

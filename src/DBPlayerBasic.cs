@@ -26,9 +26,9 @@ public class DBPlayerBasic
 	public DB_PlayerBasicData GetDBDataByLevel( int level )
 	{
 		// Returns null for a level missing from the table instead of throwing.
-		DB_PlayerBasicData v = null;
-		DBplayerBasic.TryGetValue( level, out v );
-		return v;
+		DB_PlayerBasicData data = null;
+		DBplayerBasic.TryGetValue( level, out data );
+		return data;
 	}
 	//通过可发牌总数量去取玩家等级
 	public int GetDBunLockLevel( int sendLevel )
@@ -100,16 +100,16 @@ public class DBPlayerBasic
 	{
 		// The font prefabs are fetched on every load even when their key is already cached; a
 		// missing prefab makes GetComponent throw.
-		UnityEngine.GameObject obj = GameApp.GetResourceManager().GetResource( "LogicPrefab/Font/311-CAI978" ) as UnityEngine.GameObject;
+		UnityEngine.GameObject numFontPrefab = GameApp.GetResourceManager().GetResource( "LogicPrefab/Font/311-CAI978" ) as UnityEngine.GameObject;
 		if( !DBFont.ContainsKey( "A1NumFont" ) )
 		{
-			DBFont.Add( "A1NumFont", obj.GetComponent<UIFont>() );
+			DBFont.Add( "A1NumFont", numFontPrefab.GetComponent<UIFont>() );
 		}
 		
-		UnityEngine.GameObject obj2 = GameApp.GetResourceManager().GetResource( "LogicPrefab/Font/CAI978Font" ) as UnityEngine.GameObject;
+		UnityEngine.GameObject caiFontPrefab = GameApp.GetResourceManager().GetResource( "LogicPrefab/Font/CAI978Font" ) as UnityEngine.GameObject;
 		if( !DBFont.ContainsKey( "CAI978Font" ) )
 		{
-			DBFont.Add( "CAI978Font", obj2.GetComponent<UIFont>() );
+			DBFont.Add( "CAI978Font", caiFontPrefab.GetComponent<UIFont>() );
 		}
 		
 		UnityEngine.GameObject zhansspObj = GameApp.GetResourceManager().GetResource( "LogicPrefab/Font/306-CAI978" ) as UnityEngine.GameObject;

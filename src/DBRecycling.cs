@@ -25,13 +25,13 @@ public class DBRecycling
     public void LoadData(string strFilename)
     {
         XmlDocument xmlDoc = new XmlDocument();
-        TextAsset text = (TextAsset)GameApp.GetResourceManager().GetResource(strFilename);
-        if (text == null)
+        TextAsset textAsset = (TextAsset)GameApp.GetResourceManager().GetResource(strFilename);
+        if (textAsset == null)
         {
             Debug.LogWarning("Load Recycling DB Failed!");
             return;
         }
-        xmlDoc.Load(new System.IO.StringReader(text.text));
+        xmlDoc.Load(new System.IO.StringReader(textAsset.text));
 
         XmlElement root = xmlDoc.DocumentElement;
         XmlNodeList mapNodeList = root.ChildNodes;

@@ -64,15 +64,15 @@ public class DBRewardRule
     public void LoadData(string fileName)
     {
         XmlDocument xmlDoc = new XmlDocument();
-        TextAsset text = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
-        if (text == null)
+        TextAsset textAsset = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
+        if (textAsset == null)
         {
             string error = "Load {0} DB Failed!";
             error = string.Format(error, fileName);
             Debug.LogWarning(error);
             return;
         }
-        xmlDoc.Load(new System.IO.StringReader(text.text));
+        xmlDoc.Load(new System.IO.StringReader(textAsset.text));
         XmlElement root = xmlDoc.DocumentElement;
         XmlNodeList nodeList = root.ChildNodes;
         for (int i = 0; i < nodeList.Count; i++)
@@ -133,14 +133,14 @@ public class DBRewardRule
     private void LoadAwardSortCallback(UnityEngine.Object dataObj)
     {
         XmlDocument xmlDoc = new XmlDocument();
-        TextAsset text = (TextAsset)dataObj;
-        if (text == null)
+        TextAsset textAsset = (TextAsset)dataObj;
+        if (textAsset == null)
         {
             Debug.LogWarning("Load AwardSort DB Failed!");
             return;
         }
 
-        xmlDoc.Load(new System.IO.StringReader(text.text));
+        xmlDoc.Load(new System.IO.StringReader(textAsset.text));
         XmlElement root = xmlDoc.DocumentElement;
         XmlNodeList petNodeList = root.ChildNodes;
         foreach (XmlNode node in petNodeList)

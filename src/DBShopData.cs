@@ -90,10 +90,10 @@ public class DBShop
             // conditionLocal, top2, bottom2 and levelid are optional; absent or empty values
             // become 0.
             shopData.conditionID = !string.IsNullOrEmpty(conditionLocal) ? System.Xml.XmlConvert.ToUInt32(conditionLocal) : 0;
-            string t = xEL.GetAttribute("top2");
-            shopData.top2 = !string.IsNullOrEmpty(t) ? System.Xml.XmlConvert.ToInt32(t) : 0;
-            string b = xEL.GetAttribute("bottom2");
-            shopData.bottom2 = !string.IsNullOrEmpty(b) ? System.Xml.XmlConvert.ToInt32(b) : 0;
+            string top2Attr = xEL.GetAttribute("top2");
+            shopData.top2 = !string.IsNullOrEmpty(top2Attr) ? System.Xml.XmlConvert.ToInt32(top2Attr) : 0;
+            string bottom2Attr = xEL.GetAttribute("bottom2");
+            shopData.bottom2 = !string.IsNullOrEmpty(bottom2Attr) ? System.Xml.XmlConvert.ToInt32(bottom2Attr) : 0;
             string lvlid = xEL.GetAttribute("levelid");
             shopData.levelid = string.IsNullOrEmpty(lvlid) ? 0 : System.Xml.XmlConvert.ToUInt32(lvlid);
             if (m_DicShopData.ContainsKey(shopData.type))

@@ -186,8 +186,8 @@ public class DBVIP
 							{ 
 								continue;
 							}
-							string text = CommonFunc.XmlGetValue<string>(elem, "text", string.Empty);
-                            rightList.Add(text);
+							string rightText = CommonFunc.XmlGetValue<string>(elem, "text", string.Empty);
+                            rightList.Add(rightText);
 						}
 
                         VIPRightsData data	= new VIPRightsData();

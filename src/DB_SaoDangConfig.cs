@@ -64,14 +64,14 @@ public class DBSaoDang
     {
         DBSaoDangConfigDic.Clear();
         XmlDocument xmlDoc = new XmlDocument();
-        TextAsset text = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
-        if (text == null)
+        TextAsset textAsset = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
+        if (textAsset == null)
         {
             Debug.LogError("<Load DBPetSkillData XML Failed>:filename = " + fileName);
             return;
         }
 
-        xmlDoc.Load(new StringReader(text.text));
+        xmlDoc.Load(new StringReader(textAsset.text));
 
         XmlElement root = (XmlElement)xmlDoc.SelectSingleNode("EliteLevelBasic");  //根节点
         if (root == null)
@@ -147,14 +147,14 @@ public class DBSaoDang
     {
         this.buySaoDangDic.Clear();
         XmlDocument xmlDoc = new XmlDocument();
-        TextAsset text = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
-        if (text == null)
+        TextAsset textAsset = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
+        if (textAsset == null)
         {
             Debug.LogError("<Load DBPetSkillData XML Failed>:filename = " + fileName);
             return;
         }
 
-        xmlDoc.Load(new StringReader(text.text));
+        xmlDoc.Load(new StringReader(textAsset.text));
 
         XmlElement root = (XmlElement)xmlDoc.SelectSingleNode("EliteLevelBuy");  //根节点
         if (root == null)

@@ -132,8 +132,8 @@ public class DailyMissionWnd : BaseWnd
             // missions than existing rows.
             if (i >= templateList.Count)
             {	// 活动不够用，新生成活动显示
-                GameObject temp = NGUITools.AddChild(gridParent.gameObject, goMisstionTemplate);
-                MissionTemplate cManager = temp.GetComponent<MissionTemplate>();
+                GameObject missionObj = NGUITools.AddChild(gridParent.gameObject, goMisstionTemplate);
+                MissionTemplate cManager = missionObj.GetComponent<MissionTemplate>();
                 cManager.OnClickSelected = OnClickSelected;
                 cManager.OnAnimiFinished = OnAnimFinished;
                 templateList.Add(cManager);
@@ -202,8 +202,8 @@ public class DailyMissionWnd : BaseWnd
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "DailyMissionWnd", true, true, eUILayer.MaxLayer);
             if (GameApp.GetUIManager().GetWnd("ActiveRewardWnd").IsOpen())
             {
-                string str11 = GameApp.GetLocalization().GetText("UILocal", "50268");
-                ActiveRewardWnd.Instance.Show(str11, rewardList, ActiveRewardWnd.WinStyle.Blue);
+                string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+                ActiveRewardWnd.Instance.Show(title, rewardList, ActiveRewardWnd.WinStyle.Blue);
             }
             GameApp.GetNetManager().SendGSTReqMajorTaskInfo();
             rewardList.Clear();
@@ -251,22 +251,22 @@ public class DailyMissionWnd : BaseWnd
 
                 // This reward item is filled in but never added; the popup uses the mission's own
                 // reward list.
-                DBRewardRuleItemData temp = new DBRewardRuleItemData();
+                DBRewardRuleItemData rewardItem = new DBRewardRuleItemData();
                 if (dailyMission.mGold > 0)
                 {
-                    temp.type = 1;
-                    temp.paramList.Add(dailyMission.mGold);
+                    rewardItem.type = (byte)RewardType.AT_GOLD;
+                    rewardItem.paramList.Add(dailyMission.mGold);
                 }
                 else if (dailyMission.mProtoss > 0)
                 {
-                    temp.type = 30;
-                    temp.paramList.Add(dailyMission.mProtoss);
+                    rewardItem.type = (byte)RewardType.AT_Protoss;
+                    rewardItem.paramList.Add(dailyMission.mProtoss);
                 }
                 else if (dailyMission.mCardNum > 0)
                 {
-                    temp.type = 6;
-                    temp.paramList.Add(dailyMission.mCardID);
-                    temp.paramList.Add(dailyMission.mCardNum);
+                    rewardItem.type = (byte)RewardType.AT_CARD;
+                    rewardItem.paramList.Add(dailyMission.mCardID);
+                    rewardItem.paramList.Add(dailyMission.mCardNum);
                 }
                 rewardList.AddRange(dailyMission.rewardList);
 

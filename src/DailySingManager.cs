@@ -11,11 +11,11 @@ public class DailySingManager
 	/// </summary>
 	public static bool IsGotAll()
 	{
-		List<DBLoginAwardData> list = new List<DBLoginAwardData>();
-		DBLoginAward.Instance().GetDataList(ref list);
-		for (int i = 0; i < list.Count; i++ )
+		List<DBLoginAwardData> awardList = new List<DBLoginAwardData>();
+		DBLoginAward.Instance().GetDataList(ref awardList);
+		for (int i = 0; i < awardList.Count; i++ )
 		{
-			if (!RoleDailySignInData.Instance().IsGotReward((ushort)(list[i].day-1)))
+			if (!RoleDailySignInData.Instance().IsGotReward((ushort)(awardList[i].day-1)))
 				return false;
 		}
 		return true;

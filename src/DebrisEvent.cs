@@ -36,10 +36,10 @@ class DebrisEvent : BaseExploreEvent
     {
         mObjectMgr.ResetPosition(35.0f, true);
         UnityEngine.Object conGlow = GameApp.GetResourceManager().Load("LogicPrefab/Effect/SilverFragment_New");
-        ExploreObj obj = new ExploreObj(UnityEngine.Object.Instantiate(conGlow) as GameObject, mObjectMgr.GetSpawnPoint(ExploreSpawnType.eCenter), Quaternion.identity);
+        ExploreObj glowObj = new ExploreObj(UnityEngine.Object.Instantiate(conGlow) as GameObject, mObjectMgr.GetSpawnPoint(ExploreSpawnType.eCenter), Quaternion.identity);
         // Raises the glow 0.5 above the centre spawn point.
-        obj.GetInstance().transform.position += new Vector3(0.0f, 0.5f, 0.0f);
-        mObjectMgr.AddExploreObj(obj);
+        glowObj.GetInstance().transform.position += new Vector3(0.0f, 0.5f, 0.0f);
+        mObjectMgr.AddExploreObj(glowObj);
     }
 
     public override void Over()

@@ -21,8 +21,8 @@ public class DecalComponent : IEventHandler
     {
         // Loads and spawns the shadow prefab, then snaps it under the owner at once so it never
         // shows at its prefab origin for a frame.
-        UnityEngine.Object obj = GameApp.GetResourceManager().Load("LogicPrefab/Other/Shadow");
-        DecalIns = GameObject.Instantiate(obj) as GameObject;
+        UnityEngine.Object shadowPrefab = GameApp.GetResourceManager().Load("LogicPrefab/Other/Shadow");
+        DecalIns = GameObject.Instantiate(shadowPrefab) as GameObject;
 
         UpdatePos();
     }

@@ -19,10 +19,10 @@ public class DestroyObjectFNode : LogicBaseFNode
     
     public override IFlowNode Clone()
     {
-        DestroyObjectFNode obj = new DestroyObjectFNode();
-        obj.mUniqueID = this.mUniqueID;
-        obj.mDelay = this.mDelay;
-        return obj;
+        DestroyObjectFNode node = new DestroyObjectFNode();
+        node.mUniqueID = this.mUniqueID;
+        node.mDelay = this.mDelay;
+        return node;
     }
     public override bool LoadXml(XmlElement xmlElem)
     {

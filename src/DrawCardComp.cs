@@ -519,20 +519,20 @@ public class DrawCardComp : MonoBehaviour
 
     private void _SetNotice()
     {
-        string str = string.Empty;
+        string noticeText = string.Empty;
         List<RoleDrawCardRewardData> listData = new List<RoleDrawCardRewardData>();
         RoleDrawCardData.Instance().TryGetData(_type, ref listData);
         // Each winner becomes one ticker entry, with a wide run of spaces between entries. Cards
         // with no pet data are left out.
         for (int i = 0; i < listData.Count; i++)
         {
-            string text = _GetGongGaoText(listData[i].Name, (int)listData[i].CardID);
-            if (!string.IsNullOrEmpty(text))
+            string entry = _GetGongGaoText(listData[i].Name, (int)listData[i].CardID);
+            if (!string.IsNullOrEmpty(entry))
             {
-                str += text + "                 ";
+                noticeText += entry + "                 ";
             }
         }
-        _paoMaDengLabel.text = str;
+        _paoMaDengLabel.text = noticeText;
     }
 
     private string _GetGongGaoText(string playerName, int cardID)

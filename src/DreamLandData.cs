@@ -219,14 +219,14 @@ public class DreamLandData
     /// </summary>
     public int GetDreamlandTeamScore()
     {
-        Dictionary<int, ulong> temp = new Dictionary<int, ulong>();
+        Dictionary<int, ulong> teamCards = new Dictionary<int, ulong>();
         for (int i = 0; i < dreamlandTeam.Length; i++)
         {
             Pet pet = CardData.Instance().GetCardByUniqueID(dreamlandTeam[i]);
             if (pet != null)
-                temp.Add(i, dreamlandTeam[i]);
+                teamCards.Add(i, dreamlandTeam[i]);
         }
-        return DBManager.GetDBRank().GetRankStringByTempList(temp);
+        return DBManager.GetDBRank().GetRankStringByTempList(teamCards);
     }
 
     public void ClearDreamlandTeam()
@@ -270,10 +270,10 @@ public class DreamLandData
     /// </summary>
     public void AddTeamMemberDead(uint[] dbid)
     {
-        uint[] temp = new uint[dreamlandTeamDead.Length + dbid.Length];
-        dreamlandTeamDead.CopyTo(temp, 0);
-        dbid.CopyTo(temp, dreamlandTeamDead.Length);
-        dreamlandTeamDead = temp;
+        uint[] allDead = new uint[dreamlandTeamDead.Length + dbid.Length];
+        dreamlandTeamDead.CopyTo(allDead, 0);
+        dbid.CopyTo(allDead, dreamlandTeamDead.Length);
+        dreamlandTeamDead = allDead;
     }
 
     public void EnumerateDeadCards(System.Action<uint> callBack)

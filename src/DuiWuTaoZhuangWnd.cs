@@ -231,7 +231,7 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 	/// </summary>
 	int AccordTaoZhuang(DuiWuTaoZhuangData data)
 	{
-		int num = 0;
+		int matchCount = 0;
 		foreach(ulong id in TeamWndPanel.BattleInfo.Values)
 		{
 			Pet pet = CardData.Instance().GetCardByUniqueID(id);
@@ -240,16 +240,16 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 			{
 				if(pet.DBData.CardFlash >= data.CardFlash && pet.DBData.Rank >= data.Rank)
 				{
-					num++;	
+					matchCount++;	
 				}
 			}
 		}	
 		
-		if(num >= data.num)
+		if(matchCount >= data.num)
 		{
 			return 100;
 		}
 		
-		return num;
+		return matchCount;
 	}
 }

@@ -90,14 +90,14 @@ public class EffectsBaseClass : MonoBehaviour
 	
 	public	GameObject	GenerateSubEffect(GameObject template_effect, GameObject origin, GameObject parent, GameObject target)
 	{
-		GameObject obj = EffectsController.Instance.GenerateSceneEffect(template_effect, origin, parent, target);
-		if(!obj)
+		GameObject effectObj = EffectsController.Instance.GenerateSceneEffect(template_effect, origin, parent, target);
+		if(!effectObj)
 		{
 			return null;
 		}
 		
 		//组织父级关系
-		obj.transform.parent = this.transform;
-		return obj;
+		effectObj.transform.parent = this.transform;
+		return effectObj;
 	}
 }

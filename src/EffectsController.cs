@@ -72,15 +72,15 @@ public class EffectsController {
 			start_position = new Vector3(0,0,0);
 		}
 		
-		GameObject obj = GameObject.Instantiate(template_effect, start_position,  Quaternion.identity) as GameObject;
-		if(obj)
+		GameObject effectObj = GameObject.Instantiate(template_effect, start_position,  Quaternion.identity) as GameObject;
+		if(effectObj)
 		{
-			EffectsBaseClass effbase = obj.GetComponent<EffectsBaseClass>();
+			EffectsBaseClass effbase = effectObj.GetComponent<EffectsBaseClass>();
 			// Templates without EffectsBaseClass are still instantiated, then destroyed right
 			// away, and the call returns null.
 			if(!effbase)
 			{
-				GameObject.Destroy(obj);
+				GameObject.Destroy(effectObj);
 				return null;
 			}
 			effbase.SetPrefabName(template_effect.name);
@@ -100,12 +100,12 @@ public class EffectsController {
 			
 			// Effects must sit under the scene root for StopAndCleanUpEffects and GetEffectById to
 			// find them.
-			obj.transform.parent = m_SceneRoot.transform;
+			effectObj.transform.parent = m_SceneRoot.transform;
 			
 			effbase.targetObject = target;
 			effbase.originObject = origin;
 			
-			return obj;
+			return effectObj;
 		}
 		
 		return null;
@@ -133,9 +133,9 @@ public class EffectsController {
 		// Inactive effects are included. Destroy is deferred, so lookups later in the same frame
 		// can still return them.
 		EffectsBaseClass[] elements = m_SceneRoot.GetComponentsInChildren<EffectsBaseClass>(true);
-		foreach(EffectsBaseClass obj in elements)
+		foreach(EffectsBaseClass effect in elements)
 		{
-			GameObject.Destroy(obj.gameObject);
+			GameObject.Destroy(effect.gameObject);
 		}
 		effectInstanceNum = 0;
 	}

@@ -47,15 +47,15 @@ public class ExitGameMsgBoxWnd : BaseWnd
         {
             UIEventListener.Get(tOkBtn.gameObject).onClick = OnOkClicked;
         }
-        string temString2 = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
+        string okText = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
         // Button labels fall back to the raw id when the lookup gives back null or empty.
-        if (string.IsNullOrEmpty(temString2))
+        if (string.IsNullOrEmpty(okText))
         {
             tOkBtn.Find("Label").GetComponent<UILabel>().text = this.okTextId;
         }
         else
         {
-            tOkBtn.Find("Label").GetComponent<UILabel>().text = temString2;
+            tOkBtn.Find("Label").GetComponent<UILabel>().text = okText;
         }
 
         Transform tCancelBtn = WndRootGameobject.transform.Find("BtnCancel");
@@ -63,14 +63,14 @@ public class ExitGameMsgBoxWnd : BaseWnd
         {
             UIEventListener.Get(tCancelBtn.gameObject).onClick = OnCancelClicked;
         }
-        string temString3 = GameApp.GetLocalization().GetText("TipsLocal", this.cancelTextId);
-        if (string.IsNullOrEmpty(temString3))
+        string cancelText = GameApp.GetLocalization().GetText("TipsLocal", this.cancelTextId);
+        if (string.IsNullOrEmpty(cancelText))
         {
             tCancelBtn.Find("Label").GetComponent<UILabel>().text = this.cancelTextId;
         }
         else
         {
-            tCancelBtn.Find("Label").GetComponent<UILabel>().text = temString3;
+            tCancelBtn.Find("Label").GetComponent<UILabel>().text = cancelText;
         }
 
         Transform tCloseBtn = WndRootGameobject.transform.Find("BtnClose");

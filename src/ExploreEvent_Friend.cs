@@ -370,8 +370,8 @@ class FriendEvent : BaseExploreEvent
         {
 			// Mode 0 uses the MailSending effect and mode 1 uses MailSending2. Both are placed at
 			// the main pet's position.
-			Object obj = GameApp.GetResourceManager().Load("LogicPrefab/Effect/MailSending");
-			GameObject go = Object.Instantiate(obj) as GameObject;
+			Object effectPrefab = GameApp.GetResourceManager().Load("LogicPrefab/Effect/MailSending");
+			GameObject go = Object.Instantiate(effectPrefab) as GameObject;
 			go.transform.position = petsMgr.GetMainObjTrans().transform.position;
 
 			// The effect destroys itself after 2 s.
@@ -380,8 +380,8 @@ class FriendEvent : BaseExploreEvent
         }
         else
         {
-            Object obj = GameApp.GetResourceManager().Load("LogicPrefab/Effect/MailSending2");
-            GameObject go = Object.Instantiate(obj) as GameObject; 
+            Object effectPrefab = GameApp.GetResourceManager().Load("LogicPrefab/Effect/MailSending2");
+            GameObject go = Object.Instantiate(effectPrefab) as GameObject; 
             // put effect at the position of the pets
 			go.transform.position = petsMgr.GetMainObjTrans().transform.position;
 			Object.Destroy(go, 2f);

@@ -166,10 +166,10 @@ public class ExploreFloatPanel
         // space, keeping the bubble's own depth; with no target the bubble hides.
         if (mObjMgr != null && mObjMgr.GetMainObjTopTrans() != null)
         {
-            Vector3 v3 = Camera.main.WorldToViewportPoint(mObjMgr.GetMainObjTopTrans().position + mOffset);
+            Vector3 viewportPos = Camera.main.WorldToViewportPoint(mObjMgr.GetMainObjTopTrans().position + mOffset);
             var z = mWndRootObject.transform.position.z;
-            Vector3 v2 = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(new Vector3(v3.x, v3.y, 0.5f));
-            mWndRootObject.transform.position = new Vector3(v2.x, v2.y, z);
+            Vector3 uiPos = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(new Vector3(viewportPos.x, viewportPos.y, 0.5f));
+            mWndRootObject.transform.position = new Vector3(uiPos.x, uiPos.y, z);
         }
         else
         {
@@ -257,16 +257,16 @@ public class ExploreFloatPanel
         mSprite_Bottom.transform.localPosition = new Vector3(mSprite_Top.transform.localPosition.x, mSprite_Top.transform.localPosition.y - mSprite_Top.transform.localScale.y * 0.49f, 0);
         if (mObjMgr != null && mObjMgr.GetMainObjTopTrans() != null)
         {
-            Vector3 v3 = Camera.main.WorldToViewportPoint(mObjMgr.GetMainObjTopTrans().position + mOffset);
+            Vector3 viewportPos = Camera.main.WorldToViewportPoint(mObjMgr.GetMainObjTopTrans().position + mOffset);
             var z = mWndRootObject.transform.position.z;
-            Vector3 v2 = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(v3);
-            mWndRootObject.transform.position = new Vector3(v2.x, v2.y, z);
+            Vector3 uiPos = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(viewportPos);
+            mWndRootObject.transform.position = new Vector3(uiPos.x, uiPos.y, z);
         }
         else
         {
             var z = mWndRootObject.transform.position.z;
-            Vector3 v2 = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(new Vector3(0.5f, 0.6f, 0.5f));
-            mWndRootObject.transform.position = new Vector3(v2.x, v2.y, z);
+            Vector3 uiPos = GameApp.GetUIManager().GetUICamera().ViewportToWorldPoint(new Vector3(0.5f, 0.6f, 0.5f));
+            mWndRootObject.transform.position = new Vector3(uiPos.x, uiPos.y, z);
         }
     }
 

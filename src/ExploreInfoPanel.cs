@@ -169,25 +169,25 @@ public class ExploreInfoPanel
                         int debrisType = data.mDebrisType;
                         int debrisOp = data.mDebrisOp;
                         int debrisID = data.mDebrisID;
-                        string str = string.Empty;
-                        string str2 = string.Empty;
+                        string debrisText = string.Empty;
+                        string descText = string.Empty;
                         // Debris text keys are picked by offset: 30107 + debris type for the
                         // result, and 30101, 30103 and 30105 + the operation for the surrounding
                         // lines. Type 1 reads key 30108.
-                        string debrisResult = GameApp.GetLocalization().GetText("UILocal", ((int)(30107 + debrisType)).ToString());
+                        string debrisResult = GameApp.GetLocalization().GetText("UILocal", (30107 + debrisType).ToString());
                         string debrisParam = debrisResult.Replace("param1", debrisID.ToString());
                         // Key 10106 is a format string with two slots: the current and the maximum
                         // silver fragment count.
                         string debrisNum = string.Format(GameApp.GetLocalization().GetText("UILocal", "10106"), GameApp.GetMainRole().CurrentSilverFragmentNum, GameApp.GetMainRole().MaxSilverFragmentNum);
-                        str = GameApp.GetLocalization().GetText("UILocal", ((int)(30101 + debrisOp)).ToString()) +
-                            debrisParam + GameApp.GetLocalization().GetText("UILocal", ((int)(30103 + debrisOp)).ToString()) + "\n" +
-                            GameApp.GetLocalization().GetText("UILocal", ((int)(30105 + debrisOp)).ToString()) + "\n" + debrisNum;
-                        str2 = debrisResult.Replace("param1", debrisID.ToString());
-                        mTextLabel.text = str;
-                        mDescLabel.text = str2;
+                        debrisText = GameApp.GetLocalization().GetText("UILocal", (30101 + debrisOp).ToString()) +
+                            debrisParam + GameApp.GetLocalization().GetText("UILocal", (30103 + debrisOp).ToString()) + "\n" +
+                            GameApp.GetLocalization().GetText("UILocal", (30105 + debrisOp).ToString()) + "\n" + debrisNum;
+                        descText = debrisResult.Replace("param1", debrisID.ToString());
+                        mTextLabel.text = debrisText;
+                        mDescLabel.text = descText;
                         // The touch popup calls SwitchToNextStage when it closes; debris has only
                         // stage 0, so that call moves past the last stage and the panel closes.
-                        GameApp.GetUIManager().PopTouchTipsWnd(SwitchToNextStage, str, string.Empty, "3");
+                        GameApp.GetUIManager().PopTouchTipsWnd(SwitchToNextStage, debrisText, string.Empty, "3");
                     }
                     break;
                 }
@@ -217,8 +217,8 @@ public class ExploreInfoPanel
                     mBoardSprite.transform.localScale = new Vector3(mBoardScale.x, mBoardScale.y * 0.3f, mBoardScale.z);
                     mDescLabel.enabled = false;
                     mIconSprite.enabled = false;
-                    string str1 = GameApp.GetLocalization().GetText("UILocal", "30133");
-                    string str = str1.Replace("param1", data.mFriendName);
+                    string contestFormat = GameApp.GetLocalization().GetText("UILocal", "30133");
+                    string str = contestFormat.Replace("param1", data.mFriendName);
                     mTextLabel.text = str;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
@@ -311,8 +311,8 @@ public class ExploreInfoPanel
                                 mDescLabel.enabled = false;
                                 mIconSprite.enabled = false;
                                 mTextLabel.enabled = false;
-                                string str1 = GameApp.GetLocalization().GetText("TipsLocal", "109");
-                                GameApp.GetUIManager().PopNotifyMessageWnd(str1, true, SwitchToNextStage);
+                                string boxTip = GameApp.GetLocalization().GetText("TipsLocal", "109");
+                                GameApp.GetUIManager().PopNotifyMessageWnd(boxTip, true, SwitchToNextStage);
                                 break;
                             }
                         case (1):
@@ -344,8 +344,8 @@ public class ExploreInfoPanel
                                 mDescLabel.enabled = false;
                                 mIconSprite.enabled = false;
                                 mTextLabel.enabled = false;
-                                string str1 = GameApp.GetLocalization().GetText("TipsLocal", "111");
-                                GameApp.GetUIManager().PopNotifyMessageWnd(str1, false, SwitchToNextStage);
+                                string boxTip = GameApp.GetLocalization().GetText("TipsLocal", "111");
+                                GameApp.GetUIManager().PopNotifyMessageWnd(boxTip, false, SwitchToNextStage);
                                 break;
                             }
                         case (1):

@@ -31,8 +31,8 @@ internal class ExplorePet : BaseExploreObject
 			{
 				mAnimation = mPet.m_ObjInstance.GetComponent<Animation>();
 				///load shadow
-				Object obj = GameApp.GetResourceManager().Load("LogicPrefab/Other/Shadow");
-				mShadow = Object.Instantiate(obj) as GameObject;
+				Object shadowPrefab = GameApp.GetResourceManager().Load("LogicPrefab/Other/Shadow");
+				mShadow = Object.Instantiate(shadowPrefab) as GameObject;
 				mShadow.transform.parent = mPet.m_ObjInstance.transform;
 				mShadow.transform.localPosition = new Vector3(0f, 0.05f, 0.1f);
 				mShadow.transform.localScale = new Vector3(0.025f, 0.025f, 0.025f);

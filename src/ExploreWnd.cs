@@ -154,15 +154,15 @@ public class ExploreWnd : BaseWnd
 
 	private void _OnGotReward(GSTAckGetTowerRankReward data)
 	{
-		List<DBRewardRuleItemData> list = new List<DBRewardRuleItemData>();
+		List<DBRewardRuleItemData> rewards = new List<DBRewardRuleItemData>();
 		// 第一名奖励物
-		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unFirstAwardID, data.unFirstAwardNum, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unFirstAwardID, data.unFirstAwardNum, ref rewards);
 		// 第二名奖励物
-		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unSecondAwardID, data.unSecondAwardNum, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_NONE, data.unSecondAwardID, data.unSecondAwardNum, ref rewards);
 		// 金币
-		_TryAddRewardItem((byte)RewardType.AT_GOLD, data.unAwardGold, ref list);
+		_TryAddRewardItem((byte)RewardType.AT_GOLD, data.unAwardGold, ref rewards);
 		
-		_ShowSuccessMessage(list);
+		_ShowSuccessMessage(rewards);
 	}
 	
 	/// <summary>
@@ -170,7 +170,7 @@ public class ExploreWnd : BaseWnd
 	/// and the count is always added. An entry is appended even for a count of 0, so this always
 	/// returns true.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> list)
+	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> rewards)
 	{
 		DBRewardRuleItemData data = new DBRewardRuleItemData();
 		byte temp = type;
@@ -181,7 +181,7 @@ public class ExploreWnd : BaseWnd
 		
 		data.type = temp;
 		data.paramList.Add((int)num);
-		list.Add(data);
+		rewards.Add(data);
 		return true;
 	}
 	
@@ -189,14 +189,14 @@ public class ExploreWnd : BaseWnd
 	/// Unlike the ID overload, a count of 0 adds nothing and returns false. This is how zero gold
 	/// stays out of the popup.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> list)
+	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> rewards)
 	{
 		if (num > 0)
 		{
 			DBRewardRuleItemData data = new DBRewardRuleItemData();
 			data.type = type;
 			data.paramList.Add((int)num);
-			list.Add(data);
+			rewards.Add(data);
 			
 			return true;
 		}
@@ -204,10 +204,10 @@ public class ExploreWnd : BaseWnd
 		return false;
 	}
 	
-	private void _ShowSuccessMessage(List<DBRewardRuleItemData> list)
+	private void _ShowSuccessMessage(List<DBRewardRuleItemData> rewards)
 	{
 		// An empty list opens no popup at all.
-		if (list.Count > 0)
+		if (rewards.Count > 0)
 		{
 			GameApp.GetUIManager().OpenWnd("PopRewardWnd", "ExploreWnd");
 			
@@ -215,7 +215,7 @@ public class ExploreWnd : BaseWnd
 			string strInfo = GameApp.GetLocalization().GetText("UILocal", "50502");
 			strInfo = String.Format(strInfo, SFeatRankInfoManager.Instance().Rank);
 			strInfo = String.Empty;
-			PopRewardWnd.Instance.Show(strTitle, strInfo, list);
+			PopRewardWnd.Instance.Show(strTitle, strInfo, rewards);
 		}
 	}
 
@@ -1038,8 +1038,8 @@ public class ExploreWnd : BaseWnd
 		};
 		// The price comes from the number of revives already bought, so each purchase can cost a
 		// different amount.
-		string text = String.Format(GameApp.GetLocalization().GetText("TipsLocal","242"), DBManager.GetDBTower().GetRelivePriceByReliveCount((int)TowerData.Instance().ReliveBuyCount));
-		GameApp.GetUIManager().PopOkCancelMsgBoxWnd(okHandle, null, text, string.Empty,"1","2");
+		string reliveTip = String.Format(GameApp.GetLocalization().GetText("TipsLocal","242"), DBManager.GetDBTower().GetRelivePriceByReliveCount((int)TowerData.Instance().ReliveBuyCount));
+		GameApp.GetUIManager().PopOkCancelMsgBoxWnd(okHandle, null, reliveTip, string.Empty,"1","2");
 	}
 	
 	private void OnConfirmBuyReliveBtnClicked(GameObject go)

@@ -123,14 +123,14 @@ public class SelectJiNengPanel : MonoBehaviour
             btnSet.SetButton(1, ButtonGroup.ButtonColor.eBC_YELLOW, "20431", "KaPaiTuJian", new UIEventListener.VoidDelegate(sortAlready), 24f, 1f);
             if (allPet.Count == 0)
                 return;
-            List<Pet> temp = new List<Pet>();
+            List<Pet> battlePets = new List<Pet>();
             foreach (Pet single in allPet)
             {
                 // A battle location of 0 or below counts as not in battle.
                 if (single.m_iBattledLocation > 0)
-                    temp.Add(single);
+                    battlePets.Add(single);
             }
-            SelectRole(sortText.totleSort(temp));
+            SelectRole(sortText.totleSort(battlePets));
         }
         else
         {
@@ -288,13 +288,13 @@ public class SelectJiNengPanel : MonoBehaviour
             {
                 if (allPet.Count == 0)
                     return;
-                List<Pet> temp = new List<Pet>();
+                List<Pet> battlePets = new List<Pet>();
                 foreach (Pet single in allPet)
                 {
                     if (single.m_iBattledLocation > 0)
-                        temp.Add(single);
+                        battlePets.Add(single);
                 }
-                SelectRole(sortText.totleSort(temp));
+                SelectRole(sortText.totleSort(battlePets));
             }
             else SelectRole(sortText.totleSort(allPet));
         }
@@ -331,28 +331,28 @@ public class SelectJiNengPanel : MonoBehaviour
                     // The last batch may be short: with 7 pets the batches hold 3, 3 and 1 cards.
                     if (indexPlus + i >= InitPet.Count)
                         break;
-                    GameObject temp = NGUITools.AddChild(ListParent, prefabRole);
-                    temp.GetComponent<CardTemplateControl>().CardInit(true, true, 1f, InitPet[indexPlus + i]);
-                    temp.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f);
-                    UIEventListener.Get(temp).onClick = SelectSingle;
-                    temp.name = "CardTempalte" + Col.ToString();
+                    GameObject cardObj = NGUITools.AddChild(ListParent, prefabRole);
+                    cardObj.GetComponent<CardTemplateControl>().CardInit(true, true, 1f, InitPet[indexPlus + i]);
+                    cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f);
+                    UIEventListener.Get(cardObj).onClick = SelectSingle;
+                    cardObj.name = "CardTempalte" + Col.ToString();
                     ++Col;
 
                     // Pets for which isInGroupData() is true get state 2. A later match on the
                     // remembered selection below can overwrite this with state 1.
                     if (InitPet[indexPlus + i].isInGroupData())
                     {
-                        temp.GetComponent<CardTemplateControl>().setState(2);
+                        cardObj.GetComponent<CardTemplateControl>().setState(2);
                     }
                     //讲上次的角色显示出来
                     if (JiNengWnd.MySKillRoleID == InitPet[indexPlus + i].m_NetObjectID)
                     {
-                        SingleCardTemplate = temp.GetComponent<CardTemplateControl>();
+                        SingleCardTemplate = cardObj.GetComponent<CardTemplateControl>();
                         SingleCardTemplate.setState(1);
                         SingleCardTemplate.TempBigger(1.1f);
                         SetPet(SingleCardTemplate.CardId);
                     }
-                    allListCard.Add(temp.GetComponent<CardTemplateControl>());
+                    allListCard.Add(cardObj.GetComponent<CardTemplateControl>());
                 }
                 // indexPlus moves by a whole batch even when the loop broke early, so the `>=
                 // InitPet.Count` check below still ends the run.
@@ -483,16 +483,16 @@ public class SelectLianHuaPanel : MonoBehaviour
         UIEventListener.Get(sortRank5).onClick = sortRank5Open;
         UIEventListener.Get(sortRank5flash).onClick = sortRank5FlashOpen;
 
-        LianHuaWnd temp = GameApp.GetUIManager().GetWnd("LianHuaWnd") as LianHuaWnd;
+        LianHuaWnd lianHuaWnd = GameApp.GetUIManager().GetWnd("LianHuaWnd") as LianHuaWnd;
         // The selection starts from the IDs LianHuaWnd last received, so reopening this screen
         // keeps earlier picks.
-        AllReadySelectRole.AddRange(temp.sendUlong);        //拥有之前的记录
+        AllReadySelectRole.AddRange(lianHuaWnd.sendUlong);        //拥有之前的记录
         // SendTye 0, meaning no earlier choice, opens the same tier-4 tab as 1.
-        if (temp.SendTye == 1||temp.SendTye==0)
+        if (lianHuaWnd.SendTye == 1||lianHuaWnd.SendTye==0)
             sortRank4Open(gameObject);
-        if (temp.SendTye == 2)
+        if (lianHuaWnd.SendTye == 2)
             sortRank5Open(gameObject);
-        if (temp.SendTye == 3)
+        if (lianHuaWnd.SendTye == 3)
             sortRank5FlashOpen(gameObject);
     }
 
@@ -659,11 +659,11 @@ public class SelectLianHuaPanel : MonoBehaviour
     {
         // Confirm overwrites the whole list in LianHuaWnd along with the tier type, and then
         // returns to that window.
-        LianHuaWnd temp = GameApp.GetUIManager().GetWnd("LianHuaWnd") as LianHuaWnd;
-        temp.sendUlong.Clear();
-        temp.sendUlong.AddRange(AllReadySelectRole);
+        LianHuaWnd lianHuaWnd = GameApp.GetUIManager().GetWnd("LianHuaWnd") as LianHuaWnd;
+        lianHuaWnd.sendUlong.Clear();
+        lianHuaWnd.sendUlong.AddRange(AllReadySelectRole);
 
-        temp.SendTye = allReadySelectType;
+        lianHuaWnd.SendTye = allReadySelectType;
         GameApp.GetUIManager().CloseWnd("RenWuWnd");
         GameApp.GetUIManager().CloseWnd("SelectLianHuaWnd");
         GameApp.GetUIManager().OpenWnd("LianHuaWnd", true, true, eUILayer.MaxLayer);
@@ -783,16 +783,16 @@ public class SelectLianHuaPanel : MonoBehaviour
                 {
                     if (indexPlus + i >= InitPet.Count)
                         break;
-                    GameObject temp = NGUITools.AddChild(ListParent, prefabRole);
-                    temp.GetComponent<CardTemplateControl>().CardInit(true, true, 1f, InitPet[indexPlus + i]);
-                    temp.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f);
-                    UIEventListener.Get(temp).onClick = SelectSingle;
+                    GameObject cardObj = NGUITools.AddChild(ListParent, prefabRole);
+                    cardObj.GetComponent<CardTemplateControl>().CardInit(true, true, 1f, InitPet[indexPlus + i]);
+                    cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f);
+                    UIEventListener.Get(cardObj).onClick = SelectSingle;
                     //讲上次的角色显示出来
                     if (AllReadySelectRole.Contains(InitPet[indexPlus + i].m_NetObjectID))
                     {
-                        temp.GetComponent<CardTemplateControl>().setState(1);
+                        cardObj.GetComponent<CardTemplateControl>().setState(1);
                     }
-                    allListCard.Add(temp.GetComponent<CardTemplateControl>());
+                    allListCard.Add(cardObj.GetComponent<CardTemplateControl>());
                 }
                 indexPlus += 3;
                 ListParent.GetComponent<UIGrid>().Reposition();

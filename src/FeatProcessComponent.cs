@@ -148,7 +148,7 @@ public class FeatProcessComponent : MonoBehaviour
 
     private void _CloseWaitingWnd()
     {
-        WaitingWnd waitingWnd = (WaitingWnd)((BaseWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
+        WaitingWnd waitingWnd = (WaitingWnd)GameApp.GetUIManager().GetWnd("WaitingWnd");
         if (waitingWnd.IsOpen())
         {
             waitingWnd.CloseWnd();
@@ -320,8 +320,8 @@ public class FeatProcessComponent : MonoBehaviour
     {
         // Half the label's scaled width; the icon sits one unit plus its own scale beyond the
         // label's centre, e.g. width 40 at scale 1 gives x + 21 + icon scale.
-        float num = _featNumLabel.relativeSize.x * _featNumLabel.transform.localScale.x / 2f;
-        _featSprite.transform.localPosition = new Vector3(_featNumLabel.transform.localPosition.x + (num + 1f) + _featSprite.transform.localScale.x, _featSprite.transform.localPosition.y, _featSprite.transform.localPosition.z);
+        float halfLabelWidth = _featNumLabel.relativeSize.x * _featNumLabel.transform.localScale.x / 2f;
+        _featSprite.transform.localPosition = new Vector3(_featNumLabel.transform.localPosition.x + (halfLabelWidth + 1f) + _featSprite.transform.localScale.x, _featSprite.transform.localPosition.y, _featSprite.transform.localPosition.z);
     }
 
     private void _initData()
@@ -376,23 +376,23 @@ public class FeatProcessComponent : MonoBehaviour
     {
         if (_selectItem == null)
         {
-            int num = 0;
-            if (_TryGetSelected(out num))
+            int selectIndex = 0;
+            if (_TryGetSelected(out selectIndex))
             {
-                if (_list[num].IsLevelArrived())
+                if (_list[selectIndex].IsLevelArrived())
                 {
-                    _selectItem = _list[num];
+                    _selectItem = _list[selectIndex];
                 }
-                else if (num > 0)
+                else if (selectIndex > 0)
                 {
-                    _selectItem = _list[num - 1];
-                    num--;
+                    _selectItem = _list[selectIndex - 1];
+                    selectIndex--;
                 }
                 else
                 {
-                    _selectItem = _list[num];
+                    _selectItem = _list[selectIndex];
                 }
-                _SetView(num);
+                _SetView(selectIndex);
             }
         }
     }
@@ -401,7 +401,7 @@ public class FeatProcessComponent : MonoBehaviour
     {
         if (!GameApp.GetUIManager().GetWnd("WaitingWnd").IsOpen())
         {
-            WaitingWnd waitingWnd = (WaitingWnd)((BaseWnd)GameApp.GetUIManager().GetWnd("WaitingWnd"));
+            WaitingWnd waitingWnd = (WaitingWnd)GameApp.GetUIManager().GetWnd("WaitingWnd");
             waitingWnd.bSpecial = true;
             GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
         }
@@ -479,28 +479,28 @@ public class FeatProcessComponent : MonoBehaviour
 
     private void _AddItem(DBFeatRewardData data)
     {
-        GameObject gameObject = _grid.gameObject;
-        GameObject gameObject2 = NGUITools.AddChild(gameObject, _itemPrefareObj);
+        GameObject gridObject = _grid.gameObject;
+        GameObject itemObject = NGUITools.AddChild(gridObject, _itemPrefareObj);
         // Names the row with a zero-padded ID, e.g. 7 becomes "007", so names sort in ID order.
-        gameObject2.name = data.ID.ToString("D3");
-        FeatTemplateControl component = gameObject2.GetComponent<FeatTemplateControl>();
-        component.gameObject.SetActive(true);
-        component.Init();
-        component.SetData(data);
-        UIEventListener.Get(gameObject2).onClick = _OnItemSelected;
+        itemObject.name = data.ID.ToString("D3");
+        FeatTemplateControl featItem = itemObject.GetComponent<FeatTemplateControl>();
+        featItem.gameObject.SetActive(true);
+        featItem.Init();
+        featItem.SetData(data);
+        UIEventListener.Get(itemObject).onClick = _OnItemSelected;
         // Each clone takes the grid's own active state, so rows stay hidden while the grid is
         // hidden.
-        component.gameObject.SetActive(gameObject.activeSelf);
-        component.OnAnimiFinished = _OnPlayAnimiFinished;
-        component.OnClick = _ClickPreview;
-        _list.Add(component);
+        featItem.gameObject.SetActive(gridObject.activeSelf);
+        featItem.OnAnimiFinished = _OnPlayAnimiFinished;
+        featItem.OnClick = _ClickPreview;
+        _list.Add(featItem);
         _grid.Reposition();
         // A tier counts as claimable only when points reach FeatNeed, it is not yet claimed and
         // the role's level reaches PlayerLevel; this snapshot feeds the claim-all result.
         if (RoleFeatRewardData.Instance().GetFeatReward() >= data.FeatNeed && !RoleFeatRewardData.Instance().IsExists(data.ID) && GameApp.GetMainRole().Level >= data.PlayerLevel)
         {
             RewardDatali.Add(data);
-            FeatTemplateControlli.Add(component);
+            FeatTemplateControlli.Add(featItem);
         }
     }
 
@@ -535,25 +535,25 @@ public class FeatProcessComponent : MonoBehaviour
         Debuger.Log("_OnError:" + data);
         _CloseWatingWnd();
         // Codes other than 1 to 4 still pop a notify window, with empty text.
-        string text = string.Empty;
+        string message = string.Empty;
         if (data == 1)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50095");
+            message = GameApp.GetLocalization().GetText("UILocal", "50095");
         }
         else if (data == 2)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50096");
+            message = GameApp.GetLocalization().GetText("UILocal", "50096");
         }
         else if (data == 3)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50097");
+            message = GameApp.GetLocalization().GetText("UILocal", "50097");
         }
         else if (data == 4)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50110");
-            Debuger.Log(text);
+            message = GameApp.GetLocalization().GetText("UILocal", "50110");
+            Debuger.Log(message);
         }
-        GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+        GameApp.GetUIManager().PopNotifyMessageWnd(message, true, null);
     }
 
     private void UpdateBtnGroup()
@@ -621,18 +621,18 @@ public class FeatProcessComponent : MonoBehaviour
         }
         // 999 marks "not found"; if an ID appears more than once only its last position is
         // removed.
-        int num = 999;
+        int removeIndex = 999;
         for (int i = 0; i < RewardDatali.Count; i++)
         {
             if (RewardDatali[i].ID == id)
             {
-                num = i;
+                removeIndex = i;
             }
         }
-        if (num != 999)
+        if (removeIndex != 999)
         {
-            RewardDatali.RemoveAt(num);
-            FeatTemplateControlli.RemoveAt(num);
+            RewardDatali.RemoveAt(removeIndex);
+            FeatTemplateControlli.RemoveAt(removeIndex);
         }
     }
 
@@ -644,18 +644,18 @@ public class FeatProcessComponent : MonoBehaviour
         // Merges claimable tiers into one reward list per type. Card and chip types (6, 9, 10)
         // merge only on equal Param1, adding Num to the second param; other types with Param1 0
         // add Num to the first param.
-        List<DBRewardRuleItemData> list = new List<DBRewardRuleItemData>();
+        List<DBRewardRuleItemData> mergedRewards = new List<DBRewardRuleItemData>();
         foreach (DBFeatRewardData data in RewardDatali)
         {
-            bool flag = false;
-            foreach (DBRewardRuleItemData item in list)
+            bool isMerged = false;
+            foreach (DBRewardRuleItemData item in mergedRewards)
             {
                 if (_isCardOrChip(data.RewardType))
                 {
                     if (item.type == data.RewardType && item.paramList[0] == data.Param1)
                     {
                         item.paramList[1] = item.paramList[1] + data.Num;
-                        flag = true;
+                        isMerged = true;
                         break;
                     }
                 }
@@ -669,11 +669,11 @@ public class FeatProcessComponent : MonoBehaviour
                     {
                         item.paramList[1] = item.paramList[1] + data.Num;
                     }
-                    flag = true;
+                    isMerged = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!isMerged)
             {
                 DBRewardRuleItemData dBRewardRuleItemData = new DBRewardRuleItemData();
                 dBRewardRuleItemData.type = (byte)data.RewardType;
@@ -686,7 +686,7 @@ public class FeatProcessComponent : MonoBehaviour
                     dBRewardRuleItemData.paramList.Add((int)data.Param1);
                     dBRewardRuleItemData.paramList.Add((int)data.Num);
                 }
-                list.Add(dBRewardRuleItemData);
+                mergedRewards.Add(dBRewardRuleItemData);
             }
         }
         // Marks each pre-collected row as claimed and updates its count locally instead of waiting
@@ -697,7 +697,7 @@ public class FeatProcessComponent : MonoBehaviour
             featTemplateControli.SetGot();
         }
         GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "FeatRewardWnd", true, true, eUILayer.MaxLayer);
-        ActiveRewardWnd.Instance.Show(string.Empty, list, ActiveRewardWnd.WinStyle.Blue);
+        ActiveRewardWnd.Instance.Show(string.Empty, mergedRewards, ActiveRewardWnd.WinStyle.Blue);
         // Both lists are cleared together so a later claim-all cannot reward the same tiers twice.
         RewardDatali.Clear();
         FeatTemplateControlli.Clear();
@@ -766,10 +766,10 @@ public class FeatProcessComponent : MonoBehaviour
         // Scrolls by whole rows: with maxPerLine 4, index 9 is row 2, moving the panel up two cell
         // heights and shifting the clip range down by the same amount so the visible area holds
         // still.
-        int num = ((_grid.maxPerLine == 0) ? 1 : _grid.maxPerLine);
-        int num2 = index / num;
-        _mDrag.panel.transform.localPosition = _startPos + new Vector3(0f, (float)num2 * _grid.cellHeight, 0f);
-        _mDrag.panel.clipRange = _startRange + new Vector4(0f, 0f - (float)num2 * _grid.cellHeight, 0f, 0f);
+        int perLine = ((_grid.maxPerLine == 0) ? 1 : _grid.maxPerLine);
+        int row = index / perLine;
+        _mDrag.panel.transform.localPosition = _startPos + new Vector3(0f, (float)row * _grid.cellHeight, 0f);
+        _mDrag.panel.clipRange = _startRange + new Vector4(0f, 0f - (float)row * _grid.cellHeight, 0f, 0f);
     }
 
     private void _SavePos()

@@ -232,11 +232,11 @@ public class FeatRankComponent : MonoBehaviour
     private void _Focus(int index)
     {
         //设置图片位置
-        var v = _panel.panel.transform.localPosition;
+        var panelPos = _panel.panel.transform.localPosition;
 
-        var p = _panel.panel.clipRange;
-        _panel.panel.transform.localPosition = v + new Vector3(0, (_grid.cellHeight) * index, 0);
-        _panel.panel.clipRange = p + new Vector4(0, -(index) * _grid.cellHeight, 0, 0);
+        var panelClip = _panel.panel.clipRange;
+        _panel.panel.transform.localPosition = panelPos + new Vector3(0, (_grid.cellHeight) * index, 0);
+        _panel.panel.clipRange = panelClip + new Vector4(0, -(index) * _grid.cellHeight, 0, 0);
         return;
     }
 
@@ -320,12 +320,12 @@ public class FeatRankComponent : MonoBehaviour
     private void _SetConditionText()
     {
         Debuger.Log("_SetConditionText0:" + SFeatRankInfoManager.Instance().CharID);
-        var a = string.Empty;
-        var b = string.Empty;
-        var c = string.Empty;
-        if (DBManager.GetDBFeatChartReward().TryGetBordTitle(SFeatRankInfoManager.Instance().CharID, ref a, ref b, ref c))
+        var title = string.Empty;
+        var condition = string.Empty;
+        var tips = string.Empty;
+        if (DBManager.GetDBFeatChartReward().TryGetBordTitle(SFeatRankInfoManager.Instance().CharID, ref title, ref condition, ref tips))
         {
-            _conditionLabel.text = b;
+            _conditionLabel.text = condition;
         }
     }
 
@@ -347,16 +347,16 @@ public class FeatRankComponent : MonoBehaviour
     private void _AddItem(SFeatRankInfo data)
     {
         var container = _grid.gameObject;
-        var obj = NGUITools.AddChild(container, _itemPrefareObj);
+        var itemObj = NGUITools.AddChild(container, _itemPrefareObj);
         // The row is named from featRank zero-padded to 24 digits, for example rank 5 becomes
         // "000000000000000000000005". Because the names sort as text, rank order matches name
         // order if UIGrid sorts by name.
-        obj.name = data.featRank.ToString("D24");
-        var tempComponet = obj.GetComponent<FeatRankItemTemplate>();
+        itemObj.name = data.featRank.ToString("D24");
+        var tempComponet = itemObj.GetComponent<FeatRankItemTemplate>();
         tempComponet.gameObject.SetActive(true);
         tempComponet.Init();
         tempComponet.SetData(data);
-        UIEventListener.Get(obj).onClick = _OnItemSelected;
+        UIEventListener.Get(itemObj).onClick = _OnItemSelected;
         // After setup, the row is set to match whether the grid itself is active.
         tempComponet.gameObject.SetActive(container.activeSelf);
         _list.Add(tempComponet);

@@ -175,7 +175,7 @@ public class FeatRankRewardComponent : MonoBehaviour
 
     private void _GetRewardNum(ref string sesultstr)
     {
-        var a = string.Empty;
+        var rewardText = string.Empty;
         var chartiData = new DBFeatChartRewardData();
         if (DBManager.GetDBFeatChartReward().TryGetDataOnRank(
             (int)SFeatRankInfoManager.Instance().Rank,ref chartiData))
@@ -183,7 +183,7 @@ public class FeatRankRewardComponent : MonoBehaviour
             var ruleData = new DBRewardRuleData();
             DBManager.GetDBRewardRule().TryGetData(chartiData.ID, ref ruleData);
         }
-        sesultstr = a;
+        sesultstr = rewardText;
     }
 
     private void _initData()
@@ -197,40 +197,40 @@ public class FeatRankRewardComponent : MonoBehaviour
         _list.Clear();
 
         var data = new DBFeatChartRewardGroupData();
-        int k;
+        int yesterdayCharID;
         // Picks which title's reward tiers to list. It defaults to yesterday's title, and 0 maps
         // to title 1.
         if (SFeatRankInfoManager.Instance().YesterdayCharID > 0)
         {
-            k = SFeatRankInfoManager.Instance().YesterdayCharID;
+            yesterdayCharID = SFeatRankInfoManager.Instance().YesterdayCharID;
         }
         else
         {
-            k = 1;
+            yesterdayCharID = 1;
         }
-        var a = (ushort)k;
+        var charID = (ushort)yesterdayCharID;
         // When the title has changed since yesterday and nothing is left to claim, the current
         // title's tiers are shown instead, again with 0 mapped to 1.
         if (SFeatRankInfoManager.Instance().YesterdayCharID !=
             SFeatRankInfoManager.Instance().CharID && !SFeatRankInfoManager.Instance().IsEnabledGot())
         {
-            int n;
+            int currentCharID;
             if (SFeatRankInfoManager.Instance().CharID > 0)
             {
-                n = SFeatRankInfoManager.Instance().CharID;
+                currentCharID = SFeatRankInfoManager.Instance().CharID;
             }
             else
             {
-                n = 1;
+                currentCharID = 1;
             }
-            a = (ushort)n;
+            charID = (ushort)currentCharID;
         }
 
-        Debuger.Log("_initData:" + a);
+        Debuger.Log("_initData:" + charID);
 
         NGUITools.SetActive(_itemPrefareObj, true);
         if (DBManager.GetDBFeatChartReward().TryList(
-            a,
+            charID,
             ref data))
         {
             foreach (var item in data.Dic.Values)
@@ -273,11 +273,11 @@ public class FeatRankRewardComponent : MonoBehaviour
     private void _AddItem(DBFeatChartRewardData data)
     {
         var container = _grid.gameObject;
-        var obj = NGUITools.AddChild(container, _itemPrefareObj);
+        var itemObj = NGUITools.AddChild(container, _itemPrefareObj);
         // The row is named from the tier ID padded to four digits, for example ID 7 becomes
         // "0007", so name order follows ID order up to 9999.
-        obj.name = data.ID.ToString("D4");
-        var tempComponet = obj.GetComponent<FeatRankRewardItemtemplate>();
+        itemObj.name = data.ID.ToString("D4");
+        var tempComponet = itemObj.GetComponent<FeatRankRewardItemtemplate>();
         tempComponet.gameObject.SetActive(true);
         tempComponet.Init();
         tempComponet.SetData(data);

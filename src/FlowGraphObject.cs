@@ -32,9 +32,9 @@ public class FlowGraphObject
     }
     public FlowGraphObject(int id, string strObjRes, Vector3 position, Vector3 rotation, Vector3 scale)
     {
-        Object obj = GameApp.GetResourceManager().Load("LogicPrefab/Effect/" + strObjRes);
+        Object prefab = GameApp.GetResourceManager().Load("LogicPrefab/Effect/" + strObjRes);
         // A missing prefab gives null, and setting the transform then throws.
-        mObjInstance = Object.Instantiate(obj) as GameObject;
+        mObjInstance = Object.Instantiate(prefab) as GameObject;
         mObjInstance.transform.position = position;
         mObjInstance.transform.rotation = Quaternion.Euler(rotation);
         mObjInstance.transform.localScale = scale;

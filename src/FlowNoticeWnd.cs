@@ -241,9 +241,9 @@ public class NoticeLabel
 	private float _speed = 1f;
 	public NoticeLabel(GameObject parent, int index)
 	{
-		GameObject obj = NGUITools.AddChild(parent);
-		obj.name = "FlowNotice";
-		_noticeLabel = obj.AddComponent<UILabel>();
+		GameObject labelObj = NGUITools.AddChild(parent);
+		labelObj.name = "FlowNotice";
+		_noticeLabel = labelObj.AddComponent<UILabel>();
         _noticeLabel.pivot = UIWidget.Pivot.Left;
 	}
 

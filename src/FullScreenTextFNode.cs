@@ -28,13 +28,13 @@ public class FullScreenTextFNode : LogicBaseFNode
     
     public override IFlowNode Clone()
     {
-        FullScreenTextFNode obj = new FullScreenTextFNode();
-        obj.mUniqueID = this.mUniqueID;
-        obj.mTalkID = this.mTalkID;
-        obj.mbFlyIn = this.mbFlyIn;
-        obj.mbFlyOut = this.mbFlyOut;
-        obj.mDuration = this.mDuration;
-        return obj;
+        FullScreenTextFNode node = new FullScreenTextFNode();
+        node.mUniqueID = this.mUniqueID;
+        node.mTalkID = this.mTalkID;
+        node.mbFlyIn = this.mbFlyIn;
+        node.mbFlyOut = this.mbFlyOut;
+        node.mDuration = this.mDuration;
+        return node;
     }
     public override bool LoadXml(XmlElement xmlElem)
     {
