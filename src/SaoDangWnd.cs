@@ -176,12 +176,12 @@ public class SaoDangWnd : BaseWnd
         tempGrid = NGUITools.AddChild(this.mySaoDangInfo.GuDingGruid.gameObject, this.mySaoDangInfo.UnitPre);
         // fixedRewardList must hold at least two entries or the index throws. Reward type 5 gets
         // the diamond icon and every other type the gold icon.
-        SingleStr = (LevelData.fixedRewardList[0].rewardData.type == 5) ? "yuanbaodaoju" : "jinbi70";
+        SingleStr = (LevelData.fixedRewardList[0].rewardData.type == (byte)RewardType.AT_DIAMOND) ? "yuanbaodaoju" : "jinbi70";
         ContextStr = DBRewardRuleManager.GetName(LevelData.fixedRewardList[0].rewardData) + "x" + LevelData.fixedRewardList[0].rewardData.GetNum();
         tempGrid.GetComponent<singleSaoDangUnits>().SetSingleFormat(SingleStr, ContextStr, LevelData.fixedRewardList[0].rewardData);
 
         tempGrid = NGUITools.AddChild(this.mySaoDangInfo.GuDingGruid.gameObject, this.mySaoDangInfo.UnitPre);
-        SingleStr = (LevelData.fixedRewardList[1].rewardData.type == 5) ? "yuanbaodaoju" : "jinbi70";
+        SingleStr = (LevelData.fixedRewardList[1].rewardData.type == (byte)RewardType.AT_DIAMOND) ? "yuanbaodaoju" : "jinbi70";
         ContextStr = DBRewardRuleManager.GetName(LevelData.fixedRewardList[1].rewardData) + "x" + LevelData.fixedRewardList[1].rewardData.GetNum();
         tempGrid.GetComponent<singleSaoDangUnits>().SetSingleFormat(SingleStr, ContextStr, LevelData.fixedRewardList[1].rewardData);
         mySaoDangInfo.GuDingGruid.Reposition();

@@ -55,10 +55,10 @@ internal class SceneModule
 	protected void SetupPivot()
 	{
 		string name = "Pivot";
-		Transform transform = CommonFunc.Find(this.mModuleObj.transform, ref name);
-		if (transform != null)
+		Transform pivot = CommonFunc.Find(this.mModuleObj.transform, ref name);
+		if (pivot != null)
 		{
-			this.mPivotObj = transform.gameObject;
+			this.mPivotObj = pivot.gameObject;
 			this.mRelativePosition = this.mModuleObj.transform.position - this.mPivotObj.transform.position;
 		}
 	}

@@ -20,11 +20,11 @@ public class ScenesFNode : LogicBaseFNode
     
     public override IFlowNode Clone()
     {
-        ScenesFNode obj = new ScenesFNode();
-        obj.mSceneName = this.mSceneName;
-        obj.mFadeOp = this.mFadeOp;
-        obj.mFadeTime = this.mFadeTime;
-        return obj;
+        ScenesFNode clone = new ScenesFNode();
+        clone.mSceneName = this.mSceneName;
+        clone.mFadeOp = this.mFadeOp;
+        clone.mFadeTime = this.mFadeTime;
+        return clone;
     }
     public override bool LoadXml(XmlElement xmlElem)
     {

@@ -206,8 +206,8 @@ public class SelectCardPanel : MonoBehaviour {
 		}
 		else
 		{
-			string text = GameApp.GetLocalization().GetText("UILocal","60109");
-			GameApp.GetUIManager().PopNotifyMessageWnd(text,true,null);
+			string tipText = GameApp.GetLocalization().GetText("UILocal","60109");
+			GameApp.GetUIManager().PopNotifyMessageWnd(tipText,true,null);
 		}
 		
 		

@@ -503,11 +503,11 @@ public class SelectRolePanel : MonoBehaviour
                 }
                 //显示上阵卡牌
                 List<Pet> AlreadyBattle = new List<Pet>();
-                foreach (Pet obj in allPet)
+                foreach (Pet pet in allPet)
                 {
-                    if (obj.m_iBattledLocation > 0)
+                    if (pet.m_iBattledLocation > 0)
                     {
-                        AlreadyBattle.Add(obj);
+                        AlreadyBattle.Add(pet);
                     }
                 }
                 if (sortText.CurrentRace == 0 && sortText.CurrentRank == 0 && sortText.CurrentOther == 0&& !CanSelectAll)
@@ -560,9 +560,9 @@ public class SelectRolePanel : MonoBehaviour
             Pet tempPet = CardData.Instance().GetCardByUniqueID(QiangHuaTemplate.SelectedRoleID);
             if (ExpPreviewPosition.GetComponentInChildren<CardTemplateControl>() == null)
             {
-                GameObject obj = NGUITools.AddChild(ExpPreviewPosition, prefabRole);
-                obj.GetComponent<CardTemplateControl>().CardInit(false, false, .4f, tempPet);
-                obj.transform.localPosition = Vector3.zero;
+                GameObject card = NGUITools.AddChild(ExpPreviewPosition, prefabRole);
+                card.GetComponent<CardTemplateControl>().CardInit(false, false, .4f, tempPet);
+                card.transform.localPosition = Vector3.zero;
             }
             // The previewed card's total experience is the table total for its level and rank plus
             // its current experience; each fed card adds its own such total plus its DBData.EXP

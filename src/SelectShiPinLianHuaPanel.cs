@@ -44,8 +44,8 @@ public class SelectShiPinLianHuaPanel : MonoBehaviour
         {
             // The button group is added to this panel's parent, so it is a sibling of the panel,
             // not a child.
-            GameObject obj = NGUITools.AddChild(gameObject.transform.parent.gameObject, GameApp.GetUIManager().GetButtonGroupPrefab());
-            btnSet = obj.GetComponent<ButtonGroup>();
+            GameObject buttonGroupObj = NGUITools.AddChild(gameObject.transform.parent.gameObject, GameApp.GetUIManager().GetButtonGroupPrefab());
+            btnSet = buttonGroupObj.GetComponent<ButtonGroup>();
             btnSet.SetDraggable(false);
         }
 

@@ -73,9 +73,9 @@ public class SevenDayLoginComponent : MonoBehaviour
         NGUITools.SetActive(_itemPrefareObj.gameObject, true);
         var data = new DB7DayLoginData();
         DBSenveDaynew.Instance().GetData(ref data);
-        foreach (var list in data.Dic.Values)
+        foreach (var itemData in data.Dic.Values)
         {
-            _AddItem(list);
+            _AddItem(itemData);
         }
         NGUITools.SetActive(_itemPrefareObj.gameObject, false);
         _SetText();

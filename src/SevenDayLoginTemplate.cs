@@ -158,14 +158,14 @@ public class SevenDayLoginTemplate : MonoBehaviour
 
     private void _PopNoArrivedMsg()
     {
-        string text = GameApp.GetLocalization().GetText("UILocal", "50526");
-        GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+        string tipText = GameApp.GetLocalization().GetText("UILocal", "50526");
+        GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
     }
 
     private void _PopGotMsg()
     {
-        string text = GameApp.GetLocalization().GetText("UILocal", "50525");
-        GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+        string tipText = GameApp.GetLocalization().GetText("UILocal", "50525");
+        GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
     }
 
     private void _RequestBuy(uint id)

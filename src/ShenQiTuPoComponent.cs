@@ -114,21 +114,21 @@ public class ShenQiTuPoComponent : MonoBehaviour
     private void StartEnterEffect(float delay = 0f)
     {
         // Drops MoveEffectRoot from the 640 offset set in Init to the origin over one second.
-        TweenPosition obj = TweenPosition.Begin(MoveEffectRoot, 1f, Vector3.zero);
-        obj.method = UITweener.Method.BounceIn;
-        obj.steeperCurves = true;
-        obj.delay = delay;
-        obj.onFinished = OnMoveEffectFinish;
+        TweenPosition moveTween = TweenPosition.Begin(MoveEffectRoot, 1f, Vector3.zero);
+        moveTween.method = UITweener.Method.BounceIn;
+        moveTween.steeperCurves = true;
+        moveTween.delay = delay;
+        moveTween.onFinished = OnMoveEffectFinish;
         GameApp.GetAudioManager().PlayUIAudio("17", 0f);
     }
 
     private void OnMoveEffectFinish(UITweener tween)
     {
-        Vector3 vector = new Vector3(1f, 1f, 1f);
+        Vector3 normalScale = new Vector3(1f, 1f, 1f);
         // The title starts at four times its size and shrinks back to 1 in 0.2 seconds; the next
         // step chains from its completion.
-        TitleObject.transform.localScale = vector * 4f;
-        iTween.ScaleTo(TitleObject.gameObject, iTween.Hash("scale", vector, "time", 0.2f, "easetype", iTween.EaseType.easeInCirc, "oncompletetarget", base.gameObject, "oncomplete", "OnMoveEffectFinish2"));
+        TitleObject.transform.localScale = normalScale * 4f;
+        iTween.ScaleTo(TitleObject.gameObject, iTween.Hash("scale", normalScale, "time", 0.2f, "easetype", iTween.EaseType.easeInCirc, "oncompletetarget", base.gameObject, "oncomplete", "OnMoveEffectFinish2"));
         // Closing is allowed from this point, but the back click handler is only attached by
         // OnEndAnimation.
         bEntered = true;

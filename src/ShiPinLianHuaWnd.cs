@@ -43,8 +43,8 @@ public class ShiPinLianHuaWnd : BaseWnd
 
     protected override void OnOpen()
     {
-        Transform transform = WndRootGameobject.transform.Find("Anchor-Center");
-        transform.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
+        Transform centerAnchor = WndRootGameobject.transform.Find("Anchor-Center");
+        centerAnchor.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
 
         if (null == btnSet)
         {
@@ -287,7 +287,7 @@ public class ShiPinLianHuaWnd : BaseWnd
     void ChoseCard(GameObject go)
     {
         // Only ornaments below rank 5 can be refined; with none owned, the picker is not opened.
-        int num = 0;
+        int refinableCount = 0;
         Debuger.Log(CardDegreeData.Instance().GetOrnamentPropertyDic().Count);
         if (CardDegreeData.Instance().GetOrnamentPropertyDic().Count == 0)
         {
@@ -299,10 +299,10 @@ public class ShiPinLianHuaWnd : BaseWnd
         {
             if (item.Value.DBData().Rank < 5)
             {
-                num++;
+                refinableCount++;
             }
         }
-        if (num == 0)
+        if (refinableCount == 0)
         {
             GameApp.GetUIManager().PopNotifyMessageWnd("29267", true);
             return;
@@ -336,19 +336,19 @@ public class ShiPinLianHuaWnd : BaseWnd
     private void AutoLianHua(GameObject go)
     {
         if (RewardSw == true) return; //播动画中
-        List<ulong> ulonglist1 = new List<ulong>();
-        List<ulong> ulonglist2 = new List<ulong>();
-        List<ulong> ulonglist3 = new List<ulong>();
-        List<ulong> ulonglist4 = new List<ulong>();
+        List<ulong> rank1Ids = new List<ulong>();
+        List<ulong> rank2Ids = new List<ulong>();
+        List<ulong> rank3Ids = new List<ulong>();
+        List<ulong> rank4Ids = new List<ulong>();
         if (sendUlong.Count == 0)
         {
             foreach (KeyValuePair<ulong, OrnamentProperty> item in CardDegreeData.Instance().GetOrnamentPropertyDic())
             {
                 if (item.Value.DBData().Rank == 1)
                 {
-                    ulonglist1.Add(item.Key);
+                    rank1Ids.Add(item.Key);
                 }
-                if (ulonglist1.Count == 6)
+                if (rank1Ids.Count == 6)
                 {
                     break;
                 }
@@ -358,9 +358,9 @@ public class ShiPinLianHuaWnd : BaseWnd
             {
                 if (item.Value.DBData().Rank == 2)
                 {
-                    ulonglist2.Add(item.Key);
+                    rank2Ids.Add(item.Key);
                 }
-                if (ulonglist2.Count == 6)
+                if (rank2Ids.Count == 6)
                 {
                     break;
                 }
@@ -370,9 +370,9 @@ public class ShiPinLianHuaWnd : BaseWnd
             {
                 if (item.Value.DBData().Rank == 3)
                 {
-                    ulonglist3.Add(item.Key);
+                    rank3Ids.Add(item.Key);
                 }
-                if (ulonglist3.Count == 6)
+                if (rank3Ids.Count == 6)
                 {
                     break;
                 }
@@ -382,62 +382,62 @@ public class ShiPinLianHuaWnd : BaseWnd
             {
                 if (item.Value.DBData().Rank == 4)
                 {
-                    ulonglist4.Add(item.Key);
+                    rank4Ids.Add(item.Key);
                 }
-                if (ulonglist4.Count == 6)
+                if (rank4Ids.Count == 6)
                 {
                     break;
                 }
             }
-            if (ulonglist1.Count >= 6)
+            if (rank1Ids.Count >= 6)
             {
                 SendTye = 1;
-                sendUlong.AddRange(ulonglist1);
+                sendUlong.AddRange(rank1Ids);
 
-                comfirmSend(ulonglist1);
+                comfirmSend(rank1Ids);
             }
-            else if (ulonglist2.Count >= 6)
+            else if (rank2Ids.Count >= 6)
             {
                 SendTye = 2;
-                sendUlong.AddRange(ulonglist2);
-                comfirmSend(ulonglist2);
+                sendUlong.AddRange(rank2Ids);
+                comfirmSend(rank2Ids);
             }
-            else if (ulonglist3.Count >= 6)
+            else if (rank3Ids.Count >= 6)
             {
                 SendTye = 3;
-                sendUlong.AddRange(ulonglist3);
-                comfirmSend(ulonglist3);
+                sendUlong.AddRange(rank3Ids);
+                comfirmSend(rank3Ids);
             }
-            else if (ulonglist4.Count >= 6)
+            else if (rank4Ids.Count >= 6)
             {
                 SendTye = 4;
-                sendUlong.AddRange(ulonglist4);
-                comfirmSend(ulonglist4);
+                sendUlong.AddRange(rank4Ids);
+                comfirmSend(rank4Ids);
             }
-            else if (ulonglist1.Count >= 1)
+            else if (rank1Ids.Count >= 1)
             {
                 SendTye = 1;
-                sendUlong.AddRange(ulonglist1);
+                sendUlong.AddRange(rank1Ids);
 
-                comfirmSend(ulonglist1);
+                comfirmSend(rank1Ids);
             }
-            else if (ulonglist2.Count >= 1)
+            else if (rank2Ids.Count >= 1)
             {
                 SendTye = 2;
-                sendUlong.AddRange(ulonglist2);
-                comfirmSend(ulonglist2);
+                sendUlong.AddRange(rank2Ids);
+                comfirmSend(rank2Ids);
             }
-            else if (ulonglist3.Count >= 1)
+            else if (rank3Ids.Count >= 1)
             {
                 SendTye = 3;
-                sendUlong.AddRange(ulonglist3);
-                comfirmSend(ulonglist3);
+                sendUlong.AddRange(rank3Ids);
+                comfirmSend(rank3Ids);
             }
-            else if (ulonglist4.Count >= 1)
+            else if (rank4Ids.Count >= 1)
             {
                 SendTye = 4;
-                sendUlong.AddRange(ulonglist4);
-                comfirmSend(ulonglist4);
+                sendUlong.AddRange(rank4Ids);
+                comfirmSend(rank4Ids);
             }
 
         }
@@ -557,7 +557,7 @@ public class ShiPinLianHuaWnd : BaseWnd
         SendTye = 0;
         for (int i = 0; i < awardLi.Count; i++)
         {
-            if (awardLi[i].type == 6)
+            if (awardLi[i].type == (byte)RewardType.AT_CARD)
             {
                 RewardList.Add(awardLi[i].paramList[0]);
             }

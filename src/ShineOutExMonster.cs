@@ -64,11 +64,11 @@ public class ShineOutExMonster : MonoBehaviour
         {
             mbPopNotify = true;
 
-            string text = GameApp.GetLocalization().GetText("UILocal", "30521");
+            string tipText = GameApp.GetLocalization().GetText("UILocal", "30521");
             ExploreWnd wnd = GameApp.GetUIManager().GetWnd("ExploreWnd") as ExploreWnd;
 
-            text = GameApp.GetLocalization().GetText("UILocal", "30520");
-            GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+            tipText = GameApp.GetLocalization().GetText("UILocal", "30520");
+            GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
         }
     }
 

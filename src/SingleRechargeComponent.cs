@@ -96,10 +96,10 @@ public class SingleRechargeComponent : MonoBehaviour
 	{
 		if(!_dic.ContainsKey(data.costparam1))
 		{
-			GameObject obj = NGUITools.AddChild(_grid.gameObject, _itemPrefareObj);
+			GameObject itemObj = NGUITools.AddChild(_grid.gameObject, _itemPrefareObj);
 			// Zero-padding to eight digits makes names sort by cost, e.g. 500 becomes "00000500".
-			obj.name = data.costparam1.ToString("D8");
-			SingleRechargeTemplate template = obj.GetComponent<SingleRechargeTemplate>();
+			itemObj.name = data.costparam1.ToString("D8");
+			SingleRechargeTemplate template = itemObj.GetComponent<SingleRechargeTemplate>();
 			template.Init();
 			template.SetData(_type, data);
 			template.OnClick = _OnClick;
@@ -196,34 +196,34 @@ public class SingleRechargeComponent : MonoBehaviour
 	private string _GetTimeString(uint secondes)
 	{
 		string str = string.Empty;
-		uint num = 0;
+		uint count = 0;
 		
 		if (secondes >= 86400)
 		{
-			num = secondes/86400;
+			count = secondes/86400;
 			str = GameApp.GetLocalization().GetText("UILocal","50239");
 		}
 		else if (secondes >= 3600)
 		{
-			num = secondes/3600;
+			count = secondes/3600;
 			str = GameApp.GetLocalization().GetText("UILocal","50240");
 		}
 		else if (secondes >= 60)
 		{
-			num = secondes/60;
+			count = secondes/60;
 			str = GameApp.GetLocalization().GetText("UILocal","50241");
 		}
 		else if (secondes >= 0)
 		{
-			num = secondes;
+			count = secondes;
 			str = GameApp.GetLocalization().GetText("UILocal","50242");
 		}
 		else
 		{
-			num = secondes;
+			count = secondes;
 			str = GameApp.GetLocalization().GetText("UILocal","50242");
 		}
-		str = string.Format(str, num);
+		str = string.Format(str, count);
 		return str;
 	}
 

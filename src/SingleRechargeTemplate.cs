@@ -73,8 +73,8 @@ public class SingleRechargeTemplate : MonoBehaviour
 		{
 			if(!_dic.ContainsKey((ushort)index))
 			{
-				GameObject obj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-				CommIconControl temp = obj.GetComponent<CommIconControl>();
+				GameObject iconObj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
+				CommIconControl temp = iconObj.GetComponent<CommIconControl>();
 				temp.Init();
 				temp.SetData(data.AwardList[index]);
 				temp.transform.localPosition = new Vector3(_pos.x + (index* 90), _pos.y,_pos.z);

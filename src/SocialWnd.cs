@@ -410,22 +410,22 @@ public class SocialWnd : BaseWnd
 		// lastFocusedPlayerItem.
 		case SocialWnd.SocialWndStatus.eSWS_FRIEND_LIST:
 		{
-			int num = -1;
+			int focusedIndex = -1;
 			for (int i = 0; i < this.playerList.Count; i++)
 			{
 				if (this.lastFocusedPlayerItem == this.playerList[i].go)
 				{
-					num = i;
+					focusedIndex = i;
 					break;
 				}
 			}
-			if (num == -1)
+			if (focusedIndex == -1)
 			{
 				break;
 			}
-			SocialWnd.Instance.LastFoughtFriendName = this.playerList[num].nameCard.PlayerName;
-			GameApp.GetNetManager().SendReqMsgPVE_GS(0u, 0u, enGameFightType.GAME_FIGHT_TYPE_FRIEND, this.playerList[num].nameCard.PlayerId, BattleType.eFightFriend);
-			GameApp.GetReplayManager().BattlePreAppearUIOtherName = this.playerList[num].nameCard.PlayerName;
+			SocialWnd.Instance.LastFoughtFriendName = this.playerList[focusedIndex].nameCard.PlayerName;
+			GameApp.GetNetManager().SendReqMsgPVE_GS(0u, 0u, enGameFightType.GAME_FIGHT_TYPE_FRIEND, this.playerList[focusedIndex].nameCard.PlayerId, BattleType.eFightFriend);
+			GameApp.GetReplayManager().BattlePreAppearUIOtherName = this.playerList[focusedIndex].nameCard.PlayerName;
 			if (!GameApp.GetUIManager().GetWnd("WaitingWnd").IsOpen())
 			{
 				GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
@@ -522,15 +522,15 @@ public class SocialWnd : BaseWnd
 	/// </summary>
 	private void OnItemFocused(GameObject item)
 	{
-		UISprite component = item.transform.Find("Background").GetComponent<UISprite>();
-		component.spriteName = "LiTiDiBanXuanZhongTai";
+		UISprite background = item.transform.Find("Background").GetComponent<UISprite>();
+		background.spriteName = "LiTiDiBanXuanZhongTai";
 		this.lastFocusedPlayerItem = item;
 	}
 
 	private void OnItemCanceledFocus(GameObject item)
 	{
-		UISprite component = item.transform.Find("Background").GetComponent<UISprite>();
-		component.spriteName = "LiTiDiBan";
+		UISprite background = item.transform.Find("Background").GetComponent<UISprite>();
+		background.spriteName = "LiTiDiBan";
 	}
 
 	/// <summary>
@@ -543,12 +543,12 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		List<uint> list = new List<uint>();
+		List<uint> playerIds = new List<uint>();
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
-			list.Add(this.playerList[i].nameCard.PlayerId);
+			playerIds.Add(this.playerList[i].nameCard.PlayerId);
 		}
-		GameApp.GetNetManager().SendReqOperMultiFriend_GS(1, list);
+		GameApp.GetNetManager().SendReqOperMultiFriend_GS(1, playerIds);
 		WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 		if (waitingWnd.IsClose())
 		{
@@ -594,21 +594,21 @@ public class SocialWnd : BaseWnd
 			Debuger.Log("Is inviting or animating.");
 			return;
 		}
-		int num = -1;
+		int focusedIndex = -1;
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
 			if (this.lastFocusedPlayerItem == this.playerList[i].go)
 			{
-				num = i;
+				focusedIndex = i;
 				break;
 			}
 		}
-		if (num != -1)
+		if (focusedIndex != -1)
 		{
-			GameApp.GetNetManager().SendReqInviteFriend_GS(this.playerList[num].nameCard.PlayerId);
-			Debuger.Log("++++++++++++++++++++++++++++++Req player:" + this.playerList[num].nameCard.PlayerId);
+			GameApp.GetNetManager().SendReqInviteFriend_GS(this.playerList[focusedIndex].nameCard.PlayerId);
+			Debuger.Log("++++++++++++++++++++++++++++++Req player:" + this.playerList[focusedIndex].nameCard.PlayerId);
 			this.isInviting = true;
-			this.deletingInfoIndex = num;
+			this.deletingInfoIndex = focusedIndex;
 		}
 		else
 		{
@@ -623,8 +623,8 @@ public class SocialWnd : BaseWnd
 	public void FinishInviteFriend()
 	{
 		this.isAnimating = true;
-		string text = GameApp.GetLocalization().GetText("TipsLocal", "13").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.infoItems[0].content.text);
-		GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+		string tipText = GameApp.GetLocalization().GetText("TipsLocal", "13").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.infoItems[0].content.text);
+		GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
 		this.DeleteLastFocusedItem();
 	}
 
@@ -687,10 +687,10 @@ public class SocialWnd : BaseWnd
 			this.btnSet.GetButtonByPos(4).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
 			this.btnSet.GetButtonByPos(4).SetButtonIcon("FanHui");
 			this.btnSet.GetButtonByPos(4).SetButtonText("8");
-			Vector4 vector = this.dragPanel.panel.clipRange;
-			vector.y = -160f;
-			vector.w = 512f;
-			this.dragPanel.panel.clipRange = vector;
+			Vector4 clipRange = this.dragPanel.panel.clipRange;
+			clipRange.y = -160f;
+			clipRange.w = 512f;
+			this.dragPanel.panel.clipRange = clipRange;
 			this.focusTarget.transform.localPosition = new Vector3(-73f, 140f, 0f);
 			this.dragPanel.transform.localPosition = new Vector3(-73f, 126f, -1f);
 			break;
@@ -722,10 +722,10 @@ public class SocialWnd : BaseWnd
 			this.btnSet.GetButtonByPos(4).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
 			this.btnSet.GetButtonByPos(4).SetButtonIcon("FanHui");
 			this.btnSet.GetButtonByPos(4).SetButtonText("8");
-			vector = this.dragPanel.panel.clipRange;
-			vector.y = -192f;
-			vector.w = 452f;
-			this.dragPanel.panel.clipRange = vector;
+			clipRange = this.dragPanel.panel.clipRange;
+			clipRange.y = -192f;
+			clipRange.w = 452f;
+			this.dragPanel.panel.clipRange = clipRange;
 			this.focusTarget.transform.localPosition = new Vector3(-73f, 76f, 0f);
 			this.dragPanel.transform.localPosition = new Vector3(-73f, 126f, -1f);
 			break;
@@ -756,10 +756,10 @@ public class SocialWnd : BaseWnd
 			this.btnSet.GetButtonByPos(4).SetButtonColor(ButtonGroup.ButtonColor.eBC_GRAY);
 			this.btnSet.GetButtonByPos(4).SetButtonIcon("FanHui");
 			this.btnSet.GetButtonByPos(4).SetButtonText("8");
-			vector = this.dragPanel.panel.clipRange;
-			vector.y = -160f;
-			vector.w = 512f;
-			this.dragPanel.panel.clipRange = vector;
+			clipRange = this.dragPanel.panel.clipRange;
+			clipRange.y = -160f;
+			clipRange.w = 512f;
+			this.dragPanel.panel.clipRange = clipRange;
 			this.focusTarget.transform.localPosition = new Vector3(-73f, 140f, 0f);
 			this.dragPanel.transform.localPosition = new Vector3(-73f, 126f, -1f);
 			// Entering the application view marks pending applications as checked, which clears
@@ -877,18 +877,18 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		int num = -1;
+		int focusedIndex = -1;
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
 			if (this.lastFocusedPlayerItem == this.playerList[i].go)
 			{
-				num = i;
+				focusedIndex = i;
 				break;
 			}
 		}
-		if (num != -1)
+		if (focusedIndex != -1)
 		{
-			this.deletingInfoIndex = num;
+			this.deletingInfoIndex = focusedIndex;
 			GameApp.GetUIManager().PopOkCancelMsgBoxWnd(new OkCancelMsgBoxWnd.VoidDelegate(this.ConfirmDeleteFriend), null, GameApp.GetLocalization().GetText("TipsLocal", "61").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.PlayerName), string.Empty, "62", "63");
 		}
 	}
@@ -905,10 +905,10 @@ public class SocialWnd : BaseWnd
 	/// </summary>
 	public void FinishDeleteFriend()
 	{
-		string text = GameApp.GetLocalization().GetText("TipsLocal", "64").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.PlayerName);
+		string tipText = GameApp.GetLocalization().GetText("TipsLocal", "64").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.PlayerName);
 		SocialData.Instance.RemoveFriendRecord(this.playerList[this.deletingInfoIndex].nameCard.PlayerId);
 		this.isAnimating = true;
-		GameApp.GetUIManager().PopTouchTipsWnd(new TouchTipsWnd.VoidDelegate(this.DeleteLastFocusedItem), text, string.Empty, "3");
+		GameApp.GetUIManager().PopTouchTipsWnd(new TouchTipsWnd.VoidDelegate(this.DeleteLastFocusedItem), tipText, string.Empty, "3");
 	}
 
 	/// <summary>
@@ -920,10 +920,10 @@ public class SocialWnd : BaseWnd
 		this.ClearPlayerList();
 		SocialData.Instance.ClearRecommendList();
 		this.LoadRandomSearchResults();
-		Vector4 vector = this.dragPanel.panel.clipRange;
-		vector.y = -192f;
-		vector.w = 452f;
-		this.dragPanel.panel.clipRange = vector;
+		Vector4 clipRange = this.dragPanel.panel.clipRange;
+		clipRange.y = -192f;
+		clipRange.w = 452f;
+		this.dragPanel.panel.clipRange = clipRange;
 		this.focusTarget.transform.localPosition = new Vector3(-73f, 76f, 0f);
 		this.dragPanel.transform.localPosition = new Vector3(-73f, 126f, -1f);
 	}
@@ -1083,12 +1083,12 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		List<uint> list = new List<uint>();
+		List<uint> playerIds = new List<uint>();
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
-			list.Add(this.playerList[i].nameCard.PlayerId);
+			playerIds.Add(this.playerList[i].nameCard.PlayerId);
 		}
-		GameApp.GetNetManager().SendReqOperMultiFriend_GS(2, list);
+		GameApp.GetNetManager().SendReqOperMultiFriend_GS(2, playerIds);
 		WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 		if (waitingWnd.IsClose())
 		{
@@ -1116,16 +1116,16 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		int num = -1;
+		int focusedIndex = -1;
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
 			if (this.lastFocusedPlayerItem == this.playerList[i].go)
 			{
-				num = i;
+				focusedIndex = i;
 				break;
 			}
 		}
-		if (num != -1)
+		if (focusedIndex != -1)
 		{
 			WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 			if (waitingWnd.IsClose())
@@ -1133,9 +1133,9 @@ public class SocialWnd : BaseWnd
 				waitingWnd.bSpecial = true;
 				GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
 			}
-			GameApp.GetNetManager().SendReqAgreeAddFriend_GS(this.playerList[num].nameCard.PlayerId);
+			GameApp.GetNetManager().SendReqAgreeAddFriend_GS(this.playerList[focusedIndex].nameCard.PlayerId);
 			this.isProcessingApplication = true;
-			this.deletingInfoIndex = num;
+			this.deletingInfoIndex = focusedIndex;
 		}
 	}
 
@@ -1145,10 +1145,10 @@ public class SocialWnd : BaseWnd
 	/// </summary>
 	public void FinishAgreeCurrentApplication()
 	{
-		string text = GameApp.GetLocalization().GetText("TipsLocal", "14").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.infoItems[0].content.text);
+		string tipText = GameApp.GetLocalization().GetText("TipsLocal", "14").Replace("param1", this.playerList[this.deletingInfoIndex].nameCard.infoItems[0].content.text);
 		SocialData.Instance.MakeFriend(this.playerList[this.deletingInfoIndex].nameCard.PlayerId);
 		this.isAnimating = true;
-		GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+		GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
 		this.MoveLastFocusedItem();
 	}
 
@@ -1161,12 +1161,12 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		List<uint> list = new List<uint>();
+		List<uint> playerIds = new List<uint>();
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
-			list.Add(this.playerList[i].nameCard.PlayerId);
+			playerIds.Add(this.playerList[i].nameCard.PlayerId);
 		}
-		GameApp.GetNetManager().SendReqOperMultiFriend_GS(3, list);
+		GameApp.GetNetManager().SendReqOperMultiFriend_GS(3, playerIds);
 		WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 		if (waitingWnd.IsClose())
 		{
@@ -1187,16 +1187,16 @@ public class SocialWnd : BaseWnd
 		{
 			return;
 		}
-		int num = -1;
+		int focusedIndex = -1;
 		for (int i = 0; i < this.playerList.Count; i++)
 		{
 			if (this.lastFocusedPlayerItem == this.playerList[i].go)
 			{
-				num = i;
+				focusedIndex = i;
 				break;
 			}
 		}
-		if (num != -1)
+		if (focusedIndex != -1)
 		{
 			WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 			if (waitingWnd.IsClose())
@@ -1204,9 +1204,9 @@ public class SocialWnd : BaseWnd
 				waitingWnd.bSpecial = true;
 				GameApp.GetUIManager().OpenWnd("WaitingWnd", true, true, eUILayer.MaxLayer);
 			}
-			GameApp.GetNetManager().SendReqRejectFriend_GS(this.playerList[num].nameCard.PlayerId);
+			GameApp.GetNetManager().SendReqRejectFriend_GS(this.playerList[focusedIndex].nameCard.PlayerId);
 			this.isProcessingApplication = true;
-			this.deletingInfoIndex = num;
+			this.deletingInfoIndex = focusedIndex;
 		}
 	}
 
@@ -1282,13 +1282,13 @@ public class SocialWnd : BaseWnd
 
 	private void SetUICameraForAnchor(string anchorObjectName)
 	{
-		Transform transform = this.WndRootGameobject.transform.Find(anchorObjectName);
-		if (null != transform)
+		Transform anchorTransform = this.WndRootGameobject.transform.Find(anchorObjectName);
+		if (null != anchorTransform)
 		{
-			UIAnchor component = transform.GetComponent<UIAnchor>();
-			if (null != component)
+			UIAnchor anchor = anchorTransform.GetComponent<UIAnchor>();
+			if (null != anchor)
 			{
-				component.uiCamera = GameApp.GetUIManager().GetUICamera();
+				anchor.uiCamera = GameApp.GetUIManager().GetUICamera();
 			}
 		}
 	}

@@ -12,8 +12,8 @@ public class SortWnd : BaseWnd
         mInstance = this;
         // The center anchor has to use the UI camera, or the panel is placed against the wrong
         // camera.
-        Transform transform = WndRootGameobject.transform.Find("Anchor-Center");
-        transform.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
+        Transform centerAnchor = WndRootGameobject.transform.Find("Anchor-Center");
+        centerAnchor.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
     }
 
     //功能初始化  //特定窗口特定功能初始化

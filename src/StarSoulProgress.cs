@@ -171,17 +171,17 @@ public class StarSoulProgress : MonoBehaviour
                 DBRewardRuleItemData temp = new DBRewardRuleItemData();
                 if (dailyMission.mGold > 0)
                 {
-                    temp.type = 1;
+                    temp.type = (byte)RewardType.AT_GOLD;
                     temp.paramList.Add(dailyMission.mGold);
                 }
                 else if (dailyMission.mProtoss > 0)
                 {
-                    temp.type = 30;
+                    temp.type = (byte)RewardType.AT_Protoss;
                     temp.paramList.Add(dailyMission.mProtoss);
                 }
                 else if (dailyMission.mCardNum > 0)
                 {
-                    temp.type = 6;
+                    temp.type = (byte)RewardType.AT_CARD;
                     temp.paramList.Add(dailyMission.mCardID);
                     temp.paramList.Add(dailyMission.mCardNum);
                 }

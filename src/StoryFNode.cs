@@ -39,15 +39,15 @@ public class StoryFNode : LogicBaseFNode
     
     public override IFlowNode Clone()
     {
-        StoryFNode obj = new StoryFNode();
-        obj.mUniqueID = this.mUniqueID;
-        obj.mCharNamePosMode = this.mCharNamePosMode;
-        obj.mCharID = this.mCharID;
-        obj.mTalkID = this.mTalkID;
-        obj.mbFlyIn = this.mbFlyIn;
-        obj.mbFlyOut = this.mbFlyOut;
-        obj.mDuration = this.mDuration;
-        return obj;
+        StoryFNode clone = new StoryFNode();
+        clone.mUniqueID = this.mUniqueID;
+        clone.mCharNamePosMode = this.mCharNamePosMode;
+        clone.mCharID = this.mCharID;
+        clone.mTalkID = this.mTalkID;
+        clone.mbFlyIn = this.mbFlyIn;
+        clone.mbFlyOut = this.mbFlyOut;
+        clone.mDuration = this.mDuration;
+        return clone;
     }
     public override bool LoadXml(XmlElement xmlElem)
     {

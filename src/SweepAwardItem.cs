@@ -33,7 +33,7 @@ public class SweepAwardItem : MonoBehaviour
     {
         string iconName = string.Empty;
         string rewardName = string.Empty;
-        string num = rewardNum.ToString();
+        string numText = rewardNum.ToString();
         int sortIndex = 0;
         // Resets to mode 0 so a reused row does not keep card sprites from an earlier type.
         SetRewardIconMode(0);
@@ -133,7 +133,7 @@ public class SweepAwardItem : MonoBehaviour
         // The "X" is appended even when no name was found.
         rewardName = rewardName + "X";
         lblAwardName.text = rewardName;
-        lblAwardNum.text = num;
+        lblAwardNum.text = numText;
         return sortIndex;
     }
 }

@@ -237,7 +237,7 @@ public class SysSettingWnd : BaseWnd
     /// </summary>
     void _SetMask()
     {
-        uint num = _ComputeMaskNum();
+        uint mask = _ComputeMaskNum();
     }
  
     /// <summary>
@@ -246,27 +246,27 @@ public class SysSettingWnd : BaseWnd
     /// </summary>
     uint _ComputeMaskNum()
     {
-        uint num = 0;
+        uint mask = 0;
         if (checkBoxMonsterNormal.isChecked)
         {
-            ++num;
+            ++mask;
         }
         if (checkBoxMonsterElite.isChecked)
         {
-            num += 2;
+            mask += 2;
         }
 
         if (checkSilverBox.isChecked)
         {
-            num += 4;
+            mask += 4;
         }
 
         if (checkGoldBox.isChecked)
         {
-            num += 8;
+            mask += 8;
         }
 
-        return num;
+        return mask;
     }
 
     /// <summary>
@@ -275,10 +275,10 @@ public class SysSettingWnd : BaseWnd
     /// </summary>
     void _SaveMask()
     {
-        uint num = _ComputeMaskNum();
-        GameApp.GetMainRole().UPushMask = num;
+        uint mask = _ComputeMaskNum();
+        GameApp.GetMainRole().UPushMask = mask;
 
-        GameApp.GetNetManager().ReqSetPushMask(num);
+        GameApp.GetNetManager().ReqSetPushMask(mask);
     }
 
 

@@ -180,8 +180,8 @@ public class TheFirstChargeComponent : MonoBehaviour
 		string str = string.Empty;
 		for(int index = 0; index < _reward.Data.ruleList.Count; ++index)
 		{
-			string num = GameApp.GetLocalization().GetText("UILocal","50153");
-			str += num;
+			string rewardText = GameApp.GetLocalization().GetText("UILocal","50153");
+			str += rewardText;
 		}
 		sesultstr = str;
 	}

@@ -51,8 +51,8 @@ public class TheFirstChargeRewardTemplate : MonoBehaviour
 			// Icons are built only for new indices, 97 units apart: index 3 sits at x + 291.
 			if(!_dic.ContainsKey((ushort)index))
 			{
-				GameObject obj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-				DailySignInReardIconTemplate temp = obj.GetComponent<DailySignInReardIconTemplate>();
+				GameObject iconObj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
+				DailySignInReardIconTemplate temp = iconObj.GetComponent<DailySignInReardIconTemplate>();
 				temp.Init();
 				temp.SetData(data.ruleList[index], string.Empty);
 				temp.transform.localPosition = new Vector3(_pos.x + (index* 97), _pos.y,_pos.z);

@@ -155,16 +155,16 @@ public class TowerRankComponent : MonoBehaviour
 	void _Bind()
 	{
 
-		List<SFeatRankInfo> list = new List<SFeatRankInfo>();
+		List<SFeatRankInfo> rankInfos = new List<SFeatRankInfo>();
 
-		SFeatRankInfoManager.Instance().TryList(ref list);
+		SFeatRankInfoManager.Instance().TryList(ref rankInfos);
 
 		// The template is activated only while cloning so the copies start active, then hidden
 		// again so the template never shows in the grid.
 		NGUITools.SetActive(_itemPrefareObj, true);
-		for (int i = 0; i < list.Count; ++i)
+		for (int i = 0; i < rankInfos.Count; ++i)
 		{
-			_AddItem(list[i]);
+			_AddItem(rankInfos[i]);
 		}
 		NGUITools.SetActive(_itemPrefareObj, false);
 		_ResetPostion();
@@ -205,8 +205,8 @@ public class TowerRankComponent : MonoBehaviour
 	{
 		if (charID == 0)
 		{
-			string text = GameApp.GetLocalization().GetText("UILocal", "50274");
-			WinTitleLabel.text = text;
+			string title = GameApp.GetLocalization().GetText("UILocal", "50274");
+			WinTitleLabel.text = title;
 		}
 		else
 		{

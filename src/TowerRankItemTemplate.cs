@@ -58,12 +58,12 @@ public class TowerRankItemTemplate : MonoBehaviour {
 	#region Private function
 	string _GetNameText(uint id)
 	{
-		string text = string.Empty;
+		string nameText = string.Empty;
 		// Id 0 means no floor has been reached and shows the two joined texts instead of a floor
 		// name.
 		if (0 == id)
 		{
-			text = GameApp.GetLocalization().GetText("UILocal", "10141") + GameApp.GetLocalization().GetText("UILocal", "50085");
+			nameText = GameApp.GetLocalization().GetText("UILocal", "10141") + GameApp.GetLocalization().GetText("UILocal", "50085");
 		}
 		else
 		{
@@ -72,15 +72,15 @@ public class TowerRankItemTemplate : MonoBehaviour {
 			if (DBManager.GetDBTower().TryGetTowerLevelDataByID((int)id, ref data))
 			{
 				// The tower title key is offset: TowerID 3 reads text id 550003.
-				text = GameApp.GetLocalization().GetText("UILocal", 550000 + data.TowerID) + GameApp.GetLocalization().GetText("UILocal", data.NameLocalID);
+				nameText = GameApp.GetLocalization().GetText("UILocal", 550000 + data.TowerID) + GameApp.GetLocalization().GetText("UILocal", data.NameLocalID);
 			}
 			else
 			{
 				// An unknown floor id shows as blank.
-				text = string.Empty;
+				nameText = string.Empty;
 			}
 		}
-		return text;
+		return nameText;
 	}
 
 	void _BindItem()

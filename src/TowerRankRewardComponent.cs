@@ -43,7 +43,7 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	{
 
 		DBToTowerGroupData group = new DBToTowerGroupData();
-		List<DBToTowerRewardItemData> list = new List<DBToTowerRewardItemData>();
+		List<DBToTowerRewardItemData> items = new List<DBToTowerRewardItemData>();
 		for (int i = 0; i < 10; ++i)
 		{
 			DBToTowerRewardItemData item = new DBToTowerRewardItemData();
@@ -56,7 +56,7 @@ public class TowerRankRewardComponent : MonoBehaviour {
 			rule.paramList.Add(100);
 			item.RewardList.Add(rule);
 			
-			list.Add(item);
+			items.Add(item);
 			group.RewardData[item.id] = item;
 		}
 		group.Type = 1;
@@ -77,19 +77,19 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	private void _OnGotReward(GSTAckGetTowerRankReward data)
 	{
 		Debuger.Log("_OnGotReward: " + data.unAwardGold);
-		List<DBRewardRuleItemData> list = new List<DBRewardRuleItemData>();
+		List<DBRewardRuleItemData> rewards = new List<DBRewardRuleItemData>();
 
-		_TryAddRewardItem((byte)26, data.unFirstAwardID, data.unFirstAwardNum, ref list);
-		_TryAddRewardItem((byte)26, data.unSecondAwardID, data.unSecondAwardNum, ref list);
-		_TryAddRewardItem((byte)1, data.unAwardGold, ref list);
-		_ShowSuccessMessage(list);
+		_TryAddRewardItem((byte)RewardType.AT_EquipChip, data.unFirstAwardID, data.unFirstAwardNum, ref rewards);
+		_TryAddRewardItem((byte)RewardType.AT_EquipChip, data.unSecondAwardID, data.unSecondAwardNum, ref rewards);
+		_TryAddRewardItem((byte)RewardType.AT_GOLD, data.unAwardGold, ref rewards);
+		_ShowSuccessMessage(rewards);
 	}
 
 	/// <summary>
 	/// Type 26 is only a fallback. When TryCheckType recognises the id, the id goes into paramList
 	/// before num and the detected type is used; otherwise only num is stored. Always returns true.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> list)
+	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> rewards)
 	{
 		DBRewardRuleItemData item = new DBRewardRuleItemData();
 		byte tempType = type;
@@ -99,21 +99,21 @@ public class TowerRankRewardComponent : MonoBehaviour {
 		}
 		item.type = tempType;
 		item.paramList.Add((int)num);
-		list.Add(item);
+		rewards.Add(item);
 		return true;
 	}
 
 	/// <summary>
 	/// A zero amount adds nothing and returns false, so no empty gold entry appears.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> list)
+	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> rewards)
 	{
 		if (num > 0)
 		{
 			DBRewardRuleItemData item = new DBRewardRuleItemData();
 			item.type = type;
 			item.paramList.Add((int)num);
-			list.Add(item);
+			rewards.Add(item);
 			return true;
 		}
 		return false;
@@ -134,12 +134,12 @@ public class TowerRankRewardComponent : MonoBehaviour {
 
 	private void _Test()
 	{
-		List<DBRewardRuleItemData> list = new List<DBRewardRuleItemData>();
-		_TryAddRewardItem((byte)26, (uint)200001, 10, ref list);
-		_TryAddRewardItem((byte)26, (uint)201001, 20, ref list);
-		_TryAddRewardItem((byte)26, (uint)202000, 20, ref list);
-		_TryAddRewardItem((byte)1, (uint)500, ref list);
-		_ShowSuccessMessage(list);
+		List<DBRewardRuleItemData> rewards = new List<DBRewardRuleItemData>();
+		_TryAddRewardItem((byte)RewardType.AT_EquipChip, (uint)200001, 10, ref rewards);
+		_TryAddRewardItem((byte)RewardType.AT_EquipChip, (uint)201001, 20, ref rewards);
+		_TryAddRewardItem((byte)RewardType.AT_EquipChip, (uint)202000, 20, ref rewards);
+		_TryAddRewardItem((byte)RewardType.AT_GOLD, (uint)500, ref rewards);
+		_ShowSuccessMessage(rewards);
 	}
 
 	public void RequestGet()
@@ -167,12 +167,12 @@ public class TowerRankRewardComponent : MonoBehaviour {
 		switch (data)
 		{
 		case 148:// 领取爬塔排行奖励失败
-			string text = GameApp.GetLocalization().GetText("UILocal", "50344");
-			GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+			string failedTip = GameApp.GetLocalization().GetText("UILocal", "50344");
+			GameApp.GetUIManager().PopNotifyMessageWnd(failedTip, true, null);
 			break;
 		case 149:// 已经领取过本周爬塔排行奖励
-			string text2 = GameApp.GetLocalization().GetText("UILocal", "50345");
-			GameApp.GetUIManager().PopNotifyMessageWnd(text2, true, null);
+			string alreadyClaimedTip = GameApp.GetLocalization().GetText("UILocal", "50345");
+			GameApp.GetUIManager().PopNotifyMessageWnd(alreadyClaimedTip, true, null);
 			break;
 		}
 	}
@@ -180,13 +180,13 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	/// <summary>
 	/// An empty list opens no window.
 	/// </summary>
-	private void _ShowSuccessMessage(List<DBRewardRuleItemData> list)
+	private void _ShowSuccessMessage(List<DBRewardRuleItemData> rewards)
 	{
-		if (list.Count > 0)
+		if (rewards.Count > 0)
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "TowerRankRewardWnd", true, true, eUILayer.MaxLayer);
 			string title = GameApp.GetLocalization().GetText("UILocal", "50268");
-			ActiveRewardWnd.Instance.Show(title, list,ActiveRewardWnd.WinStyle.Blue);
+			ActiveRewardWnd.Instance.Show(title, rewards,ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 

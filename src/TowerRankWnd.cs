@@ -354,10 +354,10 @@ public class TowerRankWnd : BaseWnd
 
     void _SetEnableTag()
     {
-        bool flag = RoleTowerReward.Instance().IsEnableWeek();
+        bool isWeekEnabled = RoleTowerReward.Instance().IsEnableWeek();
         // Converts the weekly-enabled flag to 1 or 0; any nonzero count lights the notify label.
-        uint num = (uint)(flag ? 1 : 0);
-        _OnChanged(num);
+        uint notifyCount = (uint)(isWeekEnabled ? 1 : 0);
+        _OnChanged(notifyCount);
     }
     void _OnChanged(uint num)
     {

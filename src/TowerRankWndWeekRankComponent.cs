@@ -268,25 +268,25 @@ public class TowerRankWndWeekRankComponent : MonoBehaviour
     void _SetButtonEnable()
     {
         Debuger.Log("_SetButtonEnable:" + RoleTowerReward.Instance().GetMyCurrentRank());
-        bool flag = false;
+        bool isEnabled = false;
         // Ranks 0 through _MAX_RANK disable the rank button; only ranks above 10 or negative
         // enable it.
         if(RoleTowerReward.Instance().GetMyCurrentRank() <= _MAX_RANK && RoleTowerReward.Instance().GetMyCurrentRank() >= 0)
         {
-            flag = false;
+            isEnabled = false;
         }
         else if (RoleTowerReward.Instance().GetMyCurrentRank() == 0)
         {
-            flag = false;
+            isEnabled = false;
         }
         else
         {
-            flag = true;
+            isEnabled = true;
         }
 
         if (null != OnStatusChange)
         {
-            OnStatusChange(flag);
+            OnStatusChange(isEnabled);
         }
     }
 }

@@ -295,15 +295,15 @@ public class TuPoPanel : MonoBehaviour
 	/// </summary>
 	private void SelectTuPo(GameObject go)
 	{
-		List<ulong> list = new List<ulong>();
+		List<ulong> candidateIds = new List<ulong>();
 		foreach (KeyValuePair<ulong, Pet> item in CardData.Instance().GetCardDic())
 		{
 			if (item.Value.DBData != null && item.Key != 0L && item.Value.DBData.Skill2ID != string.Empty && item.Value.DBData.Skill2ID != "0")
 			{
-				list.Add(item.Key);
+				candidateIds.Add(item.Key);
 			}
 		}
-		if (list.Count == 0)
+		if (candidateIds.Count == 0)
 		{
 			GameApp.GetUIManager().PopNotifyMessageWnd("235");
 			return;
@@ -444,55 +444,55 @@ public class TuPoPanel : MonoBehaviour
 		if (pet.BreakThroughNum >= 6)
 		{
 			setToPoButtonEnable(false);
-			Pet pet2 = new Pet(pet.DBData.ID);
-			pet2.Level = pet.Level;
-			pet2.BreakThroughNum = pet.BreakThroughNum;
-			GameObject gameObject = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
-			gameObject.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, pet2, false);
-			gameObject.transform.localPosition = new Vector3(265f, 152f, -2f);
-			Pet pet3 = new Pet(pet.DBData.ID);
-			pet3.Level = pet.Level;
-			pet3.BreakThroughNum = pet.BreakThroughNum;
-			GameObject gameObject2 = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
-			gameObject2.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, pet3, false);
-			gameObject2.transform.localPosition = new Vector3(415f, 152f, -2f);
+			Pet leftPet = new Pet(pet.DBData.ID);
+			leftPet.Level = pet.Level;
+			leftPet.BreakThroughNum = pet.BreakThroughNum;
+			GameObject leftCard = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
+			leftCard.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, leftPet, false);
+			leftCard.transform.localPosition = new Vector3(265f, 152f, -2f);
+			Pet rightPet = new Pet(pet.DBData.ID);
+			rightPet.Level = pet.Level;
+			rightPet.BreakThroughNum = pet.BreakThroughNum;
+			GameObject rightCard = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
+			rightCard.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, rightPet, false);
+			rightCard.transform.localPosition = new Vector3(415f, 152f, -2f);
 			return;
 		}
 		// Lowest level first. The cast assumes Level subtraction fits in int.
 		AllPet.Sort((Pet small, Pet big) => (int)(small.Level - big.Level));
-		Pet pet4 = new Pet(pet.DBData.ID);
-		pet4.Level = pet.Level;
-		pet4.BreakThroughNum = pet.BreakThroughNum;
-		GameObject gameObject3 = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
-		gameObject3.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, pet4, false);
-		gameObject3.transform.localPosition = new Vector3(265f, 152f, -2f);
-		Pet pet5 = new Pet(pet.DBData.ID);
-		pet5.Level = pet.Level;
-		pet5.BreakThroughNum = (byte)(pet.BreakThroughNum + 1);
-		GameObject gameObject4 = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
-		gameObject4.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, pet5, false);
-		gameObject4.transform.localPosition = new Vector3(415f, 152f, -2f);
+		Pet currentPet = new Pet(pet.DBData.ID);
+		currentPet.Level = pet.Level;
+		currentPet.BreakThroughNum = pet.BreakThroughNum;
+		GameObject currentCard = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
+		currentCard.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, currentPet, false);
+		currentCard.transform.localPosition = new Vector3(265f, 152f, -2f);
+		Pet nextPet = new Pet(pet.DBData.ID);
+		nextPet.Level = pet.Level;
+		nextPet.BreakThroughNum = (byte)(pet.BreakThroughNum + 1);
+		GameObject nextCard = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRole);
+		nextCard.GetComponent<CardTemplateControl>().CardInit(false, true, 1f, nextPet, false);
+		nextCard.transform.localPosition = new Vector3(415f, 152f, -2f);
 		// One slot per needed card, all at the same position, each showing the owned count against
 		// the requirement.
 		for (int j = 0; j < DBManager.GetDBPet().GetDicPetTuPoDBData()[BreakThroughNum + 1].NeedCardNum; j++)
 		{
 			DBRewardRuleItemData dBRewardRuleItemData = new DBRewardRuleItemData();
-			dBRewardRuleItemData.type = 6;
+			dBRewardRuleItemData.type = (byte)RewardType.AT_CARD;
 			dBRewardRuleItemData.paramList.Add(pet.DBData.ID);
 			dBRewardRuleItemData.paramList.Add(DBManager.GetDBPet().GetDicPetTuPoDBData()[BreakThroughNum + 1].NeedCardNum);
-			GameObject gameObject5 = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRward.gameObject);
-			gameObject5.GetComponent<BlueRewardItemControl>().Init();
-			gameObject5.GetComponent<BlueRewardItemControl>().SetData(dBRewardRuleItemData);
-			gameObject5.GetComponent<BlueRewardItemControl>().SetTupoNum(AllPet.Count);
-			gameObject5.transform.localPosition = new Vector3(285f, -13f, -1f);
+			GameObject materialSlot = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRward.gameObject);
+			materialSlot.GetComponent<BlueRewardItemControl>().Init();
+			materialSlot.GetComponent<BlueRewardItemControl>().SetData(dBRewardRuleItemData);
+			materialSlot.GetComponent<BlueRewardItemControl>().SetTupoNum(AllPet.Count);
+			materialSlot.transform.localPosition = new Vector3(285f, -13f, -1f);
 		}
 		DBRewardRuleItemData tupoNeedAward = DBManager.GetDBPet().GetDicPetTuPoDBData()[BreakThroughNum + 1].tupoNeedAward;
 		if (tupoNeedAward.paramList.Count > 0)
 		{
-			GameObject gameObject6 = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRward.gameObject);
-			gameObject6.GetComponent<BlueRewardItemControl>().Init();
-			gameObject6.GetComponent<BlueRewardItemControl>().SetData(DBManager.GetDBPet().GetDicPetTuPoDBData()[BreakThroughNum + 1].tupoNeedAward);
-			gameObject6.transform.localPosition = new Vector3(395f, -13f, -1f);
+			GameObject needAwardItem = NGUITools.AddChild(SendTuPoButton.transform.parent.gameObject, prefabRward.gameObject);
+			needAwardItem.GetComponent<BlueRewardItemControl>().Init();
+			needAwardItem.GetComponent<BlueRewardItemControl>().SetData(DBManager.GetDBPet().GetDicPetTuPoDBData()[BreakThroughNum + 1].tupoNeedAward);
+			needAwardItem.transform.localPosition = new Vector3(395f, -13f, -1f);
 		}
 	}
 

@@ -10,8 +10,8 @@ public class TuPoWnd : BaseWnd
 	protected override void OnOpen()
 	{
 		mInstance = this;
-		Transform obj = WndRootGameobject.transform.Find("Anchor-Center");
-		obj.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
+		Transform centerAnchor = WndRootGameobject.transform.Find("Anchor-Center");
+		centerAnchor.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
 		ToPoWndInit();
 	}
 

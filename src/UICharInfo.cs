@@ -326,8 +326,8 @@ public class UICharInfo : MonoBehaviour
 		// Turned 180 degrees so the model faces the camera side.
 		mTargetObj.transform.localEulerAngles = new Vector3(0, 180, 0);
 
-		Transform[] list = mTargetObj.GetComponentsInChildren<Transform>();
-		foreach(var i in list)
+		Transform[] children = mTargetObj.GetComponentsInChildren<Transform>();
+		foreach(var i in children)
 		{
 			// Every child is moved to layer 8 so the camera that renders that layer draws the
 			// whole model.

@@ -779,13 +779,13 @@ public class UIManager : MonoBehaviour
     {
         string strUIRootPath = "Persistance/UI/UIRoot";
 
-        GameObject gameObject = Instantiate(Resources.Load(strUIRootPath), new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
-        UnityEngine.Object.DontDestroyOnLoad(gameObject);
+        GameObject uiRoot = Instantiate(Resources.Load(strUIRootPath), new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+        UnityEngine.Object.DontDestroyOnLoad(uiRoot);
 
-        SetUIRootHeight(gameObject);
+        SetUIRootHeight(uiRoot);
 
 
-        m_UICamera = gameObject.GetComponentInChildren<Camera>();
+        m_UICamera = uiRoot.GetComponentInChildren<Camera>();
         if (GameApp.Instance().ShowFPS)
         {
             ShowFPS showFps = m_UICamera.GetComponent<ShowFPS>();

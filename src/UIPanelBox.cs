@@ -581,8 +581,8 @@ public class UIPanelBox : BaseUIPanel
 		
 		if (askNums > 0)
 		{
-			string text = GameApp.GetLocalization().GetText("UILocal", 30308);
-			GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+			string tipText = GameApp.GetLocalization().GetText("UILocal", 30308);
+			GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
 		}
 	}
 	

@@ -58,14 +58,14 @@ public class UIPanelFeatReward : BaseUIPanel
     /// </summary>
     private bool _hasEnable(uint reward)
     {
-         List<DBFeatRewardData> list=new List<DBFeatRewardData>();
-         if (DBManager.GetDBFeatReward().TryList(ref list))
+         List<DBFeatRewardData> rewardList=new List<DBFeatRewardData>();
+         if (DBManager.GetDBFeatReward().TryList(ref rewardList))
          {
-             for (int i = 0; i < list.Count; i++)
+             for (int i = 0; i < rewardList.Count; i++)
              {
-                 if (list[i].PlayerLevel <= GameApp.GetMainRole().Level
-                     && list[i].FeatNeed <= reward
-                     && !RoleFeatRewardData.Instance().IsExists(list[i].ID))
+                 if (rewardList[i].PlayerLevel <= GameApp.GetMainRole().Level
+                     && rewardList[i].FeatNeed <= reward
+                     && !RoleFeatRewardData.Instance().IsExists(rewardList[i].ID))
                  {
                      EnableNum = 1;
                      return true;
@@ -142,11 +142,11 @@ public class UIPanelFeatReward : BaseUIPanel
 
     private void _initData()
     {
-        List<DBFeatRewardData> list=new List<DBFeatRewardData>();
-        DBManager.GetDBFeatReward().TryList(ref list);
-        for (int i=0;i<list.Count;i++)
+        List<DBFeatRewardData> rewardList=new List<DBFeatRewardData>();
+        DBManager.GetDBFeatReward().TryList(ref rewardList);
+        for (int i=0;i<rewardList.Count;i++)
         {
-            _AddItem(list[i]);
+            _AddItem(rewardList[i]);
         }
         _CheckVisible();
         _InitSelected();

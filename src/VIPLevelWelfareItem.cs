@@ -85,16 +85,16 @@ public class VIPLevelWelfareItem : MonoBehaviour
                return;
           }
 
-          List<string> list = data.Rights;
+          List<string> rights = data.Rights;
           // The template is turned on just while cloning so the clones start active, then turned
           // off again.
           NGUITools.SetActive(_itemTem.gameObject, true);
-          for (int i = 0; i < list.Count; i++)
+          for (int i = 0; i < rights.Count; i++)
           {
-               string rightStr = list[i];
+               string rightStr = rights[i];
                // Each right is a localisation key, not display text.
-               string text = GameApp.GetLocalization().GetText("UILocal", rightStr);
-               _AddItem(text);
+               string rightText = GameApp.GetLocalization().GetText("UILocal", rightStr);
+               _AddItem(rightText);
           }
           NGUITools.SetActive(_itemTem.gameObject, false);
      }

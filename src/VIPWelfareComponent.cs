@@ -61,20 +61,20 @@ public class VIPWelfareComponent : MonoBehaviour
 	private void _UpdateVIPLevelRewards()
 	{
 		Dictionary<int, VIPLevelRewardData> vIPLevelRewardDBData = DBManager.GetDBVIP().GetVIPLevelRewardDBData();
-		List<VIPLevelRewardData> list = new List<VIPLevelRewardData>();
-		list.Capacity = vIPLevelRewardDBData.Count;
+		List<VIPLevelRewardData> levelRewards = new List<VIPLevelRewardData>();
+		levelRewards.Capacity = vIPLevelRewardDBData.Count;
 		foreach (KeyValuePair<int, VIPLevelRewardData> current in vIPLevelRewardDBData)
 		{
-			list.Add(current.Value);
+			levelRewards.Add(current.Value);
 		}
 		// Rows are added in ascending tier order, which the index math in _Focus relies on.
-		list.Sort(new Comparison<VIPLevelRewardData>(this._Compare));
-		for (int i = 0; i < list.Count; i++)
+		levelRewards.Sort(new Comparison<VIPLevelRewardData>(this._Compare));
+		for (int i = 0; i < levelRewards.Count; i++)
 		{
 			// Tier 0 gets no row, so row index equals tier minus one.
-			if (list[i].VIPLevel != 0)
+			if (levelRewards[i].VIPLevel != 0)
 			{
-				this.AddVIPLevelWelfare(list[i]);
+				this.AddVIPLevelWelfare(levelRewards[i]);
 			}
 		}
 	}
@@ -173,8 +173,8 @@ public class VIPWelfareComponent : MonoBehaviour
 		if (DBManager.GetDBRewardRule().TryGetData(dataByID.RewardID, ref dBRewardRuleData))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "VIPWnd", true, true, eUILayer.MaxLayer);
-			string text = GameApp.GetLocalization().GetText("UILocal", "50342");
-			ActiveRewardWnd.Instance.ShowWithNoMusic(text, dBRewardRuleData.ruleList, ActiveRewardWnd.WinStyle.Blue);
+			string title = GameApp.GetLocalization().GetText("UILocal", "50342");
+			ActiveRewardWnd.Instance.ShowWithNoMusic(title, dBRewardRuleData.ruleList, ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 	public void _ShowSuccessMessage(ushort vipLevel)
@@ -184,8 +184,8 @@ public class VIPWelfareComponent : MonoBehaviour
 		if (DBManager.GetDBRewardRule().TryGetData(dataByID.RewardID, ref dBRewardRuleData))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "VIPWnd", true, true, eUILayer.MaxLayer);
-			string text = GameApp.GetLocalization().GetText("UILocal", "50401");
-			ActiveRewardWnd.Instance.Show(text, dBRewardRuleData.ruleList, ActiveRewardWnd.WinStyle.Blue);
+			string title = GameApp.GetLocalization().GetText("UILocal", "50401");
+			ActiveRewardWnd.Instance.Show(title, dBRewardRuleData.ruleList, ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 	public void Focus(int vipLevel)

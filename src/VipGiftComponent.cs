@@ -169,19 +169,19 @@ public class VipGiftComponent : MonoBehaviour
 	void _Bind()
 	{
 		Dictionary<int,VIPLevelRewardData> dic = DBManager.GetDBVIP().GetVIPLevelRewardDBData();
-		List<VIPLevelRewardData> list = new List<VIPLevelRewardData>();
+		List<VIPLevelRewardData> levelRewards = new List<VIPLevelRewardData>();
 		// Capacity is preset to the table size since every entry is copied once.
-		list.Capacity = dic.Count;
+		levelRewards.Capacity = dic.Count;
 		foreach (var item in dic)
 		{
-			list.Add(item.Value);
+			levelRewards.Add(item.Value);
 		}
-		for (int i = 0; i< list.Count; i ++)
+		for (int i = 0; i< levelRewards.Count; i ++)
 		{
 			// VIP level 0 rows are skipped, so no pack is offered to non-VIP players.
-			if (list[i].VIPLevel != 0)
+			if (levelRewards[i].VIPLevel != 0)
 			{
-				_AddItem(list[i]);
+				_AddItem(levelRewards[i]);
 			}
 		}
 	}

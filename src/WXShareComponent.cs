@@ -81,14 +81,14 @@ public class WXShareComponent : MonoBehaviour {
 	{
 		_CloseWaitingWnd();
 		// 奖励界面
-		System.Collections.Generic.List<DBRewardRuleItemData> list = new System.Collections.Generic.List<DBRewardRuleItemData>();
+		System.Collections.Generic.List<DBRewardRuleItemData> rewards = new System.Collections.Generic.List<DBRewardRuleItemData>();
 		if (errorcode == 0)
 		{
 			// 分享奖励，返回奖励的钻石数
 			DBRewardRuleItemData item = new DBRewardRuleItemData();
 			item.type = (byte)RewardType.AT_DIAMOND;
 			item.paramList.Add((int)DBManager.GetDBFileMerge().WeChatData.Money);
-			list.Add(item);
+			rewards.Add(item);
 		}
 		if (errorcode <= 1)
 		{
@@ -101,15 +101,15 @@ public class WXShareComponent : MonoBehaviour {
 			{
 				item.paramList.Add(DBManager.GetDBFileMerge().WeChatData.Data.paramList[i]);
 			}
-			int num = DBManager.GetDBFileMerge().WeChatData.Data.GetNum();
-			item.paramList.Add(num);
-			list.Add(item);
+			int amount = DBManager.GetDBFileMerge().WeChatData.Data.GetNum();
+			item.paramList.Add(amount);
+			rewards.Add(item);
 		}
-		if (list.Count > 0)
+		if (rewards.Count > 0)
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd");
 			string title = GameApp.GetLocalization().GetText("UILocal","50268");
-			ActiveRewardWnd.Instance.Show(title,list,ActiveRewardWnd.WinStyle.Blue);
+			ActiveRewardWnd.Instance.Show(title,rewards,ActiveRewardWnd.WinStyle.Blue);
 		}
 		else if(errorcode == 2)
 		{
@@ -147,9 +147,9 @@ public class WXShareComponent : MonoBehaviour {
 		{
 			return;
 		}
-		Transform[] list = _target.GetComponentsInChildren<Transform>();
-		foreach (Transform item in list) {
-			item.gameObject.layer = 8;
+		Transform[] children = _target.GetComponentsInChildren<Transform>();
+		foreach (Transform child in children) {
+			child.gameObject.layer = 8;
 		}
 	}
 
@@ -157,9 +157,9 @@ public class WXShareComponent : MonoBehaviour {
 	{
 		if (_target != null)
 		{
-			Transform[] list = _target.GetComponentsInChildren<Transform>();
-			foreach (Transform item in list) {
-				item.gameObject.layer = 8;
+			Transform[] children = _target.GetComponentsInChildren<Transform>();
+			foreach (Transform child in children) {
+				child.gameObject.layer = 8;
 			}
 		}
 	}

@@ -120,17 +120,17 @@ public class WeekCardItemTemplate : MonoBehaviour
     {
         // _data.Cost is read before the null check below, so a null _data throws here and the
         // collider branch for null is never reached.
-        string num = _data.Cost.ToString();
+        string costText = _data.Cost.ToString();
 
         // Uses the money formatter only when no GrowUpComponent instance exists; otherwise the
         // label shows the plain number.
         if (GrowUpComponent.Instance == null)
         {
-            _NumLabel.text = CommonFunc.GetMoneyFomat(num);
+            _NumLabel.text = CommonFunc.GetMoneyFomat(costText);
         }
         else
         {
-            _NumLabel.text = num;
+            _NumLabel.text = costText;
         }
 
         if (_data == null)

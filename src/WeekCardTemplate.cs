@@ -89,8 +89,8 @@ public class WeekCardTemplate : MonoBehaviour
         // Flat reward index with three rewards per card type: type 3, rewardType 2 gives 2 + 6 =
         // 8. The text key is index + 50246, so that example gives "50254".
         byte index = (byte)(_data.rewardType + 3 * (_type - 1));
-        string text = (index + 50247 - 1).ToString();
-        string msg = GameApp.GetLocalization().GetText("UILocal", text);
+        string textKey = (index + 50247 - 1).ToString();
+        string msg = GameApp.GetLocalization().GetText("UILocal", textKey);
         if (_data.rewardType == 3)
         {
             msg = string.Format(msg, _data.rewardType);

@@ -91,13 +91,13 @@ public class testMap : MonoBehaviour {
                     // fails the cast to XmlElement.
                     if (xmlNode.NodeType != XmlNodeType.Comment)
                     {
-                        XmlElement xmlElement2 = (XmlElement)xmlNode;
+                        XmlElement childElement = (XmlElement)xmlNode;
                         MapData item = new MapData();
-                        item.m_ID = CommonFunc.XmlGetValue<int>(xmlElement2, "ID", 1);
-                        item.m_Vector.x = CommonFunc.XmlGetValue<float>(xmlElement2, "Position_x", 0.1f);
-                        item.m_Vector.y = CommonFunc.XmlGetValue<float>(xmlElement2, "Position_y", 0.1f);
-                        item.m_Scale.x = CommonFunc.XmlGetValue<float>(xmlElement2, "Scale_x", 0.1f);
-                        item.m_Scale.y = CommonFunc.XmlGetValue<float>(xmlElement2, "Scale_y", 0.1f);
+                        item.m_ID = CommonFunc.XmlGetValue<int>(childElement, "ID", 1);
+                        item.m_Vector.x = CommonFunc.XmlGetValue<float>(childElement, "Position_x", 0.1f);
+                        item.m_Vector.y = CommonFunc.XmlGetValue<float>(childElement, "Position_y", 0.1f);
+                        item.m_Scale.x = CommonFunc.XmlGetValue<float>(childElement, "Scale_x", 0.1f);
+                        item.m_Scale.y = CommonFunc.XmlGetValue<float>(childElement, "Scale_y", 0.1f);
                         // Dictionary.Add throws on a duplicate ID, which aborts the load partway.
                         this.mapDataList.Add(item.m_ID, item);
                     }
@@ -140,11 +140,11 @@ public class testMap : MonoBehaviour {
                 {
                     if (xmlNode.NodeType != XmlNodeType.Comment)
                     {
-                        XmlElement xmlElement2 = (XmlElement)xmlNode;
+                        XmlElement childElement = (XmlElement)xmlNode;
                         singleMapRecord item = new singleMapRecord();
-                        item.M_id = CommonFunc.XmlGetValue<int>(xmlElement2, "ID", 1);
-                        item.M_Postion.x = CommonFunc.XmlGetValue<float>(xmlElement2, "X", 0.1f);
-                        item.M_Postion.y = CommonFunc.XmlGetValue<float>(xmlElement2, "Y", 0.1f);
+                        item.M_id = CommonFunc.XmlGetValue<int>(childElement, "ID", 1);
+                        item.M_Postion.x = CommonFunc.XmlGetValue<float>(childElement, "X", 0.1f);
+                        item.M_Postion.y = CommonFunc.XmlGetValue<float>(childElement, "Y", 0.1f);
                         // MapRecordList is never cleared, so a repeated ID, within one file or
                         // across calls, makes Add throw.
                         this.MapRecordList.Add(item.M_id, item);
