@@ -392,9 +392,9 @@ public class GuideWnd :BaseWnd
             // dialogue; text without '^' is shown with an empty name.
             if (TempStr.Contains("^"))
             {
-                string[] ssss = TempStr.Split('^');
-                myGuide.NameText1.text = ssss[0];
-                myGuide.TextLabel.text = ssss[1];
+                string[] nameAndLine = TempStr.Split('^');
+                myGuide.NameText1.text = nameAndLine[0];
+                myGuide.TextLabel.text = nameAndLine[1];
             }
             else
             {
@@ -476,9 +476,9 @@ public class GuideWnd :BaseWnd
             string TempStr = GameApp.GetLocalization().GetText("GuideUILocal", tempData.TextID1);
             if (TempStr.Contains("^"))
             {
-                string[] ssss = TempStr.Split('^');
-                myGuide.NameText2.text = ssss[0];
-                myGuide.TextLabel1.text = ssss[1];
+                string[] nameAndLine = TempStr.Split('^');
+                myGuide.NameText2.text = nameAndLine[0];
+                myGuide.TextLabel1.text = nameAndLine[1];
             }
             else
             {

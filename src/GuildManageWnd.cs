@@ -451,8 +451,8 @@ public class GuildManageWnd : BaseWnd {
     private void OnUpTitleButtonClicked(GameObject go) {
         // Only title 0 gets this prompt: promoting a title-1 member asks for confirmation and
         // sends type 4 (handover) instead of type 1.
-        if (GuildData.Instance().MyGuildTitle == 0) {
-            if (memberManageWndComp.SelectedGuildMember.MemberInfo.m_title == 1) {
+        if (GuildData.Instance().MyGuildTitle == (int)GuildTitle.eGT_Chairman) {
+            if (memberManageWndComp.SelectedGuildMember.MemberInfo.m_title == (int)GuildTitle.eGT_ViceChairman) {
                 GameApp.GetUIManager().PopOkCancelMsgBoxWnd(delegate() {
                     CommonFunc.SimplyWaiting(true);
                     GameApp.GetNetManager().SendReqManagerGuildMember_GS(memberManageWndComp.SelectedGuildMember.MemberInfo.m_userID, 4);

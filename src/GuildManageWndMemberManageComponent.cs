@@ -60,7 +60,7 @@ public class GuildManageWndMemberManageComponent : MonoBehaviour
         Debuger.Log("Switch form wnd : " + prevWnd);
         ClearMemberList();
         CommonFunc.SimplyWaiting(true);
-        GameApp.GetNetManager().SendReqGetGuildMemberList_GS(0);
+        GameApp.GetNetManager().SendReqGetGuildMemberList_GS((int)GuildMemberListType.eGMLT_Default);
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class GuildManageWndMemberManageComponent : MonoBehaviour
     {
         if (null != selectedGuildMember)
         {
-            if (GuildData.Instance().MyGuildTitle == 1)
+            if (GuildData.Instance().MyGuildTitle == (int)GuildTitle.eGT_ViceChairman)
             {
                 GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonColor(ButtonGroup.ButtonColor.eBC_RED);
                 GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonIcon("TianJiaHaoYou");
@@ -126,9 +126,9 @@ public class GuildManageWndMemberManageComponent : MonoBehaviour
                 GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(2).SetButtonText("10317");
                 GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(2).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
             }
-            else if (GuildData.Instance().MyGuildTitle == 0)
+            else if (GuildData.Instance().MyGuildTitle == (int)GuildTitle.eGT_Chairman)
             {
-                if (selectedGuildMember.MemberInfo.m_title == 0)
+                if (selectedGuildMember.MemberInfo.m_title == (int)GuildTitle.eGT_Chairman)
                 {
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonColor(ButtonGroup.ButtonColor.eBC_RED);
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonIcon("TianJiaHaoYou");
@@ -143,7 +143,7 @@ public class GuildManageWndMemberManageComponent : MonoBehaviour
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(2).SetButtonText("10317");
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(2).SetState(ButtonGroup.ButtonStatus.eBS_DISABLED);
                 }
-                else if (selectedGuildMember.MemberInfo.m_title == 1)
+                else if (selectedGuildMember.MemberInfo.m_title == (int)GuildTitle.eGT_ViceChairman)
                 {
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonColor(ButtonGroup.ButtonColor.eBC_RED);
                     GuildManageWnd.Instance.ButtonGroup.GetButtonByPos(0).SetButtonIcon("TianJiaHaoYou");

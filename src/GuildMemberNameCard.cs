@@ -45,19 +45,19 @@ public class GuildMemberNameCard : MonoBehaviour
         SetHeadImg((int)memberInfo.m_captainCardDBID);
 
         // Titles above 2 keep whatever backgrounds the card had before.
-        if (memberInfo.m_title == 0)
+        if (memberInfo.m_title == (int)GuildTitle.eGT_Chairman)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "HuiZhangDiBan";
             sprtGuildTitleBoard.spriteName = "HongBiao";
         }
-        else if (memberInfo.m_title == 1)
+        else if (memberInfo.m_title == (int)GuildTitle.eGT_ViceChairman)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "FuHuiZhangDiBan";
             sprtGuildTitleBoard.spriteName = "YinBiaoQian";
         }
-        else if (memberInfo.m_title == 2)
+        else if (memberInfo.m_title == (int)GuildTitle.eGT_Normal)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "huawen";
@@ -116,19 +116,19 @@ public class GuildMemberNameCard : MonoBehaviour
 
         SetHeadImg((int)memberInfo.m_captainCardDBID);
 
-        if (memberInfo.m_title == 0)
+        if (memberInfo.m_title == (int)GuildTitle.eGT_Chairman)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "HuiZhangDiBan";
             sprtGuildTitleBoard.spriteName = "HongBiao";
         }
-        else if (memberInfo.m_title == 1)
+        else if (memberInfo.m_title == (int)GuildTitle.eGT_ViceChairman)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "FuHuiZhangDiBan";
             sprtGuildTitleBoard.spriteName = "YinBiaoQian";
         }
-        else if (memberInfo.m_title == 2)
+        else if (memberInfo.m_title == (int)GuildTitle.eGT_Normal)
         {
             sprtGuildHeadBackground.enabled = true;
             sprtGuildHeadBackground.spriteName = "huawen";

@@ -312,7 +312,7 @@ public class HUDClickBox : MonoBehaviour
                 PushMapWnd wnd = GameApp.GetUIManager().GetWnd("PushMapWnd") as PushMapWnd;
                 // Clears the map focus before returning to the login scene.
                 wnd.FocusID = 0;
-                ls.GoSubScene("LoginScene", (object)PreviousSceneEnum.eLogin3D);
+                ls.GoSubScene("LoginScene", PreviousSceneEnum.eLogin3D);
             }
         }
         else if (mEnterType.Equals("101"))
@@ -374,10 +374,10 @@ public class HUDClickBox : MonoBehaviour
             mWnd.FromWnd = "HUD";
         }
 
-		WaitingWnd wnd2 = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
-		if (wnd2.IsClose())
+		WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
+		if (waitingWnd.IsClose())
 		{
-            wnd2.bSpecial = true;
+            waitingWnd.bSpecial = true;
 			GameApp.GetUIManager().OpenWnd("WaitingWnd");
 		}
     }

@@ -728,10 +728,10 @@ public class HUDWnd : BaseWnd
         else if (playerInfoWnd.isNewPlayerInfo)
         {
             g = WndRootGameobject.transform.Find("Top/ActivitiesBtn");
-            PlayerinfoButton peg1 = g.GetComponent<PlayerinfoButton>();
-            if (peg1)
+            PlayerinfoButton activitiesButton = g.GetComponent<PlayerinfoButton>();
+            if (activitiesButton)
             {
-                peg1.Show("JingCaiHuoDong", "IconJingCaiHuoDong", OnActivitiesClicked);
+                activitiesButton.Show("JingCaiHuoDong", "IconJingCaiHuoDong", OnActivitiesClicked);
             }
         }
 
@@ -1284,7 +1284,7 @@ public class HUDWnd : BaseWnd
         BaseWnd.sLastOpenWndName = "HUDWnd";
         // Page 25 of the activities window holds the opening gifts; the first-recharge page used
         // below is 10.
-        ActivitiesWnd.Instance.GoToWnd((int)25);
+        ActivitiesWnd.Instance.GoToWnd(25);
         SetActive(false);
     }
 

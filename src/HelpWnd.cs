@@ -73,25 +73,25 @@ public class HelpWnd : BaseWnd {
         // children to the grid.
         for (int i = 1; i <= DBManager.GetDBHelp().GetHelpCount(); i++)
         {
-            GameObject text = NGUITools.AddChild(TitleGrid.gameObject, goTitleItemPrefab);
-            text.GetComponent<HelpBtn>().m_nIndex = i;
-            text.transform.Find("Label").GetComponent<UILabel>().text = DBManager.GetDBHelp().GetHelpInfo(i).sTitle;
+            GameObject titleItem = NGUITools.AddChild(TitleGrid.gameObject, goTitleItemPrefab);
+            titleItem.GetComponent<HelpBtn>().m_nIndex = i;
+            titleItem.transform.Find("Label").GetComponent<UILabel>().text = DBManager.GetDBHelp().GetHelpInfo(i).sTitle;
             // This onClick and HelpBtn.OnClick both fire: one moves the highlight, the other
             // changes the text.
-            UIEventListener.Get(text).onClick = _SetSelected;
+            UIEventListener.Get(titleItem).onClick = _SetSelected;
 
             if (i == 1)
             {
-                _SetSelected(text);
+                _SetSelected(titleItem);
             }
             else
             {
-                text.GetComponent<HelpBtn>().SetSelected(false);
+                titleItem.GetComponent<HelpBtn>().SetSelected(false);
             }
 
             // Indexing overwrites entries from an earlier open, so the map holds only the latest
             // title objects.
-            _dic[i] = text;           
+            _dic[i] = titleItem;           
         }
         NGUITools.SetActive(goTitleItemPrefab, false);
         // Requires topic 1 to exist; the first topic is both selected and shown on open.

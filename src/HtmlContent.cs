@@ -154,9 +154,7 @@ public class HtmlCommonFunc
     public static MatchCollection CalculateColorCodeCount(string text,string regex)
     {
         Regex r = new Regex(regex);
-        MatchCollection mc = r.Matches(text);
-
-        return mc;
+        return r.Matches(text);
     }
 
     public static bool ReplaceColorCode(ref string content)
@@ -195,19 +193,19 @@ public class HtmlCommonFunc
             // "$" + ten digits + "_Start]" or "_Ender]".
             string key = "HTML_$$$$$$$$$$" + replaces.Count.ToString("D10");
 
-            ReplaceStruct struct_0 = new ReplaceStruct();
-            struct_0.oldValue = oldValue.Substring(0, 8);
-            struct_0.newValue = "[" + key + "_Start]";
-            replaces.Add(struct_0.newValue, struct_0);
+            ReplaceStruct startTag = new ReplaceStruct();
+            startTag.oldValue = oldValue.Substring(0, 8);
+            startTag.newValue = "[" + key + "_Start]";
+            replaces.Add(startTag.newValue, startTag);
 
-            ReplaceStruct struct_1 = new ReplaceStruct();
-            struct_1.oldValue = oldValue.Substring(oldValue.Length - 3, 3);
-            struct_1.newValue = "[" + key + "_Ender]";
-            replaces.Add(struct_1.newValue, struct_1);
+            ReplaceStruct endTag = new ReplaceStruct();
+            endTag.oldValue = oldValue.Substring(oldValue.Length - 3, 3);
+            endTag.newValue = "[" + key + "_Ender]";
+            replaces.Add(endTag.newValue, endTag);
 
             // Replace changes every occurrence of this exact span text, so identical spans share
             // one pair of tokens.
-            content = content.Replace(oldValue, struct_0.newValue + oldValue.Substring(8, oldValue.Length - 11) + struct_1.newValue);
+            content = content.Replace(oldValue, startTag.newValue + oldValue.Substring(8, oldValue.Length - 11) + endTag.newValue);
 
             return true;
         }

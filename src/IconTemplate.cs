@@ -105,8 +105,8 @@ public class IconTemplate : MonoBehaviour
 		// The amount is pinned at x 10 and the multiplier sign is moved left by half the scaled
 		// label width.
 		_numLabel.transform.localPosition = new Vector3(10f, _numLabel.transform.localPosition.y, _numLabel.transform.localPosition.z);
-		float num = _numLabel.relativeSize.x * _numLabel.transform.localScale.x / 2f;
-		_multiLabel.transform.localPosition = new Vector3(0f - num, _multiLabel.transform.localPosition.y, _multiLabel.transform.localPosition.z);
+		float halfNumWidth = _numLabel.relativeSize.x * _numLabel.transform.localScale.x / 2f;
+		_multiLabel.transform.localPosition = new Vector3(0f - halfNumWidth, _multiLabel.transform.localPosition.y, _multiLabel.transform.localPosition.z);
 	}
 
 	private bool _isCardOrChip(int rewardtype)

@@ -92,16 +92,16 @@ public class JiFengChangePanel : MonoBehaviour
         {
             if (this.DBidlist[i] > 0)
             {
-                GameObject obj2 = NGUITools.AddChild(this.JiFengList[i].CardPostion.gameObject, this.cardPrefab);
+                GameObject cardObj = NGUITools.AddChild(this.JiFengList[i].CardPostion.gameObject, this.cardPrefab);
                 Pet pet = new Pet(this.DBidlist[i], 0L);
-                obj2.GetComponent<CardTemplateControl>().CardInit(false, false, 1f, pet, false);
-                this.JiFengList[i].setCard(obj2, this.DBidlist[i], pet);
+                cardObj.GetComponent<CardTemplateControl>().CardInit(false, false, 1f, pet, false);
+                this.JiFengList[i].setCard(cardObj, this.DBidlist[i], pet);
                 this.JiFengList[i].JiFengCostText.text = this.RankCostScore[i].ToString();
                 this.JiFengList[i].SetCardCanEX(true);
                 // The dictionary is keyed by card id, so two slots with the same id would throw on
                 // Add.
                 this.allCard.Add(this.DBidlist[i], this.JiFengList[i]);
-                UIEventListener.Get(obj2).onClick = new UIEventListener.VoidDelegate(this.PreviewPet);
+                UIEventListener.Get(cardObj).onClick = new UIEventListener.VoidDelegate(this.PreviewPet);
             }
         }
         for (int j = 0; j < this.JiFengList.Length; j++)
@@ -279,18 +279,18 @@ public class JiFengChangePanel : MonoBehaviour
     private void HideCard(GameObject go)
     {
         this.sheXianPrefab.SetActive(false);
-        Hashtable tempBack1 = new Hashtable();
-        tempBack1.Add("scale", new Vector3(0.01f, 0.01f, 0.1f));
-        tempBack1.Add("time", 0.35f);
-        tempBack1.Add("isLocal", true);
-        iTween.ScaleTo(this.ChangeCardPre, tempBack1);
-        Hashtable tempBack3 = new Hashtable();
-        tempBack3.Add("y", 1f);
-        tempBack3.Add("time", 0.45f);
-        tempBack3.Add("isLocal", true);
-        tempBack3.Add("oncomplete", "ReMoveCard");
-        tempBack3.Add("oncompletetarget", base.gameObject);
-        iTween.RotateBy(this.ChangeCardPre, tempBack3);
+        Hashtable scaleArgs = new Hashtable();
+        scaleArgs.Add("scale", new Vector3(0.01f, 0.01f, 0.1f));
+        scaleArgs.Add("time", 0.35f);
+        scaleArgs.Add("isLocal", true);
+        iTween.ScaleTo(this.ChangeCardPre, scaleArgs);
+        Hashtable rotateArgs = new Hashtable();
+        rotateArgs.Add("y", 1f);
+        rotateArgs.Add("time", 0.45f);
+        rotateArgs.Add("isLocal", true);
+        rotateArgs.Add("oncomplete", "ReMoveCard");
+        rotateArgs.Add("oncompletetarget", base.gameObject);
+        iTween.RotateBy(this.ChangeCardPre, rotateArgs);
     }
 
     private void HighRankFlashOpen()
@@ -328,23 +328,23 @@ public class JiFengChangePanel : MonoBehaviour
                 this.ChangeCardPre.transform.localPosition = new Vector3(0f, 0f, -20f);
                 this.sheXianPrefab.SetActive(true);
                 this.MengBan.SetActive(true);
-                Hashtable tempBack1 = new Hashtable();
-                tempBack1.Add("scale", new Vector3(2.5f, 2.5f, 0.1f));
-                tempBack1.Add("time", 0.35f);
-                tempBack1.Add("isLocal", true);
-                iTween.ScaleTo(this.ChangeCardPre, tempBack1);
-                Hashtable tempBack2 = new Hashtable();
-                tempBack2.Add("y", 1f);
-                tempBack2.Add("time", 0.45f);
-                tempBack2.Add("isLocal", true);
-                iTween.RotateBy(this.ChangeCardPre, tempBack2);
-                Hashtable tempBack3 = new Hashtable();
-                tempBack3.Add("x", 0f);
-                tempBack3.Add("time", 0.95f);
-                tempBack3.Add("isLocal", true);
-                tempBack3.Add("oncomplete", "PushPreview");
-                tempBack3.Add("oncompletetarget", base.gameObject);
-                iTween.MoveTo(this.ChangeCardPre, tempBack3);
+                Hashtable scaleArgs = new Hashtable();
+                scaleArgs.Add("scale", new Vector3(2.5f, 2.5f, 0.1f));
+                scaleArgs.Add("time", 0.35f);
+                scaleArgs.Add("isLocal", true);
+                iTween.ScaleTo(this.ChangeCardPre, scaleArgs);
+                Hashtable rotateArgs = new Hashtable();
+                rotateArgs.Add("y", 1f);
+                rotateArgs.Add("time", 0.45f);
+                rotateArgs.Add("isLocal", true);
+                iTween.RotateBy(this.ChangeCardPre, rotateArgs);
+                Hashtable moveArgs = new Hashtable();
+                moveArgs.Add("x", 0f);
+                moveArgs.Add("time", 0.95f);
+                moveArgs.Add("isLocal", true);
+                moveArgs.Add("oncomplete", "PushPreview");
+                moveArgs.Add("oncompletetarget", base.gameObject);
+                iTween.MoveTo(this.ChangeCardPre, moveArgs);
                 return;
             }
         }

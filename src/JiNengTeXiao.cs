@@ -25,13 +25,13 @@ public class JiNengTeXiao : MonoBehaviour
 	public void SetInfoStart(string myPetSkill, int NowLevel, TexiaoCallBack TexiaoCallBackEvents)
 	{
 		TexiaoCallBackEvent = TexiaoCallBackEvents;
-		string text = GameApp.GetLocalization().GetText("SkillNameLocal", myPetSkill);
+		string skillName = GameApp.GetLocalization().GetText("SkillNameLocal", myPetSkill);
 		// The last two digits of the skill ID plus the upgrade count give the shown level. For
 		// example, ID "1003" with NowLevel 2 gives 5, shown as old 4 and new 5. The ID needs at
 		// least two digits.
-		int num = int.Parse(myPetSkill.Substring(myPetSkill.Length - 2, 2)) + NowLevel;
-		Skill1Label.text = text + (num - 1).ToString();
-		Skill2Label.text = text + num.ToString();
+		int shownLevel = int.Parse(myPetSkill.Substring(myPetSkill.Length - 2, 2)) + NowLevel;
+		Skill1Label.text = skillName + (shownLevel - 1).ToString();
+		Skill2Label.text = skillName + shownLevel.ToString();
 		// The note key is the numeric skill ID offset by the upgrade count.
 		Skillinfo.text = GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(myPetSkill) + NowLevel);
 		SkillIcon.atlas = DBManager.GetDBPetSkill().SkillAtlas.GetComponent<UIAtlas>();
@@ -56,11 +56,11 @@ public class JiNengTeXiao : MonoBehaviour
 	{
 		SheXian.SetActive(value: true);
 		myCard.gameObject.SetActive(value: true);
-		Vector3 vector = new Vector3(1f, 1f, 1f);
-		myCard.transform.localScale = vector * 4f;
+		Vector3 normalScale = new Vector3(1f, 1f, 1f);
+		myCard.transform.localScale = normalScale * 4f;
 		// Card starts at 4x size and shrinks to 1x in 0.2s, then NoRewardAnimStep4 runs. It
 		// ignores time scale.
-		iTween.ScaleTo(myCard.gameObject, iTween.Hash("scale", vector, "time", 0.2f, "easetype", iTween.EaseType.easeInCirc, "oncompletetarget", base.gameObject, "oncomplete", "NoRewardAnimStep4", "ignoretimescale", true));
+		iTween.ScaleTo(myCard.gameObject, iTween.Hash("scale", normalScale, "time", 0.2f, "easetype", iTween.EaseType.easeInCirc, "oncompletetarget", base.gameObject, "oncomplete", "NoRewardAnimStep4", "ignoretimescale", true));
 	}
 
 	private void NoRewardAnimStep4()

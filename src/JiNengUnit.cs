@@ -48,10 +48,9 @@ public class JiNengUnit : MonoBehaviour
 	{
 		if (skillId < 1000)
 		{
-			UISprite[] lapSpr = LapSpr;
-			foreach (UISprite uISprite in lapSpr)
+			foreach (UISprite pip in LapSpr)
 			{
-				uISprite.gameObject.SetActive(value: false);
+				pip.gameObject.SetActive(value: false);
 			}
 			return;
 		}
@@ -61,10 +60,9 @@ public class JiNengUnit : MonoBehaviour
 		if (skillCases.Contains("_"))
 		{
 			skillCases = skillCases.Remove(skillCases.Length - 2, 2);
-			UISprite[] lapSpr2 = LapSpr;
-			foreach (UISprite uISprite2 in lapSpr2)
+			foreach (UISprite pip in LapSpr)
 			{
-				uISprite2.spriteName = "gouyukong";
+				pip.spriteName = "gouyukong";
 			}
 			if (backSpr != null)
 			{
@@ -75,10 +73,9 @@ public class JiNengUnit : MonoBehaviour
 		{
 			skillCases = skillCases.Remove(skillCases.Length - 1, 1);
 			Debuger.Log("#W##########################################################################");
-			UISprite[] lapSpr3 = LapSpr;
-			foreach (UISprite uISprite3 in lapSpr3)
+			foreach (UISprite pip in LapSpr)
 			{
-				uISprite3.spriteName = "gouyukong";
+				pip.spriteName = "gouyukong";
 			}
 			// Lights NowLevel+1 pips. If NowLevel is 3 or more this runs past the three-element
 			// LapSpr array.
@@ -96,13 +93,13 @@ public class JiNengUnit : MonoBehaviour
 		skillNextName.text = GameApp.GetLocalization().GetText("SkillNameLocal", skillId);
 		// The level label is placed after the name by estimating about 22 units per character.
 		skillLevel.transform.localPosition = new Vector3((float)(skillName.text.Length * 22 - 198), -26f, -2f);
-		string text = skillId.ToString();
+		string skillIdText = skillId.ToString();
 		// Same derivation as JiNengTeXiao: the last two digits plus the upgrade count. For
 		// example, 2005 with NowLevel 1 shows 6, and 7 as the next level.
-		int num = int.Parse(text.Substring(text.Length - 2, 2)) + NowLevel;
-		skillLevel.text = num.ToString();
-		skillNowLevel.text = num.ToString();
-		skillNextLevel.text = (num + 1).ToString();
+		int displayLevel = int.Parse(skillIdText.Substring(skillIdText.Length - 2, 2)) + NowLevel;
+		skillLevel.text = displayLevel.ToString();
+		skillNowLevel.text = displayLevel.ToString();
+		skillNextLevel.text = (displayLevel + 1).ToString();
 		skillInfo.text = skillInfos;
 		skillNextInfo.text = GameApp.GetLocalization().GetText("SkillNoteLocal", skillId + NowLevel + 1);
 		skillSpr.atlas = DBManager.GetDBPetSkill().SkillAtlas.GetComponent<UIAtlas>();

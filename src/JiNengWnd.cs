@@ -33,8 +33,8 @@ public class JiNengWnd : BaseWnd
 
 	protected override void OnOpen()
 	{
-		Transform transform = WndRootGameobject.transform.Find("Anchor-Center");
-		transform.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
+		Transform anchorCenter = WndRootGameobject.transform.Find("Anchor-Center");
+		anchorCenter.GetComponent<UIAnchor>().uiCamera = GameApp.GetUIManager().GetUICamera();
 		MyJiNengPanel = WndRootGameobject.GetComponentInChildren<JiNengPanel>();
 		if (null == btnSet)
 		{
@@ -76,21 +76,21 @@ public class JiNengWnd : BaseWnd
 		// Level is rounded down to a multiple of ten, giving the text key base. For example, level
 		// 37 gives 30: keys 31 to 33 hold the unlock texts and key 34 holds three comma-separated
 		// level caps.
-		int num = (int)MyPet.Level / 10;
-		num *= 10;
-		string[] array = GameApp.GetLocalization().GetText("SkillOpenLocal", num + 4).Split(',');
+		int textKeyBase = (int)MyPet.Level / 10;
+		textKeyBase *= 10;
+		string[] levelCaps = GameApp.GetLocalization().GetText("SkillOpenLocal", textKeyBase + 4).Split(',');
 		everyPrise.Clear();
 		Debuger.Log("********************************************************************" + MyPet.m_NetObjectID + "level" + MyPet.uFirstSkillUpCount);
-		MyJiNengPanel.MyJiNengUnit[0].GetSkill(int.Parse(MyPet.DBData.Skill1ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 1), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill1ID) + MyPet.uFirstSkillUpCount), MyPet.uFirstSkillUpCount, int.Parse(array[0]));
-		MyJiNengPanel.MyJiNengUnit[1].GetSkill(int.Parse(MyPet.DBData.Skill2ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 2), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill2ID) + MyPet.uSecondSkillUpCount), MyPet.uSecondSkillUpCount, int.Parse(array[1]));
-		MyJiNengPanel.MyJiNengUnit[2].GetSkill(int.Parse(MyPet.DBData.Skill3ID), GameApp.GetLocalization().GetText("SkillOpenLocal", num + 3), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill3ID) + MyPet.uThirdSkillUpCount), MyPet.uThirdSkillUpCount, int.Parse(array[2]));
+		MyJiNengPanel.MyJiNengUnit[0].GetSkill(int.Parse(MyPet.DBData.Skill1ID), GameApp.GetLocalization().GetText("SkillOpenLocal", textKeyBase + 1), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill1ID) + MyPet.uFirstSkillUpCount), MyPet.uFirstSkillUpCount, int.Parse(levelCaps[0]));
+		MyJiNengPanel.MyJiNengUnit[1].GetSkill(int.Parse(MyPet.DBData.Skill2ID), GameApp.GetLocalization().GetText("SkillOpenLocal", textKeyBase + 2), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill2ID) + MyPet.uSecondSkillUpCount), MyPet.uSecondSkillUpCount, int.Parse(levelCaps[1]));
+		MyJiNengPanel.MyJiNengUnit[2].GetSkill(int.Parse(MyPet.DBData.Skill3ID), GameApp.GetLocalization().GetText("SkillOpenLocal", textKeyBase + 3), GameApp.GetLocalization().GetText("SkillNoteLocal", int.Parse(MyPet.DBData.Skill3ID) + MyPet.uThirdSkillUpCount), MyPet.uThirdSkillUpCount, int.Parse(levelCaps[2]));
 		// Skill IDs are the dictionary keys, so if two skills share an ID, the later row is kept.
 		everyPrise[int.Parse(MyPet.DBData.Skill1ID)] = MyJiNengPanel.MyJiNengUnit[0];
 		everyPrise[int.Parse(MyPet.DBData.Skill2ID)] = MyJiNengPanel.MyJiNengUnit[1];
 		everyPrise[int.Parse(MyPet.DBData.Skill3ID)] = MyJiNengPanel.MyJiNengUnit[2];
 		for (int i = 0; i < 3; i++)
 		{
-			willSkillLi[i] = int.Parse(array[i]);
+			willSkillLi[i] = int.Parse(levelCaps[i]);
 		}
 		// Reselects the row shown last, which also refreshes the upgrade animation panel and the
 		// button state after an upgrade.

@@ -150,16 +150,16 @@ public class LevelTalkWnd : BaseWnd
             // whole string is the line and the name stays empty.
             if (nameAndspeak.Contains("^"))
             {
-                var s = nameAndspeak.Split('^');
-                myLevelTalkPanel.NameText1.text = s[0];
-                myLevelTalkPanel.TextLabel1.text = s[1];
+                var nameAndLine = nameAndspeak.Split('^');
+                myLevelTalkPanel.NameText1.text = nameAndLine[0];
+                myLevelTalkPanel.TextLabel1.text = nameAndLine[1];
             }
             else
             {
                 myLevelTalkPanel.TextLabel1.text = nameAndspeak;
             }
 
-            Apet1 = new Pet((int)tempData.TalkOneFaceCardID, (ulong)0);
+            Apet1 = new Pet(tempData.TalkOneFaceCardID, (ulong)0);
             Apet1.CreateInstance(GlobalSetting.Layer.UILayer);
             Modle1 = Apet1.m_ObjInstance;
             Modle1.transform.parent = myLevelTalkPanel.ModlePosition1;
@@ -211,16 +211,16 @@ public class LevelTalkWnd : BaseWnd
             string nameAndspeak = GameApp.GetLocalization().GetText("GuideUILocal", tempData.TextID2);
             if (nameAndspeak.Contains("^"))
             {
-                var s = nameAndspeak.Split('^');
-                myLevelTalkPanel.NameText2.text = s[0];
-                myLevelTalkPanel.TextLabel2.text = s[1];
+                var nameAndLine = nameAndspeak.Split('^');
+                myLevelTalkPanel.NameText2.text = nameAndLine[0];
+                myLevelTalkPanel.TextLabel2.text = nameAndLine[1];
             }
             else
             {
                 myLevelTalkPanel.TextLabel2.text = nameAndspeak;
             }
       
-            Apet2 = new Pet((int)tempData.TalkTwoFaceCardID, (ulong)0);
+            Apet2 = new Pet(tempData.TalkTwoFaceCardID, (ulong)0);
             Apet2.CreateInstance(GlobalSetting.Layer.UILayer);
             Modle2 = Apet2.m_ObjInstance;
             Modle2.transform.parent = myLevelTalkPanel.ModlePosition2;

@@ -107,10 +107,10 @@ public class LevelUPRewardComp : MonoBehaviour
                 ushort prevLevel = gData.PrevLevel;
                 for (int j = 0; j < gData.Data.Count; j++)
                 {
-                    int num = gData.Data[j].Awards.Count;
+                    int awardCount = gData.Data[j].Awards.Count;
                     // An entry with exactly three awards uses the item template; any other count
                     // uses the card template.
-                    if (num == 3)
+                    if (awardCount == 3)
                     {
                         _AddItems(gData.Data[j]);
                     }

@@ -124,20 +124,20 @@ public class LevelUpComponent : MonoBehaviour
     /// </summary>
     private int _GetNum(float num,int orinum)
     {
-        List<int> liust = new List<int>();
-        int innum = orinum;
-        while (innum > 0 )
+        List<int> digits = new List<int>();
+        int remaining = orinum;
+        while (remaining > 0 )
         {
-            Debuger.Log(innum);
-            int m = innum % 10;
-            innum = innum / 10;
+            Debuger.Log(remaining);
+            int digit = remaining % 10;
+            remaining = remaining / 10;
 
-            liust.Add(m);
+            digits.Add(digit);
         }
         int numa = 0;
-        for (int i = liust.Count - 1; i >= 0; i--)
+        for (int i = digits.Count - 1; i >= 0; i--)
         {
-            numa = _getNum(num, numa) * 10 + _getNum(num, liust[i]);
+            numa = _getNum(num, numa) * 10 + _getNum(num, digits[i]);
             
             Debuger.Log(numa);
         }
@@ -154,8 +154,7 @@ public class LevelUpComponent : MonoBehaviour
     {
         int allcount = 10;
 
-        int num = Mathf.FloorToInt(value * allcount);
-        return num;
+        return Mathf.FloorToInt(value * allcount);
 
     }
 

@@ -1073,7 +1073,7 @@ public class LevelWnd : BaseWnd {
         // Init with true returns the condition result. 0 leaves "met" true, 1 means met, and any
         // other value means not met.
         isMetCurrentLevelCondition = true;
-        int result = DicLevelTemplate[currentLevelIndex].Init(levelDBData, (LevelWnd.eLevelTaskType)(int)currentLevelIndex, true);
+        int result = DicLevelTemplate[currentLevelIndex].Init(levelDBData, (LevelWnd.eLevelTaskType)currentLevelIndex, true);
         if (0 != result)
         {
             isMetCurrentLevelCondition = (1 == result) ? true : false;

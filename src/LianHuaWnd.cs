@@ -429,15 +429,15 @@ public class LianHuaWnd : BaseWnd
         myLianHuaPanel.shexian.SetActive(false);
         if (RewardList.Count > 0)
         {
-            GameObject go2 = NGUITools.AddChild(myLianHuaPanel.gameObject, prefabRole);
+            GameObject rewardCardGo = NGUITools.AddChild(myLianHuaPanel.gameObject, prefabRole);
             // Starts at 0.1 scale and tweens to 1.2 over 0.1 seconds.
-            go2.GetComponent<CardTemplateControl>().CardInit(false, false, 0.1f, new Pet(RewardList[0]), false);
+            rewardCardGo.GetComponent<CardTemplateControl>().CardInit(false, false, 0.1f, new Pet(RewardList[0]), false);
             // The enlarged collider lets clicks well outside the card still advance the reveal.
-            go2.GetComponent<CardTemplateControl>().setColliderScale(new Vector3(3000, 3000, 1));
-            go2.transform.localPosition = myLianHuaPanel.CardShowPosition.transform.localPosition + new Vector3(0, 0, -28);
-            InstanceCardLi.Add(go2.GetComponent<CardTemplateControl>());
-            TweenScale.Begin(go2, 0.1f, new Vector3(1.2f, 1.2f, 1));
-            UIEventListener.Get(go2).onClick += ResetWnd;
+            rewardCardGo.GetComponent<CardTemplateControl>().setColliderScale(new Vector3(3000, 3000, 1));
+            rewardCardGo.transform.localPosition = myLianHuaPanel.CardShowPosition.transform.localPosition + new Vector3(0, 0, -28);
+            InstanceCardLi.Add(rewardCardGo.GetComponent<CardTemplateControl>());
+            TweenScale.Begin(rewardCardGo, 0.1f, new Vector3(1.2f, 1.2f, 1));
+            UIEventListener.Get(rewardCardGo).onClick += ResetWnd;
             myLianHuaPanel.shexian.SetActive(true);
             RewardList.RemoveAt(0);
         }

@@ -57,17 +57,17 @@ public class MFocusOnTarget : MonoBehaviour
 
         float minDis = float.MaxValue;
         Transform view = this.transform;
-        Transform f = null;
+        Transform nearestChild = null;
         for (int x = 0, count = view.childCount; x < count; x++)
         {
-            Transform k = view.GetChild(x);
-            if (k.gameObject.activeSelf)
+            Transform child = view.GetChild(x);
+            if (child.gameObject.activeSelf)
             {
-                float dis = Vector3.SqrMagnitude(k.position - FocusPosition.position);
+                float dis = Vector3.SqrMagnitude(child.position - FocusPosition.position);
                 if (dis < minDis)
                 {
                     minDis = dis;
-                    f = k;
+                    nearestChild = child;
                 }
             }
         }
@@ -212,28 +212,28 @@ public class MFocusOnTarget : MonoBehaviour
     /// </summary>
     private void _CalFocusedIndex(ref int focusedIndex)
     {
-        int focusedIndex2 = 0;
+        int nearestIndex = 0;
         float minDis = float.MaxValue;
         Transform view = this.transform;
-        Transform f = null;
+        Transform nearestChild = null;
         for (int x = 0, count = view.childCount; x < count; x++)
         {
-            Transform k = view.GetChild(x);
-            if (k.gameObject.activeSelf)
+            Transform child = view.GetChild(x);
+            if (child.gameObject.activeSelf)
             {
-                float dis = Vector3.SqrMagnitude(k.position - FocusPosition.position);
+                float dis = Vector3.SqrMagnitude(child.position - FocusPosition.position);
                 if (dis < minDis)
                 {
                     minDis = dis;
-                    f = k;
-                    focusedIndex2 = x;
+                    nearestChild = child;
+                    nearestIndex = x;
                 }
             }
         }
-        focusedIndex = focusedIndex2;
+        focusedIndex = nearestIndex;
 
         Debuger.Log("focusedIndex:" + focusedIndex);
-        _focusedItem = f;
+        _focusedItem = nearestChild;
     }
 
     private void _CalView(int focusedIndex)

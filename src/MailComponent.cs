@@ -175,9 +175,9 @@ public class MailComponent : MonoBehaviour {
             string key = (uint.MaxValue - data.USendTime).ToString("D20") + data.ID.ToString("D20");
             if (!_localMailDic.ContainsKey(key))
             {
-                GameObject obj = NGUITools.AddChild(_grid.gameObject, MailItemPrefareObj);
-                obj.name = key;
-                MailItem item = obj.GetComponent<MailItem>();
+                GameObject mailObj = NGUITools.AddChild(_grid.gameObject, MailItemPrefareObj);
+                mailObj.name = key;
+                MailItem item = mailObj.GetComponent<MailItem>();
                 UIEventListener.Get(item.gameObject).onClick = this._OnSelectedChange;
                 item.SetItem(data);
                 UIBindData bindata = item.gameObject.GetComponent<UIBindData>();

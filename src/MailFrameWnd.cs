@@ -61,7 +61,7 @@ public class MailFrameWnd : MonoBehaviour
         if (HandSysTab != null)
         {
             // This parameter is set only on the system tab, and OnTabSelected never reads it.
-            UIEventListener.Get(HandSysTab).parameter = (int)1;
+            UIEventListener.Get(HandSysTab).parameter = 1;
             UIEventListener.Get(HandSysTab).onSelect = this.OnTabSelected;
         }
         if (HandPersonalTab != null)
@@ -144,8 +144,8 @@ public class MailFrameWnd : MonoBehaviour
 
                 // When the buttons are hidden, only the selected tab stays visible. The grid is
                 // then repositioned to close the gaps.
-                bool a = i == _type ? true : false;
-                NGUITools.SetActive(_buttonList[i], a);
+                bool isSelectedTab = i == _type ? true : false;
+                NGUITools.SetActive(_buttonList[i], isSelectedTab);
             }
             
         }

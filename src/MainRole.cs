@@ -79,14 +79,14 @@ public class MainRole : PsCreature
     {
         get
         {
-            int num = 0;
+            int fragmentCount = 0;
             // Sums the per-slot counts of all nine fragment slots.
             for (int i = 0; i < MagicCardChip.Length;++i )
             {
-                num += (int)MagicCardChip[i];
+                fragmentCount += (int)MagicCardChip[i];
             }
 
-            return num;
+            return fragmentCount;
         }
     }
     public float CoolingTime;
@@ -674,20 +674,20 @@ public class MainRole : PsCreature
     /// <returns>对应类型摸金蛋的数量</returns>
     public int GetMoonLightBoxNum(MoonLightTreasureTypeEnum type)
     {
-        int num = 0;
+        int boxCount = 0;
         switch (type)
         {
             case MoonLightTreasureTypeEnum.Gold:
-                num = GoldBox;
+                boxCount = GoldBox;
                 break;
             case MoonLightTreasureTypeEnum.Silver:
-                num = SilverBox;
+                boxCount = SilverBox;
                 break;
             default:
-                num = 0;
+                boxCount = 0;
                 break;
         }
-        return num;
+        return boxCount;
     }
 
     #endregion

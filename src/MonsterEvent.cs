@@ -540,7 +540,7 @@ class MonsterEvent : BaseExploreEvent
             case MonsterBattleFrom.eExplore:
                 {
                     GameApp.GetUIManager().CloseAllWnd();
-                    GameApp.GetScenesManager().ChangeScene(GameApp.GetScenesManager().GetLoginScene().SceneName, (object)PreviousSceneEnum.eMonsterBattle_FromExplore);
+                    GameApp.GetScenesManager().ChangeScene(GameApp.GetScenesManager().GetLoginScene().SceneName, PreviousSceneEnum.eMonsterBattle_FromExplore);
                 }
                 break;
             case MonsterBattleFrom.eInfoPanel:
@@ -553,7 +553,7 @@ class MonsterEvent : BaseExploreEvent
                     }
                     else
                     {
-                        GameApp.GetScenesManager().ChangeScene(GameApp.GetScenesManager().GetLoginScene().SceneName, (object)PreviousSceneEnum.eMonsterBattle_FromInfoPanel);
+                        GameApp.GetScenesManager().ChangeScene(GameApp.GetScenesManager().GetLoginScene().SceneName, PreviousSceneEnum.eMonsterBattle_FromInfoPanel);
                     }
                 }
                 break;

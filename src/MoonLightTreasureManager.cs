@@ -71,10 +71,10 @@ public class MoonLightTreasureManager
     public static bool IsEnable()
     {
         //黄金宝箱数大于0，或白银宝箱数大于0
-        bool ret1 = GameApp.GetMainRole().GetMoonLightBoxNum(MoonLightTreasureTypeEnum.Gold) > 0;
-        bool ret2 = GameApp.GetMainRole().GetMoonLightBoxNum(MoonLightTreasureTypeEnum.Silver) > 0;
+        bool hasGoldBox = GameApp.GetMainRole().GetMoonLightBoxNum(MoonLightTreasureTypeEnum.Gold) > 0;
+        bool hasSilverBox = GameApp.GetMainRole().GetMoonLightBoxNum(MoonLightTreasureTypeEnum.Silver) > 0;
 
-        if (ret1 || ret2) return true;
+        if (hasGoldBox || hasSilverBox) return true;
         return false;
     }
 }

@@ -133,7 +133,7 @@ public class MyGuildWnd : BaseWnd
         {
             memberListWndComp.ClearMemberList();
             CommonFunc.SimplyWaiting(true);
-            GameApp.GetNetManager().SendReqGetGuildMemberList_GS(0);
+            GameApp.GetNetManager().SendReqGetGuildMemberList_GS((int)GuildMemberListType.eGMLT_Default);
         }
     }
 
@@ -235,7 +235,7 @@ public class MyGuildWnd : BaseWnd
                     // A title below 2 gets state 0 (normal) and any other title gets state 1. The
                     // same title rule gates OnGuildManageButtonClicked, so the two must stay in
                     // sync.
-                    btnGroup.GetButtonByPos(2).SetState((ButtonGroup.ButtonStatus)((GuildData.Instance().MyGuildTitle < 2) ? 0 : 1));
+                    btnGroup.GetButtonByPos(2).SetState((GuildData.Instance().MyGuildTitle < (int)GuildTitle.eGT_Normal) ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_DISABLED);
 
                     btnGroup.GetButtonByPos(3).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
                     btnGroup.GetButtonByPos(3).SetButtonIcon("ChaKanJiLu");
@@ -265,7 +265,7 @@ public class MyGuildWnd : BaseWnd
                     btnGroup.GetButtonByPos(2).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
                     btnGroup.GetButtonByPos(2).SetButtonIcon("XuanZeDuiZhang");
                     btnGroup.GetButtonByPos(2).SetButtonText("10320");
-                    btnGroup.GetButtonByPos(2).SetState((ButtonGroup.ButtonStatus)((GuildData.Instance().MyGuildTitle < 2) ? 0 : 1));
+                    btnGroup.GetButtonByPos(2).SetState((GuildData.Instance().MyGuildTitle < (int)GuildTitle.eGT_Normal) ? ButtonGroup.ButtonStatus.eBS_NORMAL : ButtonGroup.ButtonStatus.eBS_DISABLED);
 
                     btnGroup.GetButtonByPos(3).SetButtonColor(ButtonGroup.ButtonColor.eBC_YELLOW);
                     btnGroup.GetButtonByPos(3).SetButtonIcon("JingJi");
@@ -444,7 +444,7 @@ public class MyGuildWnd : BaseWnd
     private void OnGuildManageButtonClicked(GameObject go)
     {
         // Only titles below 2 may open management. Any other title gets a notice instead.
-        if (GuildData.Instance().MyGuildTitle < 2)
+        if (GuildData.Instance().MyGuildTitle < (int)GuildTitle.eGT_Normal)
         {
             GameApp.GetUIManager().OpenWnd("GuildManageWnd", true, true, eUILayer.MaxLayer);
             GuildManageWnd.Instance.SwitchTab(GuildManageWnd.GuildManageWndStatus.eGMWS_MEMBER_MANAGE);

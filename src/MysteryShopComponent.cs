@@ -301,9 +301,7 @@ public class MysteryShopComponent : MonoBehaviour
         string itemName = _selectedItem.GetRewardName();
 
         string template = GameApp.GetLocalization().GetText("UILocal", "50438");
-        string text = string.Format(template, itemName, data.GoodsNum);
-
-        return text;
+        return string.Format(template, itemName, data.GoodsNum);
     }
 
 
@@ -393,9 +391,7 @@ public class MysteryShopComponent : MonoBehaviour
         string miniteStr = minite.ToString("D2");
         string secondesStr = secondesPart.ToString("D2");
 
-        string result = string.Format(FORMAT_STRING, hourStr, miniteStr, secondesStr);
-
-        return result;
+        return string.Format(FORMAT_STRING, hourStr, miniteStr, secondesStr);
     }
 
     /// <summary>
@@ -436,7 +432,7 @@ public class MysteryShopComponent : MonoBehaviour
             {
                 _selectedItem.SetSelected(false);
             }
-            _selectedItem = _grid.transform.GetChild(index).GetComponent<MysteryShopTemplate>() as MysteryShopTemplate;
+            _selectedItem = _grid.transform.GetChild(index).GetComponent<MysteryShopTemplate>();
 
             _selectedItem.SetSelected(true);
         }
@@ -445,9 +441,9 @@ public class MysteryShopComponent : MonoBehaviour
     void _AddItem(RoleMysticalShopItem slotData, DBMystericalShopItemData data)
     {
         GameObject grid = _grid.gameObject;
-        GameObject obj = NGUITools.AddChild(grid, _itemPrefareObj);
-        obj.name = data.ID.ToString("D2");
-        MysteryShopTemplate temp = obj.GetComponent<MysteryShopTemplate>() as MysteryShopTemplate;
+        GameObject itemObj = NGUITools.AddChild(grid, _itemPrefareObj);
+        itemObj.name = data.ID.ToString("D2");
+        MysteryShopTemplate temp = itemObj.GetComponent<MysteryShopTemplate>();
         temp.Init();
         // Sort name: higher RareGoods gives a smaller first pair of digits, then the slot id
         // follows. RareGoods 3 and slot 12 give "02" + "0012" = "020012", so ordering by name puts
@@ -457,7 +453,7 @@ public class MysteryShopComponent : MonoBehaviour
         temp.OnSelectedChanged = _OnItemSelected;
         temp.OnSuccessShow = _StartSuccessShow;
 
-        UIEventListener.Get(obj).onClick = _OnItemSelected;
+        UIEventListener.Get(itemObj).onClick = _OnItemSelected;
 
         temp.SetSelected(false);
         temp.SetData(slotData, data);
@@ -561,7 +557,7 @@ public class MysteryShopComponent : MonoBehaviour
         {
             _selectedItem.SetSelected(false);
         }
-        _selectedItem = go.GetComponent<MysteryShopTemplate>() as MysteryShopTemplate;
+        _selectedItem = go.GetComponent<MysteryShopTemplate>();
         _selectedItem.SetSelected(true);
     }
 

@@ -83,9 +83,9 @@ public class MysteryShopTemplate : MonoBehaviour
     {
         _priceLabel.text = _data.Cost.ToString();
         _currencySprite.spriteName = DBGameCurrency.GetIcon((EnumGameCurrencyType)_data.CostType);
-        var s = GameApp.GetLocalization().GetText("UILocal", "50440");
-        s = string.Format(s, DBGameCurrency.GetName((EnumGameCurrencyType)_data.CostType));
-        _currencyCaption.text = s;
+        var caption = GameApp.GetLocalization().GetText("UILocal", "50440");
+        caption = string.Format(caption, DBGameCurrency.GetName((EnumGameCurrencyType)_data.CostType));
+        _currencyCaption.text = caption;
 
         // The tag shows when RoleMystericalShop reports this slot id as already got, so it follows
         // the slot and not the shop row.
@@ -121,7 +121,7 @@ public class MysteryShopTemplate : MonoBehaviour
     {
         iTween.ValueTo(gameObject,
                    iTween.Hash("from", 0.0f,
-                               "to", (float)1.0f,
+                               "to", 1.0f,
                                "time", 0.5f,
                                "easetype", iTween.EaseType.linear,
                                "onupdatetarget", gameObject,

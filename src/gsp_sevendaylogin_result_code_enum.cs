@@ -1,7 +1,7 @@
 /// <summary>
 /// Failure codes of the seven-day login reward reply (RoleSevenDayLogin.ExecError passes the
-/// reply's errno to SevenDayLoginComponent). The first commit gives no numbers; they count from
-/// 1 in the order the component lists them, 0 being success.
+/// reply's errno to SevenDayLoginComponent). The values count from 1 in the order the component
+/// lists them, 0 being success.
 /// </summary>
 public enum gsp_sevendaylogin_result_code_enum
 {
