@@ -319,9 +319,9 @@ public class NameCardControl : MonoBehaviour
     {
         // When localization returns "no string" the id itself is shown, so missing entries stay
         // visible; a null id leaves the old text in place.
-        string tmp = textId == null ? null : GameApp.GetLocalization().GetText("UILocal", textId);
-        if (tmp != null && tmp.Equals("no string"))
-            tmp = textId;
+        string tagText = textId == null ? null : GameApp.GetLocalization().GetText("UILocal", textId);
+        if (tagText != null && tagText.Equals("no string"))
+            tagText = textId;
 
         // A text tag and an image tag for the same row are never shown together; SetImgTag does
         // the reverse.
@@ -332,9 +332,9 @@ public class NameCardControl : MonoBehaviour
         if (null != infoItems[index].tag)
         {
             infoItems[index].tag.enabled = true;
-            if (tmp != null)
+            if (tagText != null)
             {
-                infoItems[index].tag.text = tmp;
+                infoItems[index].tag.text = tagText;
             }
         }
     }

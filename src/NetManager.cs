@@ -879,41 +879,41 @@ public class NetManager : MonoBehaviour
                 // PVE and PVE_MOP_UP send levelID, while PVP, WORLDBOSS and FRIEND send targetID.
                 toSend.unID = levelID;
 
-                BattleScene battle1 = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
-                if (battle1 != null)
-                    battle1.SetBattleType(BattleType.eNormal);
+                BattleScene pveBattle = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
+                if (pveBattle != null)
+                    pveBattle.SetBattleType(BattleType.eNormal);
                 break;
             case enGameFightType.GAME_FIGHT_TYPE_PVP:
                 toSend.type = enGameFightType.GAME_FIGHT_TYPE_PVP;
                 toSend.unID = targetID;
 
-                BattleScene battle2 = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
-                if (battle2 != null)
-                    battle2.SetBattleType(battleType);
+                BattleScene pvpBattle = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
+                if (pvpBattle != null)
+                    pvpBattle.SetBattleType(battleType);
                 break;
             case enGameFightType.GAME_FIGHT_TYPE_WORLDBOSS:
                 toSend.type = enGameFightType.GAME_FIGHT_TYPE_WORLDBOSS;
                 toSend.unID = targetID;
 
-                BattleScene battle3 = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
-                if (battle3 != null)
-                    battle3.SetBattleType(battleType);
+                BattleScene worldBossBattle = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
+                if (worldBossBattle != null)
+                    worldBossBattle.SetBattleType(battleType);
                 break;
             case enGameFightType.GAME_FIGHT_TYPE_FRIEND:
                 toSend.type = enGameFightType.GAME_FIGHT_TYPE_FRIEND;
                 toSend.unID = targetID;
 
-                BattleScene battle4 = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
-                if (battle4 != null)
-                    battle4.SetBattleType(battleType);
+                BattleScene friendBattle = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
+                if (friendBattle != null)
+                    friendBattle.SetBattleType(battleType);
                 break;
 
             case enGameFightType.GAME_FIGHT_TYPE_PVE_MOP_UP:
                 toSend.type = enGameFightType.GAME_FIGHT_TYPE_PVE_MOP_UP;
                 toSend.unID = levelID;
-                BattleScene battle5 = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
-                if (battle5 != null)
-                    battle5.SetBattleType(BattleType.eNormal);
+                BattleScene mopUpBattle = GameApp.GetScenesManager().GetBattleScene() as BattleScene;
+                if (mopUpBattle != null)
+                    mopUpBattle.SetBattleType(BattleType.eNormal);
                 break;
 
             case enGameFightType.GAME_FIGHT_TYPE_TEN:
@@ -3258,12 +3258,12 @@ public class NetManager : MonoBehaviour
         m_NetSocket.SendProtocolToGS(CLIENT_PROTOCOL_DEFINE.StructToBytes(toSend), msgStructLength);
     }
 
-    public void SendReqGetFeatRank(byte flag)
+    public void SendReqGetFeatRank(byte rankFlag)
     {
         GSReqGetFeatRank toSend = new GSReqGetFeatRank();
         int msgStructLength = Marshal.SizeOf(toSend);
 
-        toSend.rankFlag = flag;
+        toSend.rankFlag = rankFlag;
 
         toSend.msgNote.uMsgSize = (uint)Marshal.SizeOf(toSend);
         toSend.msgNote.uMsgMagic = 0xF1E2D3C4;

@@ -211,7 +211,7 @@ public class NetSocket
         // header room.
         if (bufLength > BUF_LEN - PACK_HEADER_LEN)
         {
-            PushEvent(eNetEvent.EVENT_ERROR, (int)(-2));
+            PushEvent(eNetEvent.EVENT_ERROR, (int)eSelfDefSocketError.SEND_OVERFLOW);
             PushEvent(eNetEvent.EVENT_CLOSE, 0);
             return false;
         }
@@ -225,9 +225,9 @@ public class NetSocket
         m_LobbySocket.SendTimeout = 0;
         int tick = Environment.TickCount;
 
-        int n = 0;
+        int sentBytes = 0;
         // Send may write only part of the data, so loop until bufLength bytes are out, advancing
-        // the offset by n each pass.
+        // the offset by sentBytes each pass.
         do
         {
             if (Environment.TickCount > tick + nSendTimeOut)
@@ -239,7 +239,7 @@ public class NetSocket
 
             try
             {
-                n += m_LobbySocket.Send(m_SendBuf, n, bufLength - n, 0);
+                sentBytes += m_LobbySocket.Send(m_SendBuf, sentBytes, bufLength - sentBytes, 0);
             }
             catch (System.Net.Sockets.SocketException  e)
             {
@@ -261,7 +261,7 @@ public class NetSocket
                 }
             }           
 
-        } while (n < bufLength);
+        } while (sentBytes < bufLength);
 
         return true;
     }
@@ -302,7 +302,7 @@ public class NetSocket
 
         if (bufLength > BUF_LEN - PACK_HEADER_LEN)
         {
-            PushEvent(eNetEvent.EVENT_ERROR_GS, (int)(-2));
+            PushEvent(eNetEvent.EVENT_ERROR_GS, (int)eSelfDefSocketError.SEND_OVERFLOW);
             CloseGameServer();
             PushEvent(eNetEvent.EVENT_CLOSE_GS, 0);
             return false;
@@ -315,7 +315,7 @@ public class NetSocket
         m_GameServerSocket.SendTimeout = 0;
         int tick = Environment.TickCount;
 
-        int n = 0;
+        int sentBytes = 0;
         do
         {
             if (Environment.TickCount > (tick + nSendTimeOut))
@@ -327,7 +327,7 @@ public class NetSocket
 
             try
             {
-                n += m_GameServerSocket.Send(m_SendBuf, n, bufLength - n, 0);
+                sentBytes += m_GameServerSocket.Send(m_SendBuf, sentBytes, bufLength - sentBytes, 0);
             }
             catch (System.Net.Sockets.SocketException e)
             {
@@ -343,7 +343,7 @@ public class NetSocket
                     PushEvent(eNetEvent.EVENT_ERROR_GS, (int)(-2));
                 }
             }           
-        } while (n < bufLength);
+        } while (sentBytes < bufLength);
 
         return true;
     }
@@ -474,7 +474,7 @@ public class NetSocket
                 // 24..BUF_LEN cannot be framed, so the stream is dropped with error -1.
                 if (nLen < PACK_HEADER_LEN || nLen > BUF_LEN)
                 {
-                    PushEvent(eNetEvent.EVENT_ERROR, (int)(-1));
+                    PushEvent(eNetEvent.EVENT_ERROR, (int)eSelfDefSocketError.PACKET_ERROR);
                     Close();
                     PushEvent(eNetEvent.EVENT_CLOSE, 0);
                     return;
@@ -487,18 +487,18 @@ public class NetSocket
                     break;
                 }
 
-                bool b = false;
+                bool pushed = false;
                 // Run pops from the same LoopBuffer on the main thread under this lock, so pushes
                 // must take it too.
                 lock (locker)
                 {
-                    b = m_RecvLoopBuffer.Push(m_DataBuf, 0, nLen);
+                    pushed = m_RecvLoopBuffer.Push(m_DataBuf, 0, nLen);
                 }
                 // A failed push (error -3) closes the link, since skipping the packet would leave
                 // the RECV events out of step with the buffer contents.
-                if (b == false)
+                if (pushed == false)
                 {
-                    PushEvent(eNetEvent.EVENT_ERROR, (int)(-3));
+                    PushEvent(eNetEvent.EVENT_ERROR, (int)eSelfDefSocketError.RECV_OVERFLOW);
                     Close();
                     PushEvent(eNetEvent.EVENT_CLOSE, 0);
                     return;
@@ -576,7 +576,7 @@ public class NetSocket
                 // Same 24..BUF_LEN size rule as on the lobby link.
                 if (nLen < PACK_HEADER_LEN || nLen > BUF_LEN)
                 {
-                    PushEvent(eNetEvent.EVENT_ERROR_GS, (int)(-1));
+                    PushEvent(eNetEvent.EVENT_ERROR_GS, (int)eSelfDefSocketError.PACKET_ERROR);
                     CloseGameServer();
                     PushEvent(eNetEvent.EVENT_CLOSE_GS, 0);
                     return;
@@ -587,14 +587,14 @@ public class NetSocket
                     break;
                 }
 
-                bool b = false;
+                bool pushed = false;
                 lock (locker)
                 {
-                    b = m_RecvLoopBuffer.Push(m_DataBuf, 0, nLen);
+                    pushed = m_RecvLoopBuffer.Push(m_DataBuf, 0, nLen);
                 }                   
-                if (b == false)
+                if (pushed == false)
                 {
-                    PushEvent(eNetEvent.EVENT_ERROR_GS, (int)(-3));
+                    PushEvent(eNetEvent.EVENT_ERROR_GS, (int)eSelfDefSocketError.RECV_OVERFLOW);
                     CloseGameServer();
                     PushEvent(eNetEvent.EVENT_CLOSE_GS, 0);
                     return;

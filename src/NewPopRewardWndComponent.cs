@@ -3990,19 +3990,19 @@ public class NewPopRewardWndComponent : MonoBehaviour
         // produces an empty list and shows the already-shared notice.
         if (errorcode <= 1)
         {
-            DBRewardRuleItemData data1 = new DBRewardRuleItemData();
-            data1.type = DBManager.GetDBFileMerge().WeChatData.Data.type;
+            DBRewardRuleItemData itemReward = new DBRewardRuleItemData();
+            itemReward.type = DBManager.GetDBFileMerge().WeChatData.Data.type;
 
             // Copies every parameter except the last, then appends GetNum() in its place, so the
             // count always comes from GetNum.
             for (int index = 0; index < DBManager.GetDBFileMerge().WeChatData.Data.paramList.Count - 1; index++)
             {
-                data1.paramList.Add(DBManager.GetDBFileMerge().WeChatData.Data.paramList[index]);
+                itemReward.paramList.Add(DBManager.GetDBFileMerge().WeChatData.Data.paramList[index]);
             }
 
-            int num = DBManager.GetDBFileMerge().WeChatData.Data.GetNum();
-            data1.paramList.Add(num);
-            itemlist.Add(data1);
+            int itemCount = DBManager.GetDBFileMerge().WeChatData.Data.GetNum();
+            itemReward.paramList.Add(itemCount);
+            itemlist.Add(itemReward);
         }
 
         if (itemlist.Count > 0)

@@ -145,9 +145,9 @@ using UnityEngine;
             lblMessage.transform.localScale = new Vector3(0.0f, 0.0f, 1.0f);
 
             Vector3 tempScale = originBackgroundScale; tempScale.y = 1.0f;
-            TweenScale tw = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
             // Each step takes half of foldTime; the chain is unfold, stay, fold, finish.
-            tw.onFinished += AnimStep2;
+            backgroundTween.onFinished += AnimStep2;
 
             isPlaying = true;
 
@@ -160,14 +160,14 @@ using UnityEngine;
 
         private void AnimStep2(UITweener tween)
         {
-            TweenScale tw = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, originBackgroundScale);
-            tw.delay = 0.0f;
-            tw.onFinished += WaitForFoldBack;
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, originBackgroundScale);
+            backgroundTween.delay = 0.0f;
+            backgroundTween.onFinished += WaitForFoldBack;
 
             Vector3 tempScale = originMessageScale; tempScale.y = 0.0f;
             lblMessage.transform.localScale = tempScale;
-            TweenScale tw2 = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, originMessageScale);
-            tw2.delay = 0.0f;
+            TweenScale messageTween = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, originMessageScale);
+            messageTween.delay = 0.0f;
         }
 
         private void WaitForFoldBack(UITweener tween)
@@ -201,18 +201,18 @@ using UnityEngine;
         private void AnimStep3()
         {
             Vector3 tempScale = originBackgroundScale; tempScale.y = 1.0f;
-            TweenScale tw = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
-            tw.onFinished += AnimStep4;
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
+            backgroundTween.onFinished += AnimStep4;
 
             Vector3 tempScale2 = originMessageScale; tempScale2.y = 0.0f;
-            TweenScale tw2 = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, tempScale2);
+            TweenScale messageTween = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, tempScale2);
         }
 
         private void AnimStep4(UITweener tween)
         {
-            TweenScale tw = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, new Vector3(0.0f, 1.0f, 1.0f));
-            tw.delay = 0.0f;
-            tw.onFinished += AnimFinished;
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, new Vector3(0.0f, 1.0f, 1.0f));
+            backgroundTween.delay = 0.0f;
+            backgroundTween.onFinished += AnimFinished;
         }
 
         private void AnimFinished(UITweener tween)

@@ -18,26 +18,26 @@ public class OkCancelMsgBoxWnd : BaseWnd
 
     protected override void OnOpen()
     {
-        UILabel numLabel = WndRootGameobject.transform.Find("Label").GetComponent<UILabel>();
-        string temString = GameApp.GetLocalization().GetText("TipsLocal", this.textId);
+        UILabel label = WndRootGameobject.transform.Find("Label").GetComponent<UILabel>();
+        string messageText = GameApp.GetLocalization().GetText("TipsLocal", this.textId);
         // "no string" means the id was not found, so the id itself is shown.
-        if (temString.Equals("no string"))
+        if (messageText.Equals("no string"))
         {
-            numLabel.text = this.textId;
+            label.text = this.textId;
         }
         else
         {
-            numLabel.text = temString;
+            label.text = messageText;
         }
 
-        numLabel = WndRootGameobject.transform.Find("LabelTitle").GetComponent<UILabel>();
+        label = WndRootGameobject.transform.Find("LabelTitle").GetComponent<UILabel>();
         if (string.IsNullOrEmpty(titleText))
         {
-            numLabel.text = GameApp.GetLocalization().GetText("TipsLocal", "87");
+            label.text = GameApp.GetLocalization().GetText("TipsLocal", "87");
         }
         else
         {
-            numLabel.text = titleText;
+            label.text = titleText;
         }
 
         Transform tOkBtn = WndRootGameobject.transform.Find("BtnOK");
@@ -45,15 +45,15 @@ public class OkCancelMsgBoxWnd : BaseWnd
         {
             UIEventListener.Get(tOkBtn.gameObject).onClick = OnOkClicked;
         }
-        string temString2 = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
+        string okText = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
         // An empty lookup result falls back to the raw id as the button text.
-        if (string.IsNullOrEmpty(temString2))
+        if (string.IsNullOrEmpty(okText))
         {
             tOkBtn.Find("Label").GetComponent<UILabel>().text = this.okTextId;
         }
         else
         {
-            tOkBtn.Find("Label").GetComponent<UILabel>().text = temString2;
+            tOkBtn.Find("Label").GetComponent<UILabel>().text = okText;
         }
 
         Transform tCancelBtn = WndRootGameobject.transform.Find("BtnCancel");
@@ -61,8 +61,8 @@ public class OkCancelMsgBoxWnd : BaseWnd
         {
             UIEventListener.Get(tCancelBtn.gameObject).onClick = OnCancelClicked;
         }
-        string temString3 = GameApp.GetLocalization().GetText("TipsLocal", this.cancelTextId);
-        if (string.IsNullOrEmpty(temString3))
+        string cancelText = GameApp.GetLocalization().GetText("TipsLocal", this.cancelTextId);
+        if (string.IsNullOrEmpty(cancelText))
         {
             // Throws if BtnCancel is absent, because the label is set even when the button was not
             // found.
@@ -70,18 +70,18 @@ public class OkCancelMsgBoxWnd : BaseWnd
         }
         else
         {
-            tCancelBtn.Find("Label").GetComponent<UILabel>().text = temString3;
+            tCancelBtn.Find("Label").GetComponent<UILabel>().text = cancelText;
         }
 
         // 全屏Shade
         if (m_bModal)
         {
-            Transform t = WndRootGameobject.transform.Find("Shade");
-            if (null != t)
+            Transform shade = WndRootGameobject.transform.Find("Shade");
+            if (null != shade)
             {
-                NGUITools.SetActive(t.gameObject, true);
+                NGUITools.SetActive(shade.gameObject, true);
                 // Every modal open adds another stretch component to the shade.
-                UIStretch uis = t.gameObject.AddComponent<UIStretch>();
+                UIStretch uis = shade.gameObject.AddComponent<UIStretch>();
                 uis.uiCamera = GameApp.GetUIManager().GetUICamera();
                 uis.style = UIStretch.Style.Both;
             }

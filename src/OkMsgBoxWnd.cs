@@ -20,25 +20,25 @@ public class OkMsgBoxWnd : BaseWnd
     protected override void OnOpen()
     {
 
-        UILabel numLabel = WndRootGameobject.transform.Find("Label").GetComponent<UILabel>();
-		string temString = GameApp.GetLocalization().GetText("TipsLocal", this.textId);
-		if (temString.Equals("no string"))
+        UILabel label = WndRootGameobject.transform.Find("Label").GetComponent<UILabel>();
+		string messageText = GameApp.GetLocalization().GetText("TipsLocal", this.textId);
+		if (messageText.Equals("no string"))
 		{
-			numLabel.text = this.textId;
+			label.text = this.textId;
 		}
 		else
 		{
-			numLabel.text = temString;
+			label.text = messageText;
 		}
 
-        numLabel = WndRootGameobject.transform.Find("LabelTitle").GetComponent<UILabel>();
+        label = WndRootGameobject.transform.Find("LabelTitle").GetComponent<UILabel>();
         if (string.IsNullOrEmpty(titleText))
         {
-            numLabel.text = GameApp.GetLocalization().GetText("TipsLocal", "87");
+            label.text = GameApp.GetLocalization().GetText("TipsLocal", "87");
         }
         else
         {
-            numLabel.text = titleText;
+            label.text = titleText;
         }
 
         Transform tOkBtn = WndRootGameobject.transform.Find("BtnOK");
@@ -47,25 +47,25 @@ public class OkMsgBoxWnd : BaseWnd
             UIEventListener.Get(tOkBtn.gameObject).onClick = OnOkClicked;
         }
 
-		string temString2 = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
+		string okText = GameApp.GetLocalization().GetText("TipsLocal", this.okTextId);
 		// With no localized text the raw id becomes the button label.
-		if (string.IsNullOrEmpty(temString2))
+		if (string.IsNullOrEmpty(okText))
 		{
 			tOkBtn.Find("Label").GetComponent<UILabel>().text = this.okTextId;
 		}
 		else
 		{
-			tOkBtn.Find("Label").GetComponent<UILabel>().text = temString2;
+			tOkBtn.Find("Label").GetComponent<UILabel>().text = okText;
 		}
 
         // 全屏Shade
         if (m_bModal)
         {
-            Transform t = WndRootGameobject.transform.Find("Shade");
-            if (null != t)
+            Transform shade = WndRootGameobject.transform.Find("Shade");
+            if (null != shade)
             {
-                NGUITools.SetActive(t.gameObject, true);
-                UIStretch uis = t.gameObject.AddComponent<UIStretch>();
+                NGUITools.SetActive(shade.gameObject, true);
+                UIStretch uis = shade.gameObject.AddComponent<UIStretch>();
                 uis.uiCamera = GameApp.GetUIManager().GetUICamera();
                 uis.style = UIStretch.Style.Both;
             }

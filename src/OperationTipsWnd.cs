@@ -145,20 +145,20 @@ public class OperationTipsWnd : BaseWnd
         UILabel label = child.Find("Label").GetComponent<UILabel>();
 
 
-        string str = GameApp.GetLocalization().GetText("TipsLocal", textId);
+        string tipText = GameApp.GetLocalization().GetText("TipsLocal", textId);
         // The lookup returns "no string" when the id has no entry, and the id itself is then shown
         // as the text.
-        if (str.Equals("no string"))
+        if (tipText.Equals("no string"))
         {
-            str = textId;
+            tipText = textId;
         }
 
         if(bDefaultColor)
         {
-            str = FontMgr.FontColor_LightYellow + str;
+            tipText = FontMgr.FontColor_LightYellow + tipText;
         }
 
-        label.text = str;
+        label.text = tipText;
 
         tweenPos.Reset();
         tweenPos.Play(true);

@@ -27,13 +27,13 @@ public class PEACHMeetingComponent : MonoBehaviour {
         // harmless.
         _SetButtonStatus();
 
-        _timeLLabel = (UILabel)transform.Find("Anchor-Center/TipLeft/TimeLLabel").GetComponent<UILabel>();
-        _timeRLabel = (UILabel)transform.Find("Anchor-Center/TipRight/TimeRLabel").GetComponent<UILabel>();
-        _statusLLabel = (UILabel)transform.Find("Anchor-Center/TipLeft/StatusLabel").GetComponent<UILabel>();
-        _statusRLabel= (UILabel)transform.Find("Anchor-Center/TipRight/StatusLabel").GetComponent<UILabel>();
+        _timeLLabel = transform.Find("Anchor-Center/TipLeft/TimeLLabel").GetComponent<UILabel>();
+        _timeRLabel = transform.Find("Anchor-Center/TipRight/TimeRLabel").GetComponent<UILabel>();
+        _statusLLabel = transform.Find("Anchor-Center/TipLeft/StatusLabel").GetComponent<UILabel>();
+        _statusRLabel= transform.Find("Anchor-Center/TipRight/StatusLabel").GetComponent<UILabel>();
 
-        _descLabel = (UILabel)transform.Find("Anchor-Center/Desn/Label").GetComponent<UILabel>();
-        _peach = (UITexture)transform.Find("Anchor-Center/Peach").GetComponent<UITexture>();
+        _descLabel = transform.Find("Anchor-Center/Desn/Label").GetComponent<UILabel>();
+        _peach = transform.Find("Anchor-Center/Peach").GetComponent<UITexture>();
 
         _SetPeach();
     }
@@ -62,14 +62,14 @@ public class PEACHMeetingComponent : MonoBehaviour {
     /// Every error code ends in the same localized text; case 195 picks the text that is already
     /// the default.
     /// </summary>
-    private void _OnError(uint data) {
+    private void _OnError(uint errorCode) {
         _CloseWaitingWnd();
 
         string content = GameApp.GetLocalization().GetText("UILocal", "50509");
 
-        switch (data) {
+        switch (errorCode) {
             
-        case 195:
+        case (uint)ERROR_CODE.USER_ERROR_AP_ALREADY_MAX:
             content = GameApp.GetLocalization().GetText("UILocal", "50509");
             break;
         default:
@@ -90,10 +90,10 @@ public class PEACHMeetingComponent : MonoBehaviour {
         string content = GameApp.GetLocalization().GetText("UILocal", "50174");
         TApRecover apData;
         apData = new TApRecover();
-        uint val = 0;
+        uint recoveredAp = 0;
         if (DBAPRecoverData.Instance().TryGetData(ref apData)) {
-            val = apData.ap;
-            content = string.Format(content, val);
+            recoveredAp = apData.ap;
+            content = string.Format(content, recoveredAp);
 
             GameApp.GetUIManager().PopNotifyMessageWnd(content, true,null);
         }
@@ -150,14 +150,14 @@ public class PEACHMeetingComponent : MonoBehaviour {
         } else {
             // The waiting text gets 0 to 3 trailing dots from whole seconds of Time.time mod 4; at
             // 6.7 s, 6 % 4 = 2 gives "..".
-            int val = (int)Time.time;
-            val = val % 4;
+            int dotCount = (int)Time.time;
+            dotCount = dotCount % 4;
             text = GameApp.GetLocalization().GetText("UILocal", "50176");
 
-            text = string.Format(text, _getTailString(val));
+            text = string.Format(text, _getTailString(dotCount));
         }
 
-        string text1 = text + "," + GlobalSetting.UServerTime + "," + GlobalSetting.UDayStart;
+        string debugText = text + "," + GlobalSetting.UServerTime + "," + GlobalSetting.UDayStart;
         return text;
     }
 

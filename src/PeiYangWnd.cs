@@ -9,8 +9,8 @@ public class PeiYangWnd : BaseWnd
 
     protected override void OnOpen()
     {
-		Transform transform = WndRootGameobject.transform.Find("Anchor-Center");
-        UIAnchor anchor = transform.GetComponent<UIAnchor>();
+		Transform anchorTrans = WndRootGameobject.transform.Find("Anchor-Center");
+        UIAnchor anchor = anchorTrans.GetComponent<UIAnchor>();
         anchor.uiCamera = GameApp.GetUIManager().GetUICamera();
 
 		myPeiYangPanel = WndRootGameobject.GetComponentInChildren<PeiYangPanelInfo>();

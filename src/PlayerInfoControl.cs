@@ -782,28 +782,28 @@ public class PlayerInfoControl : MonoBehaviour
                 // the normal sprites are restored.
                 if (!CanOpenMonster && GameApp.Instance().NewBie)
                 {
-                    Transform trans11 = trans.Find("kuang01(9)");
-                    if (trans11 != null)
+                    Transform spriteTrans = trans.Find("kuang01(9)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "quseanniu";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "quseanniu";
                     }
-                    trans11 = trans.Find("Sprite (ChaKanJiLu)");
-                    if (trans11 != null)
+                    spriteTrans = trans.Find("Sprite (ChaKanJiLu)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "TaoFaGuaiWu2";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "TaoFaGuaiWu2";
                     }
                 }
                 else
                 {
-                    Transform trans11 = trans.Find("kuang01(9)");
-                    if (trans11 != null)
+                    Transform spriteTrans = trans.Find("kuang01(9)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "kuang01(9)";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "kuang01(9)";
                     }
-                    trans11 = trans.Find("Sprite (ChaKanJiLu)");
-                    if (trans11 != null)
+                    spriteTrans = trans.Find("Sprite (ChaKanJiLu)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "ChaKanJiLu";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "ChaKanJiLu";
                     }
                 }
             }
@@ -814,28 +814,28 @@ public class PlayerInfoControl : MonoBehaviour
                 UIEventListener.Get(transFanKui.gameObject).onClick = OnBoxInfoBtnClicked;
                 if (!CanOpenBox && GameApp.Instance().NewBie)
                 {
-                    Transform trans11 = transFanKui.Find("kuang01(9)");
-                    if (trans11 != null)
+                    Transform spriteTrans = transFanKui.Find("kuang01(9)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "quseanniu";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "quseanniu";
                     }
-                    trans11 = transFanKui.Find("Sprite (kaiqibaoxiang)");
-                    if (trans11 != null)
+                    spriteTrans = transFanKui.Find("Sprite (kaiqibaoxiang)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "BaoXiang2";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "BaoXiang2";
                     }
                 }
                 else
                 {
-                    Transform trans11 = transFanKui.Find("kuang01(9)");
-                    if (trans11 != null)
+                    Transform spriteTrans = transFanKui.Find("kuang01(9)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "kuang01(9)";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "kuang01(9)";
                     }
-                    trans11 = transFanKui.Find("Sprite (kaiqibaoxiang)");
-                    if (trans11 != null)
+                    spriteTrans = transFanKui.Find("Sprite (kaiqibaoxiang)");
+                    if (spriteTrans != null)
                     {
-                        trans11.GetComponent<UISprite>().spriteName = "kaiqibaoxiang";
+                        spriteTrans.GetComponent<UISprite>().spriteName = "kaiqibaoxiang";
                     }
                 }
             }
@@ -2227,10 +2227,10 @@ public class PlayerInfoControl : MonoBehaviour
 			return;
 		}
 		Transform trans = goChatConfirm.transform;
-		Transform trans2 = goChatConfirm.transform.Find( "Btns/ChatBtn" );
-		Transform trans3 = goChatConfirm.transform.Find( "Btns/RequestFriendBtn" );
-		Transform trans4 = goChatConfirm.transform.Find( "Btns/ViewInfoBtn" );
-		Transform trans5 = goChatConfirm.transform.Find( "Btns/FightBtn" );
+		Transform chatBtnTrans = goChatConfirm.transform.Find( "Btns/ChatBtn" );
+		Transform requestFriendBtnTrans = goChatConfirm.transform.Find( "Btns/RequestFriendBtn" );
+		Transform viewInfoBtnTrans = goChatConfirm.transform.Find( "Btns/ViewInfoBtn" );
+		Transform fightBtnTrans = goChatConfirm.transform.Find( "Btns/FightBtn" );
 		
 		// When the popup is closed, every handler is removed so hidden buttons cannot act on a
 		// stale target.
@@ -2240,21 +2240,21 @@ public class PlayerInfoControl : MonoBehaviour
 			{
 				UIEventListener.Get( trans.gameObject ).onClick = null;
 			}
-			if ( null != trans2 )
+			if ( null != chatBtnTrans )
 			{
-				UIEventListener.Get( trans2.gameObject ).onClick = null;
+				UIEventListener.Get( chatBtnTrans.gameObject ).onClick = null;
 			}
-			if ( null != trans3 )
+			if ( null != requestFriendBtnTrans )
 			{
-				UIEventListener.Get( trans3.gameObject ).onClick = null;
+				UIEventListener.Get( requestFriendBtnTrans.gameObject ).onClick = null;
 			}
-			if ( null != trans4 )
+			if ( null != viewInfoBtnTrans )
 			{
-				UIEventListener.Get( trans4.gameObject ).onClick = null;
+				UIEventListener.Get( viewInfoBtnTrans.gameObject ).onClick = null;
 			}
-			if ( null != trans5 )
+			if ( null != fightBtnTrans )
 			{
-				UIEventListener.Get( trans5.gameObject ).onClick = null;
+				UIEventListener.Get( fightBtnTrans.gameObject ).onClick = null;
 			}
 		}
 		else
@@ -2263,21 +2263,21 @@ public class PlayerInfoControl : MonoBehaviour
 			{
 				UIEventListener.Get( trans.gameObject ).onClick = _OnLinkWinClicked;
 			}
-			if ( null != trans2 )
+			if ( null != chatBtnTrans )
 			{
-				UIEventListener.Get( trans2.gameObject ).onClick = _OnInvitedChatBtnClicked;
+				UIEventListener.Get( chatBtnTrans.gameObject ).onClick = _OnInvitedChatBtnClicked;
 			}
-			if ( null != trans3 )
+			if ( null != requestFriendBtnTrans )
 			{
-				UIEventListener.Get( trans3.gameObject ).onClick = _OnRequestFriendBtnClicked;
+				UIEventListener.Get( requestFriendBtnTrans.gameObject ).onClick = _OnRequestFriendBtnClicked;
 			}
-			if ( null != trans4 )
+			if ( null != viewInfoBtnTrans )
 			{
-				UIEventListener.Get( trans4.gameObject ).onClick = _OnViewInfoBtnClicked;
+				UIEventListener.Get( viewInfoBtnTrans.gameObject ).onClick = _OnViewInfoBtnClicked;
 			}
-			if ( null != trans5 )
+			if ( null != fightBtnTrans )
 			{
-				UIEventListener.Get( trans5.gameObject ).onClick = _OnFightBtnClicked;
+				UIEventListener.Get( fightBtnTrans.gameObject ).onClick = _OnFightBtnClicked;
 			}
 		}
 	}

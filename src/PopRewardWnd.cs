@@ -228,9 +228,9 @@ public class PopRewardComponent : MonoBehaviour
 
     void _AddItem(DBRewardRuleItemData data)
     {
-        GameObject obj = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
-        obj.name = data.type.ToString();
-        CommIconControl cic = obj.GetComponent<CommIconControl>();
+        GameObject itemObj = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
+        itemObj.name = data.type.ToString();
+        CommIconControl cic = itemObj.GetComponent<CommIconControl>();
         cic.Init();
         cic.OnClick = _ClickPreview;
         cic.SetData(data);
@@ -238,7 +238,7 @@ public class PopRewardComponent : MonoBehaviour
         cic.gameObject.transform.localScale = _itemTemp.transform.localScale;
         _grid.Reposition();
 
-        _list.Add(obj);
+        _list.Add(itemObj);
     }
 
     /// <summary>

@@ -75,11 +75,11 @@ public class PrestigeTemplateControl : MonoBehaviour
 
 		ItemNameLbl.text = Icon.ItemName;
 
-		string str1 = "[ffc500]" + data.top.ToString() + "-" + data.bottom.ToString() + "[-]";
-		string str2 = GameApp.GetLocalization().GetText("UILocal", "10114").Replace("param1", str1);
+		string rankRangeText = "[ffc500]" + data.top.ToString() + "-" + data.bottom.ToString() + "[-]";
+		string conditionText = GameApp.GetLocalization().GetText("UILocal", "10114").Replace("param1", rankRangeText);
 
 
-		ConditionLbl.text = str2;
+		ConditionLbl.text = conditionText;
 		// Price is shown in red when current prestige cannot afford one unit; this is evaluated
 		// only when the row is filled.
 		if (GameApp.GetMainRole().IPrestige < data.cost1)
@@ -129,10 +129,10 @@ public class PrestigeTemplateControl : MonoBehaviour
 
 	private bool _isCardOrChip(int rewardtype)
 	{
-		return   rewardtype == 10 ||   rewardtype == 6;
+		return   rewardtype == (int)RewardType.AT_Chip ||   rewardtype == (int)RewardType.AT_CARD;
 	}
 	private bool _isChip(int rewardtype)
 	{
-		return rewardtype ==10;
+		return rewardtype ==(int)RewardType.AT_Chip;
 	}
 }

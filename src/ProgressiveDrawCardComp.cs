@@ -784,11 +784,11 @@ public class ProgressiveDrawCardComp : MonoBehaviour
         // the announcements apart in the ticker.
         for (int i = 0; i < list.Count; i++)
         {
-            string temp = _GetGongGaoText(list[i].Name, ((int)list[i].CardID));
+            string gongGaoText = _GetGongGaoText(list[i].Name, ((int)list[i].CardID));
 
-            if (!string.IsNullOrEmpty(temp))
+            if (!string.IsNullOrEmpty(gongGaoText))
             {
-                barrage += temp + "                 ";
+                barrage += gongGaoText + "                 ";
             }
 
         }

@@ -123,19 +123,19 @@ public class ProgressiveDrawCardPopRewardComponent :  MonoBehaviour
     {
         if (!_dic.ContainsKey(data.top))
         {
-            GameObject obj = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
+            GameObject rowObj = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
 
-            ProgressiveDrawCardRewardTemplate com = obj.GetComponent<ProgressiveDrawCardRewardTemplate>();
+            ProgressiveDrawCardRewardTemplate row = rowObj.GetComponent<ProgressiveDrawCardRewardTemplate>();
 
-            com.Init();
+            row.Init();
 
-            com.name = data.top.ToString("D4");
+            row.name = data.top.ToString("D4");
 
-            com.SetData(data);
+            row.SetData(data);
 
             _grid.Reposition();
 
-            _dic[data.top] = com;
+            _dic[data.top] = row;
 
         }
 

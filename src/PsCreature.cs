@@ -42,31 +42,31 @@ public class PsCreature : PsGameObject
 
     public int GetCurTotalHP()
     {
-        int num = 0;
+        int totalHP = 0;
         for (int i = 0; i != 3; ++i)
         {
             // SquComp itself is not checked; these totals throw after Release has cleared it.
             if (SquComp.m_CombatPets[i] != null)
             {
                 // Each pet's HP is truncated to int before adding.
-                num += (int)SquComp.m_CombatPets[i].FightProperty.HP;
+                totalHP += (int)SquComp.m_CombatPets[i].FightProperty.HP;
             }
         }
-        return num;
+        return totalHP;
     }
 
     public int GetMaxTotalHP()
     {
-        int num = 0;
+        int totalMaxHP = 0;
         for (int i = 0; i != 3; ++i)
         {
             if (SquComp.m_CombatPets[i] != null)
             {
-                num += (int)SquComp.m_CombatPets[i].FightProperty.MaxHP;
+                totalMaxHP += (int)SquComp.m_CombatPets[i].FightProperty.MaxHP;
                 
             }
         }
-        return num;
+        return totalMaxHP;
     }
     #endregion
 }

@@ -258,8 +258,8 @@ public class QianDaoWnd : BaseWnd
         //调用通用奖励界面
 
         GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-        string str = GameApp.GetLocalization().GetText("UILocal", 50268);
-        ActiveRewardWnd.Instance.Show(str, myAward, ActiveRewardWnd.WinStyle.Blue);
+        string title = GameApp.GetLocalization().GetText("UILocal", 50268);
+        ActiveRewardWnd.Instance.Show(title, myAward, ActiveRewardWnd.WinStyle.Blue);
     }
 
     /// <summary>

@@ -179,14 +179,14 @@ public class QiangHuaTemplate : MonoBehaviour
         if(SelectedNumIDList.Count < 5)
         {
             ZCardInit(SelectedNumIDList.Count);
-            foreach (ulong item in SelectedNumIDList)
+            foreach (ulong cardUniqueID in SelectedNumIDList)
             {
-                GameObject obj = NGUITools.AddChild(ListParent, prefabRole);
-                obj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, CardData.Instance().GetCardByUniqueID(item),true);
-                obj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f, false, 0.4f);
-                allTemp.Add(obj);
-                Pet pet = CardData.Instance().GetCardByUniqueID(item);
-                UIEventListener.Get(obj).onClick += deleteCard;
+                GameObject cardObj = NGUITools.AddChild(ListParent, prefabRole);
+                cardObj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, CardData.Instance().GetCardByUniqueID(cardUniqueID),true);
+                cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f, false, 0.4f);
+                allTemp.Add(cardObj);
+                Pet pet = CardData.Instance().GetCardByUniqueID(cardUniqueID);
+                UIEventListener.Get(cardObj).onClick += deleteCard;
                 sumFeiyong += pet.PropertyValue.TotalExp;
                 TotolExp += (DBManager.GetDBCardLevelup().GetTotalExpByRank((int)pet.Level, pet.DBData.Rank) + pet.CurExp) * 1f + pet.DBData.EXP;
             }
@@ -256,12 +256,12 @@ public class QiangHuaTemplate : MonoBehaviour
         // Fills the empty places up to five. ZCardInit(3), for example, makes two placeholders.
         for (int i = Num; i < 5; i++)
         {
-            GameObject obj = NGUITools.AddChild(ListParent, PrefabZcard);
-            obj.transform.localScale = new Vector3(67, 118, 1);
-            allZcard.Add(obj);
+            GameObject placeholderObj = NGUITools.AddChild(ListParent, PrefabZcard);
+            placeholderObj.transform.localScale = new Vector3(67, 118, 1);
+            allZcard.Add(placeholderObj);
             if(SelectedNumIDList.Count<5)
             {
-                obj.name = "0Zcard";
+                placeholderObj.name = "0Zcard";
             }
         }
 		// Detaching and re-adding the select button tells NGUI its parent changed before the grid
@@ -461,13 +461,13 @@ public class QiangHuaTemplate : MonoBehaviour
 		if(SelectedNumIDList.Count < 5)
 		{
 			ZCardInit(SelectedNumIDList.Count);
-			foreach (ulong item in SelectedNumIDList)
+			foreach (ulong cardUniqueID in SelectedNumIDList)
 			{
-				GameObject obj = NGUITools.AddChild(ListParent, prefabRole);
-				obj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, CardData.Instance().GetCardByUniqueID(item),true);
-				obj.GetComponent<CardTemplateControl>().SetDisAppearObj( DisappearObj ,2f, false, 0.4f);
-				allTemp.Add(obj);
-				UIEventListener.Get( obj ).onClick = deleteCard;
+				GameObject cardObj = NGUITools.AddChild(ListParent, prefabRole);
+				cardObj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, CardData.Instance().GetCardByUniqueID(cardUniqueID),true);
+				cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj( DisappearObj ,2f, false, 0.4f);
+				allTemp.Add(cardObj);
+				UIEventListener.Get( cardObj ).onClick = deleteCard;
 			}
 			ListParent.GetComponent<UIGrid>().Reposition();
 		}
@@ -768,11 +768,11 @@ public class QiangHuaTemplate : MonoBehaviour
                 {
                     if ((indexPlus + i) < InitPet.Count)
                     {
-                        GameObject obj = NGUITools.AddChild(ListParent, prefabRole);
-                        obj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, InitPet[indexPlus + i], false);
-                        obj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f, false, 0.4f);
-                        UIEventListener.Get(obj).onClick = deleteCard;
-                        allTemp.Add(obj);
+                        GameObject cardObj = NGUITools.AddChild(ListParent, prefabRole);
+                        cardObj.GetComponent<CardTemplateControl>().CardInit(true, true, 0.73f, InitPet[indexPlus + i], false);
+                        cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj, 2f, false, 0.4f);
+                        UIEventListener.Get(cardObj).onClick = deleteCard;
+                        allTemp.Add(cardObj);
                     }
                 }
                 indexPlus = indexPlus + 3;
@@ -816,7 +816,7 @@ public class QiangHuaTemplate : MonoBehaviour
             return;
         }
         //判断当前强化目标卡的经验是否可以再强化
-        int num = 0;
+        int addedCount = 0;
         // The cap here is the total exp at MaxLevel, with no +1 and no 5000 bonus. Only DBData.EXP
         // is added per card while picking. PanelInit then recomputes the real total.
         int MaxEXP = DBManager.GetDBCardLevelup().GetTotalExpByRank((int)targetPet.PropertyValue.MaxLevel, targetPet.DBData.Rank);
@@ -843,7 +843,7 @@ public class QiangHuaTemplate : MonoBehaviour
                     {
                         TotolExp += item.Value.DBData.EXP;
                         SelectedNumIDList.Add(item.Key);
-                        num = num + 1;
+                        addedCount = addedCount + 1;
                     }
                     else
                     {
@@ -867,7 +867,7 @@ public class QiangHuaTemplate : MonoBehaviour
                 {
                     TotolExp += item.Value.DBData.EXP;
                     SelectedNumIDList.Add(item.Key);
-                    num = num + 1;
+                    addedCount = addedCount + 1;
                 }
                 else
                 {
@@ -878,7 +878,7 @@ public class QiangHuaTemplate : MonoBehaviour
         }
 
         // Reports "nothing to use" only when nothing was added and the cap wasn't reached.
-        if (TotolExp < MaxEXP && num == 0)
+        if (TotolExp < MaxEXP && addedCount == 0)
         {
             //没有可以强化的卡
             GameApp.GetUIManager().PopNotifyMessageWnd("28115", true, null);

@@ -166,7 +166,7 @@ public class RechargeDoubleComponent : MonoBehaviour
 	public void ShowReward()
 	{
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-		string str = GameApp.GetLocalization().GetText("UILocal", "50268");
+		string title = GameApp.GetLocalization().GetText("UILocal", "50268");
 		DBRecharegeData recharegeData = new DBRecharegeData();
 		if (DBManager.GetDBRecharge().TryGetData((int)DoubleDiamond.Instance.DoubleDiamondConf.buyID, ref recharegeData))
 		{
@@ -178,7 +178,7 @@ public class RechargeDoubleComponent : MonoBehaviour
         
         
 
-			ActiveRewardWnd.Instance.Show(str, itemList , ActiveRewardWnd.WinStyle.Blue);
+			ActiveRewardWnd.Instance.Show(title, itemList , ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 }

@@ -224,8 +224,8 @@ public class RechargeSumDayComponent : MonoBehaviour
 	void _popSuccess(DBMonthCardRewardItemData data)
 	{
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-		string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-		ActiveRewardWnd.Instance.Show(str, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
+		string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+		ActiveRewardWnd.Instance.Show(title, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
 	}
 	void _SetTimeLabel()
 	{

@@ -19,18 +19,18 @@ public class RenWuPreviewSkill : MonoBehaviour
             return;
         }
 
-        string str = skillId.ToString();
+        string skillIdText = skillId.ToString();
 
         //设置技能名称和等级
-        if (str.Substring(str.Length - 2, 1) == "0")
+        if (skillIdText.Substring(skillIdText.Length - 2, 1) == "0")
         {
             skillName.text = GameApp.GetLocalization().GetText("SkillNameLocal", skillId);
-            skillCase.text = "Lv." + str.ToString().Substring(str.ToString().Length - 1, 1);
+            skillCase.text = "Lv." + skillIdText.Substring(skillIdText.Length - 1, 1);
         }
         else
         {
             skillName.text = GameApp.GetLocalization().GetText("SkillNameLocal", skillId);
-            skillCase.text = "Lv." + str.ToString().Substring(str.ToString().Length - 2, 2);
+            skillCase.text = "Lv." + skillIdText.Substring(skillIdText.Length - 2, 2);
         }
 
         //设置技能图片

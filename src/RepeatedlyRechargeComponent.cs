@@ -210,37 +210,37 @@ public class RepeatedlyRechargeComponent : MonoBehaviour
     /// </summary>
     public void SetIntroData(Transform parent,uint num,bool isComplate,int k)
     {
-        UILabel leftLabel = (UILabel)parent.Find("left").GetComponent<UILabel>();
+        UILabel leftLabel = parent.Find("left").GetComponent<UILabel>();
         if (leftLabel!=null)
         {
             leftLabel.text = GameApp.GetLocalization().GetText("UILocal", "60042");
         }
 
-        UILabel numLabel = (UILabel)parent.Find("num").GetComponent<UILabel>();
-        float num1 = 0;
+        UILabel numLabel = parent.Find("num").GetComponent<UILabel>();
+        float rightLabelX = 0;
         if (numLabel != null)
         {
             numLabel.text = num.ToString();
             // Right edge of the number label in parent space plus a 5-unit gap. With x = 10, width
             // 20 and scale 1, this gives 35. It stays 0 when the label is missing.
-            num1 = numLabel.transform.localPosition.x + numLabel.relativeSize.x * numLabel.transform.localScale.x + 5f;
+            rightLabelX = numLabel.transform.localPosition.x + numLabel.relativeSize.x * numLabel.transform.localScale.x + 5f;
         }
 
-        UILabel rightLabel = (UILabel)parent.Find("right").GetComponent<UILabel>();
+        UILabel rightLabel = parent.Find("right").GetComponent<UILabel>();
         if (rightLabel!=null)
         {
             // Day text keys follow each other from 2301, so day index 0 uses key 2301 and index 2
             // uses key 2303.
-            string temp = GameApp.GetLocalization().GetText("UILocal", (2301 + k).ToString());
-            rightLabel.text = string.Format(GameApp.GetLocalization().GetText("UILocal", "60043"), temp);
+            string dayText = GameApp.GetLocalization().GetText("UILocal", (2301 + k).ToString());
+            rightLabel.text = string.Format(GameApp.GetLocalization().GetText("UILocal", "60043"), dayText);
             Vector3 pos = rightLabel.transform.localPosition;
             // The right label starts just after the number, so the row reads as one line whatever
             // the number's width.
-            pos.x = num1;
+            pos.x = rightLabelX;
             rightLabel.transform.localPosition = pos;
         }
 
-        UILabel retLabel = (UILabel)parent.Find("ret").GetComponent<UILabel>();
+        UILabel retLabel = parent.Find("ret").GetComponent<UILabel>();
         if (retLabel!=null)
         {
             if (isComplate == true)
@@ -259,7 +259,7 @@ public class RepeatedlyRechargeComponent : MonoBehaviour
     /// </summary>
     private void SetCondtion(Transform parent, bool isComplate)
     {
-        UILabel retLabel = (UILabel)parent.Find("ret").GetComponent<UILabel>();
+        UILabel retLabel = parent.Find("ret").GetComponent<UILabel>();
         if (retLabel != null)
         {
             if (isComplate == true)
@@ -302,7 +302,7 @@ public class RepeatedlyRechargeComponent : MonoBehaviour
     {
         // The window is opened before Show is called on its instance.
         GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-        string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-        ActiveRewardWnd.Instance.Show(str, RepeatedlyRecharge.Instance.RepeatedlyRechargeConf.rewards, ActiveRewardWnd.WinStyle.Blue);
+        string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+        ActiveRewardWnd.Instance.Show(title, RepeatedlyRecharge.Instance.RepeatedlyRechargeConf.rewards, ActiveRewardWnd.WinStyle.Blue);
     }
 }

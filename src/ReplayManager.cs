@@ -429,9 +429,9 @@ public class ReplayManager : MonoBehaviour
         {
             MemoryStream stream = new MemoryStream(xml.bytes);
 
-            ProtobufSerializer t = new ProtobufSerializer();
+            ProtobufSerializer serializer = new ProtobufSerializer();
             //读取序章报告
-            GameFightReport info = t.Deserialize(stream, null, typeof(GameFightReport)) as GameFightReport;
+            GameFightReport info = serializer.Deserialize(stream, null, typeof(GameFightReport)) as GameFightReport;
             
             // Clears the previous replay before the new matches are added.
             Release();

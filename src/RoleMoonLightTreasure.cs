@@ -52,7 +52,7 @@ public class RoleMoonLightTreasure
         {
             // Reward entries of type 29 carry a box type in paramList[0]; each one raises
             // OnEnableChanged for that type before the full list goes to OnSuccessMSG.
-            if (list[i].type == 29)
+            if (list[i].type == (int)RewardType.AT_MoonLightTreasure)
             {
                 uint type = (uint)list[i].paramList[0];
                 if (this.OnEnableChanged != null) this.OnEnableChanged(type);
@@ -98,18 +98,18 @@ public class RoleMoonLightTreasure
     /// <summary>
     /// 更新影响盒子的数量
     /// </summary>
-    private void _IncNum(uint type, uint data)
+    private void _IncNum(uint type, uint amount)
     {
         if (type == (uint)MoonLightTreasureTypeEnum.Gold)
         {
             // Adds in long and then casts to uint, so a sum above uint range wraps around.
-            uint num = (uint)(GameApp.GetMainRole().GoldBox + (long)data);
-            GameApp.GetMainRole().UpdateGoldBox(num);
+            uint boxCount = (uint)(GameApp.GetMainRole().GoldBox + (long)amount);
+            GameApp.GetMainRole().UpdateGoldBox(boxCount);
         }
         else if (type == (uint)MoonLightTreasureTypeEnum.Silver)
         {
-            uint num = (uint)(GameApp.GetMainRole().SilverBox + (long)data);
-            GameApp.GetMainRole().UpdateSilverBox(num);
+            uint boxCount = (uint)(GameApp.GetMainRole().SilverBox + (long)amount);
+            GameApp.GetMainRole().UpdateSilverBox(boxCount);
         }
     }
 
@@ -118,13 +118,13 @@ public class RoleMoonLightTreasure
         if (type == (uint)MoonLightTreasureTypeEnum.Gold)
         {
             // Decrementing stops at 0, so the count never goes negative.
-            uint num = (uint)(GameApp.GetMainRole().GoldBox >0 ? GameApp.GetMainRole().GoldBox -1 : 0);
-            GameApp.GetMainRole().UpdateGoldBox(num);
+            uint boxCount = (uint)(GameApp.GetMainRole().GoldBox >0 ? GameApp.GetMainRole().GoldBox -1 : 0);
+            GameApp.GetMainRole().UpdateGoldBox(boxCount);
         }
         else if (type == (uint)MoonLightTreasureTypeEnum.Silver)
         {
-            uint num = (uint)(GameApp.GetMainRole().SilverBox > 0 ? GameApp.GetMainRole().SilverBox - 1 : 0);
-            GameApp.GetMainRole().UpdateSilverBox(num);
+            uint boxCount = (uint)(GameApp.GetMainRole().SilverBox > 0 ? GameApp.GetMainRole().SilverBox - 1 : 0);
+            GameApp.GetMainRole().UpdateSilverBox(boxCount);
         }
     }
     /// <summary>

@@ -66,15 +66,15 @@ public class RotateComponent : IEventHandler
         if (m_PsGameObject == null)
             return;
 
-        Transform transform = m_PsGameObject.m_ObjInstance.transform;
+        Transform objTrans = m_PsGameObject.m_ObjInstance.transform;
         if (mState == RotateStates.RotateToward)
         {
-            _direction = (TargetPosition - transform.position).normalized;
+            _direction = (TargetPosition - objTrans.position).normalized;
             _lookRotation = Quaternion.LookRotation(_direction);
             // Slerp by a fraction of the remaining angle each frame eases in; it nears the target
             // but only ends through the 1-degree check below.
-            transform.rotation = Quaternion.Slerp(transform.rotation, _lookRotation, Time.deltaTime * TowardTime);
-            float angle = Quaternion.Angle(_lookRotation, transform.rotation);
+            objTrans.rotation = Quaternion.Slerp(objTrans.rotation, _lookRotation, Time.deltaTime * TowardTime);
+            float angle = Quaternion.Angle(_lookRotation, objTrans.rotation);
             if (angle < 1.0f)
             {
                 mState = RotateStates.RotateEnd;
@@ -84,8 +84,8 @@ public class RotateComponent : IEventHandler
         {
             _lookRotation = mOldRotation;
 
-            transform.rotation = Quaternion.Slerp(transform.rotation, _lookRotation, Time.deltaTime * BackTime);
-            float angle = Quaternion.Angle(_lookRotation, transform.rotation);
+            objTrans.rotation = Quaternion.Slerp(objTrans.rotation, _lookRotation, Time.deltaTime * BackTime);
+            float angle = Quaternion.Angle(_lookRotation, objTrans.rotation);
             if (angle < 1.0f)
             {
                 // Snaps to the exact old rotation so no small error is left after the eased

@@ -66,8 +66,8 @@ public class packageItemComponent : MonoBehaviour
     {
         if (IconAtlas == null)
         {
-            GameObject obj = (GameObject)GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Icon/IconAtlas");
-            IconAtlas = obj.GetComponent<UIAtlas>();
+            GameObject atlasObj = (GameObject)GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Icon/IconAtlas");
+            IconAtlas = atlasObj.GetComponent<UIAtlas>();
         }
 
         Instance = this;

@@ -69,33 +69,33 @@ public class pathWayRecord : MonoBehaviour
             }
             if (!pointObjectList.ContainsKey((SingId + "#") + indexStr))
             {
-                PathWay temp = new PathWay();
-                temp.M_id = tempIndex;
-                temp.M_Position = new Vector2(tempPositionX, tempPositionY);
-                pathWayList[tempSingedID].Add(temp);
-                GameObject tempGameObject = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo) as GameObject;
-                tempGameObject.name = (SingId + "#") + indexStr;
-                tempGameObject.transform.localScale = Vector3.one;
-                tempGameObject.transform.localPosition = new Vector3(temp.M_Position.x, temp.M_Position.y, 0);
-                tempGameObject.GetComponentInChildren<UILabel>().text = (SingId + "#") + indexStr;
-                pointObjectList.Add((SingId + "#") + indexStr, tempGameObject);
+                PathWay pathPoint = new PathWay();
+                pathPoint.M_id = tempIndex;
+                pathPoint.M_Position = new Vector2(tempPositionX, tempPositionY);
+                pathWayList[tempSingedID].Add(pathPoint);
+                GameObject pointObj = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo);
+                pointObj.name = (SingId + "#") + indexStr;
+                pointObj.transform.localScale = Vector3.one;
+                pointObj.transform.localPosition = new Vector3(pathPoint.M_Position.x, pathPoint.M_Position.y, 0);
+                pointObj.GetComponentInChildren<UILabel>().text = (SingId + "#") + indexStr;
+                pointObjectList.Add((SingId + "#") + indexStr, pointObj);
                 AutoSortId(tempSingedID);
             }
         }
         else
         {
-            PathWay temp = new PathWay();
-            temp.M_id = tempIndex;
-            temp.M_Position = new Vector2(tempPositionX, tempPositionY);
-            List<PathWay> AA = new List<PathWay>();
-            AA.Add(temp);
-            pathWayList.Add(tempSingedID, AA);
-            GameObject tempGameObject = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo) as GameObject;
-            tempGameObject.name = (SingId + "#") + indexStr;
-            tempGameObject.transform.localScale = Vector3.one;
-            tempGameObject.transform.localPosition = new Vector3(temp.M_Position.x, temp.M_Position.y, 0);
-            tempGameObject.GetComponentInChildren<UILabel>().text = (SingId + "#") + indexStr;
-            pointObjectList.Add((SingId + "#") + indexStr, tempGameObject);
+            PathWay pathPoint = new PathWay();
+            pathPoint.M_id = tempIndex;
+            pathPoint.M_Position = new Vector2(tempPositionX, tempPositionY);
+            List<PathWay> pathPoints = new List<PathWay>();
+            pathPoints.Add(pathPoint);
+            pathWayList.Add(tempSingedID, pathPoints);
+            GameObject pointObj = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo);
+            pointObj.name = (SingId + "#") + indexStr;
+            pointObj.transform.localScale = Vector3.one;
+            pointObj.transform.localPosition = new Vector3(pathPoint.M_Position.x, pathPoint.M_Position.y, 0);
+            pointObj.GetComponentInChildren<UILabel>().text = (SingId + "#") + indexStr;
+            pointObjectList.Add((SingId + "#") + indexStr, pointObj);
             AutoSortId(tempSingedID);
         }
     }
@@ -116,13 +116,13 @@ public class pathWayRecord : MonoBehaviour
         //read XML  
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
-        TextAsset tt = (TextAsset)Resources.Load("DB/PushMap/pathWay");
-        if (tt == null)
+        TextAsset pathWayAsset = (TextAsset)Resources.Load("DB/PushMap/pathWay");
+        if (pathWayAsset == null)
         {
             Debuger.LogError("<Load DBPetSkillData XML Failed>:filename = DB/SceneCamera/Custom_sample_camera");
             return;
         }
-        xmlDoc.Load(new StringReader(tt.text));
+        xmlDoc.Load(new StringReader(pathWayAsset.text));
         // Expects <pathWay> holding <SinglePathWay ID> elements, each holding <point ID X Y>,
         // which is the same shape SaveXml writes.
         XmlElement rootElement = (XmlElement)xmlDoc.SelectSingleNode("pathWay");
@@ -137,23 +137,23 @@ public class pathWayRecord : MonoBehaviour
             {
                 XmlElement singleNode = (XmlElement)topNode;
                 string mID = CommonFunc.XmlGetValue<string>(singleNode, "ID", "A");
-                List<PathWay> AB = new List<PathWay>();
-                foreach (XmlElement node1 in singleNode)
+                List<PathWay> pathPoints = new List<PathWay>();
+                foreach (XmlElement pointNode in singleNode)
                 {
-                    PathWay temp = new PathWay();
-                    temp.M_id = CommonFunc.XmlGetValue<int>(node1, "ID", 1);
-                    temp.M_Position.x = CommonFunc.XmlGetValue<float>(node1, "X", 0.1f);
-                    temp.M_Position.y = CommonFunc.XmlGetValue<float>(node1, "Y", 0.1f);
-                    GameObject tempGameObject = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo) as GameObject;
-                    tempGameObject.name = (mID + "#") + temp.M_id.ToString();
-                    tempGameObject.transform.localScale = Vector3.one;
-                    tempGameObject.transform.localPosition = new Vector3(temp.M_Position.x, temp.M_Position.y, 0);
-                    tempGameObject.GetComponentInChildren<UILabel>().text = (mID + "#") + temp.M_id.ToString();
-                    AB.Add(temp);
+                    PathWay pathPoint = new PathWay();
+                    pathPoint.M_id = CommonFunc.XmlGetValue<int>(pointNode, "ID", 1);
+                    pathPoint.M_Position.x = CommonFunc.XmlGetValue<float>(pointNode, "X", 0.1f);
+                    pathPoint.M_Position.y = CommonFunc.XmlGetValue<float>(pointNode, "Y", 0.1f);
+                    GameObject pointObj = NGUITools.AddChild(ParentTrans.gameObject, InstanceGo);
+                    pointObj.name = (mID + "#") + pathPoint.M_id.ToString();
+                    pointObj.transform.localScale = Vector3.one;
+                    pointObj.transform.localPosition = new Vector3(pathPoint.M_Position.x, pathPoint.M_Position.y, 0);
+                    pointObj.GetComponentInChildren<UILabel>().text = (mID + "#") + pathPoint.M_id.ToString();
+                    pathPoints.Add(pathPoint);
                     // A duplicate path or point ID makes Add throw and stops the load.
-                    pointObjectList.Add((mID + "#") + temp.M_id.ToString(), tempGameObject);
+                    pointObjectList.Add((mID + "#") + pathPoint.M_id.ToString(), pointObj);
                 }
-                pathWayList.Add(int.Parse(mID), AB);
+                pathWayList.Add(int.Parse(mID), pathPoints);
             }
         }
     }
