@@ -23,7 +23,7 @@ public class CardDegreeData
     /// <summary>
     /// Package type of a resource kept as a role counter (DbPackageItemUnit.PackageType, also the
     /// key of its DBPackage row), listed as packageItemComponent.GetPackageItemSprNameAndNum shows
-    /// them. The first commit gives no numbers (they come with the PackageBasic table); they count
+    /// them. No code names their numbers (they come with the PackageBasic table); they count
     /// from 1001, clear of the reward codes the package screen treats apart (10, 28, 41, 42, 47)
     /// and of the id ranges of cards, chips and equipment.
     /// </summary>

@@ -399,7 +399,7 @@ public class HUDWnd : BaseWnd
 
     public bool IsFirstExploreOpen
     {
-        get { return GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen(4).PlayerLevel; }
+        get { return GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SYSTEM_EXPLORATION).PlayerLevel; }
     }
 
     public bool SetOpenPVP

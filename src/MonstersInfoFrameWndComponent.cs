@@ -37,9 +37,9 @@ public class MonstersInfoFrameWndComponent : MonoBehaviour
 			}
 			// In the new-player phase, players below the level required by system-open entry 22
 			// are turned away.
-			if (GameApp.Instance().NewBie && (int)GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen(22).PlayerLevel)
+			if (GameApp.Instance().NewBie && (int)GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SYSTEM_PERFORMANCE_REVIEW).PlayerLevel)
 			{
-				GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen(22).LocalID.ToString(), true, okCallback);
+				GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SYSTEM_PERFORMANCE_REVIEW).LocalID.ToString(), true, okCallback);
 				return;
 			}
 		}

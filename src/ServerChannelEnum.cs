@@ -1,7 +1,7 @@
 /// <summary>
 /// Chat channel as carried in the chat messages (GSTReqChat/TAckChat.channel), which ChatWnd turns
-/// to and from ChatChannel. SYSTEMFLOW is a system notice that also scrolls in FlowNoticeWnd. The
-/// first commit gives no codes; they follow ChatChannel's order and keep 0, which ChatWnd posts its
+/// to and from ChatChannel. SYSTEMFLOW is a system notice that also scrolls in FlowNoticeWnd. No
+/// code names their codes; they follow ChatChannel's order and keep 0, which ChatWnd posts its
 /// own error lines under, apart.
 /// </summary>
 public enum ServerChannelEnum

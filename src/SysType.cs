@@ -1,6 +1,6 @@
 /// <summary>
 /// Row ids of the system-open table (DBFileMerge.GetSystemOpen), under the names the callers use.
-/// From the first commit: the trial is row 1 (AthleticsWnd.OpenShiLian, ZhandouWnd), exploring
+/// The trial is row 1 (AthleticsWnd.OpenShiLian, ZhandouWnd), exploring
 /// row 4 (AthleticsWnd.OpenExplore, HUDWnd.IsFirstExploreOpen) and the feat review row 22 (the
 /// exploit tab of MonstersInfoWnd, MonstersInfoFrameWndComponent). The hunt, feat shop and guild
 /// rows are named nowhere with a number; they take rows no caller uses (5, 23, 8), which the table

@@ -223,9 +223,9 @@ public class ZhandouWnd : BaseWnd
         //这里要判断一下新手引导防止跳出新棋府
         if (GameApp.Instance().NewBie)
         {
-            if (GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen(1).PlayerLevel)
+            if (GameApp.GetMainRole().Level < DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SHILIAN_LEVEL_UNLOCK).PlayerLevel)
             {
-                GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen(1).LocalID.ToString(), true, null);
+                GameApp.GetUIManager().PopNotifyMessageWnd(DBManager.GetDBFileMerge().GetSystemOpen((int)SysType.SHILIAN_LEVEL_UNLOCK).LocalID.ToString(), true, null);
                 return;
             }
         }

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Members the first commit left empty although their callers need them (see each test).
+// Members the game left empty although their callers need them (see each test).
 public class GapTests
 {
     // ActiveRewardComponent._ClickPreview(uint): a card in the reward window opens PreviewWnd on it
