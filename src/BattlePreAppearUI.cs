@@ -221,12 +221,12 @@ public class BattlePreAppearUI : MonoBehaviour
         for (int i = 0; i < info.ReplayInitPetList.Count;i++ )
         {
             ReplayInitPetInfo pet = info.ReplayInitPetList[i];
-            GameObject temp = NGUITools.AddChild(go, goCard);
+            GameObject cardObj = NGUITools.AddChild(go, goCard);
             // PosIndex is 1-based. Indexes 1–3, 4–6 and so on each map onto the three card slots,
             // e.g. 5 goes to slot 1.
             int index = (int)(pet.PosIndex - 1) % 3;
-            temp.transform.localPosition = new Vector3(vec2CardPos[index].x, vec2CardPos[index].y, -1);
-            CardTemplateControl cardTemplateControl = temp.GetComponent<CardTemplateControl>();
+            cardObj.transform.localPosition = new Vector3(vec2CardPos[index].x, vec2CardPos[index].y, -1);
+            CardTemplateControl cardTemplateControl = cardObj.GetComponent<CardTemplateControl>();
             cardTemplateControl.CardInit(false, true, 1.0f, pet);
         }
     }

@@ -487,8 +487,8 @@ internal class BoxEvent : BaseExploreEvent
         // instead of the pet's name.
         bool isAny = (0 == chip.cardDBID);
         DBPetData data = DBManager.GetDBPet().GetPetData((int)chip.cardDBID);
-		string text = GameApp.GetLocalization().GetText("UILocal","10162").Replace("param1", chip.starType.ToString()).Replace("param2",isAny?GameApp.GetLocalization().GetText("UILocal","10161"):data.Name).Replace("param3",chip.count.ToString());
-        GameApp.GetUIManager().PopTouchTipsWnd(null, text, string.Empty, "3");
+		string tipText = GameApp.GetLocalization().GetText("UILocal","10162").Replace("param1", chip.starType.ToString()).Replace("param2",isAny?GameApp.GetLocalization().GetText("UILocal","10161"):data.Name).Replace("param3",chip.count.ToString());
+        GameApp.GetUIManager().PopTouchTipsWnd(null, tipText, string.Empty, "3");
 	}
 	
 	private void ShowExp()

@@ -49,10 +49,10 @@ public class CardRewardData
         if (!m_exchangedDict.ContainsKey(mapId))
             m_exchangedDict.Add(mapId, new List<uint>());
 
-        List<uint> list = null;
-        m_exchangedDict.TryGetValue(mapId, out list);
-        if (list != null)
-            list.Add(cardId);
+        List<uint> exchangedCardIds = null;
+        m_exchangedDict.TryGetValue(mapId, out exchangedCardIds);
+        if (exchangedCardIds != null)
+            exchangedCardIds.Add(cardId);
 
         // A lower map ID arriving later leaves _curMapID unchanged.
         if (mapId > _curMapID)
@@ -70,10 +70,10 @@ public class CardRewardData
         if (!m_exchangedDict.ContainsKey(mapId))
             return false;
 
-        List<uint> list = null;
-        m_exchangedDict.TryGetValue(mapId, out list);
-        if (list != null)
-            return list.Contains(cardId);
+        List<uint> exchangedCardIds = null;
+        m_exchangedDict.TryGetValue(mapId, out exchangedCardIds);
+        if (exchangedCardIds != null)
+            return exchangedCardIds.Contains(cardId);
         return false;
     }
 

@@ -242,9 +242,9 @@ using System.Collections.Generic;
 
                 if(isOneCard)
                 {
-                    string str = GameApp.GetLocalization().GetText("UILocal", "60118");
+                    string confirmText = GameApp.GetLocalization().GetText("UILocal", "60118");
                     // On OK the split is sent from OnPopOk, which does not open WaitingWnd.
-                    GameApp.GetUIManager().PopOkCancelMsgBoxWnd(OnPopOk, null, str, string.Empty, "1", "2");
+                    GameApp.GetUIManager().PopOkCancelMsgBoxWnd(OnPopOk, null, confirmText, string.Empty, "1", "2");
                     return;
                 }
             }

@@ -211,35 +211,35 @@ public class ChongJiComponent : MonoBehaviour {
 	private void _CallBack(uint status)
 	{
 		_CloseWaitingWnd();
-		string text = string.Empty;
+		string message = string.Empty;
 		switch(status)
 		{
 		case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
-			text = GameApp.GetLocalization().GetText("UILocal", "50206");
+			message = GameApp.GetLocalization().GetText("UILocal", "50206");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
-			text = GameApp.GetLocalization().GetText("UILocal", "50257");
+			message = GameApp.GetLocalization().GetText("UILocal", "50257");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
-			text = GameApp.GetLocalization().GetText("UILocal", "50258");
+			message = GameApp.GetLocalization().GetText("UILocal", "50258");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
-			text = GameApp.GetLocalization().GetText("UILocal", "50259");
+			message = GameApp.GetLocalization().GetText("UILocal", "50259");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
-			text = GameApp.GetLocalization().GetText("UILocal", "50260");
+			message = GameApp.GetLocalization().GetText("UILocal", "50260");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
-			text = GameApp.GetLocalization().GetText("UILocal", "50261");
+			message = GameApp.GetLocalization().GetText("UILocal", "50261");
 			break;
 		case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
-			text = GameApp.GetLocalization().GetText("UILocal", "50262");
+			message = GameApp.GetLocalization().GetText("UILocal", "50262");
 			break;
 		default:
-			text = GameApp.GetLocalization().GetText("UILocal", "50243");
+			message = GameApp.GetLocalization().GetText("UILocal", "50243");
 			break;
 		}
-		GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+		GameApp.GetUIManager().PopNotifyMessageWnd(message, true, null);
 	}
 	
 	DBMonthCardRewardItemData NowSendData;
@@ -248,8 +248,8 @@ public class ChongJiComponent : MonoBehaviour {
 	{	
 		// 月卡领奖
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd","ActivitiesWnd",true,true,eUILayer.MaxLayer);
-		string text = GameApp.GetLocalization().GetText("UILocal", "50268");
-		ActiveRewardWnd.Instance.Show(text, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
+		string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+		ActiveRewardWnd.Instance.Show(title, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
 	}
 	
 	private void _SetText()
@@ -369,12 +369,12 @@ public class ChongJiComponent : MonoBehaviour {
 	//拼接时间
 	string _GetTimeStr(DBActivitiesBaseData.ActInfo info)
 	{
-		string text = GameApp.GetLocalization().GetText("UILocal", "50479");
+		string timeText = GameApp.GetLocalization().GetText("UILocal", "50479");
 		
 		if (info.IsTimeLimit)
 		{
-			text = string.Format(text, _GetTimeStr(info.actDuration[0].timeFrom), _GetTimeStr(info.actDuration[0].timeTo));
-			return text;
+			timeText = string.Format(timeText, _GetTimeStr(info.actDuration[0].timeFrom), _GetTimeStr(info.actDuration[0].timeTo));
+			return timeText;
 		}
 		return string.Empty;
 	}
@@ -385,7 +385,7 @@ public class ChongJiComponent : MonoBehaviour {
 	/// </summary>
 	string _GetTimeStr(DateTime dt)
 	{
-		string text = GameApp.GetLocalization().GetText("UILocal", "50478");
+		string timeText = GameApp.GetLocalization().GetText("UILocal", "50478");
 		
 		int m;
 		m = dt.Month;
@@ -399,8 +399,8 @@ public class ChongJiComponent : MonoBehaviour {
 		s = dt.Second;
 		
 		// D2 pads to two digits, e.g. month 3 gives "03".
-		text = string.Format(text, m.ToString("D2"), d.ToString("D2"), string.Empty, string.Empty, string.Empty);
-		text = text.Replace(":", string.Empty);
-		return text;
+		timeText = string.Format(timeText, m.ToString("D2"), d.ToString("D2"), string.Empty, string.Empty, string.Empty);
+		timeText = timeText.Replace(":", string.Empty);
+		return timeText;
 	}
 }

@@ -303,9 +303,9 @@ public class ChouJiangWndPanel : MonoBehaviour {
 		GameApp.GetUIManager().OpenWnd("JiFengChangeWnd",true,true,eUILayer.MaxLayer);
 	}
 	void Goback(GameObject go) {
-		ChouJiangWnd temp = GameApp.GetUIManager().GetWnd("ChouJiangWnd") as ChouJiangWnd;
-		if (temp.realFromWnd == "QiangHuaWnd") {
-			temp.realFromWnd = string.Empty;
+		ChouJiangWnd chouJiangWnd = GameApp.GetUIManager().GetWnd("ChouJiangWnd") as ChouJiangWnd;
+		if (chouJiangWnd.realFromWnd == "QiangHuaWnd") {
+			chouJiangWnd.realFromWnd = string.Empty;
 			if (GameApp.GetUIManager().GetWnd("QiangHuaWnd").IsOpen()) {
 				GameApp.GetUIManager().GetWnd("QiangHuaWnd").SetActive(true);
 			}
@@ -335,7 +335,7 @@ public class ChouJiangWndPanel : MonoBehaviour {
 	/// and runs the game at 1.8 times speed.
 	/// </summary>
 	void AutoOpen(GameObject go) {
-		GuideWnd temp = GameApp.GetUIManager().GetWnd("GuideWnd") as GuideWnd;
+		GuideWnd guideWnd = GameApp.GetUIManager().GetWnd("GuideWnd") as GuideWnd;
 		// An enlarged high rank card is released first so that it does not block the chain.
 		if (NowKaPai && NowKaPai.GetComponent<CardTemplateControl>().myPet.DBData.Rank > 3) {
 			if (NowKaPai.transform.localScale.x == 2.5f) {
@@ -506,8 +506,8 @@ public class ChouJiangWndPanel : MonoBehaviour {
 
 	private void OpenWaiting() {
 		if (!GameApp.GetUIManager().GetWnd("WaitingWnd").IsOpen()) {
-			WaitingWnd temp = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
-			temp.bSpecial = true;
+			WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
+			waitingWnd.bSpecial = true;
 			GameApp.GetUIManager().OpenWnd("WaitingWnd",true,true,eUILayer.MaxLayer);
 		}
 	}
@@ -544,50 +544,50 @@ public class ChouJiangWndPanel : MonoBehaviour {
 	/// must be a key in the card dictionary, or the lookup throws.
 	/// </summary>
 	private void CardUpon(ulong ID,GameObject go,int Score) {
-		GameObject temp = NGUITools.AddChild(GetCardListParent,CardPrefab);
-		temp.GetComponent<CardTemplateControl>().CardInit(false,false,0.15f,CardData.Instance().GetCardDic()[ID],false);
-		temp.GetComponent<CardTemplateControl>().SetNoJingJie();
+		GameObject cardObj = NGUITools.AddChild(GetCardListParent,CardPrefab);
+		cardObj.GetComponent<CardTemplateControl>().CardInit(false,false,0.15f,CardData.Instance().GetCardDic()[ID],false);
+		cardObj.GetComponent<CardTemplateControl>().SetNoJingJie();
 		if (Score > 0) {
-			temp.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(true);
+			cardObj.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(true);
 		} else {
-			temp.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(false);
+			cardObj.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(false);
 		}
-		alreadyPetObj.Add(temp);
+		alreadyPetObj.Add(cardObj);
 		if (CardData.Instance().GetCardDic()[ID].DBData.Rank == 4&&GameApp.GetMainRole().VIPLevel<7) {
 			GameApp.GetAudioManager().PlayUIAudio("65",0);
-			NowKaPai = temp;
+			NowKaPai = cardObj;
 			ColliderFlashFlash.SetActive(true);
 			HighRankFlashFlash.SetActive(true);
-			temp.transform.position = ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0);
+			cardObj.transform.position = ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0);
 			// iTween calls oncomplete methods by name on this object. Renaming
 			// HighRankFlashFlashOpen, HighRankColliderOpen, FlashOut or AutoOpenExcute silently
 			// breaks the chain.
-			iTween.ScaleTo(temp,iTween.Hash("scale",new Vector3(2.5f,2.5f,0.1f),"time",0.25f,"isLocal",true,"oncomplete","HighRankFlashFlashOpen","oncompletetarget",gameObject));
-			iTween.RotateBy(temp,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
-			iTween.MoveTo(temp,iTween.Hash("position",ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0),"time",0.15f,"delay",0.25f,"oncomplete","HighRankColliderOpen","oncompletetarget",gameObject,"oncompleteparams",Score));
+			iTween.ScaleTo(cardObj,iTween.Hash("scale",new Vector3(2.5f,2.5f,0.1f),"time",0.25f,"isLocal",true,"oncomplete","HighRankFlashFlashOpen","oncompletetarget",gameObject));
+			iTween.RotateBy(cardObj,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
+			iTween.MoveTo(cardObj,iTween.Hash("position",ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0),"time",0.15f,"delay",0.25f,"oncomplete","HighRankColliderOpen","oncompletetarget",gameObject,"oncompleteparams",Score));
 			UIEventListener.Get(NowKaPai).onClick = Preview;
 		} else if (CardData.Instance().GetCardDic()[ID].DBData.Rank > 4) {
 			GameApp.GetAudioManager().PlayUIAudio("65",0);
-			NowKaPai = temp;
+			NowKaPai = cardObj;
 			ColliderFlashFlash.SetActive(true);
 			HighRankFlashFlash.SetActive(true);
-			temp.transform.position = ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0);
-			iTween.ScaleTo(temp,iTween.Hash("scale",new Vector3(2.5f,2.5f,0.1f),"time",0.25f,"isLocal",true,"oncomplete","HighRankFlashFlashOpen","oncompletetarget",gameObject));
-			iTween.RotateBy(temp,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
-			iTween.MoveTo(temp,iTween.Hash("position",ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0),"time",0.15f,"delay",0.25f,"oncomplete","HighRankColliderOpen","oncompletetarget",gameObject,"oncompleteparams",Score));
+			cardObj.transform.position = ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0);
+			iTween.ScaleTo(cardObj,iTween.Hash("scale",new Vector3(2.5f,2.5f,0.1f),"time",0.25f,"isLocal",true,"oncomplete","HighRankFlashFlashOpen","oncompletetarget",gameObject));
+			iTween.RotateBy(cardObj,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
+			iTween.MoveTo(cardObj,iTween.Hash("position",ColliderFlashFlash.transform.position + new Vector3(0,0.13f,0),"time",0.15f,"delay",0.25f,"oncomplete","HighRankColliderOpen","oncompletetarget",gameObject,"oncompleteparams",Score));
 			UIEventListener.Get(NowKaPai).onClick = Preview;
 		} else {
-			temp.transform.position = go.transform.position + new Vector3(0,0,-0.5f);
+			cardObj.transform.position = go.transform.position + new Vector3(0,0,-0.5f);
 			// A normal card continues automatic opening when its scale tween ends.
-			iTween.ScaleTo(temp,iTween.Hash("scale",new Vector3(1,1,0.1f),"time",0.25f,"isLocal",true,"oncomplete","AutoOpenExcute","oncompletetarget",gameObject));
-			iTween.RotateBy(temp,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
+			iTween.ScaleTo(cardObj,iTween.Hash("scale",new Vector3(1,1,0.1f),"time",0.25f,"isLocal",true,"oncomplete","AutoOpenExcute","oncompletetarget",gameObject));
+			iTween.RotateBy(cardObj,iTween.Hash("y",1f,"time",0.35f,"isLocal",true));
 			SendStarInfo tempDic = new SendStarInfo();
 			// Num records the slot count at spawn time. FlashOut uses it to detect that the slots
 			// were cleared in between.
 			tempDic.Num = alreadyPetObj.Count;
-			tempDic.IndexObj = temp;
-			iTween.MoveTo(temp,iTween.Hash("position",CurrentCardTrans[alreadyPetObj.Count].localPosition,"time",0.25f,"isLocal",true,"delay",0.35f,"oncomplete","FlashOut","oncompletetarget",gameObject,"oncompleteparams",tempDic));
-			UIEventListener.Get(temp).onClick = Preview;
+			tempDic.IndexObj = cardObj;
+			iTween.MoveTo(cardObj,iTween.Hash("position",CurrentCardTrans[alreadyPetObj.Count].localPosition,"time",0.25f,"isLocal",true,"delay",0.35f,"oncomplete","FlashOut","oncompletetarget",gameObject,"oncompleteparams",tempDic));
+			UIEventListener.Get(cardObj).onClick = Preview;
 		}
 		// With five cards on screen under automatic opening, further opens wait for the reset in
 		// Update.
@@ -802,12 +802,12 @@ public class ChouJiangWndPanel : MonoBehaviour {
 			return;
 		}
 		for (int i = 0;i < RememberCard.Count;i++) {
-			GameObject temp = NGUITools.AddChild(GetCardListParent,CardPrefab);
+			GameObject cardObj = NGUITools.AddChild(GetCardListParent,CardPrefab);
 			Pet tempPet = new Pet((int)RememberCard[i],0);
-			temp.GetComponent<CardTemplateControl>().CardInit(false,false,1.0f,tempPet,false);
-			temp.GetComponent<CardTemplateControl>().SetNoJingJie();
-			UIEventListener.Get(temp).onClick = Preview;
-			alreadyPetObj.Add(temp);
+			cardObj.GetComponent<CardTemplateControl>().CardInit(false,false,1.0f,tempPet,false);
+			cardObj.GetComponent<CardTemplateControl>().SetNoJingJie();
+			UIEventListener.Get(cardObj).onClick = Preview;
+			alreadyPetObj.Add(cardObj);
 			// RacePlus counts restored cards the same way as arrivals, so the fifth later card
 			// completes the count.
 			RacePlus++;
@@ -816,8 +816,8 @@ public class ChouJiangWndPanel : MonoBehaviour {
 				RaceFlashSprs[i].gameObject.SetActive(true);
 				RaceFlashSprs[i].SetOn(NowRaceList[i]);
 				KuangFlashObj[i].SetActive(true);
-				temp.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(true);
-				temp.GetComponent<CardTemplateControl>().NiuDanRaceEffectOpen(false);
+				cardObj.GetComponent<CardTemplateControl>().SetHeadStarFadeIn(true);
+				cardObj.GetComponent<CardTemplateControl>().NiuDanRaceEffectOpen(false);
 				foreach (UISprite a in AllJifengStar) {
 					if (a.spriteName != "pipei") {
 						a.spriteName = "pipei";
@@ -833,7 +833,7 @@ public class ChouJiangWndPanel : MonoBehaviour {
 			}
 
 			// Count has already been incremented here, which skips the parent entry at index 0.
-			temp.transform.localPosition = CurrentCardTrans[alreadyPetObj.Count].localPosition;
+			cardObj.transform.localPosition = CurrentCardTrans[alreadyPetObj.Count].localPosition;
 		}
 	}
 	void NumFlyToListToZero() {

@@ -27,19 +27,19 @@ public partial class ClientProtocolMgr
         int tempAlreadyRLen = Marshal.SizeOf(pkg);
         for (int i = 0; i < pkg.mMsgNum; ++i)
         {
-            TurntablePopMsg item = new TurntablePopMsg();
-            int pkgt2Len = Marshal.SizeOf(item);
+            TurntablePopMsg popMsg = new TurntablePopMsg();
+            int pkgt2Len = Marshal.SizeOf(popMsg);
             Byte[] resultbuf2 = new Byte[pkgt2Len];
             Array.Copy(recvbuf, tempAlreadyRLen, resultbuf2, 0, pkgt2Len);
-            item = (TurntablePopMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, item.GetType());
+            popMsg = (TurntablePopMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, popMsg.GetType());
             tempAlreadyRLen += pkgt2Len;
             // The format text is looked up once per record. If it is missing or empty, no message
             // is added, but the offset still advances, so later records stay aligned.
-            string str = GameApp.GetLocalization().GetText("UILocal", "60017");
-            if (!string.IsNullOrEmpty(str))
+            string popFormat = GameApp.GetLocalization().GetText("UILocal", "60017");
+            if (!string.IsNullOrEmpty(popFormat))
             {
                 // The format text takes the user name as {0} and the item name as {1}.
-                string strResult = string.Format(str, item.mUserName,item.mItemName);
+                string strResult = string.Format(popFormat, popMsg.mUserName,popMsg.mItemName);
                 TurntableData.Instance.AddPopMsgItem((int)pkg.actID, strResult);
             }
         }
@@ -610,14 +610,14 @@ public partial class ClientProtocolMgr
         int tempAlreadyRLen = Marshal.SizeOf(pkg);
         for (int i = 0; i < pkg.unTotalNum; ++i)
         {
-            TMissionState item = new TMissionState();
+            TMissionState missionState = new TMissionState();
             int pkgt2Len = Marshal.SizeOf(typeof(TMissionState));
             Byte[] resultbuf2 = new Byte[pkgt2Len];
             Array.Copy(recvbuf, tempAlreadyRLen, resultbuf2, 0, pkgt2Len);
-            item = (TMissionState)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, item.GetType());
+            missionState = (TMissionState)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, missionState.GetType());
             tempAlreadyRLen += pkgt2Len;
 
-            MissionData.Instance().AddMainMission(item.unMissionID, item.unMissionSate);
+            MissionData.Instance().AddMainMission(missionState.unMissionID, missionState.unMissionSate);
         }
 
         // The main mission completion state is refreshed once, after all records have been added.
@@ -666,17 +666,17 @@ public partial class ClientProtocolMgr
             MissionData.Instance().ClearAllDailyMission();
             for (int i = 0; i < pkg.unTotalNum; ++i)
             {
-                TMajorTaskInfo item = new TMajorTaskInfo();
+                TMajorTaskInfo taskInfo = new TMajorTaskInfo();
                 int pkgt2Len = Marshal.SizeOf(typeof(TMajorTaskInfo));
                 Byte[] resultbuf2 = new Byte[pkgt2Len];
                 Array.Copy(recvbuf, tempAlreadyRLen, resultbuf2, 0, pkgt2Len);
-                item = (TMajorTaskInfo)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, item.GetType());
+                taskInfo = (TMajorTaskInfo)CLIENT_PROTOCOL_DEFINE.BytesToStruct(resultbuf2, taskInfo.GetType());
                 tempAlreadyRLen += pkgt2Len;
                 DailyMission missionData = new DailyMission();
-                missionData.mMissionIndex = item.unMajorMissionID;
-                missionData.mIsGot = item.uMajorMissionSate;
-                missionData.mPassNum = item.unMajorMissionNum;
-                missionData.mTypeIndex = item.uMajorMissionType;
+                missionData.mMissionIndex = taskInfo.unMajorMissionID;
+                missionData.mIsGot = taskInfo.uMajorMissionSate;
+                missionData.mPassNum = taskInfo.unMajorMissionNum;
+                missionData.mTypeIndex = taskInfo.uMajorMissionType;
                 MissionData.Instance().AddDailyMission(missionData.mMissionIndex, missionData);
 
             }

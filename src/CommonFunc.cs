@@ -1174,11 +1174,11 @@ public class CommonFunc
     /// </summary>
     public static string GetCommonRewardNameString(DBRewardRuleItemData reward)
     {
-        string str = DBManager.GetDBRewardRule().GetSortIdByAwardType(reward.type).ToString("d3");
+        string sortKey = DBManager.GetDBRewardRule().GetSortIdByAwardType(reward.type).ToString("d3");
 
         // The count is inverted so that larger amounts sort first when the string sorts ascending;
         // 10 digits fit int.MaxValue.
-        str = str + (int.MaxValue - reward.GetNum()).ToString("d10");
+        sortKey = sortKey + (int.MaxValue - reward.GetNum()).ToString("d10");
 
         int starnum = 0;
         if (DBRewardRuleManager.IsCardOrChip(reward.type))
@@ -1202,8 +1202,8 @@ public class CommonFunc
                 starnum = petdata.CardFlash == 1 ? (10 - petdata.Rank) : (10 + (10 - petdata.Rank));
             }
         }
-        str = str + starnum.ToString("d2");
-        return str;
+        sortKey = sortKey + starnum.ToString("d2");
+        return sortKey;
     }
 
     public static string GetMoneyFomat(string sendStr)

@@ -56,20 +56,20 @@ public class CumulativeConsumeRankComp : MonoBehaviour {
     /// </summary>
     private void _Destroy()
     {
-        List<uint> list = new List<uint>();
+        List<uint> keys = new List<uint>();
 
         foreach (uint key in _dic.Keys)
         {
-            list.Add(key);
+            keys.Add(key);
         }
 
-        for (int i = 0; i < list.Count; i++ )
+        for (int i = 0; i < keys.Count; i++ )
         {
-            uint key = list[i];
+            uint key = keys[i];
             NGUITools.Destroy(_dic[key].gameObject);
         }
         _dic.Clear();
-        list.Clear();
+        keys.Clear();
     }
 
     public void SetTitle(string title)

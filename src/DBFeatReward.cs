@@ -62,9 +62,9 @@ public class DBFeatReward
 
         if (tex == null)
         {
-            string str = "Load {0} DB Failed!";
-            str = string.Format(str, fileName);
-            Debug.LogWarning(str);
+            string warning = "Load {0} DB Failed!";
+            warning = string.Format(warning, fileName);
+            Debug.LogWarning(warning);
             return;
         }
 

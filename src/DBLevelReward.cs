@@ -34,9 +34,9 @@ public class DBLevelReward
 		// loaded before.
 		if (ConfigText == null)
 		{
-		    string str = "Load {0} DB Failed!";
-		    str = string.Format(str, fileName);
-			Debug.LogWarning(str);
+		    string warning = "Load {0} DB Failed!";
+		    warning = string.Format(warning, fileName);
+			Debug.LogWarning(warning);
 			return;
 		}
         doc.Load(new StringReader(ConfigText.text));

@@ -137,12 +137,12 @@ public class DrawCardProgressivePopRankComponent : MonoBehaviour
         {
 
             GameObject clone = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
-            ProgressiveDrawCardRankTemplate temp = clone.GetComponent<ProgressiveDrawCardRankTemplate>();
-            temp.Init();
+            ProgressiveDrawCardRankTemplate row = clone.GetComponent<ProgressiveDrawCardRankTemplate>();
+            row.Init();
             // Zero-padded name, e.g. rank 12 gives "0012", keeps children in rank order.
-            temp.name = data.Rank.ToString("D4");
+            row.name = data.Rank.ToString("D4");
             _grid.Reposition();
-            _dic[data.Rank] = temp;
+            _dic[data.Rank] = row;
 
         }
 

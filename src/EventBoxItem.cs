@@ -400,9 +400,9 @@ public class EventBoxItem
 
                 if (mSingleBoxCtrl != null)
                 {
-                    string str = CommonFunc.Seconds2String(mRecord.mCountDown) + GameApp.GetLocalization().GetText("UILocal", 30124);
-                    str = str.Substring(1, str.Length - 1);
-                    mSingleBoxCtrl.SetStatus(str);
+                    string statusText = CommonFunc.Seconds2String(mRecord.mCountDown) + GameApp.GetLocalization().GetText("UILocal", 30124);
+                    statusText = statusText.Substring(1, statusText.Length - 1);
+                    mSingleBoxCtrl.SetStatus(statusText);
                 }
             }
             else
@@ -570,9 +570,9 @@ public class EventBoxItem
 
                 if (mSingleBoxCtrl != null)
                 {
-                    string str = CommonFunc.Seconds2String(mRecord.mCountDown) + GameApp.GetLocalization().GetText("UILocal", 30124);
-                    str = str.Substring(1, str.Length - 1);
-                    mSingleBoxCtrl.SetStatus(str);
+                    string statusText = CommonFunc.Seconds2String(mRecord.mCountDown) + GameApp.GetLocalization().GetText("UILocal", 30124);
+                    statusText = statusText.Substring(1, statusText.Length - 1);
+                    mSingleBoxCtrl.SetStatus(statusText);
                 }
             }
             else

@@ -204,8 +204,8 @@ public class ExploreInfoPanel
                     string strPostfix = GameApp.GetLocalization().GetText("UILocal", "30111");
                     // The square-bracket hex codes are NGUI colour tags: the name is shown in red
                     // and the text after it goes back to white.
-                    string str = strPrefix + " [FF0000]" + data.mFriendName + "[FFFFFF]" + strPostfix;
-                    mTextLabel.text = str;
+                    string eventText = strPrefix + " [FF0000]" + data.mFriendName + "[FFFFFF]" + strPostfix;
+                    mTextLabel.text = eventText;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
                     break;
@@ -218,8 +218,8 @@ public class ExploreInfoPanel
                     mDescLabel.enabled = false;
                     mIconSprite.enabled = false;
                     string contestFormat = GameApp.GetLocalization().GetText("UILocal", "30133");
-                    string str = contestFormat.Replace("param1", data.mFriendName);
-                    mTextLabel.text = str;
+                    string eventText = contestFormat.Replace("param1", data.mFriendName);
+                    mTextLabel.text = eventText;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
                     break;
@@ -229,13 +229,13 @@ public class ExploreInfoPanel
                     if (mMsgData.mEventData != null)
                     {
                         ContestEventData cData = (ContestEventData)mMsgData.mEventData;
-                        string str = string.Empty;
+                        string eventText = string.Empty;
                         string str2 = string.Empty;
                         string strPostfix = GameApp.GetLocalization().GetText("UILocal", "30122");
                         string strResult2 = "[FF0000]" + cData.mFriendName + "[FFFFFF]";
                         string debrisParam = "[FF0000]" + GameApp.GetLocalization().GetText("UILocal", "30108") + cData.mDebrisID + "[FFFFFF]";
-                        str = strResult2 + strPostfix + debrisParam;
-                        mTextLabel.text = str;
+                        eventText = strResult2 + strPostfix + debrisParam;
+                        mTextLabel.text = eventText;
                         mDescLabel.text = debrisParam;
                         mBoardSprite.enabled = true;
                         mTextLabel.enabled = true;
@@ -253,8 +253,8 @@ public class ExploreInfoPanel
                     mIconSprite.enabled = false;
                     string monsterName = GameApp.GetLocalization().GetText("CardNameLocal", mData.mMonsterBaseInfo.mDBPetData.NameID);
                     string monsterResult1 = GameApp.GetLocalization().GetText("UILocal", "30134");
-                    string str = monsterResult1.Replace("param1", monsterName);
-                    mTextLabel.text = str;
+                    string eventText = monsterResult1.Replace("param1", monsterName);
+                    mTextLabel.text = eventText;
 
                     // The localization lookup returns this text when a key is missing; the log
                     // records the name id and card id to find the missing entry.
@@ -273,8 +273,8 @@ public class ExploreInfoPanel
                     mDescLabel.enabled = false;
                     mIconSprite.enabled = false;
                     string monsterResult1 = GameApp.GetLocalization().GetText("UILocal", "30134");
-                    string str = monsterResult1.Replace("param1", "XXX");
-                    mTextLabel.text = str;
+                    string eventText = monsterResult1.Replace("param1", "XXX");
+                    mTextLabel.text = eventText;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
                     break;
@@ -298,7 +298,7 @@ public class ExploreInfoPanel
                 }
             case (ExploreEventType.eSilverBox):
                 {
-                    string str = string.Empty;
+                    string eventText = string.Empty;
                     // Silver box has two stages: stage 0 opens a notify popup and stage 1 a touch
                     // popup, and each one's close advances the stage. Their text goes in the
                     // popups, and the panel's own label stays empty.
@@ -329,12 +329,12 @@ public class ExploreInfoPanel
                                 break;
                             }
                     }
-                    mTextLabel.text = str;
+                    mTextLabel.text = eventText;
                     break;
                 }
             case (ExploreEventType.eGoldBox):
                 {
-                    string str = string.Empty;
+                    string eventText = string.Empty;
                     switch (mMsgStage)
                     {
                         case (0):
@@ -360,7 +360,7 @@ public class ExploreInfoPanel
                                 break;
                             }
                     }
-                    mTextLabel.text = str;
+                    mTextLabel.text = eventText;
                     break;
                 }
             case (ExploreEventType.eClimbTower):
@@ -372,8 +372,8 @@ public class ExploreInfoPanel
                     mIconSprite.enabled = false;
                     string strPrefix = GameApp.GetLocalization().GetText("UILocal", "30110");
                     string strPostfix = GameApp.GetLocalization().GetText("UILocal", "30111");
-                    string str = strPrefix + " [FF0000]" + mData.friendName + "[FFFFFF]" + strPostfix;
-                    mTextLabel.text = str;
+                    string eventText = strPrefix + " [FF0000]" + mData.friendName + "[FFFFFF]" + strPostfix;
+                    mTextLabel.text = eventText;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
                     break;
@@ -387,8 +387,8 @@ public class ExploreInfoPanel
                     mIconSprite.enabled = false;
                     string strPrefix = GameApp.GetLocalization().GetText("UILocal", "30110");
                     string strPostfix = GameApp.GetLocalization().GetText("UILocal", "30111");
-                    string str = strPrefix + " [FF0000]" + mData.friendName + "[FFFFFF]" + strPostfix;
-                    mTextLabel.text = str;
+                    string eventText = strPrefix + " [FF0000]" + mData.friendName + "[FFFFFF]" + strPostfix;
+                    mTextLabel.text = eventText;
                     mBoardSprite.enabled = true;
                     mTextLabel.enabled = true;
                     break;

@@ -274,9 +274,9 @@ public class FeatProcessComponent : MonoBehaviour
         _SetCharLevel(SFeatRankInfoManager.Instance().CharID);
     }
 
-    private void _SetFeatNum(uint num)
+    private void _SetFeatNum(uint featNum)
     {
-        _featNumLabel.text = num.ToString();
+        _featNumLabel.text = featNum.ToString();
         _SetFeatIconPos();
     }
 
@@ -300,12 +300,12 @@ public class FeatProcessComponent : MonoBehaviour
         }
         else
         {
-            DBFeatChartRewardGroupData data2 = new DBFeatChartRewardGroupData();
-            if (DBManager.GetDBFeatChartReward().TryGetData(charID, ref data2))
+            DBFeatChartRewardGroupData data = new DBFeatChartRewardGroupData();
+            if (DBManager.GetDBFeatChartReward().TryGetData(charID, ref data))
             {
-                string index2 = data2.NameID.ToString();
-                string localText2 = GameApp.GetLocalization().GetText("UILocal", index2);
-                _feadLevelLabel.text = localText2;
+                string index = data.NameID.ToString();
+                string localText = GameApp.GetLocalization().GetText("UILocal", index);
+                _feadLevelLabel.text = localText;
             }
         }
         _SetEnableTag();
@@ -614,9 +614,9 @@ public class FeatProcessComponent : MonoBehaviour
         DBFeatRewardData data = new DBFeatRewardData();
         if (DBManager.GetDBFeatReward().TryGetData(id, ref data))
         {
-            string str = _TryGetItemName(id);
+            string itemName = _TryGetItemName(id);
             string localText = GameApp.GetLocalization().GetText("UILocal", "50098");
-            localText = string.Format(localText, str, data.Num);
+            localText = string.Format(localText, itemName, data.Num);
             GameApp.GetUIManager().PopNotifyMessageWnd(localText, true, null);
         }
         // 999 marks "not found"; if an ID appears more than once only its last position is

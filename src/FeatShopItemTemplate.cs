@@ -78,18 +78,18 @@ public class FeatShopItemTemplate : MonoBehaviour
 	private void _SetEnableCondition()
 	{
 		bool isHalfPrice = _halfPrice((byte)_data.rewardtype, _data.param1);
-		string text = GameApp.GetLocalization().GetText("UILocal", "50146");
+		string conditionFormat = GameApp.GetLocalization().GetText("UILocal", "50146");
 		if (!isHalfPrice)
 		{
 			_price = _data.cost1;
 			_priceLabel.text = _data.cost1.ToString();
-			_conditionLabel.text = string.Format(text, _data.top, _data.bottom);
+			_conditionLabel.text = string.Format(conditionFormat, _data.top, _data.bottom);
 		}
 		else
 		{
 			_price = _data.cost2;
 			_priceLabel.text = _data.cost2.ToString();
-			_conditionLabel.text = string.Format(text, _data.top2, _data.bottom2);
+			_conditionLabel.text = string.Format(conditionFormat, _data.top2, _data.bottom2);
 		}
 		// A locked item replaces the rank text with the localized text whose key is conditionID.
 		if (!IsMapIDArrived())

@@ -191,9 +191,9 @@ public class GuideWnd :BaseWnd
         // outlive their step.
         if (allEffectObj.Count > 0)
         {
-            foreach (var item in allEffectObj)
+            foreach (var effectObj in allEffectObj)
             {
-                GameObject.DestroyImmediate(item);
+                GameObject.DestroyImmediate(effectObj);
             }
             allEffectObj.Clear();
         }
@@ -261,52 +261,52 @@ public class GuideWnd :BaseWnd
         // The left strip copies the right strip's height, so the right strip must be scaled first.
         myGuide.left.localScale = new Vector3(tempData.leftBottomPos.x, myGuide.right.localScale.y, 1);
 
-        foreach (var item in tempData.EffectList)
+        foreach (var effect in tempData.EffectList)
         {
             // The drag hand uses its moving variant; the name is changed on the shared step data,
             // so a step loaded again keeps "ShouzhiMove".
-            if (item.EffectName == "Shouzhi" && NowGuide.CanDragCard)
+            if (effect.EffectName == "Shouzhi" && NowGuide.CanDragCard)
             {
-                item.EffectName += "Move";
+                effect.EffectName += "Move";
             }
-            GameObject ObjTemp = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Wnd/GuideWnd/" + item.EffectName) as GameObject;
+            GameObject ObjTemp = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Wnd/GuideWnd/" + effect.EffectName) as GameObject;
             GameObject NewObjTemp = NGUITools.AddChild(myGuide.gameObject, ObjTemp);
-            if (item.EffectName.Contains("Shouzhi"))
+            if (effect.EffectName.Contains("Shouzhi"))
             {
-                NewObjTemp.transform.localPosition = item.EffectPos + new Vector3(-480, -320, -135);
+                NewObjTemp.transform.localPosition = effect.EffectPos + new Vector3(-480, -320, -135);
             }
             else
             {
-                NewObjTemp.transform.localPosition = item.EffectPos + new Vector3(-480, -320, -130);
+                NewObjTemp.transform.localPosition = effect.EffectPos + new Vector3(-480, -320, -130);
             }
 
-            NewObjTemp.transform.localEulerAngles = item.EffectAngle;
-            if (item.EffectName == "masker")
+            NewObjTemp.transform.localEulerAngles = effect.EffectAngle;
+            if (effect.EffectName == "masker")
             {
                 // The masker is 10 units larger than the hole and shifted back by 5 on each side,
                 // so it overlaps the hole's edge by 5 all round.
                 NewObjTemp.transform.localPosition = tempData.leftBottomPos + new Vector3(-485, -325, -130);
                 NewObjTemp.transform.localScale = new Vector3(tempData.rightTopPos.x - tempData.leftBottomPos.x + 10, tempData.rightTopPos.y - tempData.leftBottomPos.y + 10, 1);
             }
-            if (item.EffectName == "Shouzhi")
+            if (effect.EffectName == "Shouzhi")
             {
                 NewObjTemp.transform.localEulerAngles = new Vector3(0, 180, 0);
                 NewObjTemp.transform.localScale = new Vector3(2.5F, 2.5F, 2.5F);
             }
-            if (item.EffectName == "yuanquan")
+            if (effect.EffectName == "yuanquan")
             {
                 NewObjTemp.transform.localPosition = tempData.leftBottomPos + new Vector3(-480, -320, -130);
                 NewObjTemp.transform.localScale = new Vector3(tempData.rightTopPos.x - tempData.leftBottomPos.x, tempData.rightTopPos.y - tempData.leftBottomPos.y, 1);
             }
             allEffectObj.Add(NewObjTemp);
 
-            if (item.EffectName == "UI_Arrow_1"  && NowGuide.CanDragCard)
+            if (effect.EffectName == "UI_Arrow_1"  && NowGuide.CanDragCard)
             {
                 NewObjTemp.transform.localEulerAngles = new Vector3(0, 270, 0);
                 NewObjTemp.transform.localScale = new Vector3(80, 80, 1F);
             }
 
-            if (item.EffectName == "UI_Arrow_2" && NowGuide.CanDragCard)
+            if (effect.EffectName == "UI_Arrow_2" && NowGuide.CanDragCard)
             {
                 NewObjTemp.transform.localEulerAngles = new Vector3(0, 270, 0);
                 NewObjTemp.transform.localScale = new Vector3(30, 60, 1F);

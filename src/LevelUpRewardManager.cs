@@ -15,16 +15,16 @@ public class LevelUpRewardManager
         // level, so the list is expected to be sorted by ascending level.
         int lv = GameApp.GetMainRole().Level;
 
-        List<DBLevelRewardData> list = new List<DBLevelRewardData>();
-        if (DBManager.GetDBLevelReward().TryGetList(ref list))
+        List<DBLevelRewardData> rewardList = new List<DBLevelRewardData>();
+        if (DBManager.GetDBLevelReward().TryGetList(ref rewardList))
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < rewardList.Count; i++)
             {
                 //低于需要的等级
-                if (lv < list[i].Level) return false;
+                if (lv < rewardList[i].Level) return false;
 
 
-                bool ret = RoleLevelUpReward.Instance().IsGot(list[i].Level);
+                bool ret = RoleLevelUpReward.Instance().IsGot(rewardList[i].Level);
                 if (!ret)
                 {
                     // True as soon as a reached level has not been claimed.

@@ -182,15 +182,15 @@ public class LianHuaWnd : BaseWnd
 
         if (sendUlong.Count == 0)
         {
-            foreach (var item in CardData.Instance().GetCardDic())
+            foreach (var cardEntry in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)PetRank.PR_Gold
-                    && item.Value.Level == 1
-                     && item.Value.DBData.CardFlash == 0
-                     && item.Value.DBData.ReactantType == 1
-                    && !item.Value.isInGroupData())
+                if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Gold
+                    && cardEntry.Value.Level == 1
+                     && cardEntry.Value.DBData.CardFlash == 0
+                     && cardEntry.Value.DBData.ReactantType == 1
+                    && !cardEntry.Value.isInGroupData())
                 {
-                    typeone.Add(item.Key);
+                    typeone.Add(cardEntry.Key);
                 }
                 // Stops at six, so a list never exceeds the slot count.
                 if (typeone.Count == 6)
@@ -198,30 +198,30 @@ public class LianHuaWnd : BaseWnd
                     break;
                 }
             }
-            foreach (var item in CardData.Instance().GetCardDic())
+            foreach (var cardEntry in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)PetRank.PR_Red
-                    && item.Value.Level == 1
-                    && item.Value.DBData.CardFlash == 0
-                    && item.Value.DBData.ReactantType == 2
-                    && !item.Value.isInGroupData())
+                if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Red
+                    && cardEntry.Value.Level == 1
+                    && cardEntry.Value.DBData.CardFlash == 0
+                    && cardEntry.Value.DBData.ReactantType == 2
+                    && !cardEntry.Value.isInGroupData())
                 {
-                    typetow.Add(item.Key);
+                    typetow.Add(cardEntry.Key);
                 }
                 if (typetow.Count == 6)
                 {
                     break;
                 }
             }
-            foreach (var item in CardData.Instance().GetCardDic())
+            foreach (var cardEntry in CardData.Instance().GetCardDic())
             {
-                if (item.Value.DBData.Rank == (int)PetRank.PR_Red
-                    && item.Value.Level == 1
-                    && item.Value.DBData.CardFlash == 1
-                    && item.Value.DBData.ReactantType == 3
-                    && !item.Value.isInGroupData())
+                if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Red
+                    && cardEntry.Value.Level == 1
+                    && cardEntry.Value.DBData.CardFlash == 1
+                    && cardEntry.Value.DBData.ReactantType == 3
+                    && !cardEntry.Value.isInGroupData())
                 {
-                    typethree.Add(item.Key);
+                    typethree.Add(cardEntry.Key);
                 }
                 if (typethree.Count == 6)
                 {
@@ -270,20 +270,20 @@ public class LianHuaWnd : BaseWnd
         {
             if (SendTye == 1)
             {
-                foreach (var item in CardData.Instance().GetCardDic())
+                foreach (var cardEntry in CardData.Instance().GetCardDic())
                 {
                     // Counting before matching means a partial selection grows to exactly six at
                     // most.
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)PetRank.PR_Gold
-                        && item.Value.Level == 1
-                         && item.Value.DBData.CardFlash == 0
-                         && item.Value.DBData.ReactantType == 1
-                        && !item.Value.isInGroupData()
-                        && sendUlong.Contains(item.Key) == false)
+                    if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Gold
+                        && cardEntry.Value.Level == 1
+                         && cardEntry.Value.DBData.CardFlash == 0
+                         && cardEntry.Value.DBData.ReactantType == 1
+                        && !cardEntry.Value.isInGroupData()
+                        && sendUlong.Contains(cardEntry.Key) == false)
                     {
-                        sendUlong.Add(item.Key);
+                        sendUlong.Add(cardEntry.Key);
                     }
                 }
                 // Rebuilds the preview even when no card was added.
@@ -291,36 +291,36 @@ public class LianHuaWnd : BaseWnd
             }
             if (SendTye == 2)
             {
-                foreach (var item in CardData.Instance().GetCardDic())
+                foreach (var cardEntry in CardData.Instance().GetCardDic())
                 {
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)PetRank.PR_Red
-                        && item.Value.Level == 1
-                        && item.Value.DBData.CardFlash == 0
-                        && item.Value.DBData.ReactantType == 2
-                        && !item.Value.isInGroupData()
-                    && sendUlong.Contains(item.Key) == false)
+                    if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Red
+                        && cardEntry.Value.Level == 1
+                        && cardEntry.Value.DBData.CardFlash == 0
+                        && cardEntry.Value.DBData.ReactantType == 2
+                        && !cardEntry.Value.isInGroupData()
+                    && sendUlong.Contains(cardEntry.Key) == false)
                     {
-                        sendUlong.Add(item.Key);
+                        sendUlong.Add(cardEntry.Key);
                     }
                 }
                 comfirmSend(sendUlong);
             }
             if (SendTye == 3)
             {
-                foreach (var item in CardData.Instance().GetCardDic())
+                foreach (var cardEntry in CardData.Instance().GetCardDic())
                 {
                     if (sendUlong.Count == 6)
                         break;
-                    if (item.Value.DBData.Rank == (int)PetRank.PR_Red
-                        && item.Value.Level == 1
-                        && item.Value.DBData.CardFlash == 1
-                        && item.Value.DBData.ReactantType == 3
-                        && !item.Value.isInGroupData()
-                        && sendUlong.Contains(item.Key) == false)
+                    if (cardEntry.Value.DBData.Rank == (int)PetRank.PR_Red
+                        && cardEntry.Value.Level == 1
+                        && cardEntry.Value.DBData.CardFlash == 1
+                        && cardEntry.Value.DBData.ReactantType == 3
+                        && !cardEntry.Value.isInGroupData()
+                        && sendUlong.Contains(cardEntry.Key) == false)
                     {
-                        sendUlong.Add(item.Key);
+                        sendUlong.Add(cardEntry.Key);
                     }
                 }
                 comfirmSend(sendUlong);
@@ -402,8 +402,8 @@ public class LianHuaWnd : BaseWnd
         if (RemianChipData.Count > 0)
         {
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd");
-            string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-            ActiveRewardWnd.Instance.Show(str, RemianChipData, ActiveRewardWnd.WinStyle.Blue);
+            string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+            ActiveRewardWnd.Instance.Show(title, RemianChipData, ActiveRewardWnd.WinStyle.Blue);
             UIEventListener.Get(GameObject.Find("Blue/Zhezhao")).onClick += ResetWnd;
         }
         else

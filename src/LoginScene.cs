@@ -252,10 +252,10 @@ public class LoginScene : SceneBase
         // already running. An out-of-range index, an empty slot or a non-idle model returns null.
         if ((0 <= index && index < previewPets.Length) && previewPets[index] != null && previewPets[index].m_ObjInstance.GetComponent<Animation>().IsPlaying("Idle"))
         {
-            string[] temp = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
+            string[] animNames = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
             // The int overload of Random.Range excludes its upper bound, so the pick is 0..3 and
             // covers all four names.
-            string animName = temp[UnityEngine.Random.Range(0, 4)];
+            string animName = animNames[UnityEngine.Random.Range(0, 4)];
 
             // A model without the chosen clip does nothing this call and returns null.
             if (false == previewPets[index].m_ObjInstance.GetComponent<Animation>().GetClip(animName))
@@ -394,7 +394,7 @@ public class LoginScene : SceneBase
                 case PreviousSceneEnum.eBattle:
                     {
 
-                        BattleWnd temp = GameApp.GetUIManager().GetWnd("BattleWnd") as BattleWnd;
+                        BattleWnd battleWnd = GameApp.GetUIManager().GetWnd("BattleWnd") as BattleWnd;
                         LevelWnd levelwnd = GameApp.GetUIManager().GetWnd("LevelWnd") as LevelWnd;
 
                         // levelwnd.levelDBData must still hold the level just fought.
@@ -499,7 +499,7 @@ public class LoginScene : SceneBase
                         }
                         // When the battle window asks to return to the push map, the star finish
                         // animation is skipped.
-                        if (temp != null && temp.IsNeedReturnPushMap)
+                        if (battleWnd != null && battleWnd.IsNeedReturnPushMap)
                         {
                             break;
                         }

@@ -31,8 +31,8 @@ public class MonstersInfoFrameWndComponent : MonoBehaviour
 			};
 			if (!_isEnableStarChange())
 			{
-				string text = GameApp.GetLocalization().GetText("UILocal", "50099");
-				GameApp.GetUIManager().PopNotifyMessageWnd(text, true, okCallback);
+				string notice = GameApp.GetLocalization().GetText("UILocal", "50099");
+				GameApp.GetUIManager().PopNotifyMessageWnd(notice, true, okCallback);
 				return;
 			}
 			// In the new-player phase, players below the level required by system-open entry 22

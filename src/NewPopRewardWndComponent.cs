@@ -3576,9 +3576,9 @@ public class NewPopRewardWndComponent : MonoBehaviour
         {
             SprtStateCopy chipCard = NGUITools.AddChild(DataScript.gameObject, sprtChipMask.gameObject).GetComponent<SprtStateCopy>();
             chipCard.texCopyTarget = DataScript.Card;
-            Vector3 v3 = chipCard.transform.localPosition;
-            v3.z = -3.0f;
-            chipCard.transform.localPosition = v3;
+            Vector3 chipPos = chipCard.transform.localPosition;
+            chipPos.z = -3.0f;
+            chipCard.transform.localPosition = chipPos;
         }
 
         return DataScript;
@@ -3617,9 +3617,9 @@ public class NewPopRewardWndComponent : MonoBehaviour
         {
             SprtStateCopy chipCard = NGUITools.AddChild(DataScript.gameObject, sprtChipMask.gameObject).GetComponent<SprtStateCopy>();
             chipCard.texCopyTarget = DataScript.Card;
-            Vector3 v3 = chipCard.transform.localPosition;
-            v3.z = -3.0f;
-            chipCard.transform.localPosition = v3;
+            Vector3 chipPos = chipCard.transform.localPosition;
+            chipPos.z = -3.0f;
+            chipCard.transform.localPosition = chipPos;
         }
 
         return DataScript;

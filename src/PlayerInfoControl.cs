@@ -1996,11 +1996,11 @@ public class PlayerInfoControl : MonoBehaviour
 		iTween.ValueTo( this.gameObject, iTween.Hash( "from", tweenFrom, "to", tweenTo, "easeType", iTween.EaseType.linear, "onupdate", "OnGroupScoreUpdate" ) );
 	}
 
-	void OnGroupScoreUpdate( object obj )
+	void OnGroupScoreUpdate( object tweenValue )
 	{
 		// iTween passes the tweened value as a boxed number, so it is converted and truncated to
 		// int for display.
-		int update = Convert.ToInt32( obj );
+		int update = Convert.ToInt32( tweenValue );
 		SetLabelContent( GroupScoreLbl, update.ToString() );
 	}
 	
@@ -2462,21 +2462,21 @@ public class PlayerInfoControl : MonoBehaviour
             // with open id 10 is unlocked for the player's level.
             if (kvp.Value.Level > 10 && GameApp.GetMainRole().Level >= DBManager.GetDBFileMerge().GetSystemOpen(10).PlayerLevel)
             {
-                UInt32 num = 0;
+                UInt32 duplicateCount = 0;
                 foreach (KeyValuePair<UInt64, Pet> kvp2 in CardData.Instance().GetCardDic())
                 {
                     // Duplicates are other cards with the same DB id; the card itself is excluded
                     // by comparing network object ids.
                     if (kvp2.Value.DBData.ID == kvp.Value.DBData.ID && kvp2.Value.m_NetObjectID != kvp.Value.m_NetObjectID)
                     {
-                        num++;
+                        duplicateCount++;
                     }
                 }
 
                 // Breakthrough stops at 6. The table is looked up by the next breakthrough level.
                 // For example, a card at breakthrough 2 with 3 duplicates lights the dot if entry
                 // 3 needs at most 3 cards.
-                if (kvp.Value.BreakThroughNum < 6 && DBManager.GetDBPet().GetDicPetTuPoDBData()[kvp.Value.BreakThroughNum + 1].NeedCardNum <= (long)num)
+                if (kvp.Value.BreakThroughNum < 6 && DBManager.GetDBPet().GetDicPetTuPoDBData()[kvp.Value.BreakThroughNum + 1].NeedCardNum <= (long)duplicateCount)
                 {
                     return true;
                 }

@@ -61,7 +61,7 @@ public class PreviewGetPet : MonoBehaviour
     private string ReActiveWnd = "";
     private float x = 0;
     private bool canDrag = false;
-    private string[] str = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
+    private string[] clickAnimNames = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
 
     public Pet IndexPet = null;
 
@@ -144,8 +144,8 @@ public class PreviewGetPet : MonoBehaviour
         if (IndexPet.DBData.ID != 0 && target.GetComponent<Animation>().IsPlaying("Idle"))
         {
             // Random.Range with int arguments excludes the upper bound, so 0..3 covers all four
-            // names in str.
-            string tempName = str[UnityEngine.Random.Range(0, 4)];
+            // names in clickAnimNames.
+            string tempName = clickAnimNames[UnityEngine.Random.Range(0, 4)];
             // A model that lacks the chosen clip simply skips this tap rather than falling back to
             // another name.
             if (!target.GetComponent<Animation>().GetClip(tempName))
@@ -624,14 +624,14 @@ public class PreviewGetPet : MonoBehaviour
             NumID = 5;
         }
 
-        UISprite[] temp = StarSpr.GetComponentsInChildren<UISprite>();
-        foreach (UISprite t in temp)
+        UISprite[] starSprites = StarSpr.GetComponentsInChildren<UISprite>();
+        foreach (UISprite star in starSprites)
         {
-            t.enabled = false;
+            star.enabled = false;
         }
 
         for (int j = 0; j < NumID; j++)
-            temp[j].enabled = true;
+            starSprites[j].enabled = true;
 
         // The row shifts left by 15 per extra star to stay centred; 3 stars gives an x of -30.
         StarSpr.transform.localPosition = new Vector3(-15 * (NumID - 1), -63, 0);

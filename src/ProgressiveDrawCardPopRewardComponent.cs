@@ -45,25 +45,25 @@ public class ProgressiveDrawCardPopRewardComponent :  MonoBehaviour
     /// </summary>
     void _Destroy()
     {
-        List<uint> list = new List<uint>();
+        List<uint> keys = new List<uint>();
 
         foreach (uint key in _dic.Keys)
         {
             uint keyR = key;
 
-            list.Add(keyR);
+            keys.Add(keyR);
         }
 
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < keys.Count; i++)
         {
-            uint temp = list[i];
+            uint rowKey = keys[i];
 
-            NGUITools.Destroy(_dic[temp].gameObject);
+            NGUITools.Destroy(_dic[rowKey].gameObject);
         }
 
         _dic.Clear();
 
-        list.Clear();
+        keys.Clear();
     }
 
     public void SetTitle(string title)

@@ -381,12 +381,12 @@ public class SelectShiPinLianHuaPanel : MonoBehaviour
         }
         prefabRole = null;
         SingleCardTemplate = null;
-        foreach (var temp in allListCard)
+        foreach (var shiPinTemplate in allListCard)
         {
-            if (temp != null)
+            if (shiPinTemplate != null)
             {
                 // Only the components in the list are destroyed here, not their GameObjects.
-                DestroyImmediate(temp);
+                DestroyImmediate(shiPinTemplate);
             }
         }
         allListCard.Clear();

@@ -164,8 +164,8 @@ public class SingleRechargeComponent : MonoBehaviour
 		if(DBSingleRecharge.Instance().TryGetData(_type, key, ref data))
 		{
 			GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-			string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-			ActiveRewardWnd.Instance.Show(str, data.AwardList,ActiveRewardWnd.WinStyle.Blue);
+			string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+			ActiveRewardWnd.Instance.Show(title, data.AwardList,ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 
@@ -195,36 +195,36 @@ public class SingleRechargeComponent : MonoBehaviour
 	/// </summary>
 	private string _GetTimeString(uint secondes)
 	{
-		string str = string.Empty;
+		string timeText = string.Empty;
 		uint count = 0;
 		
 		if (secondes >= 86400)
 		{
 			count = secondes/86400;
-			str = GameApp.GetLocalization().GetText("UILocal","50239");
+			timeText = GameApp.GetLocalization().GetText("UILocal","50239");
 		}
 		else if (secondes >= 3600)
 		{
 			count = secondes/3600;
-			str = GameApp.GetLocalization().GetText("UILocal","50240");
+			timeText = GameApp.GetLocalization().GetText("UILocal","50240");
 		}
 		else if (secondes >= 60)
 		{
 			count = secondes/60;
-			str = GameApp.GetLocalization().GetText("UILocal","50241");
+			timeText = GameApp.GetLocalization().GetText("UILocal","50241");
 		}
 		else if (secondes >= 0)
 		{
 			count = secondes;
-			str = GameApp.GetLocalization().GetText("UILocal","50242");
+			timeText = GameApp.GetLocalization().GetText("UILocal","50242");
 		}
 		else
 		{
 			count = secondes;
-			str = GameApp.GetLocalization().GetText("UILocal","50242");
+			timeText = GameApp.GetLocalization().GetText("UILocal","50242");
 		}
-		str = string.Format(str, count);
-		return str;
+		timeText = string.Format(timeText, count);
+		return timeText;
 	}
 
 

@@ -37,7 +37,7 @@ public class StarSoulProgress : MonoBehaviour
         }
 
         selectedMission = null;
-        DailyMission temp = null;
+        DailyMission serverMission = null;
         // Stages are ordered by their target count so the first unfinished or unclaimed stage is
         // found first.
         tempDailyMissionList.Sort((DBDailyMission a, DBDailyMission b) => { return a.Num.CompareTo(b.Num); });
@@ -46,14 +46,14 @@ public class StarSoulProgress : MonoBehaviour
             DailyMission tempDaily = tempTotalDailyMissionList.Find((DailyMission item) => { return item.mMissionIndex == tempDailyMissionList[i].mID; });
             if (tempDaily != null)
             {
-                temp = tempDaily;
+                serverMission = tempDaily;
             }
             else
             {
                 continue;
             }
 
-            if (temp == null)
+            if (serverMission == null)
             {
                 Debuger.LogWarning("Missing server data."+ tempDailyMissionList[i].mID);
                 foreach (DailyMission item in tempTotalDailyMissionList)
@@ -65,9 +65,9 @@ public class StarSoulProgress : MonoBehaviour
 
             // The first stage whose target is not yet reached becomes the shown stage even if it
             // is unclaimed, so the bar shows the next goal.
-            if (temp.mPassNum < tempDailyMissionList[i].Num)
+            if (serverMission.mPassNum < tempDailyMissionList[i].Num)
             {
-                if (temp.mIsGot > 0)
+                if (serverMission.mIsGot > 0)
                 {
                     Debuger.LogWarning("Server data error!!!");
                 }
@@ -78,7 +78,7 @@ public class StarSoulProgress : MonoBehaviour
             {
                 // Stages that are reached and already claimed are skipped; a reached stage that is
                 // not yet claimed is shown so it can be claimed.
-                if (temp.mIsGot > 0)
+                if (serverMission.mIsGot > 0)
                 {
                     continue;
                 }
@@ -90,7 +90,7 @@ public class StarSoulProgress : MonoBehaviour
             }
         }
 
-        if (temp == null)
+        if (serverMission == null)
         {
             Debuger.LogWarning("Daily mission data error!!!!");
             return;
@@ -101,25 +101,25 @@ public class StarSoulProgress : MonoBehaviour
         {
             // When every stage is done, the last matched server entry is shown, marked as
             // finished.
-            selectedMission = tempDailyMissionList.Find((DBDailyMission item) => { return item.mID == temp.mMissionIndex; });
+            selectedMission = tempDailyMissionList.Find((DBDailyMission item) => { return item.mID == serverMission.mMissionIndex; });
             isAllFinished = true;
             Debuger.Log("All star soul rewards is got.");
         }
 
         // missionState keeps the entry used for the progress text, which isCanGot checks again
         // before a claim.
-        missionState = temp;
+        missionState = serverMission;
 
         iconControl.Init();
         iconControl.SetData(selectedMission.rewardData, string.Empty);
         iconControl.OnClick = OnClickIcon;
         lblStarSoulTips.text = isAllFinished ? GameApp.GetLocalization().GetText("UILocal", "10250") : GameApp.GetLocalization().GetText("UILocal", selectedMission.mNote);
-        lblNumerator.text = temp.mPassNum.ToString();
+        lblNumerator.text = serverMission.mPassNum.ToString();
         lblDenominator.text = selectedMission.Num.ToString();
         // The slider fraction is progress over the stage target, for example 3 of 12 gives 0.25.
-        sldProgress.sliderValue = (float)temp.mPassNum / (float)selectedMission.Num;
+        sldProgress.sliderValue = (float)serverMission.mPassNum / (float)selectedMission.Num;
 
-        if (temp.mIsGot > 0 || temp.mPassNum < selectedMission.Num)
+        if (serverMission.mIsGot > 0 || serverMission.mPassNum < selectedMission.Num)
         {
             sprtButtonBG.spriteName = "QuSeFangAnNiu";
             isButtonEnabled = false;
@@ -168,22 +168,22 @@ public class StarSoulProgress : MonoBehaviour
             if (dailyMission != null)
             {
 
-                DBRewardRuleItemData temp = new DBRewardRuleItemData();
+                DBRewardRuleItemData reward = new DBRewardRuleItemData();
                 if (dailyMission.mGold > 0)
                 {
-                    temp.type = (byte)RewardType.AT_GOLD;
-                    temp.paramList.Add(dailyMission.mGold);
+                    reward.type = (byte)RewardType.AT_GOLD;
+                    reward.paramList.Add(dailyMission.mGold);
                 }
                 else if (dailyMission.mProtoss > 0)
                 {
-                    temp.type = (byte)RewardType.AT_Protoss;
-                    temp.paramList.Add(dailyMission.mProtoss);
+                    reward.type = (byte)RewardType.AT_Protoss;
+                    reward.paramList.Add(dailyMission.mProtoss);
                 }
                 else if (dailyMission.mCardNum > 0)
                 {
-                    temp.type = (byte)RewardType.AT_CARD;
-                    temp.paramList.Add(dailyMission.mCardID);
-                    temp.paramList.Add(dailyMission.mCardNum);
+                    reward.type = (byte)RewardType.AT_CARD;
+                    reward.paramList.Add(dailyMission.mCardID);
+                    reward.paramList.Add(dailyMission.mCardNum);
                 }
                 DailyMissionWnd wnd = GameApp.GetUIManager().GetWnd("DailyMissionWnd") as DailyMissionWnd;
 

@@ -296,11 +296,11 @@ public class TuPoPanel : MonoBehaviour
 	private void SelectTuPo(GameObject go)
 	{
 		List<ulong> candidateIds = new List<ulong>();
-		foreach (KeyValuePair<ulong, Pet> item in CardData.Instance().GetCardDic())
+		foreach (KeyValuePair<ulong, Pet> cardEntry in CardData.Instance().GetCardDic())
 		{
-			if (item.Value.DBData != null && item.Key != 0L && item.Value.DBData.Skill2ID != string.Empty && item.Value.DBData.Skill2ID != "0")
+			if (cardEntry.Value.DBData != null && cardEntry.Key != 0L && cardEntry.Value.DBData.Skill2ID != string.Empty && cardEntry.Value.DBData.Skill2ID != "0")
 			{
-				candidateIds.Add(item.Key);
+				candidateIds.Add(cardEntry.Key);
 			}
 		}
 		if (candidateIds.Count == 0)
@@ -411,33 +411,33 @@ public class TuPoPanel : MonoBehaviour
 	private void SortRaMainCard(int BreakThroughNum)
 	{
 		Debuger.Log("##################" + BreakThroughNum);
-		BlueRewardItemControl[] componentsInChildren = base.gameObject.GetComponentsInChildren<BlueRewardItemControl>();
-		if (componentsInChildren.Length != 0)
+		BlueRewardItemControl[] rewardItems = base.gameObject.GetComponentsInChildren<BlueRewardItemControl>();
+		if (rewardItems.Length != 0)
 		{
-			BlueRewardItemControl[] array = componentsInChildren;
-			for (int i = 0; i < array.Length; i++)
+			BlueRewardItemControl[] itemsToDestroy = rewardItems;
+			for (int i = 0; i < itemsToDestroy.Length; i++)
 			{
-				UnityEngine.Object.DestroyImmediate(array[i].gameObject);
+				UnityEngine.Object.DestroyImmediate(itemsToDestroy[i].gameObject);
 			}
 		}
-		CardTemplateControl[] componentsInChildren2 = base.gameObject.GetComponentsInChildren<CardTemplateControl>();
-		if (componentsInChildren2.Length != 0)
+		CardTemplateControl[] cardControls = base.gameObject.GetComponentsInChildren<CardTemplateControl>();
+		if (cardControls.Length != 0)
 		{
-			CardTemplateControl[] array2 = componentsInChildren2;
-			for (int i = 0; i < array2.Length; i++)
+			CardTemplateControl[] cardsToDestroy = cardControls;
+			for (int i = 0; i < cardsToDestroy.Length; i++)
 			{
-				UnityEngine.Object.DestroyImmediate(array2[i].gameObject);
+				UnityEngine.Object.DestroyImmediate(cardsToDestroy[i].gameObject);
 			}
 		}
 		AllPet.Clear();
 		Pet pet = CardData.Instance().GetCardDic()[ToPoRoleID];
-		foreach (KeyValuePair<ulong, Pet> item in CardData.Instance().GetCardDic())
+		foreach (KeyValuePair<ulong, Pet> cardEntry in CardData.Instance().GetCardDic())
 		{
 			// Materials are cards with the same DB ID that are not in a group and are not the
 			// target itself.
-			if (item.Value.DBData != null && pet.DBData.ID == item.Value.DBData.ID && !item.Value.isInGroupData() && item.Value.m_NetObjectID != ToPoRoleID)
+			if (cardEntry.Value.DBData != null && pet.DBData.ID == cardEntry.Value.DBData.ID && !cardEntry.Value.isInGroupData() && cardEntry.Value.m_NetObjectID != ToPoRoleID)
 			{
-				AllPet.Add(item.Value);
+				AllPet.Add(cardEntry.Value);
 			}
 		}
 		// At the cap both cards show the current rank and no material slots are built.

@@ -35,7 +35,7 @@ public class UICharInfo : MonoBehaviour
 
 	private bool showIdle = false;
 
-	private string[] str = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
+	private string[] clickAnimNames = new string[] { "Buff", "MagATK", "PhyATK", "Victory" };
 
 	//角色属性文本显示集合
 	public UILabel[] AttributeLabels = new UILabel[10];
@@ -83,8 +83,8 @@ public class UICharInfo : MonoBehaviour
     {
         if (id != 0 && mTargetPet.m_ObjInstance.GetComponent<Animation>().IsPlaying("Idle"))
         {
-            // Range(0, 4) excludes 4, so this picks one of the four clip names in str.
-            var tempAnim = str[UnityEngine.Random.Range(0, 4)];
+            // Range(0, 4) excludes 4, so this picks one of the four clip names in clickAnimNames.
+            var tempAnim = clickAnimNames[UnityEngine.Random.Range(0, 4)];
             
             if (!mTargetPet.m_ObjInstance.GetComponent<Animation>().GetClip(tempAnim))
             {

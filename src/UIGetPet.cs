@@ -28,7 +28,7 @@ public class UIGetPet : MonoBehaviour
     public Transform backTrans;
     private float x;
     private bool canDrag;
-    private string[] str = new string[4] { "Buff", "MagATK", "PhyATK", "Victory"};
+    private string[] clickAnimNames = new string[4] { "Buff", "MagATK", "PhyATK", "Victory"};
     public Pet IndexPet;
     public PreviewLevelUpData DBTempPreviewData;
     private bool showIdle;
@@ -75,7 +75,7 @@ public class UIGetPet : MonoBehaviour
             if (IndexPet.m_ObjInstance.GetComponent<Animation>().IsPlaying("Idle"))
             {
                 // Random.Range with ints excludes the upper bound, so 0..3 covers all four names.
-                string TempAni = str[UnityEngine.Random.Range(0, 4)];
+                string TempAni = clickAnimNames[UnityEngine.Random.Range(0, 4)];
 
                 // Models without that clip do nothing instead of fading to a missing animation.
                 if (!IndexPet.m_ObjInstance.GetComponent<Animation>().GetClip(TempAni))
@@ -139,8 +139,8 @@ public class UIGetPet : MonoBehaviour
             target.transform.localScale = new Vector3(modleTall, modleTall, modleTall);
             target.transform.localPosition = new Vector3(0, 0, -130);
             target.transform.localEulerAngles = new Vector3(0, 180, 0);
-            Transform[] trans = target.GetComponentsInChildren<Transform>();
-            foreach (Transform o in trans)
+            Transform[] placeholderTransforms = target.GetComponentsInChildren<Transform>();
+            foreach (Transform o in placeholderTransforms)
                 o.gameObject.layer = (int)GlobalSetting.Layer.UILayer;
 
             StarName.text = GameApp.GetLocalization().GetText("UILocal", 22010);
@@ -153,14 +153,14 @@ public class UIGetPet : MonoBehaviour
         // and the exp preview bar is hidden.
         if (ID == ActiveID)
         {
-            Pet temp = CardData.Instance().GetCardByUniqueID(ID);
+            Pet currentPet = CardData.Instance().GetCardByUniqueID(ID);
 
-            LV.text = temp.Level.ToString() + "/" + temp.PropertyValue.MaxLevel.ToString();
+            LV.text = currentPet.Level.ToString() + "/" + currentPet.PropertyValue.MaxLevel.ToString();
 
-            if (temp.DBData.HP_Value != 0)
-                HP.text = temp.PropertyValue.HP.ToString();
+            if (currentPet.DBData.HP_Value != 0)
+                HP.text = currentPet.PropertyValue.HP.ToString();
 
-            if (DBManager.GetDBPet().GetPetData(temp.DBData.ID).ATK_Type != 0)
+            if (DBManager.GetDBPet().GetPetData(currentPet.DBData.ID).ATK_Type != 0)
             {
                 ATKType.text = GameApp.GetLocalization().GetText("UILocal", 20015);
             }
@@ -168,7 +168,7 @@ public class UIGetPet : MonoBehaviour
             {
                 ATKType.text = GameApp.GetLocalization().GetText("UILocal", 20014);
             }
-            ATK.text = temp.PropertyValue.ATK.ToString();
+            ATK.text = currentPet.PropertyValue.ATK.ToString();
 
             ExpUpon.parent.gameObject.SetActive(false);
             return;
@@ -182,19 +182,19 @@ public class UIGetPet : MonoBehaviour
 
         ActiveID = ID;
 
-        Pet temp2 = CardData.Instance().GetCardByUniqueID(ID);
+        Pet pet = CardData.Instance().GetCardByUniqueID(ID);
 
-        LV.text = temp2.Level.ToString() + "/" +temp2.PropertyValue.MaxLevel.ToString();
+        LV.text = pet.Level.ToString() + "/" +pet.PropertyValue.MaxLevel.ToString();
         // Remembered so SetTupoInfoUpdate can count up from the old max level.
-        OrLeveMax = (int)temp2.PropertyValue.MaxLevel;
+        OrLeveMax = (int)pet.PropertyValue.MaxLevel;
 
-        if (temp2.DBData.Cost != 0)
-            COST.text = temp2.BreakThroughNum.ToString();
+        if (pet.DBData.Cost != 0)
+            COST.text = pet.BreakThroughNum.ToString();
 
-        if (temp2.DBData.HP_Value != 0)
-            HP.text = temp2.PropertyValue.HP.ToString();
+        if (pet.DBData.HP_Value != 0)
+            HP.text = pet.PropertyValue.HP.ToString();
 
-        if (DBManager.GetDBPet().GetPetData(temp2.DBData.ID).ATK_Type != 0)
+        if (DBManager.GetDBPet().GetPetData(pet.DBData.ID).ATK_Type != 0)
         {
             ATKType.text = GameApp.GetLocalization().GetText("UILocal", 20015);
         }
@@ -202,36 +202,36 @@ public class UIGetPet : MonoBehaviour
         {
             ATKType.text = GameApp.GetLocalization().GetText("UILocal", 20014);
         }
-        ATK.text = temp2.PropertyValue.ATK.ToString();
+        ATK.text = pet.PropertyValue.ATK.ToString();
 
-        temp2.CreateInstance(GlobalSetting.Layer.NONE);
+        pet.CreateInstance(GlobalSetting.Layer.NONE);
 
-        IndexPet = temp2;
+        IndexPet = pet;
 
-        target = temp2.m_ObjInstance;
+        target = pet.m_ObjInstance;
         // Without a model there is nothing to place, so clicks, drag and skills are not set up.
-        if (temp2.m_ObjInstance == null)
+        if (pet.m_ObjInstance == null)
             return;
         target.transform.parent = RenwuPosition;
         target.transform.localScale = new Vector3(modleTall, modleTall, modleTall);
         target.transform.localPosition = new Vector3(0, 0, -130);
         target.transform.localEulerAngles = new Vector3(0, 180, 0);
         // Every child is moved to the UI layer so the UI camera renders the whole model.
-        Transform[] trant = target.GetComponentsInChildren<Transform>();
-        foreach (Transform o in trant)
+        Transform[] childTransforms = target.GetComponentsInChildren<Transform>();
+        foreach (Transform o in childTransforms)
             o.gameObject.layer = (int)GlobalSetting.Layer.UILayer;
 
-        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", temp2.DBData.NameID);
+        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", pet.DBData.NameID);
 
         UIEventListener.Get(ClickObj).onClick = ActiveOBj;
 
         UIEventListener.Get(choseStar_Button).onClick = ActivePreview;
         UIEventListener.Get(ClickObj).onPress = isActiveDrag;
 
-        SetStar(temp2.DBData.Rank);
-        SetDiBan(temp2.DBData.Race, temp2.DBData.Rank);
+        SetStar(pet.DBData.Rank);
+        SetDiBan(pet.DBData.Race, pet.DBData.Rank);
 
-        setSkill(temp2);
+        setSkill(pet);
 
         test(ID);
     }

@@ -51,12 +51,12 @@ public class WXShareComponent : MonoBehaviour {
 		SDKData.Instance().OnChanged -= _OnChanged;
 	}
 
-	void _SetMoney(uint num)
+	void _SetMoney(uint diamondCount)
 	{
-		DBRewardRuleItemData item = new DBRewardRuleItemData();
-		item.type = (byte)RewardType.AT_DIAMOND;
-		item.paramList.Add((int)num);
-		_firstShareIcon.SetData(item);
+		DBRewardRuleItemData reward = new DBRewardRuleItemData();
+		reward.type = (byte)RewardType.AT_DIAMOND;
+		reward.paramList.Add((int)diamondCount);
+		_firstShareIcon.SetData(reward);
 	}
 
 	void _OnChanged(uint errorcode,uint num)
@@ -113,8 +113,8 @@ public class WXShareComponent : MonoBehaviour {
 		}
 		else if(errorcode == 2)
 		{
-			string str = GameApp.GetLocalization().GetText("UILocal", "50426");
-			GameApp.GetUIManager().PopNotifyMessageWnd(str, true, null);
+			string notice = GameApp.GetLocalization().GetText("UILocal", "50426");
+			GameApp.GetUIManager().PopNotifyMessageWnd(notice, true, null);
 		}
 
 	}

@@ -171,36 +171,36 @@ public class XiaoFeiDontStopComponent : MonoBehaviour
         _CloseWaitingWnd();
 
         Debuger.Log("_CallBack:" + status);
-        string str = string.Empty;
+        string message = string.Empty;
 
         switch (status)
         {
             case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
-                str = GameApp.GetLocalization().GetText("UILocal", "50206");
+                message = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
-                str = GameApp.GetLocalization().GetText("UILocal", "50257");
+                message = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
-                str = GameApp.GetLocalization().GetText("UILocal", "50258");
+                message = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50259");
+                message = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50260");
+                message = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50261");
+                message = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
-                str = GameApp.GetLocalization().GetText("UILocal", "50262");
+                message = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
             default:
-                str = GameApp.GetLocalization().GetText("UILocal", "50243");
+                message = GameApp.GetLocalization().GetText("UILocal", "50243");
                 break;
         }
-        GameApp.GetUIManager().PopNotifyMessageWnd(str, true, null);
+        GameApp.GetUIManager().PopNotifyMessageWnd(message, true, null);
 
 
     }
@@ -209,8 +209,8 @@ public class XiaoFeiDontStopComponent : MonoBehaviour
     {
         GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
 
-        string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-        ActiveRewardWnd.Instance.Show(str, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
+        string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+        ActiveRewardWnd.Instance.Show(title, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
     }
     private void _SetTimeLabel()
     {

@@ -38,7 +38,7 @@ public class ZuDuiGetPet : MonoBehaviour
     private bool canDrag;
     private bool forbitDrag;
     private bool showIdle;
-    private string[] str = new string[4] { "Buff", "MagATK", "PhyATK", "Victory" };
+    private string[] clickAnimNames = new string[4] { "Buff", "MagATK", "PhyATK", "Victory" };
 
     void Awake()
     {
@@ -51,7 +51,7 @@ public class ZuDuiGetPet : MonoBehaviour
         // A new action only starts from Idle, so repeated clicks do not cut off an action.
         if (target != null && target.GetComponent<Animation>().IsPlaying("Idle"))
         {
-            string TempAni = str[UnityEngine.Random.Range(0, 4)];
+            string TempAni = clickAnimNames[UnityEngine.Random.Range(0, 4)];
             if (!target.GetComponent<Animation>().GetClip(TempAni))
             {
                 return;
@@ -93,11 +93,11 @@ public class ZuDuiGetPet : MonoBehaviour
         ActiveID = ID;
         DBActiveID = 0;
 
-        Pet temp = CardData.Instance().GetCardByUniqueID(ID);
-        LV.text = temp.Level.ToString() + "/" + temp.PropertyValue.MaxLevel.ToString();
-        temp.CreateInstance(GlobalSetting.Layer.NONE);
-        IndexPet = temp;
-        SetModel(temp);
+        Pet pet = CardData.Instance().GetCardByUniqueID(ID);
+        LV.text = pet.Level.ToString() + "/" + pet.PropertyValue.MaxLevel.ToString();
+        pet.CreateInstance(GlobalSetting.Layer.NONE);
+        IndexPet = pet;
+        SetModel(pet);
         UIEventListener.Get(choseStar_Button).onClick = ActivePreview;
         if (ShowType == 0)
         {
@@ -120,20 +120,20 @@ public class ZuDuiGetPet : MonoBehaviour
         modleTall = modleHeight;
         bakLong.transform.localScale = new Vector3(backWidth, backHeight, 1);
 
-        Pet temp = new Pet(DBID, 0);
+        Pet pet = new Pet(DBID, 0);
         LV.text = "1";
-        temp.CreateInstance(GlobalSetting.Layer.NONE);
-        IndexPet = temp;
-        SetModel(temp);
+        pet.CreateInstance(GlobalSetting.Layer.NONE);
+        IndexPet = pet;
+        SetModel(pet);
         UIEventListener.Get(choseStar_Button).onClick = DBActivePreview;
     }
 
-    void SetModel(Pet temp)
+    void SetModel(Pet pet)
     {
-        target = temp.m_ObjInstance;
-        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", temp.DBData.NameID);
-        SetStar(temp.DBData.Rank);
-        SetDiBan(temp.DBData.Race, temp.DBData.Rank);
+        target = pet.m_ObjInstance;
+        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", pet.DBData.NameID);
+        SetStar(pet.DBData.Rank);
+        SetDiBan(pet.DBData.Race, pet.DBData.Rank);
         // Without a model there is nothing to place.
         if (target == null)
             return;
@@ -142,8 +142,8 @@ public class ZuDuiGetPet : MonoBehaviour
         target.transform.localPosition = new Vector3(0, 0, -130);
         target.transform.localEulerAngles = new Vector3(0, 180, 0);
         // Every child is moved to the UI layer so the UI camera renders the whole model.
-        Transform[] trans = target.GetComponentsInChildren<Transform>();
-        foreach (Transform o in trans)
+        Transform[] childTransforms = target.GetComponentsInChildren<Transform>();
+        foreach (Transform o in childTransforms)
             o.gameObject.layer = (int)GlobalSetting.Layer.UILayer;
 
         UIEventListener.Get(ClickObj).onClick = ActiveOBj;
