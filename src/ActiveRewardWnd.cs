@@ -144,13 +144,13 @@ public class ActiveRewardComponent : MonoBehaviour
 		_titleLabel.text = title;
     }
 
-    public void SetData(List<DBRewardRuleItemData> list, ActiveRewardWnd.WinStyle type)
+    public void SetData(List<DBRewardRuleItemData> rewards, ActiveRewardWnd.WinStyle type)
     {
         // Old item instances are destroyed before new data is stored, so items from a previous
         // show do not pile up in the grid.
         _Destroy();
         _type = type;
-        _awardList = list;
+        _awardList = rewards;
     }
 
     public virtual void Show()
@@ -243,11 +243,11 @@ public class ActiveRewardComponent : MonoBehaviour
         GameObject cloneObj = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
         cloneObj.name = CommonFunc.GetCommonRewardNameString(data);
 
-        CommIconControl temp = cloneObj.GetComponent<CommIconControl>();
-        temp.Init();
-        temp.OnClick = _ClickPreview;
-        temp.SetData(data);
-        temp.gameObject.transform.localScale = _itemTemp.transform.localScale;
+        CommIconControl icon = cloneObj.GetComponent<CommIconControl>();
+        icon.Init();
+        icon.OnClick = _ClickPreview;
+        icon.SetData(data);
+        icon.gameObject.transform.localScale = _itemTemp.transform.localScale;
         _grid.Reposition();
         _list.Add(cloneObj);
     }
@@ -327,15 +327,15 @@ public class ActiveRewardWnd : BaseWnd
         _activeRewardComp.SetTitle(title);
     }
 
-    void _SetData(List<DBRewardRuleItemData> list,WinStyle type)
+    void _SetData(List<DBRewardRuleItemData> rewards,WinStyle type)
     {
-        _activeRewardComp.SetData(list, type);
+        _activeRewardComp.SetData(rewards, type);
         _activeRewardComp.Show();
     }
 
-    void _SetData(List<DBRewardRuleItemData> list, WinStyle type,bool showEffect)
+    void _SetData(List<DBRewardRuleItemData> rewards, WinStyle type,bool showEffect)
     {
-        _activeRewardComp.SetData(list, type);
+        _activeRewardComp.SetData(rewards, type);
         if (showEffect)
         {
             _activeRewardComp.Show();
@@ -349,58 +349,58 @@ public class ActiveRewardWnd : BaseWnd
     /// <summary>
     /// 整理数据
     /// </summary>
-    public void Show(string title, List<DBRewardRuleItemData> list, WinStyle type)
+    public void Show(string title, List<DBRewardRuleItemData> rewards, WinStyle type)
     {
-        List<DBRewardRuleItemData> tempList = new List<DBRewardRuleItemData>();
-        for (int i = 0; i < list.Count; i++)
+        List<DBRewardRuleItemData> mergedRewards = new List<DBRewardRuleItemData>();
+        for (int i = 0; i < rewards.Count; i++)
         {
             // Merges entries by type: types 1, 8 and 5 are summed into the first entry of that
             // type, and other types stay separate even when repeated.
-            int index = tempList.FindIndex((DBRewardRuleItemData item) =>
+            int index = mergedRewards.FindIndex((DBRewardRuleItemData item) =>
             {
-                return item.type == list[i].type;
+                return item.type == rewards[i].type;
             });
 
             if (index >= 0)
             {
                 //物品和火石要累加并合成一个和计算，其他类型的文字说明和图标有不同
-                if (list[i].type == 1 || list[i].type == 8 || list[i].type == 5)
+                if (rewards[i].type == 1 || rewards[i].type == 8 || rewards[i].type == 5)
                 {
-                    // Changes the count on the caller's item object, because tempList holds the
-                    // same references as list.
-                    tempList[index].SetNum(tempList[index].GetNum()+list[i].GetNum());
+                    // Changes the count on the caller's item object, because mergedRewards holds the
+                    // same references as rewards.
+                    mergedRewards[index].SetNum(mergedRewards[index].GetNum()+rewards[i].GetNum());
                     continue;
                 }
             }
-            tempList.Add(list[i]);
+            mergedRewards.Add(rewards[i]);
         }
 
-        _Show(title, tempList, type);
+        _Show(title, mergedRewards, type);
 
         GameApp.GetAudioManager().PlayUIAudio("154", 0f);
     }
 
 
-    void _Show(string title, List<DBRewardRuleItemData> list, WinStyle type)
+    void _Show(string title, List<DBRewardRuleItemData> rewards, WinStyle type)
     {
         _SetStyle(type);
         // The title is then set again through _SetTitle.
         _activeRewardComp.SetTitle(title);
         _SetTitle(title);
-        _SetData(list, type);
+        _SetData(rewards, type);
     }
 
-    void _ShowWithNoEffect(string title, List<DBRewardRuleItemData> list, WinStyle type)
+    void _ShowWithNoEffect(string title, List<DBRewardRuleItemData> rewards, WinStyle type)
     {
         _SetStyle(type);
         _activeRewardComp.SetTitle(title);
         _SetTitle(title);
-        _SetData(list, type,false);
+        _SetData(rewards, type,false);
     }
 
-    public void ShowWithNoMusic(string title, List<DBRewardRuleItemData> list, WinStyle type)
+    public void ShowWithNoMusic(string title, List<DBRewardRuleItemData> rewards, WinStyle type)
     {
-        _ShowWithNoEffect(title, list, type);
+        _ShowWithNoEffect(title, rewards, type);
     }
 
     /// <summary>

@@ -197,12 +197,12 @@ public class BonusWnd : BaseWnd {
 	{
 		// Children are copied into an array before any are destroyed, so the list being walked is
 		// not changed while it is read.
-		GameObject[] temp=new GameObject[focusControl.transform.childCount];
+		GameObject[] children=new GameObject[focusControl.transform.childCount];
 		for(int i=0;i<focusControl.transform.childCount;i++){
-			temp[i]=focusControl.transform.GetChild(i).gameObject;
+			children[i]=focusControl.transform.GetChild(i).gameObject;
 		}
-		for(int i=0;i<temp.Length;i++){
-			NGUITools.Destroy(temp[i]);
+		for(int i=0;i<children.Length;i++){
+			NGUITools.Destroy(children[i]);
 		}
 		dictBonusSet.Clear();//清空字典
 

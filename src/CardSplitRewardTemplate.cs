@@ -85,22 +85,22 @@ public class CardSplitRewardTemplate : MonoBehaviour
                 dragPanel = transform.Find("RewardPanel").GetComponent<UIPanel>();
             }
 
-            GameObject tempObject = AtlasManager.GetInstance().GetAtlasByID("IconAtlas") as GameObject;
+            GameObject atlasObj = AtlasManager.GetInstance().GetAtlasByID("IconAtlas") as GameObject;
 
-            if (null != tempObject)
+            if (null != atlasObj)
             {
-                iconAtlas = tempObject.GetComponent<UIAtlas>();
+                iconAtlas = atlasObj.GetComponent<UIAtlas>();
             }
             else
             {
                 Debug.LogError("Can Not Find IconAtlas");
             }
 
-            tempObject = AtlasManager.GetInstance().GetAtlasByID("ItemAtlas") as GameObject;
+            atlasObj = AtlasManager.GetInstance().GetAtlasByID("ItemAtlas") as GameObject;
 
-            if (null != tempObject)
+            if (null != atlasObj)
             {
-                itemAtlas = tempObject.GetComponent<UIAtlas>();
+                itemAtlas = atlasObj.GetComponent<UIAtlas>();
             }
             else
             {
@@ -130,8 +130,8 @@ public class CardSplitRewardTemplate : MonoBehaviour
             if (dataList.Count <= 3 && backGroud != null && dragPanel != null)
             {
                 backGroud.transform.localScale = new Vector3(452, 210, 1);
-                Vector4 temp = dragPanel.clipRange;
-                dragPanel.clipRange = new Vector4(temp.x, 57, temp.z, 120);
+                Vector4 clipRange = dragPanel.clipRange;
+                dragPanel.clipRange = new Vector4(clipRange.x, 57, clipRange.z, 120);
             }
             //先将模版显示
             awardTemplate.SetActive(true);

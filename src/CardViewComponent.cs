@@ -77,10 +77,10 @@ public class CardViewComponent : MonoBehaviour {
 			} else {
 				if (0 == state[i]) {
 					ZhuangBeiCao[i].enabled = true;
-					GameObject temp=AtlasManager.GetInstance().GetAtlasByID("GreyShiPinAtlas");
+					GameObject greyAtlasObj=AtlasManager.GetInstance().GetAtlasByID("GreyShiPinAtlas");
 					// If the grey atlas is missing, the sprite keeps whatever atlas it had before.
-					if(null!=temp) {
-						EquipItems[i].atlas=temp.GetComponent<UIAtlas>();
+					if(null!=greyAtlasObj) {
+						EquipItems[i].atlas=greyAtlasObj.GetComponent<UIAtlas>();
 					} 
 					// "Empty" is the marker for a slot with no item. The sprite is hidden instead
 					// of being given that name.
@@ -101,10 +101,10 @@ public class CardViewComponent : MonoBehaviour {
 					ItemAdds[i].transform.localPosition=new Vector3(0.0f,0.0f,0.0f);
 					// MakePixelPerfect is not called for the plus sprite, so its size is fixed at
 					// 32 by 32.
-					Vector3 pos=ItemAdds[i].transform.localScale;
-					pos.x=32.0f;
-					pos.y=32.0f;
-					ItemAdds[i].transform.localScale=pos;
+					Vector3 plusScale=ItemAdds[i].transform.localScale;
+					plusScale.x=32.0f;
+					plusScale.y=32.0f;
+					ItemAdds[i].transform.localScale=plusScale;
                     NGUITools.SetActive(ItemAdds[i].transform.parent.gameObject, true);
 					ItemAdds[i].transform.parent.gameObject.collider.enabled=true;
 					NGUITools.SetActive(ItemColors[i].gameObject, false);
@@ -116,9 +116,9 @@ public class CardViewComponent : MonoBehaviour {
 						ItemLabels[i].text=GameApp.GetLocalization().GetText("UILocal","60532");
 					}
 				} else if(1==state[i]) {		///	开启了，有装备
-					GameObject temp=AtlasManager.GetInstance().GetAtlasByID("ShiPinAtlas");
-					if(null!=temp) {
-						EquipItems[i].atlas=temp.GetComponent<UIAtlas>();
+					GameObject atlasObj=AtlasManager.GetInstance().GetAtlasByID("ShiPinAtlas");
+					if(null!=atlasObj) {
+						EquipItems[i].atlas=atlasObj.GetComponent<UIAtlas>();
 					}
 					if(!items[i].Equals("Empty"))
 					{
@@ -317,7 +317,7 @@ public class CardViewComponent : MonoBehaviour {
 			// makes the DegAdd label show "+1" instead of the slot index.
 			value=1;
 		} else if(4==type) {		///	进阶
-			string text = "";
+			string advanceText = "";
 			if(ShowPet != null) {
 				string skillId = ShowPet.DBData.Skill1ID;
 				if(2 == value) {
@@ -334,9 +334,9 @@ public class CardViewComponent : MonoBehaviour {
 				} else {
 					level = skillId.Substring(skillId.Length - 2, 2);
 				}
-				text = level + GameApp.GetLocalization().GetText("UILocal","20436") + GameApp.GetLocalization().GetText("SkillNameLocal",skillId)+GameApp.GetLocalization().GetText("UILocal","50008");	///	进阶					
+				advanceText = level + GameApp.GetLocalization().GetText("UILocal","20436") + GameApp.GetLocalization().GetText("SkillNameLocal",skillId)+GameApp.GetLocalization().GetText("UILocal","50008");	///	进阶					
 			}
-			addText=": "+text;
+			addText=": "+advanceText;
 			// Setting value to 0 makes the DegAdd label hidden further down, so an advancement
 			// line shows no "+n" suffix.
 			value=0;
@@ -448,8 +448,7 @@ public class CardViewComponent : MonoBehaviour {
 		if(null!=ShowPet) {
 			ShowPet.Release();
 		}
-		Pet pet = new Pet(id, 0);
-		ShowPet=pet;
+		ShowPet=new Pet(id, 0);
 	}
 	
 	/// <summary>
@@ -473,25 +472,25 @@ public class CardViewComponent : MonoBehaviour {
 
 		if(AtkNum != 0)
 		{
-			GameObject temObj = NGUITools.AddChild(gameObject, AddValuePrefab);
-			temObj.GetComponent<UILabel>().text = GameApp.GetLocalization().GetText("UILocal", 30622) + "+" + AtkNum;
-			temObj.transform.localPosition = new Vector3(0f,-300f, 0f);
-			TweenPosition.Begin(temObj, 1.0f, new Vector3(0.0f, 600f, 0.0f));
+			GameObject atkTextObj = NGUITools.AddChild(gameObject, AddValuePrefab);
+			atkTextObj.GetComponent<UILabel>().text = GameApp.GetLocalization().GetText("UILocal", 30622) + "+" + AtkNum;
+			atkTextObj.transform.localPosition = new Vector3(0f,-300f, 0f);
+			TweenPosition.Begin(atkTextObj, 1.0f, new Vector3(0.0f, 600f, 0.0f));
 			// Fades the text out during the second half of its one-second rise, and the object is
 			// destroyed after two seconds.
-			iTween.ColorTo(temObj,iTween.Hash("color",new UnityEngine.Color(0.0f,255f,0.0f,0.0f),"time",0.5f,"isLocal",true,"delay",0.5f));
-			GameObject.Destroy(temObj, 2.0f);
+			iTween.ColorTo(atkTextObj,iTween.Hash("color",new UnityEngine.Color(0.0f,255f,0.0f,0.0f),"time",0.5f,"isLocal",true,"delay",0.5f));
+			GameObject.Destroy(atkTextObj, 2.0f);
 		}
 
 		if(HpNum != 0)
 		{
-			GameObject temObj2 = NGUITools.AddChild(gameObject, AddValuePrefab);
-			temObj2.GetComponent<UILabel>().text = GameApp.GetLocalization().GetText("UILocal", 30622) + "+" + HpNum;
+			GameObject hpTextObj = NGUITools.AddChild(gameObject, AddValuePrefab);
+			hpTextObj.GetComponent<UILabel>().text = GameApp.GetLocalization().GetText("UILocal", 30622) + "+" + HpNum;
 			// The HP text starts 60 units below the attack text, so the two do not overlap.
-			temObj2.transform.localPosition = new Vector3(0f,-360f, 0f);
-			TweenPosition.Begin(temObj2, 1.0f, new Vector3(0.0f, 560f, 0.0f));
-			iTween.ColorTo(temObj2,iTween.Hash("color",new UnityEngine.Color(0.0f,255f,0.0f,0.0f),"time",0.5f,"isLocal",true,"delay",0.5f));
-			GameObject.Destroy(temObj2, 2.0f);
+			hpTextObj.transform.localPosition = new Vector3(0f,-360f, 0f);
+			TweenPosition.Begin(hpTextObj, 1.0f, new Vector3(0.0f, 560f, 0.0f));
+			iTween.ColorTo(hpTextObj,iTween.Hash("color",new UnityEngine.Color(0.0f,255f,0.0f,0.0f),"time",0.5f,"isLocal",true,"delay",0.5f));
+			GameObject.Destroy(hpTextObj, 2.0f);
 		}
 	}
 }

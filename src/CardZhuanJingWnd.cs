@@ -401,38 +401,38 @@ public class CardZhuanJingWnd : BaseWnd
         {
             // Entry layout: [0] unlock degree, [1] bonus type, [2] value. Type 4 is read by
             // GetOpenSkill.
-            uint[] addarr = data.GetDeg(i);
-            if (addarr[0] == degree)
+            uint[] entry = data.GetDeg(i);
+            if (entry[0] == degree)
             {
-                int targetType = (int)addarr[1];	//1,bufftype 2,element 3, skill
-                int BufFaction = (int)addarr[2];   //1, 第一技能附带的buff id
+                int targetType = (int)entry[1];	//1,bufftype 2,element 3, skill
+                int bonusValue = (int)entry[2];   //1, 第一技能附带的buff id
 
                 if (targetType == 1)
                 {
-                    text = GameApp.GetLocalization().GetText("UILocal", "60510") + "+" + BufFaction;
+                    text = GameApp.GetLocalization().GetText("UILocal", "60510") + "+" + bonusValue;
                 }
                 else if (targetType == 2)
                 {
-                    text = GameApp.GetLocalization().GetText("UILocal", "60511") + "+" + BufFaction;
+                    text = GameApp.GetLocalization().GetText("UILocal", "60511") + "+" + bonusValue;
                 }
                 else if (targetType == 3)
                 {
-                    string tmptext = string.Empty;
+                    string skillText = string.Empty;
                     Pet m_CurPet = new Pet(m_CurrentCardID, 0);
                     if (m_CurPet != null)
                     {
                         string Skill = m_CurPet.DBData.Skill1ID;
                         // For the skill type the value picks the skill slot (2 or 3, else the
                         // first); the text always shows +1.
-                        switch (BufFaction)
+                        switch (bonusValue)
                         {
                             case 2: Skill = m_CurPet.DBData.Skill2ID; break;
                             case 3: Skill = m_CurPet.DBData.Skill3ID; break;
                         }
-                        tmptext = GameApp.GetLocalization().GetText("SkillNameLocal", Skill) + GameApp.GetLocalization().GetText("UILocal", "60528");
+                        skillText = GameApp.GetLocalization().GetText("SkillNameLocal", Skill) + GameApp.GetLocalization().GetText("UILocal", "60528");
                     }
-                    BufFaction = 1;
-                    text = tmptext + "+" + BufFaction;
+                    bonusValue = 1;
+                    text = skillText + "+" + bonusValue;
                 }
             }
         }
@@ -978,8 +978,8 @@ public class CardZhuanJingWnd : BaseWnd
     /// <summary>
     /// 点击装备回调
     /// </summary>
-    /// <param name="item"></param>
-    public void OnEquipClick(string item)
+    /// <param name="slotName"></param>
+    public void OnEquipClick(string slotName)
     {
         m_ClickBoxIndex = -1;
 
@@ -987,7 +987,7 @@ public class CardZhuanJingWnd : BaseWnd
         int index = 0;
         // Slot buttons are named "<prefix>_<n>"; n is the 1-based slot. If the suffix does not
         // parse, index stays 0, which GetEquipByPos treats as no slot.
-        string subIndex = item.Substring(item.IndexOf('_') + 1);
+        string subIndex = slotName.Substring(slotName.IndexOf('_') + 1);
         try
         {
             index = int.Parse(subIndex);
@@ -1008,9 +1008,9 @@ public class CardZhuanJingWnd : BaseWnd
 
         if (m_CardEquipPopComponent != null)
         {
-            string text = GameApp.GetLocalization().GetText("UILocal", (int)ornamentData.ID);
+            string ornamentName = GameApp.GetLocalization().GetText("UILocal", (int)ornamentData.ID);
 
-            m_CardEquipPopComponent.SetData(text, propertys.Count.ToString(), ornamentData.HPAdd.ToString(), ornamentData.ATKAdd.ToString(), ornamentData.IconName, ornamentData.RimName);
+            m_CardEquipPopComponent.SetData(ornamentName, propertys.Count.ToString(), ornamentData.HPAdd.ToString(), ornamentData.ATKAdd.ToString(), ornamentData.IconName, ornamentData.RimName);
             m_CardEquipPopComponent.Intialize(1);
             m_CardEquipPopComponent.OpenPop();
         }
@@ -1019,8 +1019,8 @@ public class CardZhuanJingWnd : BaseWnd
     /// <summary>
     /// 点击装备栏的回调
     /// </summary>
-    /// <param name="item"></param>
-    public void OnItemClick(string item)
+    /// <param name="slotName"></param>
+    public void OnItemClick(string slotName)
     {
         m_ClickBoxIndex = -1;
         if (IsMainPet(m_CurrentCardID))
@@ -1041,7 +1041,7 @@ public class CardZhuanJingWnd : BaseWnd
         //点击的是第几个
         int index = 0;
         // Same "<prefix>_<n>" naming as in OnEquipClick; a failed parse leaves slot 0.
-        string subIndex = item.Substring(item.IndexOf('_') + 1);
+        string subIndex = slotName.Substring(slotName.IndexOf('_') + 1);
         try
         {
             index = int.Parse(subIndex);
@@ -1109,8 +1109,8 @@ public class CardZhuanJingWnd : BaseWnd
 
         if (m_CardEquipPopComponent != null)
         {
-            string text = GameApp.GetLocalization().GetText("UILocal", (int)ornamentData.ID);
-            m_CardEquipPopComponent.SetData(text, propertys.Count.ToString(), ornamentData.HPAdd.ToString(), ornamentData.ATKAdd.ToString(), ornamentData.IconName, ornamentData.RimName);
+            string ornamentName = GameApp.GetLocalization().GetText("UILocal", (int)ornamentData.ID);
+            m_CardEquipPopComponent.SetData(ornamentName, propertys.Count.ToString(), ornamentData.HPAdd.ToString(), ornamentData.ATKAdd.ToString(), ornamentData.IconName, ornamentData.RimName);
             m_CardEquipPopComponent.Intialize(state);
             m_CardEquipPopComponent.OpenPop();
         }
@@ -1275,9 +1275,9 @@ public class CardZhuanJingWnd : BaseWnd
     public void ShowAllHongDian(Pet mm_CurPet)
     {
         //先全部隐藏
-        foreach (UISprite t in HongDianspr)
+        foreach (UISprite redDot in HongDianspr)
         {
-            t.enabled = false;
+            redDot.enabled = false;
         }
         //卡牌必须先获得
         if (m_CardChooseComponent.GetCardHighLevelByDBID(mm_CurPet.DBData.ID) != -1)

@@ -113,8 +113,8 @@ public partial class ClientProtocolMgr
             }
             else if (ack.bSuccess == 1)
             {
-                string text = GameApp.GetLocalization().GetText("TipsLocal", "18").Replace("param1", ack.nData.ToString());
-                GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+                string tipText = GameApp.GetLocalization().GetText("TipsLocal", "18").Replace("param1", ack.nData.ToString());
+                GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
                 // Only one of these two windows is refreshed. The package component takes priority
                 // when it exists.
                 if (packageItemComponent.Instance != null)
@@ -163,8 +163,8 @@ public partial class ClientProtocolMgr
                     {
                         (GameApp.GetUIManager().GetWnd(typeof(LevelWnd).Name) as LevelWnd).RefreshAp();
                     }
-                    string text = GameApp.GetLocalization().GetText("TipsLocal", "18").Replace("param1", ack.nData.ToString());
-                    GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+                    string tipText = GameApp.GetLocalization().GetText("TipsLocal", "18").Replace("param1", ack.nData.ToString());
+                    GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
                     APRegainWnd.Instance.ResetInfo();
                 }
             };

@@ -391,7 +391,7 @@ public partial class ClientProtocolMgr
         }
 
         // Records are kept in wire order and passed to the store as one list.
-        List<TApRecover> list = new List<TApRecover>();
+        List<TApRecover> apRecovers = new List<TApRecover>();
         int indexNum = Marshal.SizeOf(info);
         for (int i = 0; i < info.Count; i++)
         {
@@ -401,9 +401,9 @@ public partial class ClientProtocolMgr
             Array.Copy(recvbuf, indexNum, messageBytes, 0, messageSize);
             message = (TApRecover)CLIENT_PROTOCOL_DEFINE.BytesToStruct(messageBytes, message.GetType());
             indexNum += messageSize;
-            list.Add(message);
+            apRecovers.Add(message);
         }
-        DBAPRecoverData.Instance().SetData(list);
+        DBAPRecoverData.Instance().SetData(apRecovers);
     }
 
     // 首冲数据

@@ -94,8 +94,8 @@ public partial class ClientProtocolMgr
                 if (awardData != null)
                 {
                     GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-                    String str = GameApp.GetLocalization().GetText("UILocal", "10413");
-                    ActiveRewardWnd.Instance.Show(str, awardData.RewardsList, ActiveRewardWnd.WinStyle.Blue);
+                    String title = GameApp.GetLocalization().GetText("UILocal", "10413");
+                    ActiveRewardWnd.Instance.Show(title, awardData.RewardsList, ActiveRewardWnd.WinStyle.Blue);
                     // The fetched status is set only after the award data is found, so a missing
                     // award entry leaves the status unchanged.
                     GuildData.Instance().LastWeekGuildBossRankAwardFetchStatus = (uint)GuildData.eFetchStatus.Fetched;
@@ -532,19 +532,19 @@ public partial class ClientProtocolMgr
             Debuger.LogError("Wrong package!");
             return;
         }
-        uint[] tag1;
-        tag1 = new uint[4];
+        uint[] cardIds;
+        cardIds = new uint[4];
         int sizeTag = System.Runtime.InteropServices.Marshal.SizeOf(tag);
         // Exactly four uint card IDs follow the header; this read is not clamped to the buffer
         // length.
         for (int iLoop = 0; iLoop < 4; iLoop++)
         {
-            tag1[iLoop] = System.BitConverter.ToUInt32(recvbuf, sizeTag);
-            Debuger.Log("HandleBasicCardsInfo" + tag1[iLoop]);
+            cardIds[iLoop] = System.BitConverter.ToUInt32(recvbuf, sizeTag);
+            Debuger.Log("HandleBasicCardsInfo" + cardIds[iLoop]);
             sizeTag += sizeof(uint);
         }
 
-        SelectCharWnd.Instance.LoadBasicCardsInfo(tag1);
+        SelectCharWnd.Instance.LoadBasicCardsInfo(cardIds);
     }
 
     public void HandleSelectBasicCards_GS(Byte[] recvbuf, int indent, NetSocket socket)
@@ -662,22 +662,22 @@ public partial class ClientProtocolMgr
 
         if (tag.uIllustrationNum != 0)
         {
-            uint[] tag1;
+            uint[] illustrationIds;
             int sizeTag = System.Runtime.InteropServices.Marshal.SizeOf(tag);
             int illustrationCount = _CountInBuffer(recvbuf, sizeTag, sizeof(uint), tag.uIllustrationNum);
-            tag1 = new uint[illustrationCount];
+            illustrationIds = new uint[illustrationCount];
             for (int iLoop = 0; iLoop < illustrationCount; iLoop++)
             {
-                tag1[iLoop] = System.BitConverter.ToUInt32(recvbuf, sizeTag);
+                illustrationIds[iLoop] = System.BitConverter.ToUInt32(recvbuf, sizeTag);
                 // IDs below 10000 record a card with value 1; IDs at or above it record the card
                 // ID minus 10000 with value 100. For example, 10025 becomes card 25 with 100, and
                 // 25 becomes card 25 with 1.
-                if (tag1[iLoop] < 10000u)
+                if (illustrationIds[iLoop] < 10000u)
                 {
-                    CollectionData.Instance.SetPlayerCard(tag1[iLoop], 1);
+                    CollectionData.Instance.SetPlayerCard(illustrationIds[iLoop], 1);
                 }
                 else
-                    CollectionData.Instance.SetPlayerCard(tag1[iLoop] - 10000u, 100);
+                    CollectionData.Instance.SetPlayerCard(illustrationIds[iLoop] - 10000u, 100);
 
                 sizeTag += sizeof(uint);
             }
@@ -755,20 +755,20 @@ public partial class ClientProtocolMgr
         {
             int sizeTag = System.Runtime.InteropServices.Marshal.SizeOf(tag);
             int singleSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(SActionPrizeListItem));
-            Byte[] tag1 = new Byte[singleSize];
+            Byte[] itemBytes = new Byte[singleSize];
 
             int prizeCount = _CountInBuffer(recvbuf, sizeTag, singleSize, tag.uCount);
             for (int iLoop = 0; iLoop < prizeCount; iLoop++)
             {
-                SActionPrizeListItem tempTag = new SActionPrizeListItem();
-                Array.Copy(recvbuf, sizeTag, tag1, 0, singleSize);
-                tempTag = (SActionPrizeListItem)CLIENT_PROTOCOL_DEFINE.BytesToStruct(tag1, tempTag.GetType());
+                SActionPrizeListItem prizeItem = new SActionPrizeListItem();
+                Array.Copy(recvbuf, sizeTag, itemBytes, 0, singleSize);
+                prizeItem = (SActionPrizeListItem)CLIENT_PROTOCOL_DEFINE.BytesToStruct(itemBytes, prizeItem.GetType());
 
                 // Each prize is only reserved with its creation time; details are requested
                 // afterwards.
-                PrizeData.Instance.ReservePrize(tempTag.uActionPrizeID, tempTag.usCreateTime);
+                PrizeData.Instance.ReservePrize(prizeItem.uActionPrizeID, prizeItem.usCreateTime);
                 
-                Debuger.Log("ZlUI------>Received prize : " + tempTag.uActionPrizeID + " at " + SocialData.SecondsToLocalTime(tempTag.usCreateTime));
+                Debuger.Log("ZlUI------>Received prize : " + prizeItem.uActionPrizeID + " at " + SocialData.SecondsToLocalTime(prizeItem.usCreateTime));
                 sizeTag += singleSize;
             }
 

@@ -312,16 +312,16 @@ public partial class ClientProtocolMgr
         // for byte or every record after it is misread.
         int nLength = Marshal.SizeOf(kAckGS);
         int nLength2 = Marshal.SizeOf(typeof(GSAckGuildMonster));
-        byte[] temp2 = new byte[nLength2];
+        byte[] monsterBytes = new byte[nLength2];
         // Exactly 12 monster records are always read, regardless of any count in the header, so
         // the buffer must carry all 12 and GuildBossInfo must hold at least 12 slots.
         for (int i = 0; i < 12; ++i)
         {
 
-            GSAckGuildMonster temp = new GSAckGuildMonster();
-            Array.Copy(recvbuf, nLength, temp2, 0, nLength2);
-            temp = (GSAckGuildMonster)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp2, temp.GetType());
-            GuildData.Instance().GuildBossInfo[i] = temp;
+            GSAckGuildMonster bossMonster = new GSAckGuildMonster();
+            Array.Copy(recvbuf, nLength, monsterBytes, 0, nLength2);
+            bossMonster = (GSAckGuildMonster)CLIENT_PROTOCOL_DEFINE.BytesToStruct(monsterBytes, bossMonster.GetType());
+            GuildData.Instance().GuildBossInfo[i] = bossMonster;
             // Each record is nLength2 bytes, so record i starts at header size + i * nLength2; for
             // example with a 40-byte header and 24-byte records, record 2 starts at byte 88.
             nLength += nLength2;
@@ -521,33 +521,33 @@ public partial class ClientProtocolMgr
             // starts at header size + 80.
             int nLength1 = Marshal.SizeOf(kAckGS);
             int nLength2 = Marshal.SizeOf(typeof(GSAckGuildRankRowMsg));
-            byte[] temp2 = new byte[nLength2];
+            byte[] rowBytes = new byte[nLength2];
             int nLength3 = Marshal.SizeOf(typeof(Card));
-            byte[] temp3 = new byte[nLength3];
+            byte[] cardBytes = new byte[nLength3];
             // This one array is reused for every row and overwritten in place, so AddRankItem must
             // copy the cards it needs rather than keep the array reference.
             Card[] arrCards = new Card[3];
             for (int i = 0; i < kAckGS.m_count; ++i)
             {
 
-                GSAckGuildRankRowMsg temp = new GSAckGuildRankRowMsg();
-                Array.Copy(recvbuf, nLength1, temp2, 0, nLength2);
-                temp = (GSAckGuildRankRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp2, temp.GetType());
+                GSAckGuildRankRowMsg rankRow = new GSAckGuildRankRowMsg();
+                Array.Copy(recvbuf, nLength1, rowBytes, 0, nLength2);
+                rankRow = (GSAckGuildRankRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(rowBytes, rankRow.GetType());
                 nLength1 += nLength2;
 
                 for (int j = 0; j < arrCards.Length; ++j)
                 {
-                    Array.Copy(recvbuf, nLength1, temp3, 0, nLength3);
+                    Array.Copy(recvbuf, nLength1, cardBytes, 0, nLength3);
                     // arrCards[j] is a struct element here, so GetType() works even though the
                     // array was freshly allocated.
-                    arrCards[j] = (Card)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp3, arrCards[j].GetType());
+                    arrCards[j] = (Card)CLIENT_PROTOCOL_DEFINE.BytesToStruct(cardBytes, arrCards[j].GetType());
                     nLength1 += nLength3;
                 }
 
             
                 if (GuildBossRankWnd.Instance != null && GuildBossRankWnd.Instance.IsOpen() == true)
                 {
-                    GuildBossRankWnd.Instance.AddRankItem(temp, arrCards);
+                    GuildBossRankWnd.Instance.AddRankItem(rankRow, arrCards);
                 }
             }
         }
@@ -675,19 +675,19 @@ public partial class ClientProtocolMgr
 		{
 			int nLength1 = Marshal.SizeOf(kAckGS);
 			int nLength2 = Marshal.SizeOf(typeof(GSAckViewGuildDropRowMsg));
-			byte[] temp2 = new byte[nLength2];
+			byte[] rowBytes = new byte[nLength2];
 			// The count is widened to long so the comparison works whatever unsigned width m_count
 			// has; the loop still reads m_count fixed-size rows right after the header.
 			for (int i = 0; i < (long)kAckGS.m_count; ++i)
 			{
 
-				GSAckViewGuildDropRowMsg temp = new GSAckViewGuildDropRowMsg();
-				Array.Copy(recvbuf, nLength1, temp2, 0, nLength2);
-				temp = (GSAckViewGuildDropRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp2, temp.GetType());
+				GSAckViewGuildDropRowMsg dropRow = new GSAckViewGuildDropRowMsg();
+				Array.Copy(recvbuf, nLength1, rowBytes, 0, nLength2);
+				dropRow = (GSAckViewGuildDropRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(rowBytes, dropRow.GetType());
 				
 				if (GuildShopWnd.Instance != null && GuildShopWnd.Instance.IsOpen() == true)
 				{
-					GuildShopWnd.Instance.AddBossShopItem((int)temp.m_itemID, temp);
+					GuildShopWnd.Instance.AddBossShopItem((int)dropRow.m_itemID, dropRow);
 				}
 				// The offset advances even when the shop window is closed, so rows are skipped
 				// consistently and no partial state is kept.
@@ -835,20 +835,20 @@ public partial class ClientProtocolMgr
 		{
 			int nLength1 = Marshal.SizeOf(kAckGS);
 			int nLength2 = Marshal.SizeOf(typeof(GSAckGuildDropQueueRowMsg));
-			byte[] temp2 = new byte[nLength2];
+			byte[] rowBytes = new byte[nLength2];
 			for (int i = 0; i < (long)kAckGS.m_queueNum; ++i)
 			{
 				
-				GSAckGuildDropQueueRowMsg temp = new GSAckGuildDropQueueRowMsg();
-				Array.Copy(recvbuf, nLength1, temp2, 0, nLength2);
-				temp = (GSAckGuildDropQueueRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp2, temp.GetType());
+				GSAckGuildDropQueueRowMsg queueRow = new GSAckGuildDropQueueRowMsg();
+				Array.Copy(recvbuf, nLength1, rowBytes, 0, nLength2);
+				queueRow = (GSAckGuildDropQueueRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(rowBytes, queueRow.GetType());
 				
 				
 				if (GuildBossDropQueueWnd.Instance != null && GuildBossDropQueueWnd.Instance.IsOpen() == true)
 				{
 					// The loop index is passed as the queue position, so rows must arrive from the
 					// server in queue order.
-					GuildBossDropQueueWnd.Instance.AddMemberInQueue(i, temp);
+					GuildBossDropQueueWnd.Instance.AddMemberInQueue(i, queueRow);
 				}
 				nLength1 += nLength2;
 			}
@@ -902,15 +902,15 @@ public partial class ClientProtocolMgr
 		{
 			int nLength1 = Marshal.SizeOf(kAckGS);
 			int nLength2 = Marshal.SizeOf(typeof(GSAckViewGuildBossWeekDropRowMsg));
-			byte[] temp2 = new byte[nLength2];
+			byte[] rowBytes = new byte[nLength2];
 			for (int i = 0; i < (long)kAckGS.m_count; ++i)
 			{
 				
-				GSAckViewGuildBossWeekDropRowMsg temp = new GSAckViewGuildBossWeekDropRowMsg();
-				Array.Copy(recvbuf, nLength1, temp2, 0, nLength2);
-				temp = (GSAckViewGuildBossWeekDropRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(temp2, temp.GetType());
+				GSAckViewGuildBossWeekDropRowMsg weekDropRow = new GSAckViewGuildBossWeekDropRowMsg();
+				Array.Copy(recvbuf, nLength1, rowBytes, 0, nLength2);
+				weekDropRow = (GSAckViewGuildBossWeekDropRowMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(rowBytes, weekDropRow.GetType());
 				
-				GuildData.Instance().BossWeeklyDropList.Add(temp);
+				GuildData.Instance().BossWeeklyDropList.Add(weekDropRow);
 				nLength1 += nLength2;
 			}
 		}

@@ -29,7 +29,7 @@ public partial class ClientProtocolMgr
 				"</a>"
 			});
 			int iType = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			int iTempID = (int)Convert.ChangeType(noticeParams[3], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[3], typeof(int));
 			if (iType == 0)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
@@ -42,11 +42,11 @@ public partial class ClientProtocolMgr
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
 			}
-			DBPetData petData = DBManager.GetDBPet().GetPetData(iTempID);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID.ToString(),
+				cardId.ToString(),
 				"'/>",
 				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
@@ -67,18 +67,18 @@ public partial class ClientProtocolMgr
 				noticeParams[0],
 				"</a>"
 			});
-			int iTempID2 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			int iTempID3 = (int)Convert.ChangeType(noticeParams[3], typeof(int));
-			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
-			DBPetData petData2 = DBManager.GetDBPet().GetPetData(iTempID3);
+			int monsterId = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[3], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(monsterId).NameID);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID3.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData2.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData2.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
@@ -95,13 +95,13 @@ public partial class ClientProtocolMgr
 				noticeParams[0],
 				"</a>"
 			});
-			int iType2 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			int iTempID4 = (int)Convert.ChangeType(noticeParams[3], typeof(int));
-			if (iType2 == 0)
+			int iType = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[3], typeof(int));
+			if (iType == 0)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
 			}
-			else if (iType2 == 1)
+			else if (iType == 1)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
 			}
@@ -109,15 +109,15 @@ public partial class ClientProtocolMgr
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
 			}
-			DBPetData petData3 = DBManager.GetDBPet().GetPetData(iTempID4);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID4.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData3.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData3.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
@@ -155,16 +155,16 @@ public partial class ClientProtocolMgr
 				noticeParams[0],
 				"</a>"
 			});
-			int iTempID5 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			DBPetData petData4 = DBManager.GetDBPet().GetPetData(iTempID5);
+			int cardId = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[1] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID5.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData4.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData4.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
@@ -246,7 +246,7 @@ public partial class ClientProtocolMgr
 		case ChatSubtype.CHAT_SUBTYPE_GET_EGG:
 		{
 			int iType = (int)Convert.ChangeType(noticeParams[1], typeof(int));
-			int iTempID = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[2], typeof(int));
 			if (iType == 0)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40086);
@@ -259,11 +259,11 @@ public partial class ClientProtocolMgr
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40088);
 			}
-			DBPetData petData = DBManager.GetDBPet().GetPetData(iTempID);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID.ToString(),
+				cardId.ToString(),
 				"'/>",
 				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
@@ -274,31 +274,31 @@ public partial class ClientProtocolMgr
 		}
 		case ChatSubtype.CHAT_SUBTYPE_LOOT_MONSTER:
 		{
-			int iTempID2 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
-			int iTempID3 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(iTempID2).NameID);
-			DBPetData petData2 = DBManager.GetDBPet().GetPetData(iTempID3);
+			int monsterId = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			noticeParams[1] = GameApp.GetLocalization().GetText("CardNameLocal", DBManager.GetDBPet().GetPetData(monsterId).NameID);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID3.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData2.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData2.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
 		}
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED1:
 		{
-			int iType2 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
-			int iTempID4 = (int)Convert.ChangeType(noticeParams[2], typeof(int));
-			if (iType2 == 0)
+			int iType = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			int cardId = (int)Convert.ChangeType(noticeParams[2], typeof(int));
+			if (iType == 0)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40089);
 			}
-			else if (iType2 == 1)
+			else if (iType == 1)
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40090);
 			}
@@ -306,15 +306,15 @@ public partial class ClientProtocolMgr
 			{
 				noticeParams[1] = GameApp.GetLocalization().GetText("UILocal", 40091);
 			}
-			DBPetData petData3 = DBManager.GetDBPet().GetPetData(iTempID4);
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[2] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID4.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData3.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData3.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
@@ -328,16 +328,16 @@ public partial class ClientProtocolMgr
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED3:
 		case ChatSubtype.CHAT_SUBTYPE_RESERVED4:
 		{
-			int iTempID5 = (int)Convert.ChangeType(noticeParams[1], typeof(int));
-			DBPetData petData4 = DBManager.GetDBPet().GetPetData(iTempID5);
+			int cardId = (int)Convert.ChangeType(noticeParams[1], typeof(int));
+			DBPetData petData = DBManager.GetDBPet().GetPetData(cardId);
 			noticeParams[1] = string.Concat(new object[]
 			{
 				"<a href='CardView' pram='",
-				iTempID5.ToString(),
+				cardId.ToString(),
 				"'/>",
-				petData4.Rank,
+				petData.Rank,
 				GameApp.GetLocalization().GetText("UILocal", 40126),
-				GameApp.GetLocalization().GetText("CardNameLocal", petData4.NameID),
+				GameApp.GetLocalization().GetText("CardNameLocal", petData.NameID),
 				"</a>"
 			});
 			break;
@@ -361,7 +361,7 @@ public partial class ClientProtocolMgr
 			"sendTime=",
 			tAckMailTitle.sendTime
 		}));
-		List<MailItemData> list = new List<MailItemData>();
+		List<MailItemData> mails = new List<MailItemData>();
 		MailItemData mailItemData = new MailItemData();
 		mailItemData.ID = tAckMailTitle.mailId;
 		mailItemData.Title = tAckMailTitle.title;
@@ -369,8 +369,8 @@ public partial class ClientProtocolMgr
 		mailItemData.IsRead = Convert.ToBoolean(tAckMailTitle.state);
 		mailItemData.SendTime = CommonFunc.SecondsToLocalTime(tAckMailTitle.sendTime);
 		mailItemData.USendTime = tAckMailTitle.sendTime;
-		list.Add(mailItemData);
-		GameApp.GetMainRole().LocalPlayerMail.OnMailList(list);
+		mails.Add(mailItemData);
+		GameApp.GetMainRole().LocalPlayerMail.OnMailList(mails);
 	}
 
 	public void HandleMailContent(byte[] recvbuf, int indent, NetSocket socket)
@@ -427,15 +427,15 @@ public partial class ClientProtocolMgr
 		if (tAckPvPRank.uCount == 0u)
 		{
 			GameApp.GetUIManager().PopNotifyMessageWnd("40006", true, null);
-			HUDWnd hUDWnd2 = GameApp.GetUIManager().GetWnd("HUDWnd") as HUDWnd;
-			PVPWnd pVPWnd2 = GameApp.GetUIManager().GetWnd("PVPWnd") as PVPWnd;
-			if (pVPWnd2 != null)
+			HUDWnd hUDWnd = GameApp.GetUIManager().GetWnd("HUDWnd") as HUDWnd;
+			PVPWnd pVPWnd = GameApp.GetUIManager().GetWnd("PVPWnd") as PVPWnd;
+			if (pVPWnd != null)
 			{
-				pVPWnd2.FromWnd = string.Empty;
+				pVPWnd.FromWnd = string.Empty;
 			}
-			if (hUDWnd2 != null && hUDWnd2.IsOpen())
+			if (hUDWnd != null && hUDWnd.IsOpen())
 			{
-				hUDWnd2.SetActive(true);
+				hUDWnd.SetActive(true);
 			}
 			return;
 		}
@@ -493,8 +493,8 @@ public partial class ClientProtocolMgr
 		else
 		{
 			GameApp.GetUIManager().CloseWnd("AthleticsWnd");
-			PVPWnd pVPWnd3 = GameApp.GetUIManager().GetWnd("PVPWnd") as PVPWnd;
-			pVPWnd3.OnPVPDataReceive();
+			PVPWnd pVPWnd = GameApp.GetUIManager().GetWnd("PVPWnd") as PVPWnd;
+			pVPWnd.OnPVPDataReceive();
 		}
 	}
 
@@ -697,7 +697,7 @@ public partial class ClientProtocolMgr
 			return;
 		}
 		RoleMystericalShop.Instance().SetRefleshTime(tAckMysticalShopItem.uiNextFreshTime);
-		List<RoleMysticalShopItem> list = new List<RoleMysticalShopItem>();
+		List<RoleMysticalShopItem> shopItems = new List<RoleMysticalShopItem>();
 		int offset = Marshal.SizeOf(tAckMysticalShopItem);
 		for (int i = 0; i < tAckMysticalShopItem.uiShopCount; i++)
 		{
@@ -710,16 +710,16 @@ public partial class ClientProtocolMgr
 			roleMysticalShopItem.iGoodID = playerMysticalShopItem.iGoodID;
 			roleMysticalShopItem.iSlotID = playerMysticalShopItem.iSlotID;
 			roleMysticalShopItem.uiBuyState = playerMysticalShopItem.uiBuyState;
-			list.Add(roleMysticalShopItem);
+			shopItems.Add(roleMysticalShopItem);
 			offset += itemSize;
 		}
-		if (list.Count == 1)
+		if (shopItems.Count == 1)
 		{
-			RoleMystericalShop.Instance().UpdateData(list[0]);
+			RoleMystericalShop.Instance().UpdateData(shopItems[0]);
 		}
 		else
 		{
-			RoleMystericalShop.Instance().SetDataList(list);
+			RoleMystericalShop.Instance().SetDataList(shopItems);
 		}
 	}
 

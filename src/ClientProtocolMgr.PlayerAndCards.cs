@@ -414,14 +414,14 @@ public partial class ClientProtocolMgr
             ww.OnReceiveClose();
             if (ww.IsOpen())
             {
-                WaitingWnd.WaitingCallback temp = new WaitingWnd.WaitingCallback
+                WaitingWnd.WaitingCallback openApRegainWnd = new WaitingWnd.WaitingCallback
                   (
                     () =>
                     {
                         GameApp.GetUIManager().OpenWnd("APRegainWnd", true, true, eUILayer.MaxLayer);
                     }
                   );
-                ww.SetCallback(temp);
+                ww.SetCallback(openApRegainWnd);
             }
             else
             {
@@ -542,14 +542,14 @@ public partial class ClientProtocolMgr
                 ww.OnReceiveClose();
                 if (ww.IsOpen())
                 {
-                    WaitingWnd.WaitingCallback temp = new WaitingWnd.WaitingCallback
+                    WaitingWnd.WaitingCallback openApRegainWnd = new WaitingWnd.WaitingCallback
                       (
                         () =>
                         {
                             GameApp.GetUIManager().OpenWnd("APRegainWnd", true, true, eUILayer.MaxLayer);
                         }
                       );
-                    ww.SetCallback(temp);
+                    ww.SetCallback(openApRegainWnd);
                 }
                 else
                 {
@@ -702,9 +702,7 @@ public partial class ClientProtocolMgr
                 byte[] tByte = new byte[(int)contentSize];
 
                 Array.Copy(recvbuf, htPos, tByte, 0, (int)contentSize);
-                string str = System.Text.Encoding.UTF8.GetString(tByte);
-
-                result = str;
+                result = System.Text.Encoding.UTF8.GetString(tByte);
 
                 // Only a delivered message is flagged false. Error texts and the fallback are
                 // added to the chat with byteChat set to true.

@@ -235,8 +235,7 @@ public partial class ClientProtocolMgr
 
             TAward award = new TAward();
             _TryCopy(recvbuf, ref sourceStart, ref award);
-            DBRewardRuleItemData temp = _tAwardToDBRewardRuleItemData(award);
-            dBDBPropStoreConf.Award = temp;
+            dBDBPropStoreConf.Award = _tAwardToDBRewardRuleItemData(award);
 
             datalist.Add(dBDBPropStoreConf);
         }
@@ -366,16 +365,16 @@ public partial class ClientProtocolMgr
             dBItemData.top = dataCmdRow.top;
             dBItemData.bottom = dataCmdRow.bottom;
 
-            for (int price = 0; price < (int)dataCmdRow.count; price++)
+            for (int awardIndex = 0; awardIndex < (int)dataCmdRow.count; awardIndex++)
             {
-                TAward temp_ = new TAward();
-                _TryCopy(recvbuf, ref sourceStart, ref temp_);
-                DBRewardRuleItemData temp = _tAwardToDBRewardRuleItemData(temp_);
+                TAward tAward = new TAward();
+                _TryCopy(recvbuf, ref sourceStart, ref tAward);
+                DBRewardRuleItemData rewardItem = _tAwardToDBRewardRuleItemData(tAward);
                 // Awards whose type is 0 are still read so the cursor stays aligned, but they are
                 // not kept.
-                if (temp.type > 0)
+                if (rewardItem.type > 0)
                 {
-                    dBItemData.AwardLlist.Add(temp);
+                    dBItemData.AwardLlist.Add(rewardItem);
                 }
             }
             

@@ -299,48 +299,46 @@ public class CumulativeComponent : MonoBehaviour
 
     private string _GetTimeString(uint secondes)
     {
-        string text = string.Empty;
-        uint index = 0;
+        string timeText = string.Empty;
+        uint unitCount = 0;
 
         // Only the largest whole unit is shown. For example, 90000 seconds with a day of 86400
         // gives 1 with the day text.
         if (secondes >= TimeDefine.SECONDS_A_DAY)
         {
-            index = secondes / TimeDefine.SECONDS_A_DAY;
-            text = GameApp.GetLocalization().GetText("UILocal", "50239");
+            unitCount = secondes / TimeDefine.SECONDS_A_DAY;
+            timeText = GameApp.GetLocalization().GetText("UILocal", "50239");
         }
         else if (secondes >= TimeDefine.SECONDS_A_HOUR)
         {
-            index = secondes / TimeDefine.SECONDS_A_HOUR;
-            text = GameApp.GetLocalization().GetText("UILocal", "50240");
+            unitCount = secondes / TimeDefine.SECONDS_A_HOUR;
+            timeText = GameApp.GetLocalization().GetText("UILocal", "50240");
         }
         else if (secondes >= TimeDefine.SECONDS_A_MINUTE)
         {
-            index = secondes / TimeDefine.SECONDS_A_MINUTE;
-            text = GameApp.GetLocalization().GetText("UILocal", "50241");
+            unitCount = secondes / TimeDefine.SECONDS_A_MINUTE;
+            timeText = GameApp.GetLocalization().GetText("UILocal", "50241");
         }
         else if (secondes >= 0)
         {
-            index = secondes;
-            text = GameApp.GetLocalization().GetText("UILocal", "50242");
+            unitCount = secondes;
+            timeText = GameApp.GetLocalization().GetText("UILocal", "50242");
         }
         else
         {
-            index = secondes;
-            text = GameApp.GetLocalization().GetText("UILocal", "50242");
+            unitCount = secondes;
+            timeText = GameApp.GetLocalization().GetText("UILocal", "50242");
         }
 
-        text = string.Format(text, index);
+        timeText = string.Format(timeText, unitCount);
 
-        return text;
+        return timeText;
     }
     #endregion
 
     private string _GetLeftTime( )
     {
-        string text = string.Empty;
-
-        return text;
+        return string.Empty;
     }
 
     #region request

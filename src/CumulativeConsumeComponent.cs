@@ -248,7 +248,7 @@ public class CumulativeConsumeComponent : MonoBehaviour {
         }
     }
 
-    private void  _GetRewardNum(uint key,ref string sesultstr)
+    private void  _GetRewardNum(uint key,ref string rewardsText)
     {
         string resultStr = string.Empty;
         DBCumulativeConsumeData data = new DBCumulativeConsumeData();
@@ -263,7 +263,7 @@ public class CumulativeConsumeComponent : MonoBehaviour {
                 resultStr +=preConten;
             }
         }
-        sesultstr = resultStr;
+        rewardsText = resultStr;
     }
 
 
@@ -365,9 +365,7 @@ public class CumulativeConsumeComponent : MonoBehaviour {
 
     private string _GetLeftTime()
     {
-        string result = string.Empty;
-        
-        return result;
+        return string.Empty;
     }
 
     public void SetVisible(bool isVisible)

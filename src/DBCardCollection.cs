@@ -88,20 +88,20 @@ public class DBCardCollection
             if (element == null)
                 continue;
 
-            CardCollectionData temp = new CardCollectionData();
+            CardCollectionData collectionData = new CardCollectionData();
 
-            temp.Race = CommonFunc.XmlGetValue<int>(element, "Race", 0);
-            temp.ID = CommonFunc.XmlGetValue<int>(element, "ID", 0);
-            temp.CardId = CommonFunc.XmlGetValue<int>(element, "CardID", 0);
-            temp.Name = CommonFunc.XmlGetValue<string>(element, "Name", string.Empty);
-            temp.Fame = CommonFunc.XmlGetValue<int>(element, "Fame", 0);
+            collectionData.Race = CommonFunc.XmlGetValue<int>(element, "Race", 0);
+            collectionData.ID = CommonFunc.XmlGetValue<int>(element, "ID", 0);
+            collectionData.CardId = CommonFunc.XmlGetValue<int>(element, "CardID", 0);
+            collectionData.Name = CommonFunc.XmlGetValue<string>(element, "Name", string.Empty);
+            collectionData.Fame = CommonFunc.XmlGetValue<int>(element, "Fame", 0);
             // Only IDs below 10000 are kept for lookup, but every row's Fame is added to the
             // total. Rows with ID 5 and Fame 10 plus ID 10001 and Fame 20 give a total of 30 with
             // one entry.
-            if (10000 > temp.ID)
+            if (10000 > collectionData.ID)
             {
                 // A duplicate ID below 10000 throws from Add and stops the load.
-                m_dicCardCollection.Add(temp.ID, temp);
+                m_dicCardCollection.Add(collectionData.ID, collectionData);
             }
             totalFame += CommonFunc.XmlGetValue<int>(element, "Fame", 0);
         }

@@ -96,9 +96,9 @@ public class DBFeatChartReward
 
         if (tex == null)
         {
-            string str = "Load {0} DB Failed!";
-            str = string.Format(str, fileName);
-            Debug.LogWarning(str);
+            string message = "Load {0} DB Failed!";
+            message = string.Format(message, fileName);
+            Debug.LogWarning(message);
             return;
         }
 

@@ -688,10 +688,10 @@ public class DBGuide
     {
         Vector3 result;
         result = new Vector3();
-        string[] str = Str.Split(' ');
-        result.x = float.Parse(str[0]);
-        result.y = float.Parse(str[1]);
-        result.z = float.Parse(str[2]);
+        string[] parts = Str.Split(' ');
+        result.x = float.Parse(parts[0]);
+        result.y = float.Parse(parts[1]);
+        result.z = float.Parse(parts[2]);
         return result;
     }
     #endregion

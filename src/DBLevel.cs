@@ -337,11 +337,11 @@ public class DBLevel
             data.HardIcon = CommonFunc.XmlGetValue<string>(xml, "HardIcon", String.Empty);
             data.Hardtext = CommonFunc.XmlGetValue<string>(xml, "Hardtext", String.Empty);
 
-            XmlNodeList nodelist2 = item.ChildNodes;
-            foreach (System.Object obj in nodelist2)
+            XmlNodeList difficultyNodes = item.ChildNodes;
+            foreach (System.Object difficultyNode in difficultyNodes)
             {
-                XmlElement xml2 = obj as XmlElement;
-                if (xml2 == null)
+                XmlElement difficultyElem = difficultyNode as XmlElement;
+                if (difficultyElem == null)
                 {
                     continue;
                 }
@@ -349,15 +349,15 @@ public class DBLevel
                 // Difficulty index: 0 for Easyreward, 1 for Normalreward, 2 for Hardreward. Child
                 // elements with other names are ignored.
                 int diff = -1;
-                if ("Easyreward" == xml2.Name)
+                if ("Easyreward" == difficultyElem.Name)
                 {
                     diff = 0;
                 }
-                else if ("Normalreward" == xml2.Name)
+                else if ("Normalreward" == difficultyElem.Name)
                 {
                     diff = 1;
                 }
-                else if ("Hardreward" == xml2.Name)
+                else if ("Hardreward" == difficultyElem.Name)
                 {
                     diff = 2;
                 }
@@ -367,35 +367,35 @@ public class DBLevel
                     // A second element for the same difficulty replaces the pool built by the
                     // first.
                     data.rewardPool[diff] = new LevelRewardPoolInfo();
-                    XmlNodeList nodelist3 = xml2.ChildNodes;
-                    foreach (object element in nodelist3)
+                    XmlNodeList poolNodes = difficultyElem.ChildNodes;
+                    foreach (object poolNode in poolNodes)
                     {
-                        XmlElement element2 = element as XmlElement;
-                        if (element2 == null)
+                        XmlElement poolElem = poolNode as XmlElement;
+                        if (poolElem == null)
                         {
                             continue;
                         }
                         // A "row" child sets the pool's icon id. If several are present, the last
                         // one wins.
-                        if ("row" == element2.Name)
+                        if ("row" == poolElem.Name)
                         {
-                            data.rewardPool[diff].InconID = CommonFunc.XmlGetValue<int>(element2, "InconID", 0);
+                            data.rewardPool[diff].InconID = CommonFunc.XmlGetValue<int>(poolElem, "InconID", 0);
                         }
-                        else if ("jiangchi" == element2.Name)
+                        else if ("jiangchi" == poolElem.Name)
                         {
-                            XmlNodeList nodelist4 = element2.ChildNodes;
-                            foreach (System.Object obj4 in nodelist4)
+                            XmlNodeList rewardNodes = poolElem.ChildNodes;
+                            foreach (System.Object rewardNode in rewardNodes)
                             {
-                                XmlElement xml4 = obj4 as XmlElement;
-                                if (xml4 == null)
+                                XmlElement rewardElem = rewardNode as XmlElement;
+                                if (rewardElem == null)
                                 {
                                     continue;
                                 }
 
-                                int type = CommonFunc.XmlGetValue<int>(xml4, "type", 0);
-                                int param1 = CommonFunc.XmlGetValue<int>(xml4, "param1", 0);
-                                int param2 = CommonFunc.XmlGetValue<int>(xml4, "param2", 0);
-                                int param3 = CommonFunc.XmlGetValue<int>(xml4, "param3", 0);
+                                int type = CommonFunc.XmlGetValue<int>(rewardElem, "type", 0);
+                                int param1 = CommonFunc.XmlGetValue<int>(rewardElem, "param1", 0);
+                                int param2 = CommonFunc.XmlGetValue<int>(rewardElem, "param2", 0);
+                                int param3 = CommonFunc.XmlGetValue<int>(rewardElem, "param3", 0);
 
                                 DBRewardRuleItemData reward = new DBRewardRuleItemData();
                                 // The cast keeps only the low 8 bits, so type values above 255

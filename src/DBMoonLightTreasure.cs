@@ -151,7 +151,7 @@ public class DBMoonLightTreasure
     /// Each reward gets param1 only if it is above zero, and then always a trailing 1, so param1 =
     /// 9 gives [9, 1] and param1 = 0 gives [1].
     /// </summary>
-    void _LoadRewards(XmlNode pnode, ref List<DBRewardRuleItemData> list)
+    void _LoadRewards(XmlNode pnode, ref List<DBRewardRuleItemData> rewards)
     {
         XmlElement root = pnode as XmlElement;
         XmlNodeList CurNodeInfo_List = root.ChildNodes; //获取子节点列表  
@@ -173,7 +173,7 @@ public class DBMoonLightTreasure
             }
             rewardData.paramList.Add(1);
             
-            list.Add(rewardData);
+            rewards.Add(rewardData);
         }
     }
 }

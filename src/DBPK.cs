@@ -47,23 +47,23 @@ public class DBPK
     /// </summary>
     public string GetRankInterval(int rank)
     {
-        string str = string.Empty;
+        string interval = string.Empty;
         for (int i = 0; i < m_PVPRewardDataList.Count; i++)
         {
             if (rank >= m_PVPRewardDataList[i].top && rank <= m_PVPRewardDataList[i].bottom)
             {
                 if (m_PVPRewardDataList[i].top == m_PVPRewardDataList[i].bottom)
                 {
-                    str = rank.ToString();
+                    interval = rank.ToString();
                 }
                 else
                 {
-                    str = m_PVPRewardDataList[i].top.ToString() + "-" + m_PVPRewardDataList[i].bottom.ToString();
+                    interval = m_PVPRewardDataList[i].top.ToString() + "-" + m_PVPRewardDataList[i].bottom.ToString();
                 }
                 break;
             }
         }
-        return str;
+        return interval;
     }
 
     /// <summary>

@@ -440,7 +440,7 @@ public class DBShiLian
                     item.fixedRewardList.Clear();
 
                     // 固定奖励1
-                    ShiLianFixedRewardData data1 = new ShiLianFixedRewardData();
+                    ShiLianFixedRewardData fixedReward = new ShiLianFixedRewardData();
 
                     item.Fixedreward1type   = CommonFunc.XmlGetValue<int>(itemElem, "fixedreward1type", 0);
                     item.Fixedreward1param1 = CommonFunc.XmlGetValue<int>(itemElem, "fixedreward1param1", 0);
@@ -449,35 +449,35 @@ public class DBShiLian
                     item.Fixedreward1gailv  = CommonFunc.XmlGetValue<int>(itemElem, "fixedreward1gailv", 0);
                     item.Fixedreward1text   = CommonFunc.XmlGetValue<string>(itemElem, "fixedreward1text", string.Empty);
 
-                    data1.rewardData = new DBRewardRuleItemData();
+                    fixedReward.rewardData = new DBRewardRuleItemData();
                     // The type is cast to byte, so values above 255 wrap, e.g. 257 becomes 1. A
                     // type of 0 drops the whole reward below.
-                    data1.rewardData.type = (byte)item.Fixedreward1type;
+                    fixedReward.rewardData.type = (byte)item.Fixedreward1type;
                     // Zero parameters are skipped, not stored, so paramList positions shift, e.g.
                     // params 0, 7, 9 become the list [7, 9].
                     if (item.Fixedreward1param1 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward1param1);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward1param1);
                     }
                     if (item.Fixedreward1param2 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward1param2);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward1param2);
                     }
                     if (item.Fixedreward1param3 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward1param3);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward1param3);
                     }
-                    data1.gaiLv = item.Fixedreward1gailv;
-                    data1.text = item.Fixedreward1text;
+                    fixedReward.gaiLv = item.Fixedreward1gailv;
+                    fixedReward.text = item.Fixedreward1text;
 
-                    if (data1.rewardData.type > 0)
+                    if (fixedReward.rewardData.type > 0)
                     {
-                        item.fixedRewardList.Add(data1);
+                        item.fixedRewardList.Add(fixedReward);
                     }
 
-                    // A fresh object is needed because data1 may already be in fixedRewardList;
+                    // A fresh object is needed because fixedReward may already be in fixedRewardList;
                     // reusing it would overwrite the first reward.
-                    data1 = new ShiLianFixedRewardData();
+                    fixedReward = new ShiLianFixedRewardData();
 
                     // 固定奖励2
                     item.Fixedreward2type   = CommonFunc.XmlGetValue<int>(itemElem, "fixedreward2type", 0);
@@ -487,26 +487,26 @@ public class DBShiLian
                     item.Fixedreward2gailv  = CommonFunc.XmlGetValue<int>(itemElem, "fixedreward2gailv", 0);
                     item.Fixedreward2text   = CommonFunc.XmlGetValue<string>(itemElem, "fixedreward2text", string.Empty);
 
-                    data1.rewardData = new DBRewardRuleItemData();
-                    data1.rewardData.type = (byte)item.Fixedreward2type;
+                    fixedReward.rewardData = new DBRewardRuleItemData();
+                    fixedReward.rewardData.type = (byte)item.Fixedreward2type;
                     if (item.Fixedreward2param1 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward2param1);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward2param1);
                     }
                     if (item.Fixedreward2param2 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward2param2);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward2param2);
                     }
                     if (item.Fixedreward2param3 != 0)
                     {
-                        data1.rewardData.paramList.Add(item.Fixedreward2param3);
+                        fixedReward.rewardData.paramList.Add(item.Fixedreward2param3);
                     }
-                    data1.gaiLv = item.Fixedreward2gailv;
-                    data1.text = item.Fixedreward2text;
+                    fixedReward.gaiLv = item.Fixedreward2gailv;
+                    fixedReward.text = item.Fixedreward2text;
 
-                    if (data1.rewardData.type > 0)
+                    if (fixedReward.rewardData.type > 0)
                     {
-                        item.fixedRewardList.Add(data1);
+                        item.fixedRewardList.Add(fixedReward);
                     }
 
 

@@ -521,24 +521,24 @@ public class MissionTemplate : MonoBehaviour
     /// <param name="itemNum">奖励数量</param>
     /// <param name="exp">问题公式今后可能变化，系统给值</param>
     /// <param name="note">任务说明</param>
-    /// <param name="num">目前数量</param>
+    /// <param name="currentNum">目前数量</param>
     /// <param name="maxNum">需要数量</param>
     /// <param name="isGot">是否领取过</param>
-    public void SetData(int item, int itemNum, int exp, string note, int num, int maxNum, bool isGot)
+    public void SetData(int item, int itemNum, int exp, string note, int currentNum, int maxNum, bool isGot)
     {
         if (mGetProcessLabel != null)
         {
             // Progress is capped at the target, so 7 of 5 shows as "5/5".
-            if (num > maxNum)
+            if (currentNum > maxNum)
             {
-                num = maxNum;
+                currentNum = maxNum;
             }
             mGetNeedLabel.text = note;
-            mGetProcessLabel.text = num + "/" + maxNum;
+            mGetProcessLabel.text = currentNum + "/" + maxNum;
             mGoCanGet.SetActive(true);
             // The claimable tag shows only when the target is reached and the reward has not been
             // taken.
-            if (isGot || (num < maxNum))
+            if (isGot || (currentNum < maxNum))
             {
                  mGoCanGet.SetActive(false);
             }
@@ -546,12 +546,12 @@ public class MissionTemplate : MonoBehaviour
             mGoGeted.SetActive(false);
             // A mission can be claimed only when its target is reached and it has not been claimed
             // yet.
-            if (isGot && (num >= maxNum))
+            if (isGot && (currentNum >= maxNum))
             {
                 mGoGeted.SetActive(true);
                 mCanGet = false;
             }
-            else if (num >= maxNum)
+            else if (currentNum >= maxNum)
             {
                 mGoGeted.SetActive(false);
                 mCanGet = true;
@@ -577,8 +577,8 @@ public class MissionTemplate : MonoBehaviour
                 if (petData != null)
                 {
                     mSpriteIcon.spriteName = petData.Icon;
-                    string str = GameApp.GetLocalization().GetText("UILocal", "50269");
-                    mGetRewardLabel.text = string.Format(str, petData.Rank, petData.Name);
+                    string rankAndName = GameApp.GetLocalization().GetText("UILocal", "50269");
+                    mGetRewardLabel.text = string.Format(rankAndName, petData.Rank, petData.Name);
                 }
             }
             mBackGroundSprite.spriteName = "LiTiDiBan";

@@ -199,8 +199,8 @@ public class DrawCardComp : MonoBehaviour
     {
         NGUITools.SetActive(_recordPopWnd.gameObject, true);
         UIEventListener.Get(_recordPopWnd.gameObject).onClick = _HideRewardView;
-        string str = GameApp.GetLocalization().GetText("UILocal", "50216");
-        _recordPopWnd.SetTitle(str);
+        string title = GameApp.GetLocalization().GetText("UILocal", "50216");
+        _recordPopWnd.SetTitle(title);
         _recordPopWnd.SetData(data);
         _recordPopWnd.Show();
         _isScroll = false;
@@ -216,8 +216,8 @@ public class DrawCardComp : MonoBehaviour
     {
         NGUITools.SetActive(_rankPopWnd.gameObject, true);
         UIEventListener.Get(_rankPopWnd.gameObject).onClick = _HideRankView;
-        string str = GameApp.GetLocalization().GetText("UILocal", "50216");
-        _rankPopWnd.SetTitle(str);
+        string title = GameApp.GetLocalization().GetText("UILocal", "50216");
+        _rankPopWnd.SetTitle(title);
         _rankPopWnd.Show();
         _isScroll = false;
     }
@@ -270,8 +270,8 @@ public class DrawCardComp : MonoBehaviour
     {
         NGUITools.SetActive(_rankPopWnd.gameObject, true);
         UIEventListener.Get(_rankPopWnd.gameObject).onClick = _HideRankView;
-        string str = GameApp.GetLocalization().GetText("UILocal", "50215");
-        _rankPopWnd.SetTitle(str);
+        string title = GameApp.GetLocalization().GetText("UILocal", "50215");
+        _rankPopWnd.SetTitle(title);
         _rankPopWnd.RegDelegate();
         _rankPopWnd.Show();
     }

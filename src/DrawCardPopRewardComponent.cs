@@ -106,15 +106,15 @@ public class DrawCardPopRewardComponent : MonoBehaviour
         {
 
             GameObject clone = NGUITools.AddChild(_grid.gameObject, _itemTemp.gameObject);
-            DrawCardRewardTemplate temp = clone.GetComponent<DrawCardRewardTemplate>();
-            temp.Init();
+            DrawCardRewardTemplate rewardTemplate = clone.GetComponent<DrawCardRewardTemplate>();
+            rewardTemplate.Init();
             // Zero-padded name, e.g. top 7 gives "0007", so names sort in rank order; "D4" pads
             // only up to four digits.
-            temp.name = data.top.ToString("D4");
+            rewardTemplate.name = data.top.ToString("D4");
 
-            temp.SetData(data);
+            rewardTemplate.SetData(data);
             _grid.Reposition();
-            _dic[data.top] = temp;
+            _dic[data.top] = rewardTemplate;
 
         }
     }

@@ -79,33 +79,33 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 		ClearTaoZhuangList();
 		
 		var dicTaoZhuangList = DBManager.GetDBDuiWuTaoZhuang().GetDicRank();
-		foreach(List<DuiWuTaoZhuangData> list in dicTaoZhuangList.Values)
+		foreach(List<DuiWuTaoZhuangData> group in dicTaoZhuangList.Values)
 		{
-			// One row per bonus group; list[0] gives the title and icon for the whole group.
+			// One row per bonus group; group[0] gives the title and icon for the whole group.
 			GameObject goTao = NGUITools.AddChild(m_TaoZhuangListRoot,goTaoZhuangTemplate)as GameObject;
 			goTao.SetActive(true);
 			goTao.transform.localPosition = new Vector3(goTao.transform.localPosition.x, goTao.transform.localPosition.y, -1);
-			goTao.name = list[0].ID.ToString();
-			goTao.transform.Find("TitleLbl").GetComponent<UILabel>().text = list[0].Name;
+			goTao.name = group[0].ID.ToString();
+			goTao.transform.Find("TitleLbl").GetComponent<UILabel>().text = group[0].Name;
 			
 			// Rank 6 uses the rank 5 icon with the star overlay shown; CardFlash 1 uses the flash
 			// icon.
-			if(list[0].Rank == 5 && list[0].CardFlash == 0 )
+			if(group[0].Rank == 5 && group[0].CardFlash == 0 )
 			{
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "5Xing";
 				goTao.transform.Find("Icon/star").GetComponent<UISprite>().enabled = false;
 			}
-			else if(list[0].Rank == 5 && list[0].CardFlash == 1)
+			else if(group[0].Rank == 5 && group[0].CardFlash == 1)
 			{
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "5Shan";
 				goTao.transform.Find("Icon/star").GetComponent<UISprite>().enabled = false;
 			}
-			else if(list[0].Rank == 6 && list[0].CardFlash == 0)
+			else if(group[0].Rank == 6 && group[0].CardFlash == 0)
 			{
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "5Xing";
 				goTao.transform.Find("Icon/star").GetComponent<UISprite>().enabled = true;
 			}
-			else if(list[0].Rank == 6 && list[0].CardFlash == 1)
+			else if(group[0].Rank == 6 && group[0].CardFlash == 1)
 			{
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "5Shan";
 				goTao.transform.Find("Icon/star").GetComponent<UISprite>().enabled = true;
@@ -118,22 +118,22 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 
 			// Row labels are numbered from 1, so the template needs a NameN and NoteN label for
 			// each entry in the group.
-			for(int i = 0; i < list.Count; i++)
+			for(int i = 0; i < group.Count; i++)
 			{
 				strName = "Name" + (i + 1).ToString() + "Lbl";
 				strNote = "Note" + (i + 1).ToString() + "Lbl";	
 			
 				// 100 is the value AccordTaoZhuang returns for a met bonus; any other value is the
 				// current count of matching cards.
-				if(AccordTaoZhuang(list[i]) != 100)
+				if(AccordTaoZhuang(group[i]) != 100)
 				{
-					goTao.transform.Find(strName).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(list[i].note1);
-					goTao.transform.Find(strNote).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(list[i].note2);
+					goTao.transform.Find(strName).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(group[i].note1);
+					goTao.transform.Find(strNote).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(group[i].note2);
 				}
 				else
 				{
-					goTao.transform.Find(strName).GetComponent<UILabel>().text = list[i].note1;
-					goTao.transform.Find(strNote).GetComponent<UILabel>().text = list[i].note2;
+					goTao.transform.Find(strName).GetComponent<UILabel>().text = group[i].note1;
+					goTao.transform.Find(strNote).GetComponent<UILabel>().text = group[i].note2;
 				}
 			}
 			m_TaoZhuangList.Add(goTao);
@@ -147,32 +147,32 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 		ClearTaoZhuangList();
 
 		var dicTaoZhuangList = DBManager.GetDBDuiWuTaoZhuang().GetDicRace();
-		foreach (List<DuiWuTaoZhuangData> list in dicTaoZhuangList.Values)
+		foreach (List<DuiWuTaoZhuangData> group in dicTaoZhuangList.Values)
 		{
 			GameObject goTao = NGUITools.AddChild(m_TaoZhuangListRoot, goTaoZhuangTemplate) as GameObject;
 			goTao.SetActive(true);
 			goTao.transform.localPosition = new Vector3(goTao.transform.localPosition.x, goTao.transform.localPosition.y, -1);
-			goTao.name = list[0].ID.ToString();
-			goTao.transform.Find("TitleLbl").GetComponent<UILabel>().text = list[0].Name;
+			goTao.name = group[0].ID.ToString();
+			goTao.transform.Find("TitleLbl").GetComponent<UILabel>().text = group[0].Name;
 
 			goTao.transform.Find("Icon/star").GetComponent<UISprite>().enabled = false;
 
-			if (list[0].Race	== 1)
+			if (group[0].Race	== 1)
 			{
 				//人
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "Ren";
 			}
-			else if (list[0].Race == 2)
+			else if (group[0].Race == 2)
 			{
 				//仙
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "Xian";
 			}
-			else if (list[0].Race == 3)
+			else if (group[0].Race == 3)
 			{
 				//佛
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "Fo";
 			}
-			else if (list[0].Race == 4)
+			else if (group[0].Race == 4)
 			{
 				//妖
 				goTao.transform.Find("Icon/icon").GetComponent<UISprite>().spriteName = "Yao";
@@ -182,20 +182,20 @@ public class DuiWuTaoZhuangWnd : BaseWnd
 			string strName = string.Empty;
 			string strNote = string.Empty;
 
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < group.Count; i++)
 			{
 				strName = "Name" + (i + 1).ToString() + "Lbl";
 				strNote = "Note" + (i + 1).ToString() + "Lbl";
 
-				if (AccordTaoZhuang(list[i]) != 100)
+				if (AccordTaoZhuang(group[i]) != 100)
 				{
-					goTao.transform.Find(strName).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(list[i].note1);
-					goTao.transform.Find(strNote).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(list[i].note2);
+					goTao.transform.Find(strName).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(group[i].note1);
+					goTao.transform.Find(strNote).GetComponent<UILabel>().text = FontMgr.FontColor_Grey + CommonFunc.DeleteAllColorString(group[i].note2);
 				}
 				else
 				{
-					goTao.transform.Find(strName).GetComponent<UILabel>().text = list[i].note1;
-					goTao.transform.Find(strNote).GetComponent<UILabel>().text = list[i].note2;
+					goTao.transform.Find(strName).GetComponent<UILabel>().text = group[i].note1;
+					goTao.transform.Find(strNote).GetComponent<UILabel>().text = group[i].note2;
 				}
 			}
 			m_TaoZhuangList.Add(goTao);

@@ -284,23 +284,23 @@ class FriendEvent : BaseExploreEvent
         if (w != null)
         {
             // show notify
-            string str;
+            string notifyText;
             // Only the first nonzero reward is reported, checked in the order AP, VP, EP. With no
             // reward, a level message is shown instead. The AP branch also adds 1 to the role's AP
             // on the client.
             if (CardData.Instance().TotalGainedAP_Friend > 0)
             {
-                str = GameApp.GetLocalization().GetText("TipsLocal", "173").Replace("param1", mEventData.mFriendName).Replace("param2",CardData.Instance().GetGainedAP_Friend().ToString());
+                notifyText = GameApp.GetLocalization().GetText("TipsLocal", "173").Replace("param1", mEventData.mFriendName).Replace("param2",CardData.Instance().GetGainedAP_Friend().ToString());
                 GameApp.GetMainRole().UpdateAP(GameApp.GetMainRole().AP + 1);
             }
             else if (CardData.Instance().TotalGainedVP_Friend > 0)
-                str = GameApp.GetLocalization().GetText("TipsLocal", "174").Replace("param1", mEventData.mFriendName).Replace("param2", CardData.Instance().GetGainedVP_Friend().ToString());
+                notifyText = GameApp.GetLocalization().GetText("TipsLocal", "174").Replace("param1", mEventData.mFriendName).Replace("param2", CardData.Instance().GetGainedVP_Friend().ToString());
             else if (CardData.Instance().TotalGainedEp_Friend > 0)
-                str = GameApp.GetLocalization().GetText("TipsLocal", "365").Replace("param1", mEventData.mFriendName).Replace("param2", CardData.Instance().GetGainedEP_Friend().ToString());
+                notifyText = GameApp.GetLocalization().GetText("TipsLocal", "365").Replace("param1", mEventData.mFriendName).Replace("param2", CardData.Instance().GetGainedEP_Friend().ToString());
             else
-                str = GameApp.GetLocalization().GetText("TipsLocal", "101").Replace("param1", mEventData.mFriendName).Replace("param2",mEventData.mFriendLevel.ToString());
+                notifyText = GameApp.GetLocalization().GetText("TipsLocal", "101").Replace("param1", mEventData.mFriendName).Replace("param2",mEventData.mFriendLevel.ToString());
         
-            GameApp.GetUIManager().PopNotifyMessageWnd(str);
+            GameApp.GetUIManager().PopNotifyMessageWnd(notifyText);
         }
 
     }

@@ -42,8 +42,7 @@ public class FeatRankWnd : BaseWnd
     private void _SetEnableTag()
     {
         bool isEnabled=SFeatRankInfoManager.Instance().IsEnabledGot();
-        uint num = (uint)(isEnabled?1:0);
-        _OnChanged(num);
+        _OnChanged((uint)(isEnabled?1:0));
 
     }
     public override void SetActive(bool bActive)

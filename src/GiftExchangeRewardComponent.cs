@@ -27,12 +27,12 @@ public class GiftExchangeRewardComponent : MonoBehaviour
 		NGUITools.SetActive(_temp.gameObject,false);
 	}
 
-	public void SetData(List<DBRewardRuleItemData> list)
+	public void SetData(List<DBRewardRuleItemData> rewards)
 	{
 		// Existing icons are destroyed before the list is replaced, so icons from an earlier list
 		// never remain.
 		_Destroy ();
-		_awardList =list;
+		_awardList =rewards;
 	}
 
 	public void Show()
@@ -45,21 +45,21 @@ public class GiftExchangeRewardComponent : MonoBehaviour
 	{
 		// Keys are copied out first so the dictionary is not read while its entries are being
 		// removed.
-		List<byte> list =new List<byte>();
-		foreach(byte t in _dic.Keys)
+		List<byte> keys =new List<byte>();
+		foreach(byte key in _dic.Keys)
 		{
-			list.Add(t);
+			keys.Add(key);
 		}
 		
-		for(int i = 0; i < list.Count; i++)
+		for(int i = 0; i < keys.Count; i++)
 		{
-			byte t =list[i];
-			NGUITools.Destroy(_dic[t].gameObject);
+			byte key =keys[i];
+			NGUITools.Destroy(_dic[key].gameObject);
 			
 		}
 		
 		_dic.Clear();
-		list.Clear ();
+		keys.Clear ();
 	}
 
 	private void _CloseOnClick(GameObject go)

@@ -248,8 +248,8 @@ public class GrowUpComponent : MonoBehaviour {
 	void _popSuccess(DBMonthCardRewardItemData data)
 	{
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-		string text = GameApp.GetLocalization().GetText("UILocal", "50268");
-		ActiveRewardWnd.Instance.Show(text, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
+		string rewardTitle = GameApp.GetLocalization().GetText("UILocal", "50268");
+		ActiveRewardWnd.Instance.Show(rewardTitle, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
 	}
 
 	private void _SetText()

@@ -114,9 +114,9 @@ public class GuanYinWndComponent : MonoBehaviour
             }
         }
 
-        string str = GameApp.GetLocalization().GetText("UILocal", "10152");
-        str = string.Format(str, todayDoNum, DBActivitiesBaseData.Instance().WorshipTimeLimit);
-        lblButtonText.text = str;
+        string buttonText = GameApp.GetLocalization().GetText("UILocal", "10152");
+        buttonText = string.Format(buttonText, todayDoNum, DBActivitiesBaseData.Instance().WorshipTimeLimit);
+        lblButtonText.text = buttonText;
 
         string info = GameApp.GetLocalization().GetText("UILocal", "10149");
         info = string.Format(info, remainCount);

@@ -163,8 +163,8 @@ public class HUDWnd : BaseWnd
             }
         }
         MissionData.Instance().OnDelegateDailyMission += DailyMissionUpdate;
-        List<DailyMission> list = MissionData.Instance().GetDailyCanAward();
-        SetProtossNum(list.Count);
+        List<DailyMission> awardableMissions = MissionData.Instance().GetDailyCanAward();
+        SetProtossNum(awardableMissions.Count);
 
         _SetDaySignInRewardTag();
         _SetRechargeIcon();
@@ -246,8 +246,8 @@ public class HUDWnd : BaseWnd
 
         HideClickBox(bActive);
         UpdateEnterButton();
-        List<DailyMission> list = MissionData.Instance().GetDailyCanAward();
-        SetProtossNum(list.Count);
+        List<DailyMission> awardableMissions = MissionData.Instance().GetDailyCanAward();
+        SetProtossNum(awardableMissions.Count);
 
         if (bActive)
         {
@@ -345,7 +345,7 @@ public class HUDWnd : BaseWnd
     }
     #endregion
 
-    public void SetProtossNum(int num)
+    public void SetProtossNum(int awardableCount)
     {
         // System 25 gates daily missions. Below its level the dot is left as it is, neither shown
         // nor cleared.
@@ -358,7 +358,7 @@ public class HUDWnd : BaseWnd
         {
             // The dot is also lit by a claimable level reward, not only by finished daily
             // missions.
-            if (num > 0 || DBManager.GetDBLevelReward().isCanGetReward())
+            if (awardableCount > 0 || DBManager.GetDBLevelReward().isCanGetReward())
             {
                 ProtossNotify.SetActive(true);
                 // 新界面中使用基类创建的红点
@@ -1628,8 +1628,8 @@ public class HUDWnd : BaseWnd
 
     public void DailyMissionUpdate()
     {
-        List<DailyMission> list = MissionData.Instance().GetDailyCanAward();
-        SetProtossNum(list.Count);
+        List<DailyMission> awardableMissions = MissionData.Instance().GetDailyCanAward();
+        SetProtossNum(awardableMissions.Count);
     }
 
     //商城与活动

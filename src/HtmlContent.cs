@@ -60,9 +60,7 @@ public class HtmlCommonFunc
             return 0;
 
         // The result depends only on the scale, not on how long the text is. Empty text gives 0.
-        int result = (int)(0.5f * nowScaleY);
-
-        return result;
+        return (int)(0.5f * nowScaleY);
     }
 
     /// <summary>
@@ -138,17 +136,17 @@ public class HtmlCommonFunc
     /// </summary>
     public static string GetNohtmlContent(string htmlContent)
     {
-        string text = htmlContent;
+        string plainText = htmlContent;
 
         while (true)
         {
-            if (!ReplaceColorCode(ref text))
+            if (!ReplaceColorCode(ref plainText))
             {
                 break;
             }
         }
 
-        return text;
+        return plainText;
     }
 
     public static MatchCollection CalculateColorCodeCount(string text,string regex)
@@ -987,14 +985,14 @@ public class SingleButton : MonoBehaviour
 
     public void SetButtonText(string textId)
     {
-        string str = GameApp.GetLocalization().GetText("UILocal", textId);
+        string localizedText = GameApp.GetLocalization().GetText("UILocal", textId);
 
         // "no string" is what the lookup returns for a missing id. In that case the raw id is
         // shown instead.
-        if (str.Equals("no string"))
+        if (localizedText.Equals("no string"))
             lblText.text = textId;
         else
-            lblText.text = str;
+            lblText.text = localizedText;
 
         if (btnGroup != null && btnGroup.isAutoAdjustFontSize == true)
             AutoAdjustFontSize();

@@ -14,10 +14,10 @@ public class InfoTab : MonoBehaviour
 	{
 		// Forwards checkbox changes with this tab's index. Without a UICheckbox the tab never
 		// reports.
-		UICheckbox component = GetComponent<UICheckbox>();
-		if (null != component)
+		UICheckbox checkbox = GetComponent<UICheckbox>();
+		if (null != checkbox)
 		{
-			component.onStateChange = delegate(bool state)
+			checkbox.onStateChange = delegate(bool state)
 			{
 				if (onTabStateChange != null)
 				{

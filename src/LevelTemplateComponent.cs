@@ -300,17 +300,17 @@ public class LevelTemplateComponent : MonoBehaviour {
         }
 
         //初始化第一个掉落的奖励列表
-        LevelRewardPoolInfo list = DBManager.GetDBLevel().GetLevelRewardList(data.ID, (int)taskType);
+        LevelRewardPoolInfo rewardPool = DBManager.GetDBLevel().GetLevelRewardList(data.ID, (int)taskType);
 
         for (int i = 0; i < rewardCtrlList.Length; ++i )
         {
-            if (list != null && i < list.rewardList.Count)
+            if (rewardPool != null && i < rewardPool.rewardList.Count)
             {
  				rewardCtrlList[i].gameObject.SetActive(true);
                 // Reward slots beyond the pool's reward count, or all slots when the pool is null,
                 // are hidden rather than left with stale data.
                 rewardCtrlList[i].Init();
-                rewardCtrlList[i].SetData(list.rewardList[i]);
+                rewardCtrlList[i].SetData(rewardPool.rewardList[i]);
                 // The lambda captures nothing from the loop, so each slot's click opens the
                 // preview with the id the control passes in.
                 rewardCtrlList[i].OnClick = (id) =>
@@ -323,7 +323,7 @@ public class LevelTemplateComponent : MonoBehaviour {
                     previewWnd.PreviewDBInit((int)id, false);
                     previewWnd.InitWndStr("LevelWnd", "LevelWnd", string.Empty);
             };
-                Debuger.Log("Type : " + list.rewardList[i].type + " Num : " + list.rewardList[i].GetNum());
+                Debuger.Log("Type : " + rewardPool.rewardList[i].type + " Num : " + rewardPool.rewardList[i].GetNum());
             }
             else
             {
@@ -658,18 +658,18 @@ public class LevelTemplateComponent : MonoBehaviour {
 
         //加载预设
         GameObject cardTemplateObj = GameApp.GetResourceManager().GetResource("LogicPrefab/UI/Common/CardTemplate") as GameObject;
-        GameObject item = NGUITools.AddChild(goCardRoot, cardTemplateObj);
+        GameObject cardObj = NGUITools.AddChild(goCardRoot, cardTemplateObj);
         // The object name holds the card id so ClickPreviewCard can read it back with
         // Convert.ToInt32.
-        item.name = dbID.ToString();
+        cardObj.name = dbID.ToString();
         // z of -1 keeps the card in front of the level background.
-        item.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
-        cardControl = item.GetComponent<CardTemplateControl>();
+        cardObj.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
+        cardControl = cardObj.GetComponent<CardTemplateControl>();
 
         //调用preview card 数据结构 显示相关的信息
         cardControl.CardInit(DBManager.GetDBPet().GetPetData(dbID).Card, false, false, 0.5f);//传入card结构体
 
-        UIEventListener.Get(item).onClick = ClickPreviewCard;
+        UIEventListener.Get(cardObj).onClick = ClickPreviewCard;
     }
 
     //发送消息到预览界面

@@ -78,10 +78,10 @@ public class LevelUpRewardItemProcess : MonoBehaviour
 
     void _SetLevel()
     {
-        string str = GameApp.GetLocalization().GetText("UILocal", "50470");
-        str = string.Format(str, _data.Level);
+        string captionText = GameApp.GetLocalization().GetText("UILocal", "50470");
+        captionText = string.Format(captionText, _data.Level);
         _levelLabel.text = _data.Level.ToString();
-        _levelCaption.text = str;
+        _levelCaption.text = captionText;
 
         // Only level 100 gets a fixed background width of 100; other levels size it to the sprite.
         if (_data.Level == 100)

@@ -78,16 +78,16 @@ public class LevelUpRewardTemplate : MonoBehaviour
 
 	private DBRewardRuleItemData _tAwardToDBRewardRuleItemData(TAward data)
 	{
-		DBRewardRuleItemData item = new DBRewardRuleItemData();
-		item.type = (byte)data.m_nType;
+		DBRewardRuleItemData rewardItem = new DBRewardRuleItemData();
+		rewardItem.type = (byte)data.m_nType;
 		// Only positive params are kept, so later params shift left when an earlier one is zero.
 		if (data.m_nParam1 > 0)
-			item.paramList.Add((int)data.m_nParam1);
+			rewardItem.paramList.Add((int)data.m_nParam1);
 		if (data.m_nParam2 > 0)
-			item.paramList.Add((int)data.m_nParam2);
+			rewardItem.paramList.Add((int)data.m_nParam2);
 		if (data.m_nParam3 > 0)
-			item.paramList.Add((int)data.m_nParam3);
-		return item;
+			rewardItem.paramList.Add((int)data.m_nParam3);
+		return rewardItem;
 	}
 
 	/// <summary>
@@ -112,7 +112,7 @@ public class LevelUpRewardTemplate : MonoBehaviour
     {
 		if (OnIconClick != null)
         {
-			OnIconClick((uint)id);
+			OnIconClick(id);
 		}
 	}
 
@@ -172,7 +172,7 @@ public class LevelUpRewardTemplate : MonoBehaviour
 	private void _ShowSuccessMessage()
 	{
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-		string text = GameApp.GetLocalization().GetText("UILocal", "50268");
-		ActiveRewardWnd.Instance.Show(text, _list, ActiveRewardWnd.WinStyle.Blue);
+		string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+		ActiveRewardWnd.Instance.Show(title, _list, ActiveRewardWnd.WinStyle.Blue);
 	}
 }

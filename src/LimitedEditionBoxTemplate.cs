@@ -243,17 +243,17 @@ public class LimitedEditionBoxTemplate : MonoBehaviour
 
     void _SetButtonText(byte status)
     {
-        string text = string.Empty;
+        string buttonText = string.Empty;
         switch (status)
         {
             case 0:
-                text = GameApp.GetLocalization().GetText("UILocal", "62");  //购买
+                buttonText = GameApp.GetLocalization().GetText("UILocal", "62");  //购买
                 break;
             case 1:
-                text = GameApp.GetLocalization().GetText("UILocal", "50218");  //已售罄
+                buttonText = GameApp.GetLocalization().GetText("UILocal", "50218");  //已售罄
                 break;
         }
-        _buyBtn.transform.Find("Label").GetComponent<UILabel>().text = text;
+        _buyBtn.transform.Find("Label").GetComponent<UILabel>().text = buttonText;
     }
 
     void _SetButtonStatus(bool status)

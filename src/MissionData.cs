@@ -297,43 +297,41 @@ public class MissionData {
 	/// </summary>
 	public void CopyAndSort()
 	{
-		// The local names do not match their contents: ComplateList holds claimable missions and
-		// InCompalteList holds claimed ones.
-		List<DailyMission> ComplateList = new List<DailyMission>();
-		List<DailyMission> InCompalteList = new List<DailyMission>();
-		List<DailyMission> CanComplateList = new List<DailyMission>();
+		List<DailyMission> claimable = new List<DailyMission>();
+		List<DailyMission> claimed = new List<DailyMission>();
+		List<DailyMission> unfinished = new List<DailyMission>();
 		foreach (KeyValuePair<int, DailyMission> item in mListDailyList)
 		{
 			if(item.Value.mIsGot > 0)
 			{
-				InCompalteList.Add(item.Value);
+				claimed.Add(item.Value);
 			}
 			else if(IsDailyComplate(item.Value.mMissionIndex))
 			{
-				ComplateList.Add(item.Value);
+				claimable.Add(item.Value);
 			}
 			else 
 			{
-				CanComplateList.Add(item.Value);
+				unfinished.Add(item.Value);
 			}
 
 		}
-		ComplateList.Sort(DailySortByID);
-		InCompalteList.Sort(DailySortByID);
-		CanComplateList.Sort(DailySortByID);
+		claimable.Sort(DailySortByID);
+		claimed.Sort(DailySortByID);
+		unfinished.Sort(DailySortByID);
 
 		mDailyMissions.Clear();
 		mDailyCanAward.Clear();
 		mDailyNotCamAward.Clear();
 
-		mDailyCanAward.AddRange(ComplateList);
+		mDailyCanAward.AddRange(claimable);
 		// The random pick pool holds every unclaimed mission, finished or not.
-		mDailyNotCamAward.AddRange(ComplateList);
-		mDailyNotCamAward.AddRange(CanComplateList);
+		mDailyNotCamAward.AddRange(claimable);
+		mDailyNotCamAward.AddRange(unfinished);
 
-		mDailyMissions.AddRange(ComplateList);
-		mDailyMissions.AddRange(CanComplateList);
-		mDailyMissions.AddRange(InCompalteList);
+		mDailyMissions.AddRange(claimable);
+		mDailyMissions.AddRange(unfinished);
+		mDailyMissions.AddRange(claimed);
 	}
 
 	public int DailySort(DailyMission a, DailyMission b)

@@ -245,29 +245,29 @@ public class MonthCardRewardComponent
     /// </summary>
     private void _AddItemText()
     {
-        string text = string.Empty;
+        string caption = string.Empty;
 
         if (_data.ID == 2)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50381");
+            caption = GameApp.GetLocalization().GetText("UILocal", "50381");
         }
         else if (_data.ID == 1)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50382");
+            caption = GameApp.GetLocalization().GetText("UILocal", "50382");
         }
         else if (_data.ID == 3)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50511");
+            caption = GameApp.GetLocalization().GetText("UILocal", "50511");
         }
         else if (_data.ID == 4)
         {
-            text = GameApp.GetLocalization().GetText("UILocal", "50252");
+            caption = GameApp.GetLocalization().GetText("UILocal", "50252");
         }
         if (!_dicTextObj.ContainsKey(_data.ID))
         {
             var go = NGUITools.AddChild(_grid.gameObject, _textPrefareObj);
             go.name = _data.ID.ToString("D7");
-            go.transform.Find("Label").GetComponent<UILabel>().text = text;
+            go.transform.Find("Label").GetComponent<UILabel>().text = caption;
             _dicTextObj[_data.ID] = go;
         }
     }

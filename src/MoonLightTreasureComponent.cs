@@ -246,7 +246,7 @@ public class MoonLightTreasureComponent : MonoBehaviour
 		}
 	}
 	
-	private void _ShowGotMessage(List<DBRewardRuleItemData> list)
+	private void _ShowGotMessage(List<DBRewardRuleItemData> rewards)
 	{
 		_CloseWaitingWnd();
 		
@@ -254,11 +254,11 @@ public class MoonLightTreasureComponent : MonoBehaviour
 		// has items.
 		GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "MoonLightTreasureWnd", true, true, eUILayer.MaxLayer);
 		
-		if(list.Count > 0)
+		if(rewards.Count > 0)
 		{
-			string text = GameApp.GetLocalization().GetText("UILocal", "50368");
+			string title = GameApp.GetLocalization().GetText("UILocal", "50368");
 			
-			ActiveRewardWnd.Instance.Show(text, list, ActiveRewardWnd.WinStyle.Blue);
+			ActiveRewardWnd.Instance.Show(title, rewards, ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 }

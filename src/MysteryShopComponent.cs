@@ -272,9 +272,9 @@ public class MysteryShopComponent : MonoBehaviour
             return;
         }
 
-        string text = _GetConfirmText(_selectedItem.Data);
+        string confirmText = _GetConfirmText(_selectedItem.Data);
 
-        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirm, null, text, string.Empty, "1", "2");
+        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirm, null, confirmText, string.Empty, "1", "2");
     }
 
     void Update()
@@ -443,25 +443,25 @@ public class MysteryShopComponent : MonoBehaviour
         GameObject grid = _grid.gameObject;
         GameObject itemObj = NGUITools.AddChild(grid, _itemPrefareObj);
         itemObj.name = data.ID.ToString("D2");
-        MysteryShopTemplate temp = itemObj.GetComponent<MysteryShopTemplate>();
-        temp.Init();
+        MysteryShopTemplate shopItem = itemObj.GetComponent<MysteryShopTemplate>();
+        shopItem.Init();
         // Sort name: higher RareGoods gives a smaller first pair of digits, then the slot id
         // follows. RareGoods 3 and slot 12 give "02" + "0012" = "020012", so ordering by name puts
         // rarer goods first, then lower slot ids.
-        temp.name = (5 - data.RareGoods).ToString("D2") + slotData.iSlotID.ToString("D4");
-        temp.OnShowInfo = _OnShowCard;
-        temp.OnSelectedChanged = _OnItemSelected;
-        temp.OnSuccessShow = _StartSuccessShow;
+        shopItem.name = (5 - data.RareGoods).ToString("D2") + slotData.iSlotID.ToString("D4");
+        shopItem.OnShowInfo = _OnShowCard;
+        shopItem.OnSelectedChanged = _OnItemSelected;
+        shopItem.OnSuccessShow = _StartSuccessShow;
 
         UIEventListener.Get(itemObj).onClick = _OnItemSelected;
 
-        temp.SetSelected(false);
-        temp.SetData(slotData, data);
+        shopItem.SetSelected(false);
+        shopItem.SetData(slotData, data);
         // The first item added is always selected. After that, an item with higher RareGoods takes
         // the selection. Otherwise, an item with a lower slot id takes it.
         if (_selectedItem == null)
         {
-            _selectedItem = temp;
+            _selectedItem = shopItem;
             _selectedItem.SetSelected(true);
         }
         else
@@ -469,7 +469,7 @@ public class MysteryShopComponent : MonoBehaviour
             if (data.RareGoods > _selectedItem.Data.RareGoods)
             {
                 _selectedItem.SetSelected(false);
-                _selectedItem = temp;
+                _selectedItem = shopItem;
                 _selectedItem.SetSelected(true);
             }
             else
@@ -477,16 +477,16 @@ public class MysteryShopComponent : MonoBehaviour
                 if (slotData.iSlotID < _selectedItem.SlotData.iSlotID)
                 {
                     _selectedItem.SetSelected(false);
-                    _selectedItem = temp;
+                    _selectedItem = shopItem;
                     _selectedItem.SetSelected(true);
                 }
             }
             
         }
-        _list.Add(temp);
+        _list.Add(shopItem);
         // Later entries with the same slot id replace earlier ones in _dic, while _list keeps
         // every instance.
-        _dic[slotData.iSlotID] = temp;
+        _dic[slotData.iSlotID] = shopItem;
         _grid.Reposition();
     }
     void _OnShowCard(uint id)
@@ -651,9 +651,9 @@ public class MysteryShopComponent : MonoBehaviour
 
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "LevelRewardWnd", true, true, eUILayer.MaxLayer);
 
-            string text = GameApp.GetLocalization().GetText("UILocal", "50439");
+            string rewardTitle = GameApp.GetLocalization().GetText("UILocal", "50439");
             reward.Add(data.Reward);
-            ActiveRewardWnd.Instance.Show(text, reward, ActiveRewardWnd.WinStyle.Blue);
+            ActiveRewardWnd.Instance.Show(rewardTitle, reward, ActiveRewardWnd.WinStyle.Blue);
         }
         _SetColiderEnable(false);
     }
@@ -698,9 +698,9 @@ public class MysteryShopComponent : MonoBehaviour
     void _PopRefleshConfirm()
     {
         string itemName = _selectedItem.GetRewardName();
-        string text = GameApp.GetLocalization().GetText("UILocal", "50456");
+        string confirmText = GameApp.GetLocalization().GetText("UILocal", "50456");
 
-        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirmReflesh, null, text, string.Empty, "1", "2");
+        GameApp.GetUIManager().PopOkCancelMsgBoxWnd(_OnConfirmReflesh, null, confirmText, string.Empty, "1", "2");
     }
 
     /// <summary>

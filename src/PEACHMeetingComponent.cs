@@ -138,37 +138,37 @@ public class PEACHMeetingComponent : MonoBehaviour {
     /// gives the animated waiting text.
     /// </summary>
     private string _getText(int index) {
-        string text = string.Empty;
+        string statusText = string.Empty;
 
         byte status = RoleApRecoverData.Instance().GetStatus((byte)index);
 
         if (status == 0) {
-            text = GameApp.GetLocalization().GetText("UILocal", "50175");
+            statusText = GameApp.GetLocalization().GetText("UILocal", "50175");
             
         }else if(status == 2){
-            text = GameApp.GetLocalization().GetText("UILocal", "50521");
+            statusText = GameApp.GetLocalization().GetText("UILocal", "50521");
         } else {
             // The waiting text gets 0 to 3 trailing dots from whole seconds of Time.time mod 4; at
             // 6.7 s, 6 % 4 = 2 gives "..".
             int dotCount = (int)Time.time;
             dotCount = dotCount % 4;
-            text = GameApp.GetLocalization().GetText("UILocal", "50176");
+            statusText = GameApp.GetLocalization().GetText("UILocal", "50176");
 
-            text = string.Format(text, _getTailString(dotCount));
+            statusText = string.Format(statusText, _getTailString(dotCount));
         }
 
-        string debugText = text + "," + GlobalSetting.UServerTime + "," + GlobalSetting.UDayStart;
-        return text;
+        string debugText = statusText + "," + GlobalSetting.UServerTime + "," + GlobalSetting.UDayStart;
+        return statusText;
     }
 
     private string _getTailString(int count) {
-        string text = string.Empty;
+        string dots = string.Empty;
 
         for (int i = 0; i < count; ++i) {
-            text = text + ".";
+            dots = dots + ".";
         }
 
-        return text;
+        return dots;
     }
 
     /// <summary>

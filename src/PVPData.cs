@@ -133,21 +133,21 @@ public class PVPData
 	/// Appends up to three rewards without clearing the list; a rank with no table row makes pvpr
 	/// null and throws.
 	/// </summary>
-	public void TryGetDBRewardItems(int rank, ref List<DBRewardRuleItemData> list)
+	public void TryGetDBRewardItems(int rank, ref List<DBRewardRuleItemData> rewards)
 	{
 		DBPVPRewardData pvpr = DBManager.GetDBPK().GetRewardDataByRank(rank);
 
 		var data1 = new DBRewardRuleItemData();
 		if(_TryConvertToDBRewardItem(pvpr.type1, pvpr.cardid1, pvpr.num1, ref data1))
-			list.Add(data1);
+			rewards.Add(data1);
 		
 		var data2 = new DBRewardRuleItemData();
 		if(_TryConvertToDBRewardItem(pvpr.type2, pvpr.cardid2, pvpr.num2, ref data2))
-			list.Add(data2);
+			rewards.Add(data2);
 		
 		var data3 = new DBRewardRuleItemData();
 		if(_TryConvertToDBRewardItem(pvpr.type3, pvpr.cardid3, pvpr.num3, ref data3))
-			list.Add(data3);
+			rewards.Add(data3);
 	}
 
 	/// <summary>

@@ -215,20 +215,19 @@ public class PlayerMail
 
 
     //读内容(根据type)
-    private bool _TryReadContent(string text, int type, out string Content)
+    private bool _TryReadContent(string rawContent, int type, out string Content)
     {
         //系统或者特殊，无数据直接显示
         if (type == (int)MailType.Unknown || type >= (int)MailType.SYSTEM)
         {
-            Content = text;
+            Content = rawContent;
             return true;
         }
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(rawContent))
         {
             // Content template key is 1200 + type * 2; type 3 reads key 1206. Empty text shows the
             // bare template.
-            string des = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            Content = des;
+            Content = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
             return true;
         }
 
@@ -238,16 +237,16 @@ public class PlayerMail
             string context = GameApp.GetLocalization().GetText("UILocal", 1202);
             // Empty parts are dropped, so "a,,b" yields two entries, and the parts count picks the
             // format.
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                string name = _GetContext(type, Convert.ToInt32(list[1]));
-                context = string.Format(context, list[0], name);
+                string name = _GetContext(type, Convert.ToInt32(parts[1]));
+                context = string.Format(context, parts[0], name);
             }
-            else if(list.Count==1)
+            else if(parts.Count==1)
             {
                 // With one part, the player's own name fills the first placeholder.
-                context = string.Format(context, GameApp.GetMainRole().PlayerName, list[0]);
+                context = string.Format(context, GameApp.GetMainRole().PlayerName, parts[0]);
             }
             Content = context;
             return true;
@@ -257,14 +256,14 @@ public class PlayerMail
         if (type == 2)
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                context = string.Format(context, list[0], list[1]);
+                context = string.Format(context, parts[0], parts[1]);
             }
-            else if (list.Count == 1)
+            else if (parts.Count == 1)
             {
-                context = string.Format(context, list[0]);
+                context = string.Format(context, parts[0]);
             }
             Content = context;
             return true;
@@ -273,14 +272,14 @@ public class PlayerMail
         if (type == (int)MailType.MARK)
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                context = string.Format(context, list[0], list[1]);
+                context = string.Format(context, parts[0], parts[1]);
             }
-            else if (list.Count == 1)
+            else if (parts.Count == 1)
             {
-                context = string.Format(context, list[0]);
+                context = string.Format(context, parts[0]);
             }
             Content = context;
             return true;
@@ -288,17 +287,17 @@ public class PlayerMail
         if (type == (int)MailType.COMPETITION)
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                context = string.Format(context, list[0] ,list[1]);
+                context = string.Format(context, parts[0] ,parts[1]);
             }
-            else if (list.Count == 1)
+            else if (parts.Count == 1)
             {
-                int rank = Convert.ToInt32(list[0]);
+                int rank = Convert.ToInt32(parts[0]);
                 // With only a rank, the second placeholder is filled with the PVP reward for that
                 // rank.
-                context = string.Format(context, list[0], PVPData.Instance().GetPVPRewardByRank(rank));
+                context = string.Format(context, parts[0], PVPData.Instance().GetPVPRewardByRank(rank));
             }
             Content = context;
             return true;
@@ -306,21 +305,21 @@ public class PlayerMail
         if (type == (int)MailType.GuildChallenge)
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                int rank =Convert.ToInt32( list[1]);
+                int rank =Convert.ToInt32( parts[1]);
                 // An empty rank interval means the rank gets nothing, and key 1299 is used
                 // instead.
                 bool isNotCanEmploye = string.IsNullOrEmpty(DBManager.GetDBPK().GetRankInterval(rank));
                 if (isNotCanEmploye)
                 {
                     context = GameApp.GetLocalization().GetText("UILocal", 1299.ToString());
-                    context = string.Format(context, list[0]);
+                    context = string.Format(context, parts[0]);
                 }
                 else
                 {
-                    context = string.Format(context, list[0], list[1]);
+                    context = string.Format(context, parts[0], parts[1]);
                 }
                 
             }
@@ -329,14 +328,14 @@ public class PlayerMail
         }
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2).ToString());
-            List<string> list = _SpliteText(text, ',');
-            if (list.Count == 2)
+            List<string> parts = _SpliteText(rawContent, ',');
+            if (parts.Count == 2)
             {
-                context = string.Format(context, list[0], list[1]);
+                context = string.Format(context, parts[0], parts[1]);
             }
-            else if (list.Count == 1)
+            else if (parts.Count == 1)
             {
-                context = string.Format(context, list[0]);
+                context = string.Format(context, parts[0]);
             }
             Content = context;
             return true;
@@ -345,27 +344,27 @@ public class PlayerMail
     }
 
     //读标题(根据type)
-    private bool _TryReadTitle(string text, int type, out string Title)
+    private bool _TryReadTitle(string rawTitle, int type, out string Title)
     {
         //系统或者特殊，无数据直接显示
         if (type == (int)MailType.Unknown || type >= (int)MailType.SYSTEM)
         {
-            Title = text;
+            Title = rawTitle;
             return true;
         }
         if (type == 1)
         {
             // Title key is 1200 + type * 2 - 1, one below the content key; type 1 reads 1201.
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2 - 1).ToString());
-            if (text.Contains(","))
+            if (rawTitle.Contains(","))
             {
                 // The first comma part must be an integer, or Convert.ToInt32 throws.
-                string name = _GetContext(type, Convert.ToInt32(text.Split(',')[0]));
+                string name = _GetContext(type, Convert.ToInt32(rawTitle.Split(',')[0]));
                 context = string.Format(context, name);
             }
             else
             {
-                context = string.Format(context, text);
+                context = string.Format(context, rawTitle);
             }
             Title = context;
 
@@ -374,13 +373,13 @@ public class PlayerMail
         if (type == (int)MailType.COMPETITION)
         {
             string context = GameApp.GetLocalization().GetText("UILocal", (1200 + type * 2 - 1).ToString());
-            if (text.Contains(","))
+            if (rawTitle.Contains(","))
             {
-                context = string.Format(context, text.Split(',')[0]);
+                context = string.Format(context, rawTitle.Split(',')[0]);
             }
             else
             {
-                context = string.Format(context, text);
+                context = string.Format(context, rawTitle);
             }
             Title = context;
             return true;
@@ -395,15 +394,15 @@ public class PlayerMail
     private List<string> _SpliteText(string text, char charA)
     {
         string[] sArray = text.Split(charA);
-        List<string> list = new List<string>();
+        List<string> parts = new List<string>();
         for (int i = 0; i < sArray.Length; i++)
         {
             if (!string.IsNullOrEmpty(sArray[i]))
             {
-                list.Add(sArray[i]);
+                parts.Add(sArray[i]);
             }
          }
-        return list;
+        return parts;
     }
 
 

@@ -656,36 +656,36 @@ public class ProgressiveDrawCardComp : MonoBehaviour
         _CheckLeftTime();
     }
     /// <summary>
-    /// Returns the first tier key greater than num, in dictionary order, or the last key if there
-    /// is none, or 0 if there is no config or no tier. With keys 5 and 10: num 3 gives 5, num 7
-    /// gives 10, num 12 gives 10. This assumes the keys are listed in ascending order.
+    /// Returns the first tier key greater than times, in dictionary order, or the last key if there
+    /// is none, or 0 if there is no config or no tier. With keys 5 and 10: times 3 gives 5, times 7
+    /// gives 10, times 12 gives 10. This assumes the keys are listed in ascending order.
     /// </summary>
-    uint _TryGetKey(uint num)
+    uint _TryGetKey(uint times)
     {
 
         DBProgressiveSpecialPackageSingleConf conf = new DBProgressiveSpecialPackageSingleConf();
 
         if (DBProgressiveDrawCardManager.Instance().TryGetData(_type, ref conf))
         {
-            List<KeyValuePair<uint, DBProgressiveCostData>> list = new List<KeyValuePair<uint, DBProgressiveCostData>>(conf.Dic);
+            List<KeyValuePair<uint, DBProgressiveCostData>> tiers = new List<KeyValuePair<uint, DBProgressiveCostData>>(conf.Dic);
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < tiers.Count; i++)
             {
-                if (num < list[i].Key)
+                if (times < tiers[i].Key)
                 {
-                    return list[i].Key;
+                    return tiers[i].Key;
                 }
             }
 
-            int Key = list.Count - 1;
+            int lastIndex = tiers.Count - 1;
 
-            if (Key < 0)
+            if (lastIndex < 0)
             {
                 return 0;
             }
             else
             {
-                return list[Key].Key;
+                return tiers[lastIndex].Key;
             }
 
 
@@ -776,15 +776,15 @@ public class ProgressiveDrawCardComp : MonoBehaviour
     {
         string barrage = string.Empty;
 
-        List<RoleProgressiveDrawCardRewardData> list = new List<RoleProgressiveDrawCardRewardData>();
+        List<RoleProgressiveDrawCardRewardData> rewards = new List<RoleProgressiveDrawCardRewardData>();
 
-        RoleProgressiveDrawCardData.Instance().TryGetData(_type, ref list);
+        RoleProgressiveDrawCardData.Instance().TryGetData(_type, ref rewards);
 
         // Entries whose card id is not in the pet table are skipped; the wide run of spaces keeps
         // the announcements apart in the ticker.
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < rewards.Count; i++)
         {
-            string gongGaoText = _GetGongGaoText(list[i].Name, ((int)list[i].CardID));
+            string gongGaoText = _GetGongGaoText(rewards[i].Name, ((int)rewards[i].CardID));
 
             if (!string.IsNullOrEmpty(gongGaoText))
             {

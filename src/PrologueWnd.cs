@@ -169,7 +169,7 @@ public class PrologueWnd : BaseWnd
     {
         mNodeCallback = overCallback;
 
-        List<string> temp = new List<string>();
+        List<string> bottomWords = new List<string>();
         string talk = string.Empty;
         if (talkID > 0)
         {
@@ -177,7 +177,7 @@ public class PrologueWnd : BaseWnd
         }
 
         JuanZhouInstance= NGUITools.AddChild(mAnchorCenterObj, JuanZhouPre);
-        JuanZhouInstance.GetComponent<openMapJuanZhou>().SetText(talk, temp, JuanZhouCallback);
+        JuanZhouInstance.GetComponent<openMapJuanZhou>().SetText(talk, bottomWords, JuanZhouCallback);
         // Moves the scroll 1350 units back along z, relative to where the prefab placed it.
         JuanZhouInstance.transform.localPosition += new Vector3(0.0f, 0.0f, -1350f);
         

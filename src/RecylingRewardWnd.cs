@@ -75,7 +75,7 @@ public class RecylingRewardWnd : BaseWnd
     public void SetCardRestore(uint scrollNum, List<uint> cardType, List<uint> cardNum)
     {
         Debuger.Log("scrollNum" + scrollNum);
-        List<CardToRewardData> list = new List<CardToRewardData>();
+        List<CardToRewardData> rewardRows = new List<CardToRewardData>();
 
         // The stored restore row goes first in the list, ahead of the returned cards.
         if (!string.IsNullOrEmpty(mTempName) && !string.IsNullOrEmpty(mTempIcon))
@@ -85,7 +85,7 @@ public class RecylingRewardWnd : BaseWnd
             dataCarholder.mName = mTempName;
             dataCarholder.mIcon = mTempIcon;
             dataCarholder.mAtlas = "icon";
-            list.Add(dataCarholder);
+            rewardRows.Add(dataCarholder);
         }
 
         for (int i = 0; i < cardType.Count && i < cardNum.Count; i++)
@@ -104,7 +104,7 @@ public class RecylingRewardWnd : BaseWnd
                 data.mName = string.Format(rankAndName, db.Rank, db.Name);
                 data.mIcon = db.Icon;
                 data.mAtlas = "icon";
-                list.Add(data);
+                rewardRows.Add(data);
             }
         }
 
@@ -112,7 +112,7 @@ public class RecylingRewardWnd : BaseWnd
         // is.
         mTempName = string.Empty;
         mTempIcon = string.Empty;
-        SetRewardData(list);
+        SetRewardData(rewardRows);
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ public class RecylingRewardWnd : BaseWnd
     /// </summary>
     public void SetCardSplit(int scrollType, int scrollNum, int chipsNum, int cardIndex, int cardNum, int cardSoul)
     {
-        List<CardToRewardData> list = new List<CardToRewardData>();
+        List<CardToRewardData> rewardRows = new List<CardToRewardData>();
         CardToRewardData data = null;
         if (scrollNum > 0)
         {
@@ -141,7 +141,7 @@ public class RecylingRewardWnd : BaseWnd
             }
             data.mName = GameApp.GetLocalization().GetText("UILocal", scrollKey);
             data.mNum = scrollNum.ToString();
-            list.Add(data);
+            rewardRows.Add(data);
         }
         
         if (cardSoul > 0)
@@ -151,7 +151,7 @@ public class RecylingRewardWnd : BaseWnd
             data.mIcon = "jianghun";
             data.mName = GameApp.GetLocalization().GetText("UILocal", "1134");
             data.mNum = cardSoul.ToString();
-            list.Add(data);
+            rewardRows.Add(data);
         }
 
         
@@ -168,10 +168,10 @@ public class RecylingRewardWnd : BaseWnd
             data.mName = string.Format(rankAndName, db.Rank, db.Name);
             data.mIcon = db.Icon;
             data.mAtlas = "icon";
-            list.Add(data);
+            rewardRows.Add(data);
         }
 
-        SetRewardData(list);
+        SetRewardData(rewardRows);
     }
 
     public void SetTitle(string title)
@@ -190,7 +190,7 @@ public class RecylingRewardWnd : BaseWnd
         GameApp.GetUIManager().CloseWnd("RecylingRewardWnd");
 
         // Set to true when no cards are left to pick, which skips reopening card selection.
-        bool IsOpenWindow = false;
+        bool noCardsLeft = false;
 
         if (GameApp.GetUIManager().GetWnd("CardSplitWnd").IsOpen())
         {
@@ -216,7 +216,7 @@ public class RecylingRewardWnd : BaseWnd
            
             if (baseList.Count == 0)
             {
-                IsOpenWindow = true;
+                noCardsLeft = true;
                 
             }
 
@@ -243,14 +243,14 @@ public class RecylingRewardWnd : BaseWnd
 
             if (baseList.Count == 0)
             {
-                IsOpenWindow = true;
+                noCardsLeft = true;
 
             }
         }
 
         // Goes back to card selection only while at least one eligible card remains, or when
         // neither source window was open.
-        if (!IsOpenWindow)
+        if (!noCardsLeft)
         {
             GameApp.GetUIManager().OpenWnd("SelectCardWnd");
         }

@@ -458,7 +458,7 @@ public class ReplayManager : MonoBehaviour
 
     void InitCardInfo()
     {
-        List<FightCardInfo> list = ReplayMatchData.FightCardInfoList[CurMatchIndex];
+        List<FightCardInfo> cardInfos = ReplayMatchData.FightCardInfoList[CurMatchIndex];
         int i = 0;
         // Slots 0-3 hold the attacking team and 4 and up the defending team. After the first match
         // only the side beaten last time is refilled; after a draw both are.
@@ -466,9 +466,9 @@ public class ReplayManager : MonoBehaviour
         {
             ReplayMatchData.AttackCreatureInfo.Clear();
             ReplayMatchData.DefendCreatureInfo.Clear();
-            for (i = 0; i < list.Count; ++i)
+            for (i = 0; i < cardInfos.Count; ++i)
             {
-                FightCardInfo info = list[i];
+                FightCardInfo info = cardInfos[i];
                 if (info.iPos < 4)
                 {
                     ReplayMatchData.AttackCreatureInfo.Init(info);
@@ -484,9 +484,9 @@ public class ReplayManager : MonoBehaviour
             if (ReplayMatchData.MatchResultList[CurMatchIndex - 1] == MatchResult.Self_Fail)
             {
                 ReplayMatchData.AttackCreatureInfo.Clear();
-                for (i = 0; i < list.Count; ++i)
+                for (i = 0; i < cardInfos.Count; ++i)
                 {
-                    FightCardInfo info = list[i];
+                    FightCardInfo info = cardInfos[i];
                     if (info.iPos < 4)
                     {
                         ReplayMatchData.AttackCreatureInfo.Init(info);
@@ -496,9 +496,9 @@ public class ReplayManager : MonoBehaviour
             else if (ReplayMatchData.MatchResultList[CurMatchIndex - 1] == MatchResult.Self_Win)
             {
                 ReplayMatchData.DefendCreatureInfo.Clear();
-                for (i = 0; i < list.Count; ++i)
+                for (i = 0; i < cardInfos.Count; ++i)
                 {
-                    FightCardInfo info = list[i];
+                    FightCardInfo info = cardInfos[i];
                     if (info.iPos > 3)
                     {
                         ReplayMatchData.DefendCreatureInfo.Init(info);
@@ -509,17 +509,17 @@ public class ReplayManager : MonoBehaviour
             {
                 ReplayMatchData.AttackCreatureInfo.Clear();
                 ReplayMatchData.DefendCreatureInfo.Clear();
-                for (i = 0; i < list.Count; ++i)
+                for (i = 0; i < cardInfos.Count; ++i)
                 {
-                    FightCardInfo info = list[i];
+                    FightCardInfo info = cardInfos[i];
                     if (info.iPos < 4)
                     {
                         ReplayMatchData.AttackCreatureInfo.Init(info);
                     }
                 }
-                for (i = 0; i < list.Count; ++i)
+                for (i = 0; i < cardInfos.Count; ++i)
                 {
-                    FightCardInfo info = list[i];
+                    FightCardInfo info = cardInfos[i];
                     if (info.iPos > 3)
                     {
                         ReplayMatchData.DefendCreatureInfo.Init(info);

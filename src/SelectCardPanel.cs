@@ -225,34 +225,34 @@ public class SelectCardPanel : MonoBehaviour {
 		prefabRole = null;
 		SingleCardTemplate = null;
 		BasicCardTemplate = null;
-		foreach(CardTemplateControl go in allListCard)
+		foreach(CardTemplateControl card in allListCard)
 		{
-			if(go !=null)
+			if(card !=null)
 			{
-				DestroyImmediate(go);
+				DestroyImmediate(card);
 			}
 		}
 		allListCard.Clear();
 	}
 	/// <summary>
-	/// Rebuilds the list from tempInt. The old cards are destroyed at once, and the new ones are
+	/// Rebuilds the list from pets. The old cards are destroyed at once, and the new ones are
 	/// created a few per frame by Update.
 	/// </summary>
-	public void SelectRole(List<Pet> tempInt)
+	public void SelectRole(List<Pet> pets)
 	{
 		if(allListCard.Count > 0)
 		{
-			foreach (CardTemplateControl go in allListCard)
+			foreach (CardTemplateControl card in allListCard)
 			{
-				DestroyImmediate(go.gameObject);
+				DestroyImmediate(card.gameObject);
 			}
 			allListCard.Clear();
 		}
 
 		bool isHave = false;
-		foreach(Pet a in tempInt)
+		foreach(Pet pet in pets)
 		{
-			if(a.m_NetObjectID == selectedPlayer)
+			if(pet.m_NetObjectID == selectedPlayer)
 			{
 				isHave = true;
 			}
@@ -267,9 +267,9 @@ public class SelectCardPanel : MonoBehaviour {
 		}else{
 			// Only split mode preselects the first card when nothing is selected; the other modes
 			// leave the choice empty.
-			if(mSelectCardType==SelectCardType.FenJie && tempInt.Count>0)
+			if(mSelectCardType==SelectCardType.FenJie && pets.Count>0)
 			{
-				selectedPlayer = tempInt[0].m_NetObjectID;
+				selectedPlayer = pets[0].m_NetObjectID;
 			}
 		}
 		
@@ -278,7 +278,7 @@ public class SelectCardPanel : MonoBehaviour {
 		// InitPet is copied rather than referenced, so Update reads a stable list even if the
 		// caller's list changes.
 		InitPet.Clear();
-		InitPet.AddRange(tempInt);
+		InitPet.AddRange(pets);
 		InitSingleRoleSw = true;
 		indexPlus = 0;
 		TimeTipCount = 0;
@@ -376,22 +376,22 @@ public class SelectCardPanel : MonoBehaviour {
 				for(int i = 0;i<3;i++)
 				{
 					if(indexPlus+i<InitPet.Count){
-						GameObject tempobj = NGUITools.AddChild(ListParent,prefabRole);
-						tempobj.GetComponent<CardTemplateControl>().CardInit(true,true,1f,InitPet[indexPlus+i],true);
-						tempobj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj,2,false,0.4f);
-						UIEventListener.Get(tempobj).onClick = SelectSingle;
+						GameObject cardObj = NGUITools.AddChild(ListParent,prefabRole);
+						cardObj.GetComponent<CardTemplateControl>().CardInit(true,true,1f,InitPet[indexPlus+i],true);
+						cardObj.GetComponent<CardTemplateControl>().SetDisAppearObj(DisappearObj,2,false,0.4f);
+						UIEventListener.Get(cardObj).onClick = SelectSingle;
 						
 						// Card states used here: 0 is normal, 1 is selected, 2 is in a group.
 						if(InitPet[indexPlus+i].isInGroupData()){
-							tempobj.GetComponent<CardTemplateControl>().setState(2);
+							cardObj.GetComponent<CardTemplateControl>().setState(2);
 						}
 						if(selectedPlayer == InitPet[indexPlus+i].m_NetObjectID){
-							SingleCardTemplate = tempobj.GetComponent<CardTemplateControl>() ;
+							SingleCardTemplate = cardObj.GetComponent<CardTemplateControl>() ;
 							SingleCardTemplate.setState(1);
 							SingleCardTemplate.TempBigger(1.1f);
 							SetPet(SingleCardTemplate.CardId);
 						}
-						allListCard.Add(tempobj.GetComponent<CardTemplateControl>());
+						allListCard.Add(cardObj.GetComponent<CardTemplateControl>());
 					}
 				}
 				indexPlus+=3;

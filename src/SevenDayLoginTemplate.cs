@@ -95,8 +95,8 @@ public class SevenDayLoginTemplate : MonoBehaviour
 
     private void _BindItem()
     {
-        string str = GameApp.GetLocalization().GetText("UILocal", "50167");
-        _numLabel.text = string.Format(str, _data.Day.ToString());
+        string dayFormat = GameApp.GetLocalization().GetText("UILocal", "50167");
+        _numLabel.text = string.Format(dayFormat, _data.Day.ToString());
         _BindButton();
     }
 

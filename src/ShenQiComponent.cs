@@ -507,12 +507,12 @@ public class ShenQiComponent : MonoBehaviour
                 break;
         }
         //攻击力和生命
-        int AtkValue2 = ShenQiData.Instance().ComputeAttackHpValue(AtkValue, data.ATK, (int)shenQiLevel);
-        int HpValue2 = ShenQiData.Instance().ComputeAttackHpValue(HpValue, data.HP, (int)shenQiLevel);
+        int totalAtk = ShenQiData.Instance().ComputeAttackHpValue(AtkValue, data.ATK, (int)shenQiLevel);
+        int totalHp = ShenQiData.Instance().ComputeAttackHpValue(HpValue, data.HP, (int)shenQiLevel);
 
-        attackLabel.text = AtkValue2.ToString();
+        attackLabel.text = totalAtk.ToString();
         attackGrowLabel.text = AtkValue.ToString();
-        hpLabel.text = HpValue2.ToString();
+        hpLabel.text = totalHp.ToString();
         hpGrowLabel.text = HpValue.ToString();
 
         //神器碎片信息
@@ -596,12 +596,12 @@ public class ShenQiComponent : MonoBehaviour
         // opens; any other refresh only stores them as the "before" values for the next popup.
         if (operType == 2 && cardWnd.GetTuPoComponent() != null)
         {
-            cardWnd.GetTuPoComponent().SetCurData((int)tuPoNum, AtkValue2, AtkValue, HpValue2, HpValue, TuPo3Tips, data.Icon);
+            cardWnd.GetTuPoComponent().SetCurData((int)tuPoNum, totalAtk, AtkValue, totalHp, HpValue, TuPo3Tips, data.Icon);
             cardWnd.GetTuPoComponent().OpenPop();
         }
         else if (cardWnd.GetTuPoComponent() != null)
         {
-            cardWnd.GetTuPoComponent().SetPreData((int)tuPoNum, AtkValue2, AtkValue, HpValue2, HpValue);
+            cardWnd.GetTuPoComponent().SetPreData((int)tuPoNum, totalAtk, AtkValue, totalHp, HpValue);
         }
 
         // Only train (3) and train-all (4) results play the stat-rise effects, and each effect

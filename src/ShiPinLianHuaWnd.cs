@@ -137,14 +137,14 @@ public class ShiPinLianHuaWnd : BaseWnd
         }
         myLianHuaPanel.myDirectpanel.SetActive(true);
         
-        ((UILabel)myLianHuaPanel.myDirectpanel.transform.Find("prise_").GetComponent<UILabel>()).text = DirectPrise[(int)SendTye - 1].ToString();
+        myLianHuaPanel.myDirectpanel.transform.Find("prise_").GetComponent<UILabel>().text = DirectPrise[(int)SendTye - 1].ToString();
         ShiPinTemplate[] templates = myLianHuaPanel.myDirectpanel.GetComponentsInChildren<ShiPinTemplate>();
 
 
         // Icons from an earlier opening are removed first so the grid does not list them twice.
-        foreach (ShiPinTemplate temp in templates)
+        foreach (ShiPinTemplate oldTemplate in templates)
         {
-            DestroyImmediate(temp.gameObject);
+            DestroyImmediate(oldTemplate.gameObject);
         }
 
         foreach (KeyValuePair<uint, OrnamentData> item in CardDegreeData.Instance().GetOrnamentDic())
@@ -152,7 +152,7 @@ public class ShiPinLianHuaWnd : BaseWnd
             // Choosing rank 2 ornaments lists every rank 3 ornament as a possible result.
             if (item.Value.Rank == SendTye + 1)
             {
-                GameObject hoverObj = NGUITools.AddChild(((UIGrid)myLianHuaPanel.myDirectpanel.transform.GetComponentInChildren<UIGrid>()).gameObject, prefabRole);
+                GameObject hoverObj = NGUITools.AddChild(myLianHuaPanel.myDirectpanel.transform.GetComponentInChildren<UIGrid>().gameObject, prefabRole);
                 OrnamentProperty info = new OrnamentProperty();
                 info.DBID = item.Key;
                 hoverObj.GetComponent<ShiPinTemplate>().SetShiPinData(info);
@@ -603,10 +603,10 @@ public class ShiPinLianHuaWnd : BaseWnd
     private void ResetWnd(GameObject go)
     {
  
-        foreach (ShiPinTemplate temp in InstanceCardLi)
+        foreach (ShiPinTemplate cardTemplate in InstanceCardLi)
         {
-            if (temp != null)
-                DestroyImmediate(temp.gameObject);
+            if (cardTemplate != null)
+                DestroyImmediate(cardTemplate.gameObject);
         }
         InstanceCardLi.Clear();
         myLianHuaPanel.shexian.SetActive(false);
@@ -677,10 +677,10 @@ public class ShiPinLianHuaWnd : BaseWnd
 
     protected override void OnClose()
     {
-        foreach (ShiPinTemplate temp in InstanceCardLi)
+        foreach (ShiPinTemplate cardTemplate in InstanceCardLi)
         {
-            if (temp != null)
-                DestroyImmediate(temp.gameObject);
+            if (cardTemplate != null)
+                DestroyImmediate(cardTemplate.gameObject);
         }
         InstanceCardLi.Clear();
         // btnSet is recreated in OnOpen when null, so it is set to null here to give each opening

@@ -49,17 +49,17 @@ public class SignInRewardItem : MonoBehaviour
 		string rewardInfo = GameApp.GetLocalization().GetText("UILocal","10020");
 		if (isNormal) {
 			sprtRewardIcon.spriteName = normalRewardSpriteName[type-1];
-			string temp = GameApp.GetLocalization().GetText("LqUILocal", normalRewardNameTextId[type-1]);
-			rewardInfo = rewardInfo.Replace("param1", temp).Replace("param2", numOrCardId.ToString());
+			string rewardName = GameApp.GetLocalization().GetText("LqUILocal", normalRewardNameTextId[type-1]);
+			rewardInfo = rewardInfo.Replace("param1", rewardName).Replace("param2", numOrCardId.ToString());
 		} else {
 			DBPetData cardInfo = DBManager.GetDBPet().GetPetData(numOrCardId);
 			if (cardInfo != null){
 				sprtCardRewardIcon.spriteName = cardInfo.Icon;
 			}
 			// With an unknown card id, the card sprite stays unchanged and the name is left empty.
-			string temp = cardInfo != null ? GameApp.GetLocalization().GetText("CardNameLocal", cardInfo.NameID) : string.Empty;
+			string rewardName = cardInfo != null ? GameApp.GetLocalization().GetText("CardNameLocal", cardInfo.NameID) : string.Empty;
 			// A card reward always shows a count of 1.
-			rewardInfo = rewardInfo.Replace("param1", temp).Replace("param2","1");
+			rewardInfo = rewardInfo.Replace("param1", rewardName).Replace("param2","1");
 		}
 		SetLabelContent(lblRewardInfo, rewardInfo);
 

@@ -74,13 +74,13 @@ public class SingleRechargeTemplate : MonoBehaviour
 			if(!_dic.ContainsKey((ushort)index))
 			{
 				GameObject iconObj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-				CommIconControl temp = iconObj.GetComponent<CommIconControl>();
-				temp.Init();
-				temp.SetData(data.AwardList[index]);
-				temp.transform.localPosition = new Vector3(_pos.x + (index* 90), _pos.y,_pos.z);
-				temp.transform.localScale = _itemTemplate.transform.localScale;
-				temp.OnClick = _ClickPreview;
-				_dic[(ushort)index] = temp;
+				CommIconControl icon = iconObj.GetComponent<CommIconControl>();
+				icon.Init();
+				icon.SetData(data.AwardList[index]);
+				icon.transform.localPosition = new Vector3(_pos.x + (index* 90), _pos.y,_pos.z);
+				icon.transform.localScale = _itemTemplate.transform.localScale;
+				icon.OnClick = _ClickPreview;
+				_dic[(ushort)index] = icon;
 			}
 		}
 

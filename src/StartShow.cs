@@ -199,19 +199,19 @@ public class StartShow : MonoBehaviour
             myWantPoint.Add(AllBattlePet[i].m_ObjInstance.transform.position + AllBattlePet[i].m_ObjInstance.transform.transform.forward * MoveDistance);
         }
 
-        foreach(Vector3 temp in AllCameraEurlangle[BossCamera])
+        foreach(Vector3 euler in AllCameraEurlangle[BossCamera])
         {
-            CameraRotation.Add(Quaternion.Euler(temp));
+            CameraRotation.Add(Quaternion.Euler(euler));
         }
 
-        foreach(Vector3 temp in AllCameraPosition[BossCamera])
+        foreach(Vector3 position in AllCameraPosition[BossCamera])
         {
-            CameraPosition.Add(temp);
+            CameraPosition.Add(position);
         }
 
-        foreach(float temp in AllpathTime[BossCamera])
+        foreach(float legTime in AllpathTime[BossCamera])
         {
-            pathTime.Add(temp);
+            pathTime.Add(legTime);
         }
 
         // Speeds are per second so each leg takes its pathTime. Example: 10 units and 40 degrees

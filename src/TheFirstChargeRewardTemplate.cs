@@ -52,13 +52,13 @@ public class TheFirstChargeRewardTemplate : MonoBehaviour
 			if(!_dic.ContainsKey((ushort)index))
 			{
 				GameObject iconObj = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-				DailySignInReardIconTemplate temp = iconObj.GetComponent<DailySignInReardIconTemplate>();
-				temp.Init();
-				temp.SetData(data.ruleList[index], string.Empty);
-				temp.transform.localPosition = new Vector3(_pos.x + (index* 97), _pos.y,_pos.z);
-				temp.transform.localScale = _itemTemplate.transform.localScale;
-				temp.OnClick = _ClickPreview;
-				_dic[(ushort)index] = temp;
+				DailySignInReardIconTemplate rewardIcon = iconObj.GetComponent<DailySignInReardIconTemplate>();
+				rewardIcon.Init();
+				rewardIcon.SetData(data.ruleList[index], string.Empty);
+				rewardIcon.transform.localPosition = new Vector3(_pos.x + (index* 97), _pos.y,_pos.z);
+				rewardIcon.transform.localScale = _itemTemplate.transform.localScale;
+				rewardIcon.OnClick = _ClickPreview;
+				_dic[(ushort)index] = rewardIcon;
 			}
 		}
 
@@ -117,28 +117,28 @@ public class TheFirstChargeRewardTemplate : MonoBehaviour
 
 	private void _BindItem()
 	{
-		string str = string.Empty;
+		string buttonText = string.Empty;
 		// Status 0 means not topped up, 1 claimable, 2 claimed; other values leave the label
 		// empty.
 		switch(RoleFirstCharge.Instance().Status)
 		{
 			case 0://未
 			{
-				str = GameApp.GetLocalization().GetText("UILocal","50189");
+				buttonText = GameApp.GetLocalization().GetText("UILocal","50189");
 				break;
 			}
 			case 1://可
 			{
-				str = GameApp.GetLocalization().GetText("UILocal","50170");
+				buttonText = GameApp.GetLocalization().GetText("UILocal","50170");
 				break;
 			}
 			case 2:
 			{
-				str = GameApp.GetLocalization().GetText("UILocal","50100");
+				buttonText = GameApp.GetLocalization().GetText("UILocal","50100");
 				break;
 			}
 		}
-		_buttonLabel.text = str;
+		_buttonLabel.text = buttonText;
 		_SetButtonStatus(RoleFirstCharge.Instance().IsEnable());
 	}
 	

@@ -21,8 +21,8 @@ public class TouchTipsWnd : BaseWnd
         mbIsClosed = false;
         UILabel label = WndRootGameobject.transform.Find("Anchor_Center/Label").GetComponent<UILabel>();
         UILabel name_label = WndRootGameobject.transform.Find("Anchor_Center/NameLabel").GetComponent<UILabel>();
-        string str = GameApp.GetLocalization().GetText("TipsLocal", textId);
-        if (str.Equals("no string"))
+        string tipText = GameApp.GetLocalization().GetText("TipsLocal", textId);
+        if (tipText.Equals("no string"))
         {
             // With no localized text, an id such as "Name^Body" is split, putting the part before
             // the caret in the name label and the part after in the body.
@@ -42,7 +42,7 @@ public class TouchTipsWnd : BaseWnd
         else
         {
             name_label.text = GameApp.GetLocalization().GetText("UILocal", 28556);
-            label.text = str;
+            label.text = tipText;
         }
 
 
@@ -53,15 +53,15 @@ public class TouchTipsWnd : BaseWnd
         else
             typeLabel.text = titleText;
 
-        UILabel label1 = WndRootGameobject.transform.Find("Anchor_Bottom/Label").GetComponent<UILabel>();
-        string str1 = GameApp.GetLocalization().GetText("TipsLocal", touchTipsId);
-        if (str1.Equals("no string"))
+        UILabel touchTipLabel = WndRootGameobject.transform.Find("Anchor_Bottom/Label").GetComponent<UILabel>();
+        string touchTipText = GameApp.GetLocalization().GetText("TipsLocal", touchTipsId);
+        if (touchTipText.Equals("no string"))
         {
-            label1.text = touchTipsId;
+            touchTipLabel.text = touchTipsId;
         }
         else
         {
-            label1.text = str1;
+            touchTipLabel.text = touchTipText;
         }
 
 

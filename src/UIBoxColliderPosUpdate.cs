@@ -23,9 +23,9 @@ public class UIBoxColliderPosUpdate : MonoBehaviour {
 	void Update () {
         if (_scollerObj == null)
             return;
-        Vector3 dot = _boxCollider.center;
-        dot.y = _bosColliderDefaultPos.y - (_scollerObj.localPosition.y - _scollerObjDefaultPos.y) / _scollerObj.localScale.y;
-        _boxCollider.center = dot;
+        Vector3 center = _boxCollider.center;
+        center.y = _bosColliderDefaultPos.y - (_scollerObj.localPosition.y - _scollerObjDefaultPos.y) / _scollerObj.localScale.y;
+        _boxCollider.center = center;
 	}
 
     public void ScollerUpdate(float scoller){

@@ -20,25 +20,25 @@ public class VIPADLevelCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Tiers of 100 or more would give a left sprite name with two digits, since data / 10 is then
+    /// Tiers of 100 or more would give a left sprite name with two digits, since vipLevel / 10 is then
     /// 10 or more.
     /// </summary>
-    public void SetData(int data)
+    public void SetData(int vipLevel)
     {
-        if (data == 0)
+        if (vipLevel == 0)
         {
             _vipSprite.spriteName = "ShouChong";
 
             NGUITools.SetActive(_levelSprite.gameObject, false);
             NGUITools.SetActive(_levelRSprite.gameObject, false);
         }
-        else if(data < 10)
+        else if(vipLevel < 10)
         {
             NGUITools.SetActive(_levelSprite.gameObject, true);
             NGUITools.SetActive(_levelRSprite.gameObject, false);
             // With "D2", tier 7 gives sprite "07"; the digit sprites are named by two-digit
             // strings.
-            _levelSprite.spriteName = data.ToString("D2");
+            _levelSprite.spriteName = vipLevel.ToString("D2");
             _vipSprite.spriteName = "VIP";
         }
         else
@@ -46,26 +46,26 @@ public class VIPADLevelCtrl : MonoBehaviour
             NGUITools.SetActive(_levelSprite.gameObject, true);
             NGUITools.SetActive(_levelRSprite.gameObject, true);
             // Tier 12 gives left "01" and right "02".
-            _levelSprite.spriteName = (data / 10).ToString("D2");
-            _levelRSprite.spriteName = (data % 10).ToString("D2");
+            _levelSprite.spriteName = (vipLevel / 10).ToString("D2");
+            _levelRSprite.spriteName = (vipLevel % 10).ToString("D2");
             _vipSprite.spriteName = "VIP";
         }
         // Layout is set after the sprites, using the same three bands as the branches above.
-        _SetPos(data);
+        _SetPos(vipLevel);
     }
 
     /// <summary>
     /// Shifts the pack and VIP sprites sideways so the badge stays roughly centred as the digit
     /// count changes; only x is changed, y and z are kept.
     /// </summary>
-    void _SetPos(int data)
+    void _SetPos(int vipLevel)
     {
-        if(data == 0)
+        if(vipLevel == 0)
         {
             _libao.transform.localPosition = new Vector3(0, _libao.transform.localPosition.y, _libao.transform.localPosition.z);
             _vipSprite.transform.localPosition = new Vector3(0, _vipSprite.transform.localPosition.y, _vipSprite.transform.localPosition.z);
         }
-        else if(data < 10)
+        else if(vipLevel < 10)
         {
             _libao.transform.localPosition = new Vector3(10, _libao.transform.localPosition.y, _libao.transform.localPosition.z);
             _vipSprite.transform.localPosition = new Vector3(-10, _vipSprite.transform.localPosition.y, _vipSprite.transform.localPosition.z);
@@ -106,12 +106,12 @@ public class VIPADNumCtrl : MonoBehaviour
         _AddItem(data);
     }
 
-    void _AddItemObj(int num , int index)
+    void _AddItemObj(int digit , int index)
     {
         UISprite sprite = NGUITools.AddChild(_root, _temp.gameObject).GetComponent<UISprite>();
         NGUITools.SetActive(sprite.gameObject, true);
-        sprite.name = num.ToString();
-        sprite.spriteName = num.ToString();
+        sprite.name = digit.ToString();
+        sprite.spriteName = digit.ToString();
         // Digits sit 20 units apart, the most significant on the left.
         sprite.transform.localPosition = _root.transform.localPosition + new Vector3(20 * index, 0, 0);
         sprite.transform.localScale = new Vector3(20, 20, 20);
@@ -126,15 +126,15 @@ public class VIPADNumCtrl : MonoBehaviour
     void _AddItem(int num, int offset)
     {
         // Walks from the lowest digit up; 305 places 5 at slot 2, 0 at slot 1 and 3 at slot 0.
-        int temp = num;
+        int remaining = num;
         // A negative number would count the minus sign in the length and yield negative digit
         // values.
         int length = num.ToString().Length;
         for(int i = 0;i < length;i ++)
         {
-            int index = temp % 10;
-            temp /= 10;
-            _AddItemObj(index, length - i - 1 + offset);
+            int digit = remaining % 10;
+            remaining /= 10;
+            _AddItemObj(digit, length - i - 1 + offset);
             
         }
     }

@@ -52,12 +52,12 @@ public class VIPLevelWelfareItem : MonoBehaviour
           // Each call adds another card to the grid; repeated calls with the same id add
           // duplicates.
           GameObject grid = transform.Find("RightTran/CardReward").gameObject;
-          CardTemplateControl temp = NGUITools.AddChild(grid, RewardCardObj).GetComponent<CardTemplateControl>();
-          temp.CardInit(DBManager.GetDBPet().GetPetData(id).Card, false, true, 0.85f);
+          CardTemplateControl card = NGUITools.AddChild(grid, RewardCardObj).GetComponent<CardTemplateControl>();
+          card.CardInit(DBManager.GetDBPet().GetPetData(id).Card, false, true, 0.85f);
           grid.GetComponent<UIGrid>().Reposition();
-          temp.gameObject.AddComponent<UIBindData>().UserData = id;
+          card.gameObject.AddComponent<UIBindData>().UserData = id;
           // Uses += so any listener already on the card is kept.
-          UIEventListener.Get(temp.gameObject).onClick += _Preview;
+          UIEventListener.Get(card.gameObject).onClick += _Preview;
      }
 
      void _Preview(GameObject go)

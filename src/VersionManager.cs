@@ -238,21 +238,21 @@ public class VersionManager : MonoBehaviour
                     Debuger.Log("VersionNum# " + VersionDataNumber);
                 }
 
-                foreach (XmlNode item in xmlPath.ChildNodes)
+                foreach (XmlNode fileNode in xmlPath.ChildNodes)
                 {
-                    if (item is XmlElement)
+                    if (fileNode is XmlElement)
                     {
-                        if (!_IsInDynamicAssetsFolder((item as XmlElement).GetAttribute("FileName")))
+                        if (!_IsInDynamicAssetsFolder((fileNode as XmlElement).GetAttribute("FileName")))
                         {
-                            Debuger.LogWarning("VersionData FileName out of assets folder# " + (item as XmlElement).GetAttribute("FileName"));
+                            Debuger.LogWarning("VersionData FileName out of assets folder# " + (fileNode as XmlElement).GetAttribute("FileName"));
                             continue;
                         }
                         StreamPoolMaxCount ++;
                         VersionManagerData data = new VersionManagerData();
-                        data.FileName = (item as XmlElement).GetAttribute("FileName");
-                        if((item as XmlElement).HasAttribute("Byte"))
-                            data.Byte = XmlConvert.ToInt64((item as XmlElement).GetAttribute("Byte"));
-                        data.MD5 = (item as XmlElement).GetAttribute("MD5");
+                        data.FileName = (fileNode as XmlElement).GetAttribute("FileName");
+                        if((fileNode as XmlElement).HasAttribute("Byte"))
+                            data.Byte = XmlConvert.ToInt64((fileNode as XmlElement).GetAttribute("Byte"));
+                        data.MD5 = (fileNode as XmlElement).GetAttribute("MD5");
 
 
                         if (isServer)
@@ -331,15 +331,15 @@ public class VersionManager : MonoBehaviour
         XmlElement xmlPath = xmlDocPath.DocumentElement;
 
 
-        foreach (XmlNode item in xmlPath.ChildNodes)
+        foreach (XmlNode fileNode in xmlPath.ChildNodes)
         {
-            if (item is XmlElement)
+            if (fileNode is XmlElement)
             {
                 VersionManagerData data = new VersionManagerData();
-                data.FileName = (item as XmlElement).GetAttribute("FileName");
-                if ((item as XmlElement).HasAttribute("Byte"))
-                    data.Byte = XmlConvert.ToInt64((item as XmlElement).GetAttribute("Byte"));
-                data.MD5 = (item as XmlElement).GetAttribute("MD5");
+                data.FileName = (fileNode as XmlElement).GetAttribute("FileName");
+                if ((fileNode as XmlElement).HasAttribute("Byte"))
+                    data.Byte = XmlConvert.ToInt64((fileNode as XmlElement).GetAttribute("Byte"));
+                data.MD5 = (fileNode as XmlElement).GetAttribute("MD5");
                 if (!_DicVersionMD5_Local.ContainsKey(data.FileName))
                     _DicVersionMD5_Local.Add(data.FileName, data);
             }
@@ -357,15 +357,15 @@ public class VersionManager : MonoBehaviour
         XmlElement xmlPath = xmlDocPath.DocumentElement;
 
 
-        foreach (XmlNode item in xmlPath.ChildNodes)
+        foreach (XmlNode fileNode in xmlPath.ChildNodes)
         {
-            if (item is XmlElement)
+            if (fileNode is XmlElement)
             {
                 VersionManagerData data = new VersionManagerData();
-                data.FileName = (item as XmlElement).GetAttribute("FileName");
-                if ((item as XmlElement).HasAttribute("Byte"))
-                    data.Byte = XmlConvert.ToInt64((item as XmlElement).GetAttribute("Byte"));
-                data.MD5 = (item as XmlElement).GetAttribute("MD5");
+                data.FileName = (fileNode as XmlElement).GetAttribute("FileName");
+                if ((fileNode as XmlElement).HasAttribute("Byte"))
+                    data.Byte = XmlConvert.ToInt64((fileNode as XmlElement).GetAttribute("Byte"));
+                data.MD5 = (fileNode as XmlElement).GetAttribute("MD5");
                 if (!_DicVersionMD5_Temp.ContainsKey(data.FileName))
                     _DicVersionMD5_Temp.Add(data.FileName, data);
             }
@@ -733,22 +733,22 @@ public class VersionManager : MonoBehaviour
 
         if (!string.IsNullOrEmpty(www.text))
         {
-            var obj = JSON.Parse(www.text);
+            var updateInfo = JSON.Parse(www.text);
 
             string latestVersion = string.Empty;
             strUpdateUrl = string.Empty;
-            if (obj["latest_version"] != null)
+            if (updateInfo["latest_version"] != null)
             {
-                latestVersion = obj["latest_version"].Value;
+                latestVersion = updateInfo["latest_version"].Value;
             }
-            if (obj["package_file"] != null)
+            if (updateInfo["package_file"] != null)
             {
-                strUpdateUrl = obj["package_file"].Value;
+                strUpdateUrl = updateInfo["package_file"].Value;
             }
             List<string> allowList = new List<string>();
-            if (obj["allow_version"] != null)
+            if (updateInfo["allow_version"] != null)
             {
-                var allowVersions = obj["allow_version"].AsArray;
+                var allowVersions = updateInfo["allow_version"].AsArray;
                 if (allowVersions != null)
                 {
                     foreach (JSONNode node in allowVersions)

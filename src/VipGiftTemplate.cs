@@ -238,19 +238,19 @@ public class VipGiftTemplate : MonoBehaviour
 	 */
 	void _SetButtonText(byte status)
 	{
-		string str = string.Empty;
+		string buttonText = string.Empty;
 		switch (status)
 		{
 		case 0:
-			str = GameApp.GetLocalization().GetText("UILocal", "62");
+			buttonText = GameApp.GetLocalization().GetText("UILocal", "62");
 			break;
 		case 1:
-			str = GameApp.GetLocalization().GetText("UILocal", "50464");
+			buttonText = GameApp.GetLocalization().GetText("UILocal", "50464");
 			break;
 		default:
 			break;
 		}
-		_buyBtn.transform.Find("Label").GetComponent<UILabel>().text = str;
+		_buyBtn.transform.Find("Label").GetComponent<UILabel>().text = buttonText;
 	}
 
 	void _SetButtonStatus(bool status)

@@ -291,36 +291,36 @@ public class WeekendRechargeComponent : MonoBehaviour
     private void _CallBack(uint status)
     {
         _CloseWaitingWnd();
-        string str = string.Empty;
+        string errorText = string.Empty;
 
         switch (status)
         {
             case (uint)ERROR_CODE.USER_ERROR_ACTIVITY_NOT_OPEN:
-                str = GameApp.GetLocalization().GetText("UILocal", "50206");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50206");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_PARAM_INVALID:
-                str = GameApp.GetLocalization().GetText("UILocal", "50257");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50257");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NO_WEEKMONTH_VIP_CONF:
-                str = GameApp.GetLocalization().GetText("UILocal", "50258");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50258");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_HAD_DREW_WEEKMONTH_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50259");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50259");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NOT_WEEK_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50260");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50260");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_NOT_MONTH_VIP:
-                str = GameApp.GetLocalization().GetText("UILocal", "50261");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50261");
                 break;
             case (uint)ERROR_CODE.USER_ERROR_WEEKMONTH_VIP_EXPIRATION:
-                str = GameApp.GetLocalization().GetText("UILocal", "50262");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50262");
                 break;
             default:
-                str = GameApp.GetLocalization().GetText("UILocal", "50243");
+                errorText = GameApp.GetLocalization().GetText("UILocal", "50243");
                 break;
         }
-        GameApp.GetUIManager().PopNotifyMessageWnd(str, true, null);
+        GameApp.GetUIManager().PopNotifyMessageWnd(errorText, true, null);
 
 
     }
@@ -329,8 +329,8 @@ public class WeekendRechargeComponent : MonoBehaviour
     {
         GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
 
-        string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-        ActiveRewardWnd.Instance.Show(str, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
+        string rewardTitle = GameApp.GetLocalization().GetText("UILocal", "50268");
+        ActiveRewardWnd.Instance.Show(rewardTitle, data.AwardList, ActiveRewardWnd.WinStyle.Blue);
     }
     private void _SetText()
     {

@@ -25,12 +25,12 @@ public class WorldManager : MonoBehaviour
     private void Update()
     {
         // can be delete
-        foreach (KeyValuePair<int, Pet> item in DicPet)
+        foreach (KeyValuePair<int, Pet> petEntry in DicPet)
         {
-            if (item.Value.CanBeDelete)
+            if (petEntry.Value.CanBeDelete)
             {
-                this.LstPetDelete.Add(item.Key);
-                item.Value.Release();
+                this.LstPetDelete.Add(petEntry.Key);
+                petEntry.Value.Release();
             }
         }
 
@@ -117,9 +117,9 @@ public class WorldManager : MonoBehaviour
     // directly release!
     public void ClearAllPet()
     {
-        foreach (KeyValuePair<int, Pet> item in DicPet)
+        foreach (KeyValuePair<int, Pet> petEntry in DicPet)
         {
-            item.Value.Release();
+            petEntry.Value.Release();
         }
         DicPet.Clear();
     }
@@ -156,10 +156,10 @@ public class WorldManager : MonoBehaviour
                 GUILayout.EndHorizontal();
             }
 
-            foreach (string str in mStrLogs)
+            foreach (string logLine in mStrLogs)
             {
                 GUILayout.BeginHorizontal();
-                GUILayout.Label(str, style);
+                GUILayout.Label(logLine, style);
                 GUILayout.EndHorizontal();
             }
         }

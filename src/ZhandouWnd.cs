@@ -1316,8 +1316,8 @@ public class ZhandouWnd : BaseWnd
                 if (LevelData.Instance().GetDataByID(lData.LevelBasicID).GetStarNum() >= lData.LevelStar)
                 {
 
-                    string str = lData.Title + GameApp.GetLocalization().GetText("UILocal", 28553);
-                    GameApp.GetUIManager().PopNotifyMessageWnd(str, true, null);
+                    string tipText = lData.Title + GameApp.GetLocalization().GetText("UILocal", 28553);
+                    GameApp.GetUIManager().PopNotifyMessageWnd(tipText, true, null);
 
                     isSend = true;
                 }

@@ -74,7 +74,7 @@ public class ZhuanJingGetPet : MonoBehaviour
     /// <summary>
     /// Random click animations; a name missing from the model's clips makes the click do nothing.
     /// </summary>
-    string[] str = { "Buff", "MagATK", "PhyATK", "Victory" };
+    string[] clickAnimNames = { "Buff", "MagATK", "PhyATK", "Victory" };
 
     public event ClickPlayPetDelegete OnClickPet;
     public event GetPetDelegete OnClickPreview;
@@ -132,7 +132,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         // cutting it off.
         if (IndexPet != null && IndexPet.m_ObjInstance.GetComponent<Animation>().IsPlaying("Idle"))
         {
-            string tempAniName = str[Random.Range(0, 4)];
+            string tempAniName = clickAnimNames[Random.Range(0, 4)];
             if (!IndexPet.m_ObjInstance.GetComponent<Animation>().GetClip(tempAniName))
             {
                 return;
@@ -176,8 +176,8 @@ public class ZhuanJingGetPet : MonoBehaviour
     /// </summary>
     public void getPet(ulong ID)
     {
-        Pet temp = CardData.Instance().GetCardByUniqueID(ID);
-        int tempp = 0;
+        Pet pet = CardData.Instance().GetCardByUniqueID(ID);
+        int addAtk = 0;
         int addhp = 0;
         // Per-skill flags filled by GetTotalAddValue; three zeros mean no degree upgrade on any
         // skill, and setSkill indexes all three.
@@ -188,35 +188,35 @@ public class ZhuanJingGetPet : MonoBehaviour
         }
         
         //计算专精
-        if (temp.DBData.IsDegree == 1)
+        if (pet.DBData.IsDegree == 1)
         {
-            CardDegreeData.Instance().GetTotalAddValue((uint)temp.DBData.ID, ref addhp, ref tempp, ref degrreJiNeng,false);
+            CardDegreeData.Instance().GetTotalAddValue((uint)pet.DBData.ID, ref addhp, ref addAtk, ref degrreJiNeng,false);
             JingJieNum.gameObject.SetActive(true);
-            JingJieNum.spriteName = "+"+CardDegreeData.Instance().GetCardZhuanJingDegree((uint)temp.DBData.ID).ToString();
+            JingJieNum.spriteName = "+"+CardDegreeData.Instance().GetCardZhuanJingDegree((uint)pet.DBData.ID).ToString();
             // Places the degree badge right after the card name, about 10 units per character; a
             // 4-character name puts it at x = 62.
-            JingJieNum.transform.localPosition = new Vector3(22 + GameApp.GetLocalization().GetText("CardNameLocal", temp.DBData.NameID).Length * 10, 428, 0);
+            JingJieNum.transform.localPosition = new Vector3(22 + GameApp.GetLocalization().GetText("CardNameLocal", pet.DBData.NameID).Length * 10, 428, 0);
         }
         else
         {
             JingJieNum.gameObject.SetActive(false);
         }
-        int tempp1 = 0;
-        int addhp1 = 0;
+        int shenQiAtk = 0;
+        int shenQiHp = 0;
         List<int> squardJiNeng1 = new List<int>();
         // ShenQi bonuses are added on top of any degree bonuses computed above.
-        ShenQiData.Instance().ComputeAllAttackHpValue(temp.DBData.ID, ref tempp1, ref addhp1, ref squardJiNeng1);
-        tempp += tempp1;
-        addhp += addhp1;
+        ShenQiData.Instance().ComputeAllAttackHpValue(pet.DBData.ID, ref shenQiAtk, ref shenQiHp, ref squardJiNeng1);
+        addAtk += shenQiAtk;
+        addhp += shenQiHp;
         
         //同一张卡不需再次渲染
         if (ID == ActiveID)
         {
             Pet tempPet = CardData.Instance().GetCardByUniqueID(ID);
-            COST.text = temp.BreakThroughNum.ToString();
+            COST.text = pet.BreakThroughNum.ToString();
             LV.text = tempPet.Level.ToString() + "/" + tempPet.PropertyValue.MaxLevel.ToString();            
-            HP.text = temp.PropertyValue.HP.ToString() + "+" + strAddColor + addhp;
-            ATK.text = temp.PropertyValue.ATK.ToString() + "+" + strAddColor  + tempp;
+            HP.text = pet.PropertyValue.HP.ToString() + "+" + strAddColor + addhp;
+            ATK.text = pet.PropertyValue.ATK.ToString() + "+" + strAddColor  + addAtk;
             setSkill(tempPet,degrreJiNeng);
             return;
         }
@@ -230,20 +230,20 @@ public class ZhuanJingGetPet : MonoBehaviour
         ActiveID = ID;
         DBActiveID = 0;
 
-        LV.text = temp.Level.ToString() + "/" + temp.PropertyValue.MaxLevel.ToString();
-        OrLeveMax = (int)temp.PropertyValue.MaxLevel;
-        COST.text = temp.BreakThroughNum.ToString();
-        HP.text = temp.PropertyValue.HP.ToString() + "+" + strAddColor + addhp;
-        ATK.text = temp.PropertyValue.ATK.ToString() + "+" + strAddColor + tempp;
-        ATkADDLabel.text = string.Empty + temp.DBData.ZiZhi;
-        RaceSpr.spriteName = "Race" + temp.DBData.Race.ToString();
-        temp.CreateInstance(GlobalSetting.Layer.NONE);
-        IndexPet = temp;
-        target = temp.m_ObjInstance;
+        LV.text = pet.Level.ToString() + "/" + pet.PropertyValue.MaxLevel.ToString();
+        OrLeveMax = (int)pet.PropertyValue.MaxLevel;
+        COST.text = pet.BreakThroughNum.ToString();
+        HP.text = pet.PropertyValue.HP.ToString() + "+" + strAddColor + addhp;
+        ATK.text = pet.PropertyValue.ATK.ToString() + "+" + strAddColor + addAtk;
+        ATkADDLabel.text = string.Empty + pet.DBData.ZiZhi;
+        RaceSpr.spriteName = "Race" + pet.DBData.Race.ToString();
+        pet.CreateInstance(GlobalSetting.Layer.NONE);
+        IndexPet = pet;
+        target = pet.m_ObjInstance;
 
         // The model may fail to load; the labels above are already set, but listeners, name and
         // skills are then left unchanged.
-        if (temp.m_ObjInstance == null)
+        if (pet.m_ObjInstance == null)
         {
             return;
         }
@@ -264,7 +264,7 @@ public class ZhuanJingGetPet : MonoBehaviour
             trans.gameObject.layer = 8;
         }
 
-        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", temp.DBData.NameID);
+        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", pet.DBData.NameID);
         
         // Listeners are reassigned, not added, so repeated calls don't stack handlers.
         UIEventListener.Get(ClickObj).onClick = ActiveOBj;
@@ -274,11 +274,11 @@ public class ZhuanJingGetPet : MonoBehaviour
         
         UIEventListener.Get(CardFromButton).onClick = OnCardFromBtnClicked;
 
-        SetStar(temp.DBData.Rank);
-        SetDiBan(temp.DBData.Race, temp.DBData.Rank);
+        SetStar(pet.DBData.Rank);
+        SetDiBan(pet.DBData.Race, pet.DBData.Rank);
 
-        setSkill(temp,degrreJiNeng);
-        setExp(temp);
+        setSkill(pet,degrreJiNeng);
+        setExp(pet);
         // Plays one random action right after the card appears.
         test();
     }
@@ -305,12 +305,12 @@ public class ZhuanJingGetPet : MonoBehaviour
         DBActiveID = ID;
         ActiveID = 0;
 
-        Pet temp = new Pet(ID, 0);
-        temp.CreateInstance(GlobalSetting.Layer.NONE);
-        IndexPet = temp;
-        target = temp.m_ObjInstance;
+        Pet pet = new Pet(ID, 0);
+        pet.CreateInstance(GlobalSetting.Layer.NONE);
+        IndexPet = pet;
+        target = pet.m_ObjInstance;
 
-        if (temp.m_ObjInstance == null)
+        if (pet.m_ObjInstance == null)
         {
             return;
         }
@@ -327,15 +327,15 @@ public class ZhuanJingGetPet : MonoBehaviour
             trans.gameObject.layer = 8;
         }
 
-        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", temp.DBData.NameID);
+        StarName.text = GameApp.GetLocalization().GetText("CardNameLocal", pet.DBData.NameID);
 
         UIEventListener.Get(ClickObj).onClick = ActiveOBj;
         UIEventListener.Get(choseStar_Button).onClick = DBActivePreview;
 
         UIEventListener.Get(ClickObj).onPress = isActiveDrag;
 
-        SetStar(temp.DBData.Rank);
-        SetDiBan(temp.DBData.Race, temp.DBData.Rank);
+        SetStar(pet.DBData.Rank);
+        SetDiBan(pet.DBData.Race, pet.DBData.Rank);
 
         SetDbPet(IndexPet);
         test();
@@ -350,7 +350,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         //默认level:1，jingjie:1
         int level = 1;
         int jingjie = level;
-        int tempp = 0;
+        int addAtk = 0;
         int addhp = 0;
         List<int> degrreJiNeng = new List<int>();
         for (int i = 0; i < 3; i++)
@@ -361,7 +361,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         //计算专精
         if (tempPet.DBData.IsDegree == 1)
         {
-            CardDegreeData.Instance().GetTotalAddValue((uint)tempPet.DBData.ID, ref addhp, ref tempp, ref degrreJiNeng,false);
+            CardDegreeData.Instance().GetTotalAddValue((uint)tempPet.DBData.ID, ref addhp, ref addAtk, ref degrreJiNeng,false);
             JingJieNum.gameObject.SetActive(true);
             // Reads the degree from IndexPet, not tempPet; both refer to the same table ID in the
             // calls here.
@@ -375,7 +375,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         LV.text = level.ToString() + "/100";
         COST.text = tempPet.BreakThroughNum.ToString() + "/6";
         HP.text = DBManager.GetDBPet().GetMonsterRealHp(tempPet.DBData, jingjie, -1, 100).ToString() + "+" + strAddColor +addhp;
-        ATK.text = DBManager.GetDBPet().GetMonsterRealAtk(tempPet.DBData, jingjie, -1, 100).ToString() + "+" + strAddColor + tempp;
+        ATK.text = DBManager.GetDBPet().GetMonsterRealAtk(tempPet.DBData, jingjie, -1, 100).ToString() + "+" + strAddColor + addAtk;
         ATkADDLabel.text = string.Empty + tempPet.DBData.ZiZhi;
         RaceSpr.spriteName = "Race" + tempPet.DBData.Race.ToString();
         // Level is set after the labels so setExp below treats the card as level 1.
@@ -434,7 +434,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         ExpUpon.parent.gameObject.SetActive(true);
         
         int level = newLevelUpData.Level;
-        int tempp = 0;
+        int addAtk = 0;
         int addhp = 0;
         List<int> degrreJiNeng = new List<int>();
         for (int i = 0; i < 3; i++)
@@ -445,7 +445,7 @@ public class ZhuanJingGetPet : MonoBehaviour
         //计算专精
         if (IndexPet.DBData.IsDegree == 1)
         {
-            CardDegreeData.Instance().GetTotalAddValue((uint)IndexPet.DBData.ID, ref addhp, ref tempp, ref degrreJiNeng,false);
+            CardDegreeData.Instance().GetTotalAddValue((uint)IndexPet.DBData.ID, ref addhp, ref addAtk, ref degrreJiNeng,false);
         }
 
         LV.text = IndexPet.Level + "/" + IndexPet.PropertyValue.MaxLevel;
