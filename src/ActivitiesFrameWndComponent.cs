@@ -156,7 +156,7 @@ public class ActivitiesFrameWndComponent : MonoBehaviour
 
     string _GetTimeStr(DateTime dt)
     {
-        string text = GameApp.GetLocalization().GetText("UILocal", "50478");
+        string format = GameApp.GetLocalization().GetText("UILocal", "50478");
         int month = dt.Month;
         int day = dt.Day;
         int hour = dt.Hour;
@@ -165,18 +165,18 @@ public class ActivitiesFrameWndComponent : MonoBehaviour
 
         // Each part is two-digit padded, so 3 May 7:05:09 fills the localized format as "05",
         // "03", "07", "05", "09".
-        return string.Format(text, month.ToString("D2"), day.ToString("D2"), hour.ToString("D2"), minute.ToString("D2"), seccond.ToString("D2"));
+        return string.Format(format, month.ToString("D2"), day.ToString("D2"), hour.ToString("D2"), minute.ToString("D2"), seccond.ToString("D2"));
     }
     string _GetTimeStr(DBActivitiesBaseData.ActInfo info)
     {
-        string text = GameApp.GetLocalization().GetText("UILocal", "50479");
+        string rangeText = GameApp.GetLocalization().GetText("UILocal", "50479");
 
         // Only the first duration entry is shown; activities without a time limit get an empty
         // time label.
         if(info.IsTimeLimit)
         {
-            text = string.Format(text, _GetTimeStr(info.actDuration[0].timeFrom), _GetTimeStr(info.actDuration[0].timeTo));
-            return text;
+            rangeText = string.Format(rangeText, _GetTimeStr(info.actDuration[0].timeFrom), _GetTimeStr(info.actDuration[0].timeTo));
+            return rangeText;
 
         }
         return string.Empty;

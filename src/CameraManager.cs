@@ -201,15 +201,15 @@ public class CameraManager : MonoBehaviour
 
         for (int i = 0; i < mCameraIndex.Count; ++i)
         {
-            XmlElement item = xmlDoc.CreateElement("CameraItem");
-            cameraGroup.AppendChild(item);
+            XmlElement cameraItem = xmlDoc.CreateElement("CameraItem");
+            cameraGroup.AppendChild(cameraItem);
             
             child = xmlDoc.CreateElement("FileName");
-            item.AppendChild(child);
+            cameraItem.AppendChild(child);
             child.SetAttribute("FileName", mCameraIndex[i].mFileName);
 
             child = xmlDoc.CreateElement("CameraNums");
-            item.AppendChild(child);
+            cameraItem.AppendChild(child);
             child.SetAttribute("CameraNums", mCameraIndex[i].mItemNums.ToString());
         }
 
@@ -239,41 +239,41 @@ public class CameraManager : MonoBehaviour
             // playback.
             if (iter.Value.m_ID >= s && iter.Value.m_ID < e)
             {
-                XmlElement item = xmlDoc.CreateElement("CustomCamera");
-                cameraGroup.AppendChild(item);
+                XmlElement cameraNode = xmlDoc.CreateElement("CustomCamera");
+                cameraGroup.AppendChild(cameraNode);
 
                 child = xmlDoc.CreateElement("ID");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 child.SetAttribute("ID", (iter.Value.m_ID - s).ToString());
 
                 child = xmlDoc.CreateElement("Relative");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 child.SetAttribute("Relative", iter.Value.m_bRelative.ToString());
 
                 child = xmlDoc.CreateElement("EyePosition");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 Vector3 pos = iter.Value.m_EyePosition;
                 child.SetAttribute("X", pos.x.ToString());
                 child.SetAttribute("Y", pos.y.ToString());
                 child.SetAttribute("Z", pos.z.ToString());
 
                 child = xmlDoc.CreateElement("Pitch");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 child.SetAttribute("Pitch", iter.Value.m_fPitch.ToString());
 
                 child = xmlDoc.CreateElement("Yaw");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 child.SetAttribute("Yaw", iter.Value.m_fYaw.ToString());
 
                 child = xmlDoc.CreateElement("Time");
-                item.AppendChild(child);
+                cameraNode.AppendChild(child);
                 child.SetAttribute("Time", iter.Value.m_fTime.ToString());
                 if (m_CustomCameraComent.ContainsKey(iter.Value.m_ID))
                 {
                     // The comment is keyed by m_ID and placed before its node, so it stays
                     // attached to that node in the saved XML.
                     XmlComment comment = xmlDoc.CreateComment(m_CustomCameraComent[iter.Value.m_ID]);
-                    item.ParentNode.InsertBefore(comment, item);
+                    cameraNode.ParentNode.InsertBefore(comment, cameraNode);
                 }
                 
             }
@@ -365,21 +365,21 @@ public class CameraManager : MonoBehaviour
         while (cutSceneItem != null)
         {
 
-            CustomCameraGroup temp = new CustomCameraGroup();
+            CustomCameraGroup cutScene = new CustomCameraGroup();
 
-            temp.name = CommonFunc.XmlGetValue<string>(cutSceneItem, "name", "none");
+            cutScene.name = CommonFunc.XmlGetValue<string>(cutSceneItem, "name", "none");
  
-            CommonFunc.XmlGetGroupValue<int>(cutSceneItem, "value", temp.mCameraNodeList);
-            CommonFunc.XmlGetGroupValue<float>(cutSceneItem, "duration", temp.DurationTimeList);
+            CommonFunc.XmlGetGroupValue<int>(cutSceneItem, "value", cutScene.mCameraNodeList);
+            CommonFunc.XmlGetGroupValue<float>(cutSceneItem, "duration", cutScene.DurationTimeList);
 
-            foreach(float duration in temp.DurationTimeList)
+            foreach(float duration in cutScene.DurationTimeList)
             {
                 // A group's total duration is the sum of its per-segment durations, and the spline
                 // timing uses that total.
-                temp.mDuration += duration;
+                cutScene.mDuration += duration;
             }
 
-            mCutSceneList.Add(temp);
+            mCutSceneList.Add(cutScene);
 
             // This walks siblings and casts each to XmlElement, so an XML comment between CutScene
             // elements would fail the cast.
@@ -1409,31 +1409,31 @@ public class CameraManager : MonoBehaviour
                 //测试单个摄像机
                 if (Input.GetKeyDown(KeyCode.T))
                 {
-                    CustomCameraGroup temp = new CustomCameraGroup();
-                    temp.mDuration = 16;
+                    CustomCameraGroup testGroup = new CustomCameraGroup();
+                    testGroup.mDuration = 16;
 
                     // This test group uses map sizes as IDs, from 9 to Count. It relies on IDs
                     // being dense, and an empty or small map gives an empty group.
                     for (int i = 8; i < m_CustomCameraMap.Count; ++i)
                     {
-                        temp.mCameraNodeList.Add(i + 1);
+                        testGroup.mCameraNodeList.Add(i + 1);
                     }
 
-                    BeginCustomCamera(temp, String.Empty);
+                    BeginCustomCamera(testGroup, String.Empty);
                 }
 
                 //测试技能镜头动画
                 if (Input.GetKeyDown(KeyCode.U))
                 {
                     // An empty cutscene list throws here; the index wraps after each use.
-                    CustomCameraGroup temp = mCutSceneList[mCurrCustomGroup];
+                    CustomCameraGroup cutSceneGroup = mCutSceneList[mCurrCustomGroup];
                     ++mCurrCustomGroup;
                     if (mCurrCustomGroup > mCutSceneList.Count - 1)
                     {
                         mCurrCustomGroup = 0;
                     }
 
-                    BeginCustomCamera(temp, String.Empty);
+                    BeginCustomCamera(cutSceneGroup, String.Empty);
                 }
 
                 //测试环绕镜头

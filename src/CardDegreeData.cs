@@ -402,18 +402,18 @@ public class CardDegreeData
         // 2 adds attack, and type 3 appends an active skill marker.
         for (int i = 1; i < 11; i++)
         {
-            uint[] tmp = cdld.GetDeg(i);
-            if (deg >= tmp[0])
+            uint[] degEntry = cdld.GetDeg(i);
+            if (deg >= degEntry[0])
             {
-                if (tmp[1] == 1)
+                if (degEntry[1] == 1)
                 {
-                    blood += (int)tmp[2];
+                    blood += (int)degEntry[2];
                 }
-                else if (tmp[1] == 2)
+                else if (degEntry[1] == 2)
                 {
-                    attack += (int)tmp[2];
+                    attack += (int)degEntry[2];
                 }
-                else if (tmp[1] == 3)
+                else if (degEntry[1] == 3)
                 {
                     skill.Add(1);
                 }
@@ -428,13 +428,13 @@ public class CardDegreeData
 
         for( int i = 1 ; i<11 ; ++i)
         {
-            uint[] tmp = cdld.GetDeg(i);
-            if (deg >= tmp[0])
+            uint[] degEntry = cdld.GetDeg(i);
+            if (deg >= degEntry[0])
             {
                 // Type 4 turns on skill slot value (1 to 3) with 100, but only if that slot is
                 // still 0.
-                if (tmp[1] == 4 && skill[(int)tmp[2] - 1] == 0)
-                    skill[(int)tmp[2] - 1] = 100;// 清除为100 以表示已经激活
+                if (degEntry[1] == 4 && skill[(int)degEntry[2] - 1] == 0)
+                    skill[(int)degEntry[2] - 1] = 100;// 清除为100 以表示已经激活
             }
         }
 
@@ -540,30 +540,30 @@ public class CardDegreeData
             int pos = i + 1;
             if (wnd.IsEquipInPos(dbid, i + 1) == 0) // OR为0
             {
-                uint dbid_tmp = wnd.GetEquipByPos(dbid, (uint)pos);
+                uint equipDbid = wnd.GetEquipByPos(dbid, (uint)pos);
                 string icon = string.Empty;
                 string rimName = string.Empty;
 
-                OrnamentData data = GetOrnamentData(dbid_tmp);
+                OrnamentData data = GetOrnamentData(equipDbid);
                 if (null != data)
                 {
                     icon = data.IconName;
                     rimName = data.RimName;
                 }
 
-                List<OrnamentProperty> list = GetExistOrnamentByID(dbid_tmp);
-                if (list.Count > 0)
+                List<OrnamentProperty> ownedOrnaments = GetExistOrnamentByID(equipDbid);
+                if (ownedOrnaments.Count > 0)
                 {
                     iconList.Add(icon);
                     rimList.Add(rimName);
-                    havingCounts.Add(list.Count);
+                    havingCounts.Add(ownedOrnaments.Count);
                 }
                 else  // 背包里没装备 
                 {
-                    notExitEquips.Add(dbid_tmp);
+                    notExitEquips.Add(equipDbid);
                 }
 
-                foreach (OrnamentProperty op in list)
+                foreach (OrnamentProperty op in ownedOrnaments)
                 {
                     if (!exitList.Contains(op.UUID))
                     {

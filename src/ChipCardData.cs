@@ -64,8 +64,8 @@ public class ChipCardData
         {
             // The sum is truncated to 16 bits. For example, 65530 + 10 stores 4, and a count that
             // goes below zero wraps to a large number.
-            ushort temp = (ushort)(m_chipCardDic[chipid].usShortNum + incNum);
-            m_chipCardDic[chipid].usShortNum = temp;
+            ushort newCount = (ushort)(m_chipCardDic[chipid].usShortNum + incNum);
+            m_chipCardDic[chipid].usShortNum = newCount;
         }
 
     }

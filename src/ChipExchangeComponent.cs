@@ -271,26 +271,26 @@ public class ChipExchangeComponent : MonoBehaviour
         uint comNum = 0;
 
         string cardName = DBManager.GetDBPet().GetPetData((int)data.CardID).Name;
-        string str = string.Empty;
+        string confirmText = string.Empty;
 
         // With enough chips the text gives the name and required count. Otherwise it gives the
         // shortfall, for example 10 required and 7 owned gives 3.
         if (chipNum >= data.RequiredNum)
         {
-            str = GameApp.GetLocalization().GetText("UILocal", "50080");
-            str = string.Format(str, cardName, data.RequiredNum);
+            confirmText = GameApp.GetLocalization().GetText("UILocal", "50080");
+            confirmText = string.Format(confirmText, cardName, data.RequiredNum);
         }
         else
         {
             comNum = data.RequiredNum - chipNum;
 
-            str = GameApp.GetLocalization().GetText("UILocal", "50079");
+            confirmText = GameApp.GetLocalization().GetText("UILocal", "50079");
             // Race names are keyed from 50279 upward, so race 1 uses key 50280.
             string raceName = GameApp.GetLocalization().GetText("UILocal", (50279 + data.Race).ToString());
 
-            str = string.Format(str, cardName, chipNum, raceName, comNum);
+            confirmText = string.Format(confirmText, cardName, chipNum, raceName, comNum);
         }
-        return str;
+        return confirmText;
     }
 
     /// <summary>

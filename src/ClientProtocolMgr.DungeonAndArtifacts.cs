@@ -659,13 +659,13 @@ public partial class ClientProtocolMgr
 		int cofstructSize = Marshal.SizeOf (typeof(AckShenQiInfo));
 		byte[] configStruct = new byte[cofstructSize];
 
-		AckShenQiInfo temp;
-		temp = new AckShenQiInfo ();
+		AckShenQiInfo shenQiInfo;
+		shenQiInfo = new AckShenQiInfo ();
 		if (!_HasRecvBytes(recvbuf, indent, cofstructSize)) return;
 		Array.Copy (recvbuf, indent, configStruct, 0, cofstructSize);
-		temp = (AckShenQiInfo)cmd.BytesToStruct (configStruct, temp.GetType ());
+		shenQiInfo = (AckShenQiInfo)cmd.BytesToStruct (configStruct, shenQiInfo.GetType ());
 		//已经添加数据
-		ShenQiData.Instance().UpdateShenQiData(msgmsg.CardDBID, temp, false);
+		ShenQiData.Instance().UpdateShenQiData(msgmsg.CardDBID, shenQiInfo, false);
 
 		// OperType 1 shows an extra notice before the card window refreshes for the same operation
 		// type.
@@ -713,14 +713,14 @@ public partial class ClientProtocolMgr
 				int cofstructSize = Marshal.SizeOf (typeof(AckShenQiInfo));
 				byte[] configStruct = new byte[cofstructSize];
 
-				AckShenQiInfo temp;
-				temp = new AckShenQiInfo ();
+				AckShenQiInfo shenQiInfo;
+				shenQiInfo = new AckShenQiInfo ();
 				if (!_HasRecvBytes(recvbuf, indent, cofstructSize)) return;
 				Array.Copy (recvbuf, indent, configStruct, 0, cofstructSize);
-				temp = (AckShenQiInfo)cmd.BytesToStruct (configStruct, temp.GetType ());
+				shenQiInfo = (AckShenQiInfo)cmd.BytesToStruct (configStruct, shenQiInfo.GetType ());
 				indent += cofstructSize;
 				//已经添加数据
-				ShenQiData.Instance().UpdateShenQiData(dbid, temp, true);
+				ShenQiData.Instance().UpdateShenQiData(dbid, shenQiInfo, true);
 			}
 		}
 	}
@@ -748,14 +748,14 @@ public partial class ClientProtocolMgr
 		// A short buffer stops the loop. Chip counts applied before it stay updated.
 		for (int i = 0; i < msgmsg.Count; i++)
 		{
-			AckShenQiChipInfo temp;
-			temp = new AckShenQiChipInfo ();
+			AckShenQiChipInfo chipInfo;
+			chipInfo = new AckShenQiChipInfo ();
 			if (!_HasRecvBytes(recvbuf, indent, cofstructSize)) break;
 			Array.Copy (recvbuf, indent, configStruct, 0, cofstructSize);
-			temp = (AckShenQiChipInfo)cmd.BytesToStruct (configStruct, temp.GetType ());
+			chipInfo = (AckShenQiChipInfo)cmd.BytesToStruct (configStruct, chipInfo.GetType ());
 			indent += cofstructSize;
 			//已经添加数据
-			ShenQiData.Instance().UpdateShenQiChipData(temp.ShenQiID, temp.ChipAmount);
+			ShenQiData.Instance().UpdateShenQiChipData(chipInfo.ShenQiID, chipInfo.ChipAmount);
 		}
 	}
 	/// <summary>
@@ -780,13 +780,13 @@ public partial class ClientProtocolMgr
 		int cofstructSize = Marshal.SizeOf (typeof(AckShenQiChipInfo));
 		byte[] configStruct = new byte[cofstructSize];
 
-		AckShenQiChipInfo temp;
-		temp = new AckShenQiChipInfo ();
+		AckShenQiChipInfo chipInfo;
+		chipInfo = new AckShenQiChipInfo ();
 		Array.Copy (recvbuf, indent, configStruct, 0, cofstructSize);
-		temp = (AckShenQiChipInfo)cmd.BytesToStruct (configStruct, temp.GetType ());
+		chipInfo = (AckShenQiChipInfo)cmd.BytesToStruct (configStruct, chipInfo.GetType ());
 
 		//已经添加数据
-		ShenQiData.Instance().UpdateShenQiChipData(temp.ShenQiID, temp.ChipAmount);
+		ShenQiData.Instance().UpdateShenQiChipData(chipInfo.ShenQiID, chipInfo.ChipAmount);
 	}
 	
 		/// <summary>

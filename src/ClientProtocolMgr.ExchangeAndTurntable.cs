@@ -23,29 +23,29 @@ public partial class ClientProtocolMgr
         {
             // An error code not listed below leaves this empty, and the notice window is still
             // opened with empty text.
-            string text = string.Empty;
+            string errorText = string.Empty;
             if (ack.msgNote.uMsgErrno == (uint)MESSAGE_ERRNO.MESSAGE_ERRNO_GOODS_NOT_ENOUGH)
             {
-                text = GameApp.GetLocalization().GetText("UILocal", 60537);
+                errorText = GameApp.GetLocalization().GetText("UILocal", 60537);
             }
             else if (ack.msgNote.uMsgErrno == (uint)MESSAGE_ERRNO.MESSAGE_ERRNO_EXCHANGENUM_NOT_ONCE)
             {
-                text = GameApp.GetLocalization().GetText("UILocal", 60538);
+                errorText = GameApp.GetLocalization().GetText("UILocal", 60538);
             }
             else if (ack.msgNote.uMsgErrno == (uint)MESSAGE_ERRNO.MESSAGE_ERRNO_EXCHANGENUM_NOT_EVERYDAY)
             {
-                text = GameApp.GetLocalization().GetText("UILocal", 60539);
+                errorText = GameApp.GetLocalization().GetText("UILocal", 60539);
             }
             else if (ack.msgNote.uMsgErrno == (uint)MESSAGE_ERRNO.MESSAGE_ERRNO_EXCHANGENUM_NOT_FOREVER)
             {
-                text = GameApp.GetLocalization().GetText("UILocal", 60540);
+                errorText = GameApp.GetLocalization().GetText("UILocal", 60540);
             }
             else if (ack.msgNote.uMsgErrno == (uint)MESSAGE_ERRNO.MESSAGE_ERRNO_ADD_ERROR)
             {
-                text = GameApp.GetLocalization().GetText("UILocal", 60541);
+                errorText = GameApp.GetLocalization().GetText("UILocal", 60541);
             }
 
-            GameApp.GetUIManager().PopNotifyMessageWnd(text, true, null);
+            GameApp.GetUIManager().PopNotifyMessageWnd(errorText, true, null);
         }
         else
         {

@@ -568,13 +568,13 @@ public partial class ClientProtocolMgr
         {
             int seek = Marshal.SizeOf(result);
             int index = 0;
-            List<ulong> list = new List<ulong>();
+            List<ulong> expiredPrizeIds = new List<ulong>();
             for (index = 0; index < result.uCount; ++index)
             {
-                list.Add(BitConverter.ToUInt64(recvbuf, seek));
+                expiredPrizeIds.Add(BitConverter.ToUInt64(recvbuf, seek));
                 seek = seek + 8;
             }
-            PrizeData.Instance.RemovePrize(list);
+            PrizeData.Instance.RemovePrize(expiredPrizeIds);
         }
 
     }

@@ -615,9 +615,9 @@ public partial class ClientProtocolMgr
 			int index = Marshal.SizeOf(specialPackageSingleConf);
 			for (int i = 0; i < specialPackageSingleConf.count; ++i)
 			{
-				uint temp = 0;
-				_TryCopy(recvbuf, ref index, ref temp);
-				specialPackageSingleConfData.ShowCardList.Add(temp);
+				uint showCardId = 0;
+				_TryCopy(recvbuf, ref index, ref showCardId);
+				specialPackageSingleConfData.ShowCardList.Add(showCardId);
 			}
 
 			DBSpecialPackageSingleRank RankTemp = new DBSpecialPackageSingleRank();
@@ -686,9 +686,9 @@ public partial class ClientProtocolMgr
 			int index = Marshal.SizeOf(specialPackageSingleConf);
 			for (int i = 0; i < specialPackageSingleConf.count; ++i)
 			{
-				uint temp = 0;
-				_TryCopy(recvbuf, ref index, ref temp);
-				specialPackageSingleConfData.ShowCardList.Add(temp);
+				uint showCardId = 0;
+				_TryCopy(recvbuf, ref index, ref showCardId);
+				specialPackageSingleConfData.ShowCardList.Add(showCardId);
 			}
 
 			DBSpecialPackageSingleRank RankTemp = new DBSpecialPackageSingleRank();
@@ -750,11 +750,11 @@ public partial class ClientProtocolMgr
 					List<RoleDrawCardRewardData> recentOpen = new List<RoleDrawCardRewardData>();
 					for (int i = 0; i < gstntTopOpensp.count; ++i)
 					{
-						LatestOpenCard temp = new LatestOpenCard();
-						_TryCopy(recvbuf, ref index, ref temp);
+						LatestOpenCard openCard = new LatestOpenCard();
+						_TryCopy(recvbuf, ref index, ref openCard);
 						RoleDrawCardRewardData oneTemp = new RoleDrawCardRewardData();
-						oneTemp.CardID = temp.cardDBID;
-						oneTemp.Name = temp.userName;
+						oneTemp.CardID = openCard.cardDBID;
+						oneTemp.Name = openCard.userName;
 						recentOpen.Add(oneTemp);
 					}
 					RoleDrawCardData.Instance().SetRecentDrawed(gstntTopOpensp.actID, recentOpen);
@@ -763,11 +763,11 @@ public partial class ClientProtocolMgr
 					List<RoleProgressiveDrawCardRewardData> recentOpen1 = new List<RoleProgressiveDrawCardRewardData>();
 					for (int i = 0; i < gstntTopOpensp.count; ++i)
 					{
-						LatestOpenCard temp = new LatestOpenCard();
-						_TryCopy(recvbuf, ref index, ref temp);
+						LatestOpenCard openCard = new LatestOpenCard();
+						_TryCopy(recvbuf, ref index, ref openCard);
 						RoleProgressiveDrawCardRewardData oneTemp = new RoleProgressiveDrawCardRewardData();
-						oneTemp.CardID = temp.cardDBID;
-						oneTemp.Name = temp.userName;
+						oneTemp.CardID = openCard.cardDBID;
+						oneTemp.Name = openCard.userName;
 						recentOpen1.Add(oneTemp);
 					}
 					RoleProgressiveDrawCardData.Instance().SetRecentDrawed(gstntTopOpensp.actID, recentOpen1);
@@ -778,11 +778,11 @@ public partial class ClientProtocolMgr
 					TurntableData.Instance.ClearPopMsgList((int)gstntTopOpensp.actID);
 					for (int i = 0; i < gstntTopOpensp.count; ++i)
 					{
-						TurntablePopMsg temp = new TurntablePopMsg();
-						int indexOne = Marshal.SizeOf(temp);
+						TurntablePopMsg popMsg = new TurntablePopMsg();
+						int indexOne = Marshal.SizeOf(popMsg);
 						byte[] recvbufOne = new byte[indexOne];
 						Array.Copy(recvbuf, index, recvbufOne, 0, indexOne);
-						temp = (TurntablePopMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recvbufOne, temp.GetType());
+						popMsg = (TurntablePopMsg)CLIENT_PROTOCOL_DEFINE.BytesToStruct(recvbufOne, popMsg.GetType());
 						index += indexOne;
 
 						string strFormat = GameApp.GetLocalization().GetText("UILocal", "60017");
@@ -790,7 +790,7 @@ public partial class ClientProtocolMgr
 						// still consumed.
 						if (!string.IsNullOrEmpty(strFormat))
 						{
-							string strMsg = string.Format(strFormat, temp.mUserName, temp.mItemName);
+							string strMsg = string.Format(strFormat, popMsg.mUserName, popMsg.mItemName);
 							TurntableData.Instance.AddPopMsgItem((int)gstntTopOpensp.actID, strMsg);
 						}
 					}
@@ -818,11 +818,11 @@ public partial class ClientProtocolMgr
 			List<RoleDrawCardRewardData> recentOpen = new List<RoleDrawCardRewardData>();
 			for (int i = 0; i < gstntTopOpensp.count; ++i)
 			{
-				LatestOpenCard temp = new LatestOpenCard();
-				_TryCopy(recvbuf, ref index, ref temp);
+				LatestOpenCard openCard = new LatestOpenCard();
+				_TryCopy(recvbuf, ref index, ref openCard);
 				RoleDrawCardRewardData oneTemp = new RoleDrawCardRewardData();
-				oneTemp.CardID = temp.cardDBID;
-				oneTemp.Name = temp.userName;
+				oneTemp.CardID = openCard.cardDBID;
+				oneTemp.Name = openCard.userName;
 				recentOpen.Add(oneTemp);
 			}
 			RoleDrawCardData.Instance().SetRecentDrawed(15u, recentOpen);

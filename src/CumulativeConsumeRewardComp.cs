@@ -33,20 +33,20 @@ public class CumulativeConsumeRewardComp : MonoBehaviour {
 
     private void _Destroy()
     {
-        List<uint> list = new List<uint>();
+        List<uint> rowKeys = new List<uint>();
 
         foreach (uint key in _dic.Keys)
         {
-            list.Add(key);
+            rowKeys.Add(key);
         }
 
-        for (int i = 0; i < list.Count; i++ )
+        for (int i = 0; i < rowKeys.Count; i++ )
         {
-            uint key = list[i];
+            uint key = rowKeys[i];
             NGUITools.Destroy(_dic[key].gameObject);
         }
         _dic.Clear();
-        list.Clear();
+        rowKeys.Clear();
     }
 
     public void SetTitle(string title)

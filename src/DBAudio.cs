@@ -108,12 +108,12 @@ public class DBAudio
     }
 
     //获取单个音频的数据
-    public DBAudioData GetSingleAudio(string str)
+    public DBAudioData GetSingleAudio(string audioName)
     {
-        DBAudioData temp = new DBAudioData();
+        DBAudioData audioData = new DBAudioData();
         // An unknown name returns null, because TryGetValue overwrites the new object with the
         // default.
-        AudioPlayList.TryGetValue(str, out temp);
-        return temp;
+        AudioPlayList.TryGetValue(audioName, out audioData);
+        return audioData;
     }
 }

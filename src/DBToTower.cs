@@ -55,9 +55,9 @@ public class DBToPower
         TextAsset textAsset = (TextAsset)GameApp.GetResourceManager().GetResource(fileName);
         if (textAsset == null)
         {
-            string str = "Load {0} DB Failed!";
-            str = string.Format(str, fileName);
-            Debug.LogWarning(str);
+            string message = "Load {0} DB Failed!";
+            message = string.Format(message, fileName);
+            Debug.LogWarning(message);
             return;
         }
         xmlDoc.Load(new StringReader(textAsset.text));
@@ -125,7 +125,7 @@ public class DBToPower
     /// An award is dropped when its id or type is 0, which is also what a missing attribute gives;
     /// the count is kept even when it is 0.
     /// </summary>
-    private void _AddRewardItem(byte type, uint id, uint num, ref DBToTowerRewardItemData data)
+    private void _AddRewardItem(byte type, uint id, uint count, ref DBToTowerRewardItemData data)
     {
         if ((id > 0) && (type > 0))
         {
@@ -134,7 +134,7 @@ public class DBToPower
             // The parameter list holds the id first and the count second; uint values above
             // int.MaxValue wrap to negative.
             ruleItem.paramList.Add(((int)id));
-            ruleItem.paramList.Add(((int)num));
+            ruleItem.paramList.Add(((int)count));
             data.RewardList.Add(ruleItem);
         }
     }
@@ -142,13 +142,13 @@ public class DBToPower
     /// <summary>
     /// Skipped when the amount is 0, so a row with no Gold attribute adds no gold entry.
     /// </summary>
-    private void _AddRewardItem(byte type, uint num, ref DBToTowerRewardItemData data)
+    private void _AddRewardItem(byte type, uint count, ref DBToTowerRewardItemData data)
     {
-        if ((num > 0) && (type > 0))
+        if ((count > 0) && (type > 0))
         {
             DBRewardRuleItemData ruleItem = new DBRewardRuleItemData();
             ruleItem.type = type;
-            ruleItem.paramList.Add(((int)num));
+            ruleItem.paramList.Add(((int)count));
             data.RewardList.Add(ruleItem);
         }
     }

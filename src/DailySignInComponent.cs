@@ -150,9 +150,9 @@ public class DailySignInComponent : MonoBehaviour
         if (dList.Count > (long)index)
         {
             // 获得特别奖励
-            var str = GameApp.GetLocalization().GetText("UILocal", "50268");
+            var title = GameApp.GetLocalization().GetText("UILocal", "50268");
             ActiveRewardWnd.Instance.Show(
-                str, dList[_index].ruleList, ActiveRewardWnd.WinStyle.Blue);
+                title, dList[_index].ruleList, ActiveRewardWnd.WinStyle.Blue);
 
         }
     }
@@ -194,8 +194,8 @@ public class DailySignInComponent : MonoBehaviour
         if (dList.Count > 0)
         {
             // 获得首次登入
-            var str = GameApp.GetLocalization().GetText("UILocal", "50268");
-            ActiveRewardWnd.Instance.Show(str, dList[0].ruleList, ActiveRewardWnd.WinStyle.Blue);
+            var title = GameApp.GetLocalization().GetText("UILocal", "50268");
+            ActiveRewardWnd.Instance.Show(title, dList[0].ruleList, ActiveRewardWnd.WinStyle.Blue);
         }
 
     }

@@ -86,14 +86,14 @@ public class DrawCardRewardTemplate : MonoBehaviour
             {
 
                 GameObject clone = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-                DailySignInReardIconTemplate temp = clone.GetComponent<DailySignInReardIconTemplate>();
-                temp.Init();
-                temp.SetData(_data.AwardLlist[i], string.Empty);
+                DailySignInReardIconTemplate rewardIcon = clone.GetComponent<DailySignInReardIconTemplate>();
+                rewardIcon.Init();
+                rewardIcon.SetData(_data.AwardLlist[i], string.Empty);
                 // Icons are spaced 90 units apart from the template anchor, e.g. index 2 sits at
                 // anchor x + 180.
-                temp.transform.localPosition = new Vector3(_pos.x + i * 90, _pos.y, _pos.z);
-                temp.transform.localScale = _itemTemplate.transform.localScale;
-                _dic[(ushort)i] = temp;
+                rewardIcon.transform.localPosition = new Vector3(_pos.x + i * 90, _pos.y, _pos.z);
+                rewardIcon.transform.localScale = _itemTemplate.transform.localScale;
+                _dic[(ushort)i] = rewardIcon;
 
             }
         }

@@ -170,17 +170,17 @@ public class ExploreWnd : BaseWnd
 	/// and the count is always added. An entry is appended even for a count of 0, so this always
 	/// returns true.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> rewards)
+	private bool _TryAddRewardItem(byte type, uint id, uint count, ref List<DBRewardRuleItemData> rewards)
 	{
 		DBRewardRuleItemData data = new DBRewardRuleItemData();
-		byte temp = type;
-		if (DBRewardRuleManager.TryCheckType(id, ref temp))
+		byte itemType = type;
+		if (DBRewardRuleManager.TryCheckType(id, ref itemType))
 		{
 			data.paramList.Add((int)id);
 		}
 		
-		data.type = temp;
-		data.paramList.Add((int)num);
+		data.type = itemType;
+		data.paramList.Add((int)count);
 		rewards.Add(data);
 		return true;
 	}
@@ -189,13 +189,13 @@ public class ExploreWnd : BaseWnd
 	/// Unlike the ID overload, a count of 0 adds nothing and returns false. This is how zero gold
 	/// stays out of the popup.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> rewards)
+	private bool _TryAddRewardItem(byte type, uint count, ref List<DBRewardRuleItemData> rewards)
 	{
-		if (num > 0)
+		if (count > 0)
 		{
 			DBRewardRuleItemData data = new DBRewardRuleItemData();
 			data.type = type;
-			data.paramList.Add((int)num);
+			data.paramList.Add((int)count);
 			rewards.Add(data);
 			
 			return true;
@@ -2158,7 +2158,7 @@ public class ExploreWnd : BaseWnd
 			exploreScene.mExtraPostData.mFriendUserID = wnd.GetExploreSceneMgr().GetEventsMgr().GetFriendUserID();
 			exploreScene.mExtraPostData.mFriendName = wnd.GetExploreSceneMgr().GetEventsMgr().GetFriendUserName();
 			exploreScene.mExtraPostData.mFriendDBID = wnd.GetExploreSceneMgr().GetEventsMgr().GetFriendCaptinDBID();
-			GameApp.GetNetManager().SendReqMsgPVE_GS(0, 0, enGameFightType.GAME_FIGHT_TYPE_PVP, (uint)wnd.GetExploreSceneMgr().GetEventsMgr().GetFriendUserID(),BattleType.eContest);
+			GameApp.GetNetManager().SendReqMsgPVE_GS(0, 0, enGameFightType.GAME_FIGHT_TYPE_PVP, wnd.GetExploreSceneMgr().GetEventsMgr().GetFriendUserID(),BattleType.eContest);
 			
 			WaitingWnd waitingWnd = GameApp.GetUIManager().GetWnd("WaitingWnd") as WaitingWnd;
 			if (waitingWnd.IsClose())
@@ -2216,8 +2216,7 @@ public class ExploreWnd : BaseWnd
 		bool enable = RoleTowerReward.Instance().IsEnableWeek();
 		
 		// Any enabled weekly reward turns into 1, which switches the notify on.
-		uint num = enable ? (uint)1 : 0;
-		_OnChanged(num);
+		_OnChanged(enable ? (uint)1 : 0);
 	}
 	
 	/// <summary>

@@ -339,8 +339,7 @@ public class FeatRankComponent : MonoBehaviour
         {
            // The claim flag is passed as a uint, 1 when claimable and 0 otherwise, because
            // OnChanged takes a UInt32.
-           UInt32 temp = (uint)(enable == true ? 1 : 0); 
-            OnChanged(temp);
+            OnChanged((uint)(enable == true ? 1 : 0));
         }
     }
 

@@ -50,20 +50,20 @@ public class GrowUpCardTemplate : MonoBehaviour
             {
 
                 GameObject clone = NGUITools.AddChild(transform.gameObject, _itemTemplate.gameObject);
-                DailySignInReardIconTemplate temp = clone.GetComponent<DailySignInReardIconTemplate>();
-                temp.Init();
-                temp.SetData(data.AwardList[i], string.Empty);
+                DailySignInReardIconTemplate rewardIcon = clone.GetComponent<DailySignInReardIconTemplate>();
+                rewardIcon.Init();
+                rewardIcon.SetData(data.AwardList[i], string.Empty);
                 // Only types 6 and 10 get a preview click; other icons have no handler.
                 if (_isCardOrChip(data.AwardList[i].type))
                 {
-                    temp.OnClick = _OnClick;
+                    rewardIcon.OnClick = _OnClick;
                 }
                
                 // Icons are spaced 100 units apart from the template anchor, e.g. index 3 at
                 // anchor x + 300.
-                temp.transform.localPosition = new Vector3(_pos.x + i * 100, _pos.y, _pos.z);
-                temp.transform.localScale = _itemTemplate.transform.localScale;
-                _dic[(ushort)i] = temp;
+                rewardIcon.transform.localPosition = new Vector3(_pos.x + i * 100, _pos.y, _pos.z);
+                rewardIcon.transform.localScale = _itemTemplate.transform.localScale;
+                _dic[(ushort)i] = rewardIcon;
 
             }
         }

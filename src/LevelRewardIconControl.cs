@@ -23,8 +23,7 @@ public class LevelRewardIconControl : CommIconControl
     {
         base.SetData(data);
         _NameLabel.text = ItemName;
-        var num=data.GetNum();
-        _NumLabel.text = num.ToString();
+        _NumLabel.text = data.GetNum().ToString();
         _SetPos();
     }
 

@@ -128,12 +128,12 @@ public class LevelUPRewardComp : MonoBehaviour
             }
             _leftBtn.gameObject.SetActive(_currGroup > 0);
         }
-        List<DBLevelRewardData> list = new List<DBLevelRewardData>();
-        if (DBManager.GetDBLevelReward().TryGetList(ref list))
+        List<DBLevelRewardData> levelRewards = new List<DBLevelRewardData>();
+        if (DBManager.GetDBLevelReward().TryGetList(ref levelRewards))
         {
             // Last page index is (count - 1) / 3; with 7 rewards that is 2, so the right button
             // shows on pages 0 and 1 only.
-            if (_currGroup < (list.Count - 1) / 3)
+            if (_currGroup < (levelRewards.Count - 1) / 3)
             {
                 _rightBtn.gameObject.SetActive(true);
             }
@@ -148,11 +148,11 @@ public class LevelUPRewardComp : MonoBehaviour
 
     }
 
-    bool _IsGotAll(List<DBLevelRewardData> list)
+    bool _IsGotAll(List<DBLevelRewardData> levelRewards)
     {
-        for (int i = 0; i < list.Count; ++i)
+        for (int i = 0; i < levelRewards.Count; ++i)
         {
-            ushort key = list[i].Level;
+            ushort key = levelRewards[i].Level;
             if (!RoleLevelUpReward.Instance().IsGot(key))
             {
                 return false;
@@ -166,20 +166,20 @@ public class LevelUPRewardComp : MonoBehaviour
     /// Returns true in every case; callers cannot use the result to detect an empty or out-of-range
     /// page.
     /// </summary>
-    bool _TryGetList(List<DBLevelRewardData> list, int group, ref List<DBLevelRewardData> rList)
+    bool _TryGetList(List<DBLevelRewardData> levelRewards, int group, ref List<DBLevelRewardData> rList)
     {
         int size = 3;
-        if (list.Count == 0) { return true; }
+        if (levelRewards.Count == 0) { return true; }
         // A page starting beyond the list leaves rList unchanged.
-        if (list.Count < group * size) { return true; }
+        if (levelRewards.Count < group * size) { return true; }
         int start = 0;
         int end = 0;
-        if (_TryGetFromAndTo(list.Count, group, size, out start, out end))
+        if (_TryGetFromAndTo(levelRewards.Count, group, size, out start, out end))
         { 
             //因为数组下标是从0开始的,start和end是从1开始的
             for (int i = start - 1; i < end; ++i)
             {
-                DBLevelRewardData data = list[i];
+                DBLevelRewardData data = levelRewards[i];
                 rList.Add(data);
             }
         }
@@ -204,11 +204,11 @@ public class LevelUPRewardComp : MonoBehaviour
     void _RightBtnOnClick(GameObject go)
     {
         int newGroup = _currGroup + 1;
-        List<DBLevelRewardData> list = new List<DBLevelRewardData>();
-        if (DBManager.GetDBLevelReward().TryGetList(ref list))
+        List<DBLevelRewardData> levelRewards = new List<DBLevelRewardData>();
+        if (DBManager.GetDBLevelReward().TryGetList(ref levelRewards))
         {
             // Advances only while a later page exists, using the same last-page rule as _Bind.
-            if (_currGroup < (list.Count - 1) / 3)
+            if (_currGroup < (levelRewards.Count - 1) / 3)
             {
                 _currGroup = newGroup;
             }
@@ -221,12 +221,12 @@ public class LevelUPRewardComp : MonoBehaviour
     /// </summary>
     void _SetCurrGroup()
     {
-        List<DBLevelRewardData> list = new List<DBLevelRewardData>();
-        if (DBManager.GetDBLevelReward().TryGetList(ref list))
+        List<DBLevelRewardData> levelRewards = new List<DBLevelRewardData>();
+        if (DBManager.GetDBLevelReward().TryGetList(ref levelRewards))
         {
-            for (int i = 0; i < list.Count; ++i)
+            for (int i = 0; i < levelRewards.Count; ++i)
             {
-                ushort key = list[i].Level;
+                ushort key = levelRewards[i].Level;
                 if (!RoleLevelUpReward.Instance().IsGot(key))
                 {
                     _currGroup = i / 3;
@@ -234,14 +234,14 @@ public class LevelUPRewardComp : MonoBehaviour
                 }
             }
 
-            if (list.Count == 0)
+            if (levelRewards.Count == 0)
             {
                 _currGroup = 0;
             }
             else//如果全部领取完毕
             {
                 // With every reward claimed the view stays on the last page rather than page 0.
-                _currGroup = (list.Count - 1) / 3;
+                _currGroup = (levelRewards.Count - 1) / 3;
             }
 
         }

@@ -100,14 +100,14 @@ public class LimitedEditionBoxComponent : MonoBehaviour
 
     bool _TryGetRewards(uint type, ref DBLimitPackageBodyConf awardData)
     {
-        List<DBLimitPackageBodyConf> list = new List<DBLimitPackageBodyConf>();
-        DBLimitPackageConfManager.Instance().TryGetList(ref list);
-        for (int i = 0; i < list.Count; i++)
+        List<DBLimitPackageBodyConf> packageConfs = new List<DBLimitPackageBodyConf>();
+        DBLimitPackageConfManager.Instance().TryGetList(ref packageConfs);
+        for (int i = 0; i < packageConfs.Count; i++)
         {
-            DBLimitPackageBodyConf item = list[i];
-            if (item.id == type)
+            DBLimitPackageBodyConf packageConf = packageConfs[i];
+            if (packageConf.id == type)
             {
-                awardData = item;
+                awardData = packageConf;
                 return true;
             }
         }
@@ -191,12 +191,11 @@ public class LimitedEditionBoxComponent : MonoBehaviour
     /// </summary>
     void _Bind()
     {
-        List<DBLimitPackageBodyConf> list = new List<DBLimitPackageBodyConf>();
-        DBLimitPackageConfManager.Instance().TryGetList(ref list);
-        for (int i = 0; i < list.Count; i++)
+        List<DBLimitPackageBodyConf> packageConfs = new List<DBLimitPackageBodyConf>();
+        DBLimitPackageConfManager.Instance().TryGetList(ref packageConfs);
+        for (int i = 0; i < packageConfs.Count; i++)
         {
-            DBLimitPackageBodyConf item = list[i];
-            _AddItem(item);
+            _AddItem(packageConfs[i]);
         }
     }
 

@@ -99,9 +99,9 @@ public class MailComponent : MonoBehaviour {
         this._type = type;
         _ClearObjList();
         _ResetPos();
-        List<MailItemData> list = new List<MailItemData>();
-        GameApp.GetMainRole().LocalPlayerMail.GetMailList((MailBelongType)type, ref list);
-        this.UpdateMailListNew(list);
+        List<MailItemData> mails = new List<MailItemData>();
+        GameApp.GetMainRole().LocalPlayerMail.GetMailList((MailBelongType)type, ref mails);
+        this.UpdateMailListNew(mails);
     }
 
     private void _ResetPos()

@@ -20,14 +20,14 @@ public class MailItem : MonoBehaviour {
 
     private string _getStr(string title)
     {
-        string str = title;
+        string shownTitle = title;
         // Titles longer than 14 characters are cut to 14 and "..." is added, giving at most 17
         // characters.
         if (title.Length >14)
         {
-            str = title.Substring(0, 14)+"...";
+            shownTitle = title.Substring(0, 14)+"...";
         }
-        return str;
+        return shownTitle;
     }
 
     void OnDrag(Vector2 delta)
@@ -50,7 +50,7 @@ public class MailItem : MonoBehaviour {
     {
         // The item must have a child named "NewSprite", otherwise this throws. The marker is shown
         // while the mail is unread.
-        GameObject newFalg = transform.Find("NewSprite").gameObject;
-        newFalg.SetActive(!readed);
+        GameObject newSprite = transform.Find("NewSprite").gameObject;
+        newSprite.SetActive(!readed);
     }
 }

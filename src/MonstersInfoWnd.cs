@@ -257,17 +257,17 @@ public class MonstersInfoWnd : BaseWnd
     private bool _hasEnable(uint reward, ref int index)
     {
         Debuger.Log("_hasEnable:" + reward);
-        List<DBFeatRewardData> list = new List<DBFeatRewardData>();
-        if (DBManager.GetDBFeatReward().TryList(ref list))
+        List<DBFeatRewardData> featRewards = new List<DBFeatRewardData>();
+        if (DBManager.GetDBFeatReward().TryList(ref featRewards))
         {
-            for (int idx = 0; idx < list.Count; idx++)
+            for (int idx = 0; idx < featRewards.Count; idx++)
             {
                 // This returns the first reward row that the player's level and merit allow and
                 // that has not been claimed yet. The index is only used for logging.
-                if (list[idx].PlayerLevel <= GameApp.GetMainRole().Level && list[idx].FeatNeed <= reward &&
-                    !RoleFeatRewardData.Instance().IsExists(list[idx].ID))
+                if (featRewards[idx].PlayerLevel <= GameApp.GetMainRole().Level && featRewards[idx].FeatNeed <= reward &&
+                    !RoleFeatRewardData.Instance().IsExists(featRewards[idx].ID))
                 {
-                    Debuger.Log("(list[idx].PlayerLevel :" + list[idx].PlayerLevel + "," + list[idx].FeatNeed + "," + RoleFeatRewardData.Instance().IsExists(list[idx].ID));
+                    Debuger.Log("(list[idx].PlayerLevel :" + featRewards[idx].PlayerLevel + "," + featRewards[idx].FeatNeed + "," + RoleFeatRewardData.Instance().IsExists(featRewards[idx].ID));
                     index = idx;
                     return true;
                 }

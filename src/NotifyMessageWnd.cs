@@ -131,21 +131,21 @@ using UnityEngine;
 
             m_bModal = data.isModal;
 
-            string temString = GameApp.GetLocalization().GetText("TipsLocal", data.textIdOrText);
+            string messageText = GameApp.GetLocalization().GetText("TipsLocal", data.textIdOrText);
             // Input may be a localization id or literal text; unknown ids fall through as text.
-            if (temString.Equals("no string"))
+            if (messageText.Equals("no string"))
             {
-                temString = data.textIdOrText;
+                messageText = data.textIdOrText;
             }
-            lblMessage.text = temString;
+            lblMessage.text = messageText;
 
             // Step 1: background grows from zero width at height 1; the message stays hidden until
             // step 2.
             sprtBackground.transform.localScale = new Vector3(0.0f, 1.0f, 1.0f);
             lblMessage.transform.localScale = new Vector3(0.0f, 0.0f, 1.0f);
 
-            Vector3 tempScale = originBackgroundScale; tempScale.y = 1.0f;
-            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
+            Vector3 backgroundTargetScale = originBackgroundScale; backgroundTargetScale.y = 1.0f;
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, backgroundTargetScale);
             // Each step takes half of foldTime; the chain is unfold, stay, fold, finish.
             backgroundTween.onFinished += AnimStep2;
 
@@ -164,8 +164,8 @@ using UnityEngine;
             backgroundTween.delay = 0.0f;
             backgroundTween.onFinished += WaitForFoldBack;
 
-            Vector3 tempScale = originMessageScale; tempScale.y = 0.0f;
-            lblMessage.transform.localScale = tempScale;
+            Vector3 messageStartScale = originMessageScale; messageStartScale.y = 0.0f;
+            lblMessage.transform.localScale = messageStartScale;
             TweenScale messageTween = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, originMessageScale);
             messageTween.delay = 0.0f;
         }
@@ -200,12 +200,12 @@ using UnityEngine;
 
         private void AnimStep3()
         {
-            Vector3 tempScale = originBackgroundScale; tempScale.y = 1.0f;
-            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, tempScale);
+            Vector3 backgroundTargetScale = originBackgroundScale; backgroundTargetScale.y = 1.0f;
+            TweenScale backgroundTween = TweenScale.Begin(sprtBackground.gameObject, foldTime / 2.0f, backgroundTargetScale);
             backgroundTween.onFinished += AnimStep4;
 
-            Vector3 tempScale2 = originMessageScale; tempScale2.y = 0.0f;
-            TweenScale messageTween = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, tempScale2);
+            Vector3 messageTargetScale = originMessageScale; messageTargetScale.y = 0.0f;
+            TweenScale messageTween = TweenScale.Begin(lblMessage.gameObject, foldTime / 2.0f, messageTargetScale);
         }
 
         private void AnimStep4(UITweener tween)

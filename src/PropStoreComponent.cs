@@ -95,10 +95,10 @@ public class PropStoreComponent : MonoBehaviour
         DBPropStore.Instance().TryGetList(_type, ref listData);
         for (int i = 0; i < listData.Count; i++)
         {
-            DBDBPropStoreConf temp = listData[i];
-            if (temp.id == type)
+            DBDBPropStoreConf storeConf = listData[i];
+            if (storeConf.id == type)
             {
-                awardData = temp;
+                awardData = storeConf;
                 return true;
             }
         }

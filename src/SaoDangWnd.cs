@@ -101,7 +101,7 @@ public class SaoDangWnd : BaseWnd
         // Remaining attempts = allowed minus used, e.g. Times 10 with 3 used shows 7 of 10.
         mySaoDangInfo.RemainSaodangNum.text = string.Format(GameApp.GetLocalization().GetText("UILocal", "10418"), shiLianDbData.Times - MiscData.Instance().GetShiLianInfo(shiLianDbData.ID).m_uTimes, shiLianDbData.Times);
         RefreashAp();
-        DB_SaoDangSingle temp = DBManager.GetDBSaoDang().GetSaoDangConfigBuyLevelID(levelDBData.ID);
+        DB_SaoDangSingle saoDangConfig = DBManager.GetDBSaoDang().GetSaoDangConfigBuyLevelID(levelDBData.ID);
         string SingleStr = string.Empty;
         string ContextStr = string.Empty;
 
@@ -110,17 +110,17 @@ public class SaoDangWnd : BaseWnd
         // window lists every reward twice.
         tempGrid = NGUITools.AddChild(this.mySaoDangInfo.GuDingGruid.gameObject, this.mySaoDangInfo.UnitPre);
         SingleStr = "jinbi70";
-        ContextStr = GameApp.GetLocalization().GetText("UILocal", 22005) + temp.MinGold.ToString();
+        ContextStr = GameApp.GetLocalization().GetText("UILocal", 22005) + saoDangConfig.MinGold.ToString();
         tempGrid.GetComponent<singleSaoDangUnits>().SetSingleFormat(SingleStr, ContextStr);
 
         tempGrid = NGUITools.AddChild(this.mySaoDangInfo.GuDingGruid.gameObject, this.mySaoDangInfo.UnitPre);
         SingleStr = "jinyan70";
-        ContextStr = GameApp.GetLocalization().GetText("UILocal", 22004) + temp.MinExp.ToString();
+        ContextStr = GameApp.GetLocalization().GetText("UILocal", 22004) + saoDangConfig.MinExp.ToString();
         tempGrid.GetComponent<singleSaoDangUnits>().SetSingleFormat(SingleStr, ContextStr);
         mySaoDangInfo.GuDingGruid.Reposition();
-        if (temp.SuiPianList.Count > 0)
+        if (saoDangConfig.SuiPianList.Count > 0)
         {
-            foreach (string item in temp.SuiPianList)
+            foreach (string item in saoDangConfig.SuiPianList)
             {
                 tempGrid = NGUITools.AddChild(this.mySaoDangInfo.SuiJiGruid.gameObject, this.mySaoDangInfo.UnitPre);
                 SingleStr = item + "suipian70";
@@ -130,9 +130,9 @@ public class SaoDangWnd : BaseWnd
             }
         }
 
-        if (temp.CardRankList.Count > 0)
+        if (saoDangConfig.CardRankList.Count > 0)
         {
-            foreach (string item in temp.CardRankList)
+            foreach (string item in saoDangConfig.CardRankList)
             {
                 tempGrid = NGUITools.AddChild(this.mySaoDangInfo.SuiJiGruid.gameObject, this.mySaoDangInfo.UnitPre);
                 SingleStr = "suijikapai";
@@ -141,13 +141,13 @@ public class SaoDangWnd : BaseWnd
             }
         }
 
-        if (temp.RenShengList.Count > 0)
+        if (saoDangConfig.RenShengList.Count > 0)
         {
-            foreach (int item in temp.RenShengList)
+            foreach (int petId in saoDangConfig.RenShengList)
             {
                 tempGrid = NGUITools.AddChild(this.mySaoDangInfo.SuiJiGruid.gameObject, this.mySaoDangInfo.UnitPre);
                 SingleStr = "renshen";
-                ContextStr = DBManager.GetDBPet().GetPetData(item).Rank.ToString() + GameApp.GetLocalization().GetText("UILocal", 20576) + DBManager.GetDBPet().GetPetData(item).Name;
+                ContextStr = DBManager.GetDBPet().GetPetData(petId).Rank.ToString() + GameApp.GetLocalization().GetText("UILocal", 20576) + DBManager.GetDBPet().GetPetData(petId).Name;
                 tempGrid.GetComponent<singleSaoDangUnits>().SetSingleFormat(SingleStr, ContextStr);
             }
         }

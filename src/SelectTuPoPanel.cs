@@ -132,15 +132,15 @@ public class SelectTuPoPanel : MonoBehaviour
             {
                 return;
             }
-            List<Pet> temp = new List<Pet>();
+            List<Pet> battledPets = new List<Pet>();
             foreach (Pet single in allPet)
             {
                 if (single.m_iBattledLocation > 0)
                 {
-                    temp.Add(single);
+                    battledPets.Add(single);
                 }
             }
-            SelectRole(sortText.totleSort(temp));
+            SelectRole(sortText.totleSort(battledPets));
         }
         else
         {
@@ -194,15 +194,15 @@ public class SelectTuPoPanel : MonoBehaviour
         allListCard.Clear();
     }
     //生产所有队员信息列表
-    public void SelectRole(List<Pet> tempInt)
+    public void SelectRole(List<Pet> sortedPets)
     {
         // Old card GameObjects are destroyed immediately so the grid Reposition below no longer
         // counts them.
         if (allListCard.Count > 0)
         {
-            foreach (CardTemplateControl temp in allListCard)
+            foreach (CardTemplateControl oldCard in allListCard)
             {
-                DestroyImmediate(temp.gameObject);
+                DestroyImmediate(oldCard.gameObject);
             }
             allListCard.Clear();
         }
@@ -216,12 +216,12 @@ public class SelectTuPoPanel : MonoBehaviour
 
         //找到队长
         int petIndex = -1;
-        for (int i = 0; i < tempInt.Count; i++)
+        for (int i = 0; i < sortedPets.Count; i++)
         {
             // Card template 100407 is pulled to the front only under the default race and rank
             // filters with "other" filter 0 or 2; under any other filter it keeps its sorted
             // place.
-            if (tempInt[i].DBData.ID == 100407)
+            if (sortedPets[i].DBData.ID == 100407)
             {
                 petIndex = i;
                 break;
@@ -232,19 +232,19 @@ public class SelectTuPoPanel : MonoBehaviour
 
         if(petIndex!=-1&&sortText.CurrentRace == 0 && sortText.CurrentRank == 0 && sortText.CurrentOther == 2)
         {
-            InitPet.Add(tempInt[petIndex]);
+            InitPet.Add(sortedPets[petIndex]);
             // RemoveAt changes the list passed by the caller, which may be the list returned by
             // sortText.totleSort.
-            tempInt.RemoveAt(petIndex);
+            sortedPets.RemoveAt(petIndex);
         }
 
         if (petIndex != -1 && sortText.CurrentRace == 0 && sortText.CurrentRank == 0 && sortText.CurrentOther == 0)
         {
-            InitPet.Add(tempInt[petIndex]);
-            tempInt.RemoveAt(petIndex);
+            InitPet.Add(sortedPets[petIndex]);
+            sortedPets.RemoveAt(petIndex);
         }
         
-        InitPet.AddRange(tempInt);
+        InitPet.AddRange(sortedPets);
         // Arms Update to spawn InitPet in batches, starting over from index 0 with a zero timer.
         InitSingleRoleSw = true;
         indexPlus = 0;
@@ -306,15 +306,15 @@ public class SelectTuPoPanel : MonoBehaviour
                 {
                     return;
                 }
-                List<Pet> temp = new List<Pet>();
+                List<Pet> battledPets = new List<Pet>();
                 foreach (Pet single in allPet)
                 {
                     if (single.m_iBattledLocation > 0)
                     {
-                        temp.Add(single);
+                        battledPets.Add(single);
                     }
                 }
-                SelectRole(sortText.totleSort(temp));
+                SelectRole(sortText.totleSort(battledPets));
             }
             else
             {

@@ -177,8 +177,8 @@ public class SevenDayLoginComponent : MonoBehaviour
         if (DBSenveDaynew.Instance().TryGetData(key, ref data))
         {
             GameApp.GetUIManager().OpenWnd("ActiveRewardWnd", "ActivitiesWnd", true, true, eUILayer.MaxLayer);
-            string str = GameApp.GetLocalization().GetText("UILocal", "50268");
-            ActiveRewardWnd.Instance.Show(str, data.Awards, ActiveRewardWnd.WinStyle.Blue);    
+            string title = GameApp.GetLocalization().GetText("UILocal", "50268");
+            ActiveRewardWnd.Instance.Show(title, data.Awards, ActiveRewardWnd.WinStyle.Blue);    
         }       
     }
 

@@ -74,9 +74,9 @@ public class TeamWndPanel : MonoBehaviour {
         SingleFaBaoAddAtk = new int[4];
         SingleFaBaoAddHp = new int[4];
 
-        foreach (TeamSelect temp in TeamSelectList)
+        foreach (TeamSelect teamSelect in TeamSelectList)
         {
-             UIEventListener.Get(temp.gameObject).onClick = UpdateRoleShow;
+             UIEventListener.Get(teamSelect.gameObject).onClick = UpdateRoleShow;
         }
         UIEventListener.Get(zuduiMengban).onClick = SetDuiZhangChoseClose;
         UIEventListener.Get(taoZhuangButton).onClick = DuiWuTaoZhuangClicked;
@@ -250,9 +250,9 @@ public class TeamWndPanel : MonoBehaviour {
         changeTeamAlreadyCLickObj = go;
         UInt64 comfirmNull = 0;
         // Sums the saved team's card IDs; any nonzero sum means the saved team has cards.
-        foreach (UInt64 temp in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamPetLi)
+        foreach (UInt64 cardId in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamPetLi)
         {
-            comfirmNull += temp;
+            comfirmNull += cardId;
         }
         // An empty edited line-up is refused when the saved team has cards, matching the same rule
         // in goback and yesSend.
@@ -389,14 +389,14 @@ public class TeamWndPanel : MonoBehaviour {
         }
         // Old entries are destroyed immediately so that UIGrid.Reposition below lays out only the
         // new ones.
-        foreach (GameObject temp in PetList)
+        foreach (GameObject petObj in PetList)
         {
-            DestroyImmediate(temp);
+            DestroyImmediate(petObj);
         }
         PetList.Clear();
-        foreach (GameObject temp in NotPetList)
+        foreach (GameObject notPetObj in NotPetList)
         {
-            DestroyImmediate(temp);
+            DestroyImmediate(notPetObj);
         }
         NotPetList.Clear();
         if (NowTeam)
@@ -632,18 +632,18 @@ public class TeamWndPanel : MonoBehaviour {
     {
         CanChoseLeader = true;
         zuduiMengban.SetActive(true);
-        foreach (GameObject temp in PetList)
+        foreach (GameObject petObj in PetList)
         {
-            temp.GetComponent<ZuDuiGetPet>().OnClickLender += OnChoseShow;
+            petObj.GetComponent<ZuDuiGetPet>().OnClickLender += OnChoseShow;
         }
     }
     void SetDuiZhangChoseClose(GameObject go)
     {
         CanChoseLeader = false;
         zuduiMengban.SetActive(false);
-        foreach (GameObject temp in PetList)
+        foreach (GameObject petObj in PetList)
         {
-            temp.GetComponent<ZuDuiGetPet>().OnClickLender -= OnChoseShow;
+            petObj.GetComponent<ZuDuiGetPet>().OnClickLender -= OnChoseShow;
         }
     }
 
@@ -748,11 +748,11 @@ public class TeamWndPanel : MonoBehaviour {
         // are written, so cards that left the line-up end up at location -1.
         Debuger.Log("GameApp.GetMainRole().NowChoseTeam" + GameApp.GetMainRole().NowChoseTeam);
         GameApp.GetMainRole().RoleEquipList.Clear();
-        foreach (UInt64 temp in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamFaBaoLi)
+        foreach (UInt64 faBaoId in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamFaBaoLi)
         {
-            if (temp != 0)
+            if (faBaoId != 0)
             {
-                GameApp.GetMainRole().RoleEquipList.Add(temp);
+                GameApp.GetMainRole().RoleEquipList.Add(faBaoId);
             }
         }
         GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamPetLi.Clear();
@@ -801,9 +801,9 @@ public class TeamWndPanel : MonoBehaviour {
         NowLender = ZuDuiGo;
         NowLender.ChoseComfirm(true);
         CapPetID = ID;
-        foreach (GameObject temp in PetList)
+        foreach (GameObject petObj in PetList)
         {
-            temp.GetComponent<ZuDuiGetPet>().OnClickLender -= OnChoseShow;
+            petObj.GetComponent<ZuDuiGetPet>().OnClickLender -= OnChoseShow;
         }
     }
     /// <summary>
@@ -1129,11 +1129,11 @@ public class TeamWndPanel : MonoBehaviour {
             return;
         }
         GameApp.GetMainRole().RoleEquipList.Clear();
-        foreach (UInt64 temp in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamFaBaoLi)
+        foreach (UInt64 faBaoId in GroupData.myGroupData[GameApp.GetMainRole().NowChoseTeam].thisTeamFaBaoLi)
         {
-            if (temp != 0)
+            if (faBaoId != 0)
             {
-                GameApp.GetMainRole().RoleEquipList.Add(temp);
+                GameApp.GetMainRole().RoleEquipList.Add(faBaoId);
             }
         }
 

@@ -132,8 +132,8 @@ public class TheFirstChargeComponent : MonoBehaviour
 		DBRewardRuleData data = new DBRewardRuleData();
 		if(DBRewrdClass.Instance().TryGetData(0, ref data))
 		{
-			string str = GameApp.GetLocalization().GetText("UILocal","50268");
-			ActiveRewardWnd.Instance.Show(str,data.ruleList,ActiveRewardWnd.WinStyle.Blue);
+			string title = GameApp.GetLocalization().GetText("UILocal","50268");
+			ActiveRewardWnd.Instance.Show(title,data.ruleList,ActiveRewardWnd.WinStyle.Blue);
 		}
 	}
 
@@ -175,15 +175,15 @@ public class TheFirstChargeComponent : MonoBehaviour
 		}
 	}
 	
-	private void _GetRewardNum(ref string sesultstr)
+	private void _GetRewardNum(ref string resultStr)
 	{
-		string str = string.Empty;
+		string rewardsText = string.Empty;
 		for(int index = 0; index < _reward.Data.ruleList.Count; ++index)
 		{
 			string rewardText = GameApp.GetLocalization().GetText("UILocal","50153");
-			str += rewardText;
+			rewardsText += rewardText;
 		}
-		sesultstr = str;
+		resultStr = rewardsText;
 	}
 	
 	private void _GoRecharge()

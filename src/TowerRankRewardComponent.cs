@@ -87,18 +87,18 @@ public class TowerRankRewardComponent : MonoBehaviour {
 
 	/// <summary>
 	/// Type 26 is only a fallback. When TryCheckType recognises the id, the id goes into paramList
-	/// before num and the detected type is used; otherwise only num is stored. Always returns true.
+	/// before count and the detected type is used; otherwise only count is stored. Always returns true.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint id, uint num, ref List<DBRewardRuleItemData> rewards)
+	private bool _TryAddRewardItem(byte type, uint id, uint count, ref List<DBRewardRuleItemData> rewards)
 	{
 		DBRewardRuleItemData item = new DBRewardRuleItemData();
-		byte tempType = type;
-		if (DBRewardRuleManager.TryCheckType(id, ref tempType))
+		byte itemType = type;
+		if (DBRewardRuleManager.TryCheckType(id, ref itemType))
 		{
 			item.paramList.Add((int)id);
 		}
-		item.type = tempType;
-		item.paramList.Add((int)num);
+		item.type = itemType;
+		item.paramList.Add((int)count);
 		rewards.Add(item);
 		return true;
 	}
@@ -106,13 +106,13 @@ public class TowerRankRewardComponent : MonoBehaviour {
 	/// <summary>
 	/// A zero amount adds nothing and returns false, so no empty gold entry appears.
 	/// </summary>
-	private bool _TryAddRewardItem(byte type, uint num, ref List<DBRewardRuleItemData> rewards)
+	private bool _TryAddRewardItem(byte type, uint count, ref List<DBRewardRuleItemData> rewards)
 	{
-		if (num > 0)
+		if (count > 0)
 		{
 			DBRewardRuleItemData item = new DBRewardRuleItemData();
 			item.type = type;
-			item.paramList.Add((int)num);
+			item.paramList.Add((int)count);
 			rewards.Add(item);
 			return true;
 		}

@@ -25,7 +25,7 @@ public class UILocalize : MonoBehaviour
     {
         UIWidget wiget = GetComponent<UIWidget>();
         UILabel lbl = wiget as UILabel;
-        string str= GameApp.GetLocalization().GetText(filename, index);
+        string localizedText= GameApp.GetLocalization().GetText(filename, index);
         if (lbl != null)
         {
             int n = lbl.text.IndexOf('[');
@@ -37,11 +37,11 @@ public class UILocalize : MonoBehaviour
             }
             if (string.IsNullOrEmpty(strcolor))
             {
-                lbl.text = str;
+                lbl.text = localizedText;
             }
             else
             {
-                lbl.text = strcolor + str;
+                lbl.text = strcolor + localizedText;
             }
         }
         key = index;
@@ -53,7 +53,7 @@ public class UILocalize : MonoBehaviour
     {
         UIWidget wiget = GetComponent<UIWidget>();
         UILabel lbl = wiget as UILabel;
-        string str = GameApp.GetLocalization().GetText(localFileName, index);
+        string localizedText = GameApp.GetLocalization().GetText(localFileName, index);
         if (lbl != null)
         {
             int n = lbl.text.IndexOf('[');
@@ -65,11 +65,11 @@ public class UILocalize : MonoBehaviour
             }
             if (string.IsNullOrEmpty(strcolor))
             {
-                lbl.text = str;
+                lbl.text = localizedText;
             }
             else
             {
-                lbl.text = strcolor + str;
+                lbl.text = strcolor + localizedText;
             }
         }
         filename = localFileName;
@@ -91,7 +91,7 @@ public class UILocalize : MonoBehaviour
             UIWidget wiget = GetComponent<UIWidget>();
             UILabel lbl = wiget as UILabel;
             UISprite sp = wiget as UISprite;
-            string str = loc.GetText(filename, key);
+            string localizedText = loc.GetText(filename, key);
             if (lbl != null)
             {
                 int n = lbl.text.IndexOf('[');
@@ -103,16 +103,16 @@ public class UILocalize : MonoBehaviour
                 }
                 if (string.IsNullOrEmpty(strcolor))
                 {
-                    lbl.text = str;
+                    lbl.text = localizedText;
                 }
                 else
                 {
-                    lbl.text = strcolor + str;
+                    lbl.text = strcolor + localizedText;
                 }
             }
             else if (sp != null)
             {
-                sp.spriteName = str;
+                sp.spriteName = localizedText;
                 sp.MakePixelPerfect();
             }
 			

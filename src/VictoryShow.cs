@@ -81,8 +81,8 @@ public class VictoryShow : MonoBehaviour
     {
         if (Instance == null)
         {
-            GameObject temp = GameApp.GetResourceManager().GetResource("LogicPrefab/Other/BattleEnd") as GameObject;
-            GameObject goObj = Instantiate(temp) as GameObject;
+            GameObject battleEndPrefab = GameApp.GetResourceManager().GetResource("LogicPrefab/Other/BattleEnd") as GameObject;
+            GameObject goObj = Instantiate(battleEndPrefab) as GameObject;
         }
         return Instance;
     }

@@ -60,15 +60,15 @@ public class WeekCardTemplate : MonoBehaviour
             if (!_dic.ContainsKey((ushort)i))
             {
                 GameObject go = NGUITools.AddChild(gameObject, _itemTemplate.gameObject);
-                var temp = go.GetComponent<DailySignInReardIconTemplate>();
-                temp.Init();
-                temp.SetData(data.AwardList[i], string.Empty);
-                temp.OnClick = _OnClick;
+                var rewardIcon = go.GetComponent<DailySignInReardIconTemplate>();
+                rewardIcon.Init();
+                rewardIcon.SetData(data.AwardList[i], string.Empty);
+                rewardIcon.OnClick = _OnClick;
                 // Icons are placed 100 units apart along x, starting at the template's position:
                 // the third (i = 2) sits at _pos.x + 200.
-                temp.transform.localPosition = new Vector3(_pos.x + i * 100, _pos.y, _pos.z);
-                temp.transform.localScale = _itemTemplate.transform.localScale;
-                _dic[(ushort)i] = temp;
+                rewardIcon.transform.localPosition = new Vector3(_pos.x + i * 100, _pos.y, _pos.z);
+                rewardIcon.transform.localScale = _itemTemplate.transform.localScale;
+                _dic[(ushort)i] = rewardIcon;
             }
         }
         NGUITools.SetActive(_itemTemplate.gameObject, false);
