@@ -1,7 +1,7 @@
 using Xunit;
 
-// Members the game left empty although their callers need them (see each test).
-public class GapTests
+// The reward window that a claimed daily mission opens (ActiveRewardWnd).
+public class RewardWindowTests
 {
     // ActiveRewardComponent._ClickPreview(uint): a card in the reward window opens PreviewWnd on it
     // (the daily mission's second reward is card 1001, DB/DailyMission.xml). The preview stops at
