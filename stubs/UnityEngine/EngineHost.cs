@@ -16,8 +16,8 @@ namespace UnityEngine
         static string s_ResourcesRoot;
         static string s_DataDir;
 
-        // The folder that holds the game's Resources (default: the Resources folder beside src, found by walking up from
-        // the current directory and from the program's folder).
+        // The folder that holds the game's Resources (default: the Resources folder beside src, found by
+        // walking up from the current directory and from the program's folder).
         public static string ResourcesRoot
         {
             get
