@@ -297,7 +297,7 @@ public class ActivitiesWnd : BaseWnd
                     childWindow = guanyinWndComp;
                     break;
                 case ActivitiesWndStatus.eAWS_DoubleReward:
-                    childWindow = guanyinWndComp;
+                    childWindow = doubleRewardWndComp;
                     break;
                 // These two cases leave childWindow null, and line 435 then reads its gameObject.
                 // OnOpen filters out types 4 and 6, so they never reach here from the tab list.
@@ -487,6 +487,7 @@ public class ActivitiesWnd : BaseWnd
     {
         NGUITools.SetActive(godOfWealthWndComp.gameObject, false);
         NGUITools.SetActive(guanyinWndComp.gameObject, false);
+        NGUITools.SetActive(doubleRewardWndComp.gameObject, false);
         dailySignInWndComp.SetVisible(false);
         NGUITools.SetActive(dailySignInWndComp.gameObject, false);
         NGUITools.SetActive(gameActsWndComp.gameObject, false);

@@ -163,11 +163,9 @@ public partial class ClientProtocolMgr
 				if (MyGuildWnd.Instance != null && MyGuildWnd.Instance.IsOpen() == true)
                 {
 					MyGuildWnd.Instance.CloseWnd();
-
-                    // The guild id is reset only when the guild window was open and got closed
-                    // here; if it was closed, MyGuildId keeps its old value.
-                    GuildData.Instance().MyGuildId = 0;
                 }
+                // The guild id is reset whether or not the guild window was open.
+                GuildData.Instance().MyGuildId = 0;
                 break;
             default:
                 break;

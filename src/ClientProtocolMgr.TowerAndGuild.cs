@@ -130,11 +130,14 @@ public partial class ClientProtocolMgr
                 wnd.GetExploreSceneMgr().HandleClimbTower();
             }
             // 设置战斗
-            if (wnd != null && wnd.IsOpen())
+            if (wnd != null && wnd.IsOpen() && wnd.GetExploreSceneMgr() != null)
             {
                 TowerEventData ev = wnd.GetExploreSceneMgr().mEventData_Tower as TowerEventData;
 
-                ev.SetCharID(0, "Big Boss", 1, (uint)towerTeamData.Card1, (uint)towerTeamData.Card2, (uint)towerTeamData.Card3, "Bite me!!!", 1);
+                if (towerTeamData != null)
+                {
+                    ev.SetCharID(0, "Big Boss", 1, (uint)towerTeamData.Card1, (uint)towerTeamData.Card2, (uint)towerTeamData.Card3, "Bite me!!!", 1);
+                }
 
                 wnd.Explore(msg);
             }

@@ -96,9 +96,13 @@ public class CutSceneMgr
         switch (mStage)
         {
             // Disabling happens one frame after fade-out ends, and the bars stay at their final
-            // position.
+            // position. The node that started the cut-scene is told it is done.
             case SceneCutStage.eNull:
                 mbEnabled = false;
+                if (mNodeDoneCallback != null)
+                {
+                    mNodeDoneCallback();
+                }
                 break;
             case SceneCutStage.eFadeIn:
                     if (mFadeInTime > 0)
@@ -179,7 +183,6 @@ public class CutSceneMgr
         mStayTime = 0;
         mCutScale_H = 0;
         mCutScale_V = 0;
-        // The callback is stored and cleared, but no stage calls it.
         mNodeDoneCallback = null;
         mTimer = 0;
         for(int i=0;i<mSceneCuts.Length;++i)

@@ -156,12 +156,11 @@ public class FlowGraph : MonoBehaviour
 
     public void EnterPrologue(string prologueFileName,PrologueCallback prologueCallback=null)
     {
-        // The graph is built first and the objects are cleared after it. A start node runs
-        // OnAction during CreateFlowGraph, so anything it spawns right away is destroyed by the
-        // RemoveAll that follows.
+        // The objects are cleared before the graph is built: a start node runs OnAction during
+        // CreateFlowGraph, so anything it spawns right away must outlive the clearing.
+        mPrologueObjMgr.RemoveAll();
         m_bEnable = CreateFlowGraph(prologueFileName);
         mPrologueCallback = prologueCallback;
-        mPrologueObjMgr.RemoveAll();
         // Sets time back to normal speed, since a caller may have left it paused or slowed.
         Time.timeScale = 1.0f;
     }

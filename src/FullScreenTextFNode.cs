@@ -3,8 +3,8 @@ using UnityEngine;
 using System.Xml;
 
 /// <summary>
-/// A step that shows full-screen text by TalkID. It becomes done only when the window calls
-/// NodeDoneNotify.
+/// A step that shows full-screen text by TalkID. It becomes done when the window calls
+/// NodeDoneNotify, or at once when the window is not open.
 /// </summary>
 public class FullScreenTextFNode : LogicBaseFNode
 {
@@ -68,11 +68,14 @@ public class FullScreenTextFNode : LogicBaseFNode
         base.OnAction();
 
         PrologueWnd prologWnd = (PrologueWnd)GameApp.GetUIManager().GetWnd("PrologueWnd");
-        // If the window is closed or missing, no callback is registered. The node then stays
-        // active and never finishes.
+        // If the window is closed or missing, there is no text to wait for, so the node is done.
         if (prologWnd != null && prologWnd.IsOpen())
         {
             prologWnd.ShowFullScreenText(mTalkID,mDuration,NodeDoneNotify);
+        }
+        else
+        {
+            NodeDoneNotify();
         }
         
     }

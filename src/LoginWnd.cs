@@ -88,6 +88,7 @@ public class LoginWnd : BaseWnd
     string lastLoginStateKey = "LastLoginState";
     string lastLoginIdentityKey = "LastLoginIdentity";
     string guestAccountEnableKey = "IsGuestEnabled";
+    string guestPasswordKey = "GuestPassword";
     #endregion
     #region Process
     protected override void OnOpen()
@@ -340,9 +341,30 @@ public class LoginWnd : BaseWnd
         return GameApp.Instance().UserID;
     }
     
+    /// <summary>
+    /// A new guest gets a random password, kept on this device, so it can't be worked out from the
+    /// account. A guest registered before that keeps the one derived from its account.
+    /// </summary>
     public static string GetGuestPassword()
     {
-        return GeneratePasswordByAccount(GetGuestAccount(), 8);
+        string password = PlayerPrefs.GetString(Instance.guestPasswordKey);
+        if (string.IsNullOrEmpty(password))
+        {
+            if (Instance.GetGuestAccountEnabledState())
+            {
+                return GeneratePasswordByAccount(GetGuestAccount(), 8);
+            }
+            const string chars = "0123456789abcdefghijklmnopqrstuv";
+            byte[] random = new byte[8];
+            System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(random);
+            foreach (byte b in random)
+            {
+                password += chars[b % chars.Length];
+            }
+            PlayerPrefs.SetString(Instance.guestPasswordKey, password);
+            PlayerPrefs.Save();
+        }
+        return password;
     }
     
     public static string GeneratePasswordByAccount(string account, int length)

@@ -232,9 +232,8 @@ public class MainRole : PsCreature
         ApPaidNum = roleData.unPotionUsedNum;
         SignDayCount = (uint)roleData.nSignNum;
         MaxFriendNum = roleData.unFriendNumMax;
-        // The rename flag is derived from the potion-used count, so any non-zero count sets it to
-        // true.
-        IsChangeName = Convert.ToBoolean(roleData.unPotionUsedNum);
+        // Any non-zero rename count sets the rename flag.
+        IsChangeName = Convert.ToBoolean(roleData.uModifyPlayerNameNum);
         CoolingTime = (float)roleData.unCoolingTime;
         m_superWeekVip = roleData.m_superWeekVip;
         m_superWeekVipTime = roleData.m_superWeekVipTime;

@@ -964,8 +964,9 @@ public class MonstersInfoWnd : BaseWnd
 			}
 
 			// This also runs for items destroyed just above. NGUITools.Destroy defers the
-			// destruction, so the object may still be valid during this frame.
-			if (monsterList [i].gameObject) 
+			// destruction, so the object may still be valid during this frame; on later frames
+			// the destroyed item compares null and is skipped.
+			if (monsterList [i] != null && monsterList [i].gameObject) 
 			{
 				Vector3 refCenter = monsterList [i].goRefCenter.transform.localPosition;
 				Vector3 monPos = monsterList [i].goRefCenter.transform.parent.InverseTransformPoint (monsterList [i].transform.position);

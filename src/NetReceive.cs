@@ -341,6 +341,7 @@ public class NetSocket
                 {
                     PushEvent(eNetEvent.EVENT_CLOSE_GS, 0);
                     PushEvent(eNetEvent.EVENT_ERROR_GS, (int)(-2));
+                    return false;
                 }
             }           
         } while (sentBytes < bufLength);
@@ -385,10 +386,16 @@ public class NetSocket
                 return;
             }
 
+            // Stale partial data and buffers from the previous link are dropped before the first
+            // read starts, so nothing received on the new link is wiped afterwards.
+            lock (locker)
+            {
+                Reset();
+            }
             PushEvent(eNetEvent.EVENT_CONNECT, 0);
 
-            // Reads start at m_nNowInPos, which Reset set to zero before the connect.
-            m_LobbySocket.BeginReceive(m_DataBuf, m_nNowInPos, m_DataBuf.Length, System.Net.Sockets.SocketFlags.None, ReceiveCallBack, null);
+            // Reads start at m_nNowInPos, which Reset set to zero just above.
+            m_LobbySocket.BeginReceive(m_DataBuf, m_nNowInPos, m_DataBuf.Length - m_nNowInPos, System.Net.Sockets.SocketFlags.None, ReceiveCallBack, null);
 
         }
         catch (System.Net.Sockets.SocketException e)
@@ -419,7 +426,8 @@ public class NetSocket
 
             PushEvent(eNetEvent.EVENT_CONNECT_GS, 0);
 
-            m_GameServerSocket.BeginReceive(m_DataBuf, m_nNowInPos, m_DataBuf.Length, System.Net.Sockets.SocketFlags.None, ReceiveGSCallBack, null);
+            // Limited to the free space after any bytes already in the shared buffer.
+            m_GameServerSocket.BeginReceive(m_DataBuf, m_nNowInPos, m_DataBuf.Length - m_nNowInPos, System.Net.Sockets.SocketFlags.None, ReceiveGSCallBack, null);
         }
         catch (System.Net.Sockets.SocketException e)
         {
@@ -647,6 +655,8 @@ public class NetSocket
     /// </summary>
     public void Run()
     {
+        // How many events of the list have been taken up, counting one whose handler throws.
+        int handled = 0;
         try
         {
             lock (locker)
@@ -658,13 +668,13 @@ public class NetSocket
                 NetEvent[] events = (NetEvent[])m_Events.ToArray(typeof(NetEvent));
                 foreach (NetEvent e in events)
                 {
+                    ++handled;
                     switch (e.eEvent)
                     {
                         case eNetEvent.EVENT_CONNECT:
                             Debuger.Log("OnConnect");
-                            // Reset runs before OnConnect so stale partial data and buffers from
-                            // the previous link are gone before detained messages go out.
-                            Reset();
+                            // ConnectCallBack has already reset the buffers, before any data of
+                            // this link arrived.
                             OnConnect();
                             break;
                         case eNetEvent.EVENT_CONNECT_GS:
@@ -705,7 +715,12 @@ public class NetSocket
                             break;
                         case eNetEvent.EVENT_ERROR:
                             Debuger.Log("EVENT_ERROR");
-                            m_LobbySocket.Close();
+                            // The socket may already be closed and cleared by the path that
+                            // queued this error.
+                            if (m_LobbySocket != null)
+                            {
+                                m_LobbySocket.Close();
+                            }
                             m_LobbySocket = null;
                             break;
                         case eNetEvent.EVENT_ERROR_GS:
@@ -726,7 +741,12 @@ public class NetSocket
         catch (Exception e)
         {
             Debuger.LogError("Exception in Run: " + e.ToString());
-            m_Events.RemoveAt(0);
+            // The events handled so far and the one that threw are dropped, so none runs twice;
+            // events added meanwhile stay.
+            lock (locker)
+            {
+                m_Events.RemoveRange(0, handled);
+            }
         }
     }
 

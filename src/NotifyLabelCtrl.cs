@@ -164,15 +164,15 @@ public class PopExploreReward : IEventHandler
     /// </summary>
     public void PopupReward(PopRewardType type , int exp, int gold, int diamond = 0, float delay = 0f, string prefix = "")
     {
-        // Both windows are checked for being open, but the z value always comes from BoxInfoWnd's
-        // root. Turning off AddHUDToTarget keeps the adjusted position from being overridden.
+        // The z value comes from the root of whichever of the two windows is open, BoxInfoWnd
+        // first. Turning off AddHUDToTarget keeps the adjusted position from being overridden.
         if (mGameObj != null && (BoxInfoWnd.Instance != null && BoxInfoWnd.Instance.IsOpen() || (MonstersInfoWnd.Instance != null && MonstersInfoWnd.Instance.IsOpen())))
         {
             //由于BoxInfoWnd宝箱抽取结果也是用Win界面,所以这里机制就改成用地图BoxInfoWnd做为基础uiform,同时修改其与BoxInfo的z值
             mGameObj.GetComponent<AddHUDToTarget>().enabled = false;
             Vector3 vec = mGameObj.transform.localPosition;
-            // Places the popup 170 units below BoxInfoWnd's z so it draws relative to that window.
-            vec.z = BoxInfoWnd.Instance.WndRootGameobject.transform.localPosition.z - 170f;
+            // Places the popup 170 units below the open window's z so it draws relative to it.
+            vec.z = (BoxInfoWnd.Instance != null && BoxInfoWnd.Instance.IsOpen() ? BoxInfoWnd.Instance.WndRootGameobject : MonstersInfoWnd.Instance.WndRootGameobject).transform.localPosition.z - 170f;
             mGameObj.transform.localPosition = vec;
         }
 

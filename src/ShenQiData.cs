@@ -130,13 +130,13 @@ public class ShenQiData
     //计算属性值
     public int ComputeAttackHpValue(int growValue, int initValue, int level)
     {
-        // Below level 100 the growth is linear, e.g. grow 5, init 20, level 10 gives 5*9+20 = 65;
-        // from 100 on it is grow*init, e.g. 5*20 = 100.
+        // The growth is linear, e.g. grow 5, init 20, level 10 gives 5*9+20 = 65, and it keeps
+        // growing from level 100 on, so levelling never lowers the value.
         if (level < 100)
         {
             return (growValue * (level - 1) + initValue);
         }
-        return (growValue * initValue);
+        return (growValue * (level - 1) + initValue);
     }
 
     public void ComputeAllAttackHpValue(int cardDBID, ref int attack, ref int hp, ref List<int> skill)

@@ -708,7 +708,7 @@ public class VersionManager : MonoBehaviour
         {
             string url  = string.Empty;
             if (GameApp.Instance().YouMengPlatForm == YouMengPlatFormEnum.IOS)
-                url = "http://203.0.113.10/bridano/index.php/api/server/check_update?Platform=" + (int)GameApp.Instance().YouMengPlatForm;
+                url = "https://203.0.113.10/bridano/index.php/api/server/check_update?Platform=" + (int)GameApp.Instance().YouMengPlatForm;
             Debuger.Log("CheckPackageVersion url" + url);
             www = new WWW(url);
         }

@@ -43,6 +43,25 @@ public class ActivitiesTests
     }
 
     [Fact]
+    public void ADoubleRewardTabShowsItsOwnPanel()
+    {
+        // The worship activity comes as a double-reward one (its type is the record's first field).
+        GameRun.ChangeServer = server => server.Data.Items["act2"][0][0] = (byte)ActivitiesWnd.ActivitiesWndStatus.eAWS_DoubleReward;
+        string run = GameRun.PlayLoggedIn(
+            "click HUDWnd(Clone)_XIYOUWNDNAME/Top/ButtonActivities",
+            "wait 1",
+            "click ActivitiesWnd(Clone)_XIYOUWNDNAME/FrameWnd/goTabRoot/goTabTemplate2/checkBox",
+            "wait 1",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/DoubouRewardComp",
+            "show UIRoot/Anchor/ActivitiesWnd(Clone)_XIYOUWNDNAME/GuanYinWndComp");
+
+        string[] shows = run.Split("> show ");
+        Assert.True(shows.Length == 3, run);
+        Assert.Contains("lblDrscContent label=\"Worship the goddess for rewards.\"", shows[1]);
+        Assert.Contains("! not active", shows[2]);
+    }
+
+    [Fact]
     public void LevelRewardsAreListedAndClaimedIntoTheRewardWindow()
     {
         string run = GameRun.PlayLoggedIn(

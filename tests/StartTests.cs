@@ -35,6 +35,8 @@ public class StartTests
     [Fact]
     public void GuestRegistersThenLogsIn()
     {
+        GameServerStandIn guestServer = null;
+        GameRun.ChangeServer = server => guestServer = server;
         string run = GameRun.Play("wait 10",
             "click LoginWnd/goBtnEnterGame", "wait 0.1",
             "click AccountLoginWnd/goReturnButton",
@@ -44,6 +46,9 @@ public class StartTests
         Assert.True(run.IndexOf("MSG_REGISTER_ACCOUNT") < run.IndexOf("MSG_LOGINGAMEGS"), run);
         // The new guest has no character: the game-server login answers NEW and the prologue starts.
         Assert.Contains("LoadLevel huaguoshan", run);
+        // Its password is random, not one that anybody could work out from the account.
+        ServerAccount guest = guestServer.Data.Accounts[guestServer.Data.Accounts.Count - 1];
+        Assert.NotEqual(LoginWnd.GeneratePasswordByAccount(guest.Account, 8), guest.Password);
     }
 
     [Fact]
