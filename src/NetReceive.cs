@@ -372,8 +372,8 @@ public class NetSocket
         try
         {
             // If the three-second wait in Reconnect already closed the socket, this late callback
-            // must do nothing.
-            if (m_LobbySocket == null || !m_LobbySocket.Connected)//连接超时已经释放socket
+            // must do nothing; a refused connect goes on to EndConnect, whose failure closes it.
+            if (m_LobbySocket == null)//连接超时已经释放socket
                 return;
 
             try
@@ -411,7 +411,7 @@ public class NetSocket
     {
         try
         {
-            if (m_GameServerSocket == null || !m_GameServerSocket.Connected)//连接超时已经释放socket
+            if (m_GameServerSocket == null)//连接超时已经释放socket
                 return;
 
             try

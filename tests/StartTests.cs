@@ -33,6 +33,31 @@ public class StartTests
     }
 
     [Fact]
+    public void ARefusedLobbyConnectClosesItsSocket()
+    {
+        // The server list stays on port 80 but the lobby listens on 7002, so the connect to 7000 is refused.
+        GameServerStandIn moved = new GameServerStandIn(7002);
+        GameRun.ChangeServer = server => { server.Stop(); moved.Start(); };
+        string run;
+        try
+        {
+            run = GameRun.Play("wait 10",
+                "click LoginWnd/goBtnSwitchAccount", "wait 0.1",
+                "input AccountLoginWnd/userNameInput test",
+                "input AccountLoginWnd/passwordInput 123456",
+                "click AccountLoginWnd/goSubmitButton", "wait 0.5",
+                "click AccountLoginWnd/goSubmitButton", "wait 0.5", "quit");
+        }
+        finally
+        {
+            moved.Stop();
+        }
+
+        // The second try finds no socket left over from the refused one.
+        Assert.True(After(run, "click").Contains("Lobby socket state : is null(True)"), run);
+    }
+
+    [Fact]
     public void GuestRegistersThenLogsIn()
     {
         GameServerStandIn guestServer = null;
